@@ -1,0 +1,12 @@
+namespace VideoTimeline.TrackItems
+{
+    /// <summary>
+    /// Which streams of a media item are used.
+    /// </summary>
+    public enum VideoAudioSelection
+    {
+        Both,
+        VideoOnly,
+        AudioOnly
+    }
+}
