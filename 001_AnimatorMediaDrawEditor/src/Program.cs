@@ -1,0 +1,27 @@
+using System;
+using System.Windows.Forms;
+
+namespace Animator.MediaDrawEditor
+{
+    /// <summary>
+    /// The program's start: creates the editor's main window and runs it.
+    /// </summary>
+    public static class Program
+    {
+        [STAThread]
+        public static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.Run(CreateMainForm());
+        }
+
+        /// <summary>
+        /// Builds the main window as the start shows it.
+        /// </summary>
+        public static MainForm CreateMainForm()
+        {
+            return new MainForm();
+        }
+    }
+}

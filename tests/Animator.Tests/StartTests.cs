@@ -1,0 +1,21 @@
+using Animator.MediaDrawEditor;
+using Xunit;
+
+namespace Animator.Tests
+{
+    public class StartTests
+    {
+        [Fact]
+        public void StartOpensMainWindowWithCaption()
+        {
+            using (MainForm form = Program.CreateMainForm())
+            {
+                form.Show();
+                Assert.True(form.Visible);
+                Assert.Equal("Animator", form.Text);
+                form.ApplicationDocumentCaption = "clip.vtl";
+                Assert.Equal("Animator - clip.vtl", form.Text);
+            }
+        }
+    }
+}
