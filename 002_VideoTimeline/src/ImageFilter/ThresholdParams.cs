@@ -19,12 +19,6 @@ namespace VideoTimeline.ImageFilter
         {
             IFilter filter = new Threshold();
 
-            System.Drawing.Imaging.PixelFormat srcFormat;
-
-            // Formats the Threshold filter does not list are returned unfiltered and not disposed.
-            if (!((Threshold)filter).FormatTranslations.TryGetValue(image.PixelFormat, out srcFormat))
-                return image;
-
             // Greyscale conversion using RMY weights comes first.
             Bitmap greyTemp = Grayscale.CommonAlgorithms.RMY.Apply(image);
             Bitmap imageTemp = ((Threshold)filter).Apply(greyTemp);

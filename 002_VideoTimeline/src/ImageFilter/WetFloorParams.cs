@@ -188,7 +188,7 @@ namespace VideoTimeline.ImageFilter
 
                                     // With PcTrans, black source pixels add nothing to the
                                     // reflection.
-                                    if (input == nullColor)
+                                    if (input.ToArgb() == nullColor.ToArgb())
                                     { if (PcTrans) input = Color.FromArgb(0, input); }  //nullColor
 
                                     if  (input.A > 0)
@@ -216,7 +216,7 @@ namespace VideoTimeline.ImageFilter
 
                         // Also applied to opaque picture pixels, so PcTrans makes black in the
                         // picture itself transparent.
-                        if (input == nullColor)
+                        if (input.ToArgb() == nullColor.ToArgb())
                         { if (PcTrans) input = Color.FromArgb(0, input); }  //nullColor
                         // Unchanged pixels are already in destImage from the clone.
                         if (original != input)
