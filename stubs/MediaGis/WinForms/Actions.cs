@@ -1,0 +1,193 @@
+// Stand-in for the Icm.MediaGis CAD engine: mouse actions of the map control, the command
+// helper (AccuDraw) and command validation arguments.
+using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+using Icm.MediaGis.Core;
+
+namespace Icm.MediaGis.WinForms
+{
+    /// <summary>
+    /// A mouse action on a map control, started by BaseMapControl.StartAction.
+    /// </summary>
+    public abstract class Action
+    {
+        /// <summary>
+        /// The map the action runs on; null once finished.
+        /// </summary>
+        public BaseMapControl Map { get; internal set; }
+
+        public virtual void Start(BaseMapControl map)
+        {
+        }
+
+        /// <summary>
+        /// Ends the action; the map then has no current action.
+        /// </summary>
+        public void Finish()
+        {
+            BaseMapControl map = Map;
+            Map = null;
+            if (map != null)
+            {
+                map.EndAction(this);
+            }
+        }
+
+        public virtual void OnMouseDown(BaseMapControl map, MouseEventArgs e, PointReal world)
+        {
+        }
+
+        public virtual void OnMouseMove(BaseMapControl map, MouseEventArgs e, PointReal world)
+        {
+        }
+
+        public virtual void OnMouseUp(BaseMapControl map, MouseEventArgs e, PointReal world)
+        {
+        }
+
+        public virtual void OnPaint(BaseMapControl map, Graphics g)
+        {
+        }
+    }
+
+    public enum FrameStyle { Cartesian, Polar, FunctionCurve }
+
+    /// <summary>
+    /// AccuDraw: the distances of the mouse from an origin, as the map control updates them.
+    /// </summary>
+    public class AccuDrawInfo
+    {
+        public FrameStyle FrameStyle { get; set; }
+
+        /// <summary>
+        /// Where the mouse was last pressed.
+        /// </summary>
+        public PointReal AccuOrigin { get; internal set; }
+
+        internal PointReal CurrentPoint { get; set; }
+        public bool DeltaXLocked { get; set; }
+        public bool DeltaYLocked { get; set; }
+
+        /// <summary>
+        /// From the origin to the mouse: dx and dy, or in the polar frame the distance and the
+        /// angle in radians.
+        /// </summary>
+        public void CurrentDimensions(ref double x, ref double y)
+        {
+            if (FrameStyle == FrameStyle.Polar)
+            {
+                x = Globals.Dist2D(AccuOrigin, CurrentPoint);
+                y = Globals.Angle2D(AccuOrigin, CurrentPoint);
+            }
+            else
+            {
+                x = CurrentPoint.X - AccuOrigin.X;
+                y = CurrentPoint.Y - AccuOrigin.Y;
+            }
+        }
+    }
+
+    public class Commander
+    {
+        private readonly AccuDrawInfo _AccuDraw = new AccuDrawInfo();
+
+        public AccuDrawInfo AccuDraw { get { return _AccuDraw; } }
+    }
+
+    /// <summary>
+    /// Lets a validator refuse a command, with a message.
+    /// </summary>
+    public class BeforeCommandEventArgs : EventArgs
+    {
+        public bool Accept { get; set; } = true;
+        public string ErrorMessage { get; set; }
+    }
+}
+
+namespace Icm.MediaGis.WinForms.Actions
+{
+    /// <summary>
+    /// The user presses and drags a rectangle; Shape is fitted into it and added to the current
+    /// layer of the map's document (raising AfterInsertShape), and the action finishes.
+    /// </summary>
+    public class AddShapeAction : Icm.MediaGis.WinForms.Action
+    {
+        private bool _Dragging;
+        private PointReal _From, _To;
+
+        public BaseShape Shape { get; set; }
+
+        public override void Start(BaseMapControl map)
+        {
+            map.Cursor = Cursors.Cross;
+        }
+
+        public override void OnMouseDown(BaseMapControl map, MouseEventArgs e, PointReal world)
+        {
+            if (e.Button == MouseButtons.Left)
+            {
+                _Dragging = true;
+                _From = _To = world;
+            }
+        }
+
+        public override void OnMouseMove(BaseMapControl map, MouseEventArgs e, PointReal world)
+        {
+            if (_Dragging)
+            {
+                _To = world;
+                map.Repaint();
+            }
+        }
+
+        public override void OnMouseUp(BaseMapControl map, MouseEventArgs e, PointReal world)
+        {
+            if (!_Dragging)
+            {
+                return;
+            }
+            _Dragging = false;
+            RectReal r = Globals.ReorderRect2D(new RectReal(_From, world));
+            Layer layer = map.DataSource != null ? map.DataSource.CurrentLayer() : null;
+            if (r.IsEmpty() || Shape == null || layer == null)
+            {
+                map.Repaint();
+                return;
+            }
+            Fit(Shape, r);
+            layer.AddShape(Shape);
+            Finish();
+        }
+
+        /// <summary>
+        /// Scales and moves the points onto r; a shape without extent gets r's two corners.
+        /// </summary>
+        private static void Fit(BaseShape shape, RectReal r)
+        {
+            RectReal b = shape.Points.Bounds;
+            if (shape.Points.Count < 2 || b.IsEmpty())
+            {
+                shape.Points.Clear();
+                shape.Points.Add(r.Emin);
+                shape.Points.Add(r.Emax);
+                return;
+            }
+            shape.MatrixTransform(MatrixReal.Translate2D(r.Xmin - b.Xmin, r.Ymin - b.Ymin));
+            shape.MatrixTransform(MatrixReal.Scale2D(r.Width / b.Width, r.Height / b.Height, r.Emin));
+            shape.ApplyTransform(null);
+        }
+
+        public override void OnPaint(BaseMapControl map, Graphics g)
+        {
+            if (_Dragging)
+            {
+                using (Pen pen = new Pen(Globals.Preferences.RubberColor) { DashStyle = DashStyle.Dash })
+                {
+                    g.DrawRectangle(pen, map.Grapher.RealToRect(Globals.ReorderRect2D(new RectReal(_From, _To))));
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,242 @@
+// Stand-in for the Icm.MediaGis CAD engine: the map control that paints a document through its
+// Grapher, keeps a selection and hands the mouse to the current action.
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Icm.MediaGis.Core;
+
+namespace Icm.MediaGis.WinForms
+{
+    public enum PrintMode { None }
+
+    /// <summary>
+    /// Paints the shapes of a document.
+    /// </summary>
+    public class GraphicMaster
+    {
+        /// <summary>
+        /// Every live shape of the visible layers whose bounds meet visual, in layer and row
+        /// order; selected shapes are drawn with ShapeDrawMode.Selected, the others with Screen.
+        /// </summary>
+        public void PaintShapes(RectReal visual, DataSource ds, Graphics g, Grapher grapher, Selection sel, PrintMode mode, object extra)
+        {
+            foreach (Layer layer in ds.Layers)
+            {
+                if (!layer.IsOpened || !layer.Visible)
+                {
+                    continue;
+                }
+                int selected = sel != null ? sel.IndexOf(layer) : -1;
+                IShapeEnumerator shapes = layer.GetEnumerator();
+                while (shapes.MoveNext())
+                {
+                    if (shapes.IsDeleted)
+                    {
+                        continue;
+                    }
+                    BaseShape shape = shapes.LoadShape();
+                    if (Globals.IsRectVisible(shape.Bounds, visual))
+                    {
+                        Bitmap bitmap = null;
+                        bool isSelected = selected >= 0 && sel[selected].IsSelected(shapes.Oid);
+                        shape.Draw(grapher, ref bitmap, g, visual, null, isSelected ? ShapeDrawMode.Selected : ShapeDrawMode.Screen);
+                    }
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// A control showing a DataSource. With no current action, a left click selects the topmost
+    /// shape under the mouse (Shift adds it to the selection).
+    /// </summary>
+    public class BaseMapControl : UserControl
+    {
+        private DataSource _DataSource;
+        private readonly Grapher _Grapher = new Grapher(96, 96);
+        private readonly Selection _Selection = new Selection();
+        private readonly GraphicMaster _GraphicMaster = new GraphicMaster();
+        private readonly Commander _Commander = new Commander();
+        private Action _CurrentAction;
+
+        public BaseMapControl()
+        {
+            DoubleBuffered = true;
+            _Grapher.SetViewPort(ClientSize);
+        }
+
+        public DataSource DataSource
+        {
+            get { return _DataSource; }
+            set { _DataSource = value; _Selection.Clear(); Repaint(); }
+        }
+
+        public Grapher Grapher { get { return _Grapher; } }
+        public Selection Selection { get { return _Selection; } }
+        public GraphicMaster GraphicMaster { get { return _GraphicMaster; } }
+        public Commander Commander { get { return _Commander; } }
+        public Action CurrentAction { get { return _CurrentAction; } }
+
+        public void Repaint()
+        {
+            Invalidate();
+        }
+
+        /// <summary>
+        /// Finishes the current action and starts the given one (null: none).
+        /// </summary>
+        public void StartAction(Action action)
+        {
+            if (_CurrentAction != null)
+            {
+                _CurrentAction.Finish();
+            }
+            _CurrentAction = action;
+            if (action != null)
+            {
+                action.Map = this;
+                action.Start(this);
+            }
+            Repaint();
+        }
+
+        internal void EndAction(Action action)
+        {
+            if (_CurrentAction == action)
+            {
+                _CurrentAction = null;
+                Cursor = Cursors.Default;
+                Repaint();
+            }
+        }
+
+        protected override void OnResize(EventArgs e)
+        {
+            base.OnResize(e);
+            _Grapher.SetViewPort(ClientSize);
+            Repaint();
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            Cad cad = _DataSource as Cad;
+            e.Graphics.Clear(cad != null ? cad.MapControlColor : BackColor);
+            RectReal visual = _Grapher.CurrentParams.VisualWindow;
+            if (Globals.Preferences.GridInfo.ShowGrid)
+            {
+                DrawGrid(e.Graphics, visual, cad != null ? cad.GridSeparation : new PointReal(10, 10), cad != null ? cad.GridOffset : PointReal.Empty);
+            }
+            if (_DataSource != null)
+            {
+                _GraphicMaster.PaintShapes(visual, _DataSource, e.Graphics, _Grapher, _Selection, PrintMode.None, null);
+            }
+            if (_CurrentAction != null)
+            {
+                _CurrentAction.OnPaint(this, e.Graphics);
+            }
+        }
+
+        /// <summary>
+        /// Grid lines every separation from offset, when they are at least 4 pixels apart.
+        /// </summary>
+        private void DrawGrid(Graphics g, RectReal visual, PointReal separation, PointReal offset)
+        {
+            PointF o = _Grapher.RealToPointF(PointReal.Empty), s = _Grapher.RealToPointF(separation);
+            if (Math.Abs(s.X - o.X) < 4 || Math.Abs(s.Y - o.Y) < 4)
+            {
+                return;
+            }
+            using (Pen pen = new Pen(Color.LightGray))
+            {
+                for (double x = Math.Ceiling((visual.Xmin - offset.X) / separation.X) * separation.X + offset.X; x <= visual.Xmax; x += separation.X)
+                {
+                    g.DrawLine(pen, _Grapher.RealToPointF(new PointReal(x, visual.Ymin)), _Grapher.RealToPointF(new PointReal(x, visual.Ymax)));
+                }
+                for (double y = Math.Ceiling((visual.Ymin - offset.Y) / separation.Y) * separation.Y + offset.Y; y <= visual.Ymax; y += separation.Y)
+                {
+                    g.DrawLine(pen, _Grapher.RealToPointF(new PointReal(visual.Xmin, y)), _Grapher.RealToPointF(new PointReal(visual.Xmax, y)));
+                }
+            }
+        }
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            PointReal world = _Grapher.PointToReal(e.Location);
+            _Commander.AccuDraw.AccuOrigin = world;
+            if (_CurrentAction != null)
+            {
+                _CurrentAction.OnMouseDown(this, e, world);
+            }
+            else if (e.Button == MouseButtons.Left)
+            {
+                SelectAt(world, (ModifierKeys & Keys.Shift) != 0);
+            }
+        }
+
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+            PointReal world = _Grapher.PointToReal(e.Location);
+            _Commander.AccuDraw.CurrentPoint = world;
+            if (_CurrentAction != null)
+            {
+                _CurrentAction.OnMouseMove(this, e, world);
+            }
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            if (_CurrentAction != null)
+            {
+                _CurrentAction.OnMouseUp(this, e, _Grapher.PointToReal(e.Location));
+            }
+        }
+
+        /// <summary>
+        /// Selects the last drawn live shape of a visible layer that holds the point (closed
+        /// shapes) or passes within 3 pixels of it (open ones).
+        /// </summary>
+        private void SelectAt(PointReal p, bool add)
+        {
+            if (!add)
+            {
+                _Selection.Clear();
+            }
+            if (_DataSource == null)
+            {
+                return;
+            }
+            Layer hitLayer = null;
+            int hitOid = 0;
+            double tolerance = Globals.Dist2D(_Grapher.PointToReal(Point.Empty), _Grapher.PointToReal(new Point(3, 0)));
+            foreach (Layer layer in _DataSource.Layers)
+            {
+                if (!layer.Visible)
+                {
+                    continue;
+                }
+                IShapeEnumerator shapes = layer.GetEnumerator();
+                while (shapes.MoveNext())
+                {
+                    double d = 0;
+                    BaseShape s = shapes.IsDeleted ? null : shapes.LoadShape();
+                    if (s != null && (s.IsClosed()
+                        ? s.DrawPoints.PointInPolygon2D(p, out d, tolerance, s.TransformMatrix) >= -2
+                        : s.DrawPoints.PointOnPolyLine2D(p, ref d, tolerance, s.TransformMatrix) >= -1))
+                    {
+                        hitLayer = layer;
+                        hitOid = shapes.Oid;
+                    }
+                }
+            }
+            if (hitLayer != null)
+            {
+                _Selection.Add(hitLayer, hitOid);
+            }
+            Repaint();
+        }
+    }
+}
