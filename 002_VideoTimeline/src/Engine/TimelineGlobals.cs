@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using Icm.MediaGis.Core;
+
+namespace VideoTimeline.Engine
+{
+    /// <summary>
+    /// Process-wide settings and caches of the timeline, shared by its controls, items and shapes.
+    /// </summary>
+    public static class TimelineGlobals
+    {
+        private static TimelinePreferences _Preferences = new TimelinePreferences();
+
+        public static TimelinePreferences Preferences
+        {
+            get { return _Preferences; }
+        }
+
+        /// <summary>
+        /// True while frames are rendered one after the other in time order, so state such as
+        /// particles can be carried from one frame to the next.
+        /// </summary>
+        public static bool PlayingSequentially { get; set; }
+    }
+
+    /// <summary>
+    /// Drawing and media settings of the timeline, with working defaults.
+    /// </summary>
+    public class TimelinePreferences
+    {
+        private PenStyle _AnimatorBackgroundPenStyle = new PenStyle();
+        private BrushStyle _AnimatorBackgroundBrushStyle = new BrushStyle();
+        private string _MediaPath;
+
+        public TimelinePreferences()
+        {
+            _AnimatorBackgroundPenStyle.Color = Color.SteelBlue;
+            _AnimatorBackgroundBrushStyle.Color = Color.LightSteelBlue;
+            MediaPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "Animator");
+        }
+
+        public PenStyle AnimatorBackgroundPenStyle { get { return _AnimatorBackgroundPenStyle; } }
+        public BrushStyle AnimatorBackgroundBrushStyle { get { return _AnimatorBackgroundBrushStyle; } }
+
+        /// <summary>
+        /// Folder of the media files (images, videos) the shapes name; the engine resolves image
+        /// names against the same folder.
+        /// </summary>
+        public string MediaPath
+        {
+            get { return _MediaPath; }
+            set
+            {
+                _MediaPath = value;
+                Globals.Preferences.ImagesPath = value;
+            }
+        }
+
+        public bool CentroidAsCG { get; set; } = true;
+        public Color ControlPointsPenColor { get; set; } = Color.Black;
+        public Color ControlPointsDisabledColor { get; set; } = Color.Gray;
+        public Color ControlPointsDisabledFillColor { get; set; } = Color.LightGray;
+        public Color ControlPointNodeStartFillColor { get; set; } = Color.LimeGreen;
+        public Color ControlPointNodeEndFillColor { get; set; } = Color.Red;
+        public bool ControlPointsShowNumber { get; set; }
+        /// <summary>Width of a control point square, in pixels.</summary>
+        public int ControlPointsWidth { get; set; } = 7;
+        /// <summary>Width of the rubber pen, in inches.</summary>
+        public double RubberPenWeight { get; set; } = 0.01;
+        /// <summary>Distance within which a point touches another, in world units.</summary>
+        public double TouchLimit { get; set; } = 3.0;
+        /// <summary>Index of the point last hit.</summary>
+        public int GNumPoint { get; set; }
+
+        /// <summary>
+        /// The same store as the engine's rubber colour, so both controls draw rubbers alike.
+        /// </summary>
+        public Color RubberColor
+        {
+            get { return Globals.Preferences.RubberColor; }
+            set { Globals.Preferences.RubberColor = value; }
+        }
+
+        public Color RubberFillColor { get; set; } = Color.FromArgb(64, Color.Red);
+    }
+}
