@@ -1,0 +1,23 @@
+using System.Globalization;
+
+namespace Animator.MediaDrawEditor
+{
+    /// <summary>
+    /// The hidden string table: the forms keep their names, captions and format strings under
+    /// numeric ids, not as plain text. This stand-in decodes nothing; it returns the id's decimal
+    /// digits.
+    /// </summary>
+    public static class StringLookup
+    {
+        public static string GetString(int id)
+        {
+            return id.ToString(CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>The same as GetString.</summary>
+        public static string Get(int id)
+        {
+            return GetString(id);
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using System.Globalization;
+using System.Resources;
+
+namespace Animator.MediaDrawEditor
+{
+    /// <summary>
+    /// A strongly-typed resource class for the editor's messages and names (Strings.resx).
+    /// Image, DefaultGroupLayer and Selected_Object__0_when_Layer__1 are stored as data (a column
+    /// name, a layer name and a shape reference), so they are read in the invariant culture.
+    /// </summary>
+    internal static class Strings
+    {
+        private static ResourceManager resourceMan;
+
+        internal static ResourceManager ResourceManager
+        {
+            get
+            {
+                if (resourceMan == null)
+                    resourceMan = new ResourceManager("Animator.MediaDrawEditor.Strings", typeof(Strings).Assembly);
+                return resourceMan;
+            }
+        }
+
+        internal static string _0__yyyy_MM_dd_HH_mm_ss { get { return ResourceManager.GetString("_0__yyyy_MM_dd_HH_mm_ss"); } }
+        internal static string Add_Ellipse_Guide { get { return ResourceManager.GetString("Add_Ellipse_Guide"); } }
+        internal static string Animator { get { return ResourceManager.GetString("Animator"); } }
+        internal static string Copy_from_1 { get { return ResourceManager.GetString("Copy_from_1"); } }
+        internal static string DefaultGroupLayer { get { return ResourceManager.GetString("DefaultGroupLayer", CultureInfo.InvariantCulture); } }
+        internal static string Image { get { return ResourceManager.GetString("Image", CultureInfo.InvariantCulture); } }
+        internal static string Moving_from_Layer__0 { get { return ResourceManager.GetString("Moving_from_Layer__0"); } }
+        internal static string Name__0__already_exists { get { return ResourceManager.GetString("Name__0__already_exists"); } }
+        internal static string Nothing_Missing { get { return ResourceManager.GetString("Nothing_Missing"); } }
+        internal static string Only_Text_objects_allowed { get { return ResourceManager.GetString("Only_Text_objects_allowed"); } }
+        internal static string Select_Only_One_Object_to_Contour { get { return ResourceManager.GetString("Select_Only_One_Object_to_Contour"); } }
+        internal static string Selected_Object__0_when_Layer__1 { get { return ResourceManager.GetString("Selected_Object__0_when_Layer__1", CultureInfo.InvariantCulture); } }
+        internal static string To_many_objects_Only_two_objects_are_allowed_as_polygons { get { return ResourceManager.GetString("To_many_objects_Only_two_objects_are_allowed_as_polygons"); } }
+        internal static string Write_to_one_Layer_First { get { return ResourceManager.GetString("Write_to_one_Layer_First"); } }
+    }
+}
