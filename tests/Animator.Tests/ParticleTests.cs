@@ -32,11 +32,11 @@ namespace Animator.Tests
         }
 
         [Fact]
-        public void RunAheadSimulatesThatManySecondsFromTheStart()
+        public void RunAheadAdvancesTheSimulationByThatManySeconds()
         {
             Emitter emitter = LineEmitter();
-            emitter.RunAhead(5, 30);
-            emitter.RunAhead(2, 30);
+            emitter.RunAhead(0.5f, 30);
+            emitter.RunAhead(1.5f, 30);
             Assert.InRange(emitter.Particles.Count, 119, 120);
             Assert.All(emitter.Particles, p => Assert.InRange(p.X, 0, 100));
             Assert.All(emitter.Particles, p => Assert.InRange(p.Y, 50, 130.01));

@@ -65,13 +65,11 @@ namespace VideoTimeline.FlintSharp.Emitters
         }
 
         /// <summary>
-        /// RunAhead, starts again (as Start) and runs the given seconds in updates of 1/frameRate
-        /// second, drawing nothing. The particles it leaves depend only on seconds, which is what
-        /// lets a caller jump to any time.
+        /// RunAhead, advances the simulation as if the given seconds had passed, in updates of
+        /// 1/frameRate second, drawing nothing.
         /// </summary>
         public void RunAhead(float seconds, float frameRate)
         {
-            Start();
             float step = 1 / frameRate;
             int steps = (int)(seconds * frameRate);
             for (int i = 0; i < steps; i++)
@@ -85,7 +83,7 @@ namespace VideoTimeline.FlintSharp.Emitters
         /// OnUpdateFrame, advances the particles by elapsedTime seconds: the counter's new
         /// particles get the initializers, then every action updates every particle, then the
         /// dead ones are removed. Time does not run back: zero or negative elapsedTime changes
-        /// nothing (RunAhead rebuilds an earlier time).
+        /// nothing.
         /// </summary>
         public void OnUpdateFrame(float elapsedTime)
         {
