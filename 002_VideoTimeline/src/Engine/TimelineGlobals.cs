@@ -23,6 +23,17 @@ namespace VideoTimeline.Engine
         /// particles can be carried from one frame to the next.
         /// </summary>
         public static bool PlayingSequentially { get; set; }
+
+        private static Dictionary<string, FrameGrabber> _CachedFrameGrabbers = new Dictionary<string, FrameGrabber>();
+
+        /// <summary>
+        /// The frame grabbers of the video files, by path, kept while playing sequentially so a
+        /// video is not opened again for every frame.
+        /// </summary>
+        public static Dictionary<string, FrameGrabber> CachedFrameGrabbers
+        {
+            get { return _CachedFrameGrabbers; }
+        }
     }
 
     /// <summary>

@@ -3,7 +3,6 @@ using System.IO;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
-using VideoTimeline.Media.Interfaces;
 using Icm.MediaGis.Core;
 
 namespace VideoTimeline.MediaDraw.Shapes
@@ -16,7 +15,7 @@ namespace VideoTimeline.MediaDraw.Shapes
         #region instance members
 
         // text outline effect
-        private OutlineEffect _TextEffect = null;
+        private OutlineEffect _TextEffect = OutlineEffect.None;
 
         // text drop shadow
         private TextDropShadow _DropShadow = new TextDropShadow();
@@ -61,7 +60,7 @@ namespace VideoTimeline.MediaDraw.Shapes
         private void Init()
         {
             // The guide is outline only: no fill, and a 2-pixel dashed WhiteSmoke stroke.
-            BrushStyle.Style = FillStyle.No;
+            BrushStyle.Style = FillStyle.None;
             PenStyle.Style = LineStyle.Dash;
             PenStyle.DashStyle = DashStyle.Dash;
             PenStyle.Thickness = 2f;
@@ -251,7 +250,7 @@ namespace VideoTimeline.MediaDraw.Shapes
         {
             get
             {
-                return FillStyle.No;
+                return FillStyle.None;
             }
             set
             {
@@ -329,7 +328,7 @@ namespace VideoTimeline.MediaDraw.Shapes
         {
             get
             {
-                return GradientStyle.No;
+                return GradientStyle.None;
             }
             set
             {
@@ -344,7 +343,7 @@ namespace VideoTimeline.MediaDraw.Shapes
         {
             get
             {
-                return QuickGradientLinearDirection.No;
+                return QuickGradientLinearDirection.None;
             }
             set
             {
@@ -359,7 +358,7 @@ namespace VideoTimeline.MediaDraw.Shapes
         {
             get
             {
-                return QuickGradientRadialPosition.No;
+                return QuickGradientRadialPosition.None;
             }
             set
             {

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.IO;
-using Lorbefen.MediaGis.Core;
+using Icm.MediaGis.Core;
 using VideoTimeline.Engine;
 using VideoTimeline.ImageFilter;
 using MediaDraw.TextDesigner;
@@ -303,7 +303,7 @@ namespace VideoTimeline.MediaDraw.Shapes
                 points[i] = grapher.RealToPoint(v[i]);
             }
 
-            if (doDraw && OutlineEffect != OutlineEffect.NoOutline)
+            if (doDraw && OutlineEffect != OutlineEffect.None)
             {
                 brush = null;
                 if (BrushStyle.CustomBrush == null)
@@ -373,7 +373,11 @@ namespace VideoTimeline.MediaDraw.Shapes
 
             if (img != null)
             {
-                var filterBitmap = img as Bitmap;
+                // Some filters dispose their input, so the filter runs on a copy; the result is
+                // owned here and disposed at the end.
+                var filterBitmap = new Bitmap(img);
+                if (bImageRes) img.Dispose();
+                bImageRes = true;
                 img = _ImageFilterParams.ApplyFilter(ref filterBitmap);
             }
 
@@ -388,10 +392,8 @@ namespace VideoTimeline.MediaDraw.Shapes
 
                 using (Bitmap bmp = new System.Drawing.Bitmap(bounds.Width, bounds.Height))
                 {
-                    using (var g = Graphics.FromImage(bmp))
-                    {
-                        g.Clear(Color.Transparent);
-                    }
+                    // A new bitmap starts transparent. It is not cleared through a Graphics: under
+                    // Mono's libgdiplus the pixels written below would then not be drawn.
 
                     using (var bmp1 = new System.Drawing.Bitmap(bounds.Width, bounds.Height))
                     {
@@ -406,7 +408,7 @@ namespace VideoTimeline.MediaDraw.Shapes
                         var bmpData = bmp1.LockBits(new Rectangle(0, 0, w1, h1), ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
                         var stride = bmpData.Stride;
                         var scan0 = bmpData.Scan0;
-                        var bmData = bmp.LockBits(new Rectangle(0, 0, w, h), ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                        var bmData = bmp.LockBits(new Rectangle(0, 0, w, h), ImageLockMode.ReadWrite, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
                         var stride2 = bmData.Stride;
                         var scan02 = bmData.Scan0;
 

@@ -1,6 +1,6 @@
 namespace VideoTimeline.MediaDraw.Shapes
 {
-    using Lorbefen.MediaGis.Core;
+    using Icm.MediaGis.Core;
     using System.Drawing;
     using System.Drawing.Drawing2D;
     using global::MediaDraw.TextDesigner;
@@ -186,18 +186,18 @@ namespace VideoTimeline.MediaDraw.Shapes
         protected void DrawText(Grapher /*!*/grapher,
           Graphics /*!*/graphics, RectReal clipArea, ShapeDrawMode drawMode)
         {
-            if (string.IsNullOrEmpty(((Lorbefen.MediaGis.Core.TextShape)this.TextShape).Text))
+            if (string.IsNullOrEmpty(((Icm.MediaGis.Core.TextShape)this.TextShape).Text))
                 return;
 
             Vector points = GetDrawPoints();
 
-            ((Lorbefen.MediaGis.Core.TextShape)TextShape).Width = Globals.Dist2D(points[0], points[1]);
+            ((Icm.MediaGis.Core.TextShape)TextShape).Width = Globals.Dist2D(points[0], points[1]);
             TextShape.Height = Globals.Dist2D(points[1], points[2]);
             ((BaseShape)TextShape).Points[0] = points[3];
             TextShape.RotateAngle = RotateAngle;
 
             // AdjustSize runs after the box is set, so it works from the current dimensions.
-            TextShape.AdjustSize(grapher, ((Lorbefen.MediaGis.Core.TextShape)TextShape).Text);
+            TextShape.AdjustSize(grapher, ((Icm.MediaGis.Core.TextShape)TextShape).Text);
 
             Bitmap bmp = null;
             ((BaseShape)TextShape).Draw(grapher, ref bmp, graphics, clipArea, (Region)null, drawMode);

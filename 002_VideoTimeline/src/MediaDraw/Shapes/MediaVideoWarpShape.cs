@@ -384,6 +384,10 @@ namespace VideoTimeline.MediaDraw.Shapes
                 }
             }
 
+            // A shape with no video yet draws no frame.
+            if (string.IsNullOrEmpty(this._VideoFileName))
+                return;
+
             SmoothingMode backupSmoothingMode = graphics.SmoothingMode;
             graphics.SmoothingMode = this.SmoothingMode;
 
@@ -434,9 +438,9 @@ namespace VideoTimeline.MediaDraw.Shapes
                             _ChromaKey.Render(image as Bitmap);
                         }
 
-                        Bitmap filterBitmap = image as Bitmap;
-                        // The filter may return a different bitmap. The threshold filter disposes
-                        // the one passed in.
+                        // The filter runs on a copy, since some filters (threshold, motion blur, wet
+                        // floor) dispose the bitmap passed in; the result is disposed after drawing.
+                        Bitmap filterBitmap = new Bitmap(image);
                         image = this._ImageFilterParams.ApplyFilter(ref filterBitmap);
 
                         if (points.Count == 5)
@@ -449,12 +453,10 @@ namespace VideoTimeline.MediaDraw.Shapes
 
                             try
                             {
-                                using (var tg = Graphics.FromImage(tb))
-                                {
-                                    // Pixels that no source point maps to stay transparent, so
-                                    // only the quad shows.
-                                    tg.Clear(Color.Transparent);
-                                }
+                                // Pixels that no source point maps to stay transparent (a new
+                                // bitmap is), so only the quad shows. It is not cleared through a
+                                // Graphics: under Mono's libgdiplus the pixels written below would
+                                // then not be drawn.
 
                                 Bitmap wb = new Bitmap(targetRect.Width, targetRect.Height);
 
@@ -575,6 +577,7 @@ namespace VideoTimeline.MediaDraw.Shapes
                                 }
                             }
                         }
+                        image.Dispose();
                     }
                     finally
                     {

@@ -1,0 +1,118 @@
+using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.IO;
+using Icm.MediaGis.Core;
+
+namespace VideoTimeline.MediaDraw.Shapes
+{
+    /// <summary>
+    /// Base of the image shapes: a picture stretched over a turnable rectangle at its opacity,
+    /// over the rectangle's pen, brush (none at first), outline effect and drop shadow.
+    /// </summary>
+    public abstract class MediaPictureShape : ImageShape, IMediaShape
+    {
+        private readonly MediaEffects _Media;
+        private string _FieldName = string.Empty;
+        private float _Opacity = 1.0f;
+
+        protected MediaPictureShape(PointReal p1, PointReal p2)
+            : base(p1, p2)
+        {
+            _Media = new MediaEffects(this);
+            BrushStyle.Style = FillStyle.None;
+            PenStyle.Color = Color.Transparent;
+        }
+
+        /// <summary>
+        /// The data field whose value names the picture (empty: none).
+        /// </summary>
+        public string FieldName { get { return _FieldName; } set { _FieldName = value; } }
+
+        /// <summary>
+        /// 0 (clear) to 1 (opaque); a value outside draws opaque.
+        /// </summary>
+        public float Opacity { get { return _Opacity; } set { _Opacity = value; } }
+
+        /// <summary>
+        /// The picture to draw (null: none); owned tells the caller to dispose it.
+        /// </summary>
+        protected abstract Image GetPicture(out bool owned);
+
+        /// <summary>
+        /// The length of the reflection under the picture, in world units (0: none).
+        /// </summary>
+        protected virtual double ReflectionLength { get { return 0; } }
+
+        public override void Draw(Grapher grapher, ref Bitmap bitmap, Graphics graphics, RectReal clipArea, Region region, ShapeDrawMode drawMode)
+        {
+            using (GraphicsPath path = MediaEffects.ScreenPath(grapher, DrawPoints, TransformMatrix, true))
+            {
+                _Media.DrawPath(grapher, graphics, region, path, true, drawMode);
+            }
+            bool owned = false;
+            Image image = drawMode == ShapeDrawMode.Rubber || drawMode == ShapeDrawMode.Draging ? null : GetPicture(out owned);
+            if (image != null)
+            {
+                MediaEffects.DrawImage(grapher, graphics, region, image, CalcPolyPoints(TransformMatrix), _Opacity, ReflectionLength);
+                if (owned)
+                {
+                    image.Dispose();
+                }
+            }
+            DrawSelection(grapher, graphics, drawMode);
+        }
+
+        public override void LoadFromStream(BinaryReader reader)
+        {
+            base.LoadFromStream(reader);
+            _Media.LoadFromStream(reader);
+            _FieldName = reader.ReadString();
+            _Opacity = reader.ReadSingle();
+        }
+
+        public override void SaveToStream(BinaryWriter writer)
+        {
+            base.SaveToStream(writer);
+            _Media.SaveToStream(writer);
+            writer.Write(_FieldName ?? string.Empty);
+            writer.Write(_Opacity);
+        }
+
+        #region IMediaShape Members
+
+        public OutlineEffect OutlineEffect { get { return _Media.OutlineEffect; } set { _Media.OutlineEffect = value; } }
+        public bool Visible { get { return _Media.Visible; } set { _Media.Visible = value; } }
+        public SmoothingMode SmoothingMode { get { return _Media.SmoothingMode; } set { _Media.SmoothingMode = value; } }
+        public float FillOpacity { get { return _Media.FillOpacity; } set { _Media.FillOpacity = value; } }
+        public float FillOpacity2 { get { return _Media.FillOpacity2; } set { _Media.FillOpacity2 = value; } }
+        public Color FillColor { get { return _Media.FillColor; } set { _Media.FillColor = value; } }
+        public Color FillColor2 { get { return _Media.FillColor2; } set { _Media.FillColor2 = value; } }
+        public FillStyle FillStyle { get { return _Media.FillStyle; } set { _Media.FillStyle = value; } }
+        public GradientStyle FillGradientStyle { get { return _Media.FillGradientStyle; } set { _Media.FillGradientStyle = value; } }
+        public QuickGradientLinearDirection FillLinearGradientDirection { get { return _Media.FillLinearGradientDirection; } set { _Media.FillLinearGradientDirection = value; } }
+        public QuickGradientRadialPosition FillRadialGradientOrigin { get { return _Media.FillRadialGradientOrigin; } set { _Media.FillRadialGradientOrigin = value; } }
+        public Color StrokeColor { get { return _Media.StrokeColor; } set { _Media.StrokeColor = value; } }
+        public float StrokeThickness { get { return _Media.StrokeThickness; } set { _Media.StrokeThickness = value; } }
+        public LineStyle StrokeStyle { get { return _Media.StrokeStyle; } set { _Media.StrokeStyle = value; } }
+        public float StrokeOpacity { get { return _Media.StrokeOpacity; } set { _Media.StrokeOpacity = value; } }
+        public TextDropShadow DropShadow { get { return _Media.DropShadow; } }
+        public TextGlow Glow { get { return _Media.Glow; } }
+
+        /// <summary>
+        /// An alias of RotationAngle.
+        /// </summary>
+        public double RotateAngle { get { return RotationAngle; } set { RotationAngle = value; } }
+
+        public double RotatedWidth { get { return Globals.Dist2D(CalcPolyPoints(null)[0], CalcPolyPoints(null)[1]); } }
+        public double RotatedHeight { get { return Globals.Dist2D(CalcPolyPoints(null)[1], CalcPolyPoints(null)[2]); } }
+
+        public void SetOpacity(float opacity)
+        {
+            _Opacity = opacity;
+            _Media.SetOpacity(opacity);
+        }
+
+        #endregion
+    }
+}
