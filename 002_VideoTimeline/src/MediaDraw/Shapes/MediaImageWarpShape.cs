@@ -303,7 +303,7 @@ namespace VideoTimeline.MediaDraw.Shapes
                 points[i] = grapher.RealToPoint(v[i]);
             }
 
-            if (doDraw && OutlineEffect != OutlineEffect.None)
+            if (doDraw && OutlineEffect != OutlineEffect.NoOutline)
             {
                 brush = null;
                 if (BrushStyle.CustomBrush == null)
@@ -408,7 +408,7 @@ namespace VideoTimeline.MediaDraw.Shapes
                         var bmpData = bmp1.LockBits(new Rectangle(0, 0, w1, h1), ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
                         var stride = bmpData.Stride;
                         var scan0 = bmpData.Scan0;
-                        var bmData = bmp.LockBits(new Rectangle(0, 0, w, h), ImageLockMode.ReadWrite, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                        var bmData = bmp.LockBits(new Rectangle(0, 0, w, h), ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
                         var stride2 = bmData.Stride;
                         var scan02 = bmData.Scan0;
 
