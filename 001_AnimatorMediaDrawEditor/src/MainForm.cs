@@ -1,22 +1,55 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
+using Icm.MediaGis.Core;
+using VideoTimeline;
+using VideoTimeline.TracksCore;
 
 namespace Animator.MediaDrawEditor
 {
     /// <summary>
-    /// The editor's main window; its caption shows the application and the open document.
+    /// The editor's main window; its caption shows the application and the open document. The
+    /// timeline (a TrackControl under its TimelineRuler) fills the bottom, and the File menu
+    /// creates, opens and saves the timeline document.
     /// </summary>
     public class MainForm : Form
     {
+        private const string TimelineFilter = "Timeline (*.vtl)|*.vtl";
+
         private string _ApplicationCaption = "Animator";
         private string _ApplicationDocumentCaption = string.Empty;
+        private TimelineRuler _TimelineRuler = new TimelineRuler();
+        private TrackControl _TrackControl = new TrackControl();
 
         public MainForm()
         {
             Size = new Size(1280, 800);
             StartPosition = FormStartPosition.CenterScreen;
-            UpdateCaption();
+
+            MenuStrip menu = new MenuStrip();
+            ToolStripMenuItem file = new ToolStripMenuItem("&File");
+            file.DropDownItems.Add("&New", null, (s, e) => NewDocument());
+            file.DropDownItems.Add("&Open...", null, (s, e) => OpenDocument());
+            file.DropDownItems.Add("&Save", null, (s, e) => SaveDocument(false));
+            file.DropDownItems.Add("Save &As...", null, (s, e) => SaveDocument(true));
+            menu.Items.Add(file);
+
+            // The fill control is added first, so the ruler docks above it.
+            Panel timeline = new Panel { Dock = DockStyle.Bottom, Height = 240 };
+            _TrackControl.Dock = DockStyle.Fill;
+            _TimelineRuler.Dock = DockStyle.Top;
+            timeline.Controls.Add(_TrackControl);
+            timeline.Controls.Add(_TimelineRuler);
+            _TimelineRuler.TrackControl = _TrackControl;
+            _TrackControl.MouseDown += TrackControl_MouseDown;
+            // The view starts at time 0 and shows one minute.
+            _TrackControl.Grapher.SetViewTo(new RectReal(0, -1, 60000, 0));
+
+            Controls.Add(timeline);
+            Controls.Add(menu);
+            MainMenuStrip = menu;
+            NewDocument();
         }
 
         public string ApplicationCaption
@@ -31,11 +64,84 @@ namespace Animator.MediaDrawEditor
             set { _ApplicationDocumentCaption = value; UpdateCaption(); }
         }
 
+        public TimelineRuler TimelineRuler
+        {
+            get { return _TimelineRuler; }
+        }
+
+        private TracksSource TracksSource
+        {
+            get { return _TrackControl.TracksSource; }
+        }
+
         private void UpdateCaption()
         {
             Text = string.IsNullOrEmpty(_ApplicationDocumentCaption)
                 ? _ApplicationCaption
                 : _ApplicationCaption + " - " + _ApplicationDocumentCaption;
+        }
+
+        public void NewDocument()
+        {
+            TracksSource.New("Track 1");
+            ApplicationDocumentCaption = string.Empty;
+        }
+
+        public void OpenDocument(string fileName)
+        {
+            TracksSource.Open(fileName);
+            ApplicationDocumentCaption = Path.GetFileName(fileName);
+        }
+
+        public void SaveDocument(string fileName)
+        {
+            TracksSource.Save(fileName);
+            ApplicationDocumentCaption = Path.GetFileName(fileName);
+        }
+
+        private void OpenDocument()
+        {
+            using (OpenFileDialog dialog = new OpenFileDialog { Filter = TimelineFilter })
+            {
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    OpenDocument(dialog.FileName);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A document without a file name is always saved as a new file.
+        /// </summary>
+        private void SaveDocument(bool saveAs)
+        {
+            if (!saveAs && !string.IsNullOrEmpty(TracksSource.FileName))
+            {
+                SaveDocument(TracksSource.FileName);
+                return;
+            }
+            using (SaveFileDialog dialog = new SaveFileDialog { Filter = TimelineFilter })
+            {
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    SaveDocument(dialog.FileName);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A click selects the item under the mouse alone, or nothing.
+        /// </summary>
+        private void TrackControl_MouseDown(object sender, MouseEventArgs e)
+        {
+            PointReal p = _TrackControl.Grapher.PointToReal(e.Location);
+            Track track;
+            int oid;
+            _TrackControl.Selection.Clear();
+            if (_TrackControl.FindTrackItem(p.X, p.Y, out track, out oid))
+            {
+                _TrackControl.Selection.Add(track, oid);
+            }
         }
     }
 }

@@ -6,7 +6,7 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Linq;
 using System.Windows.Forms;
-using Lorbefen.MediaGis.Core;
+using Icm.MediaGis.Core;
 using VideoTimeline.Engine;
 using VideoTimeline.Overlays;
 using VideoTimeline.ThreadSafeCollections;
@@ -166,9 +166,14 @@ namespace VideoTimeline
         return _BackBuffer;
       }
       // The old bitmap is disposed before it is replaced, and the forced collections release its
-      // native memory right away. _gxOff is not rebuilt here.
+      // native memory right away. _gxOff is dropped with it and rebuilt by SyncBackBuffer.
       set
       {
+        if (_gxOff != null)
+        {
+          _gxOff.Dispose();
+          _gxOff = null;
+        }
         if (_BackBuffer != null)
         {
           _BackBuffer.Dispose();
@@ -588,9 +593,8 @@ namespace VideoTimeline
         PointF pt = Grapher.RealToPointF(new PointReal(_PlayingTimeline.TotalMilliseconds, 0));
         if (pt.X >= 0)
         {
-          // The line is drawn only when the playhead has moved since the last frame. The
-          // PlayingTimeline setter resets the cached position, so a new time always draws.
-          if (pt.X <= ClientSize.Width && pt != _PlayingTimelineLastPos)
+          // The line is drawn on every paint, or a repaint at the same time would erase it.
+          if (pt.X <= ClientSize.Width)
           {
             using (Pen penLive = new Pen(_TimelineRuler.CurrentFrameColor, 2))
             {
@@ -726,8 +730,7 @@ namespace VideoTimeline
       {
         return _PlayingTimeline;
       }
-      // Clearing the last position forces the next paint to draw the playhead even if it maps to
-      // the same pixel.
+      // The last drawn position is reset with each new time.
       set
       {
         _PlayingTimeline = value;
@@ -1061,7 +1064,7 @@ namespace VideoTimeline
 			Color textColor = Color.FromArgb(247, 226, 154);
 			using (Brush brush = new SolidBrush(textColor))
 			{
-				using (Font font = new Font("Tahoma", 8, FontStyle.Regular))
+				using (Font font = new Font("Tahoma", 8, System.Drawing.FontStyle.Regular))
 				{
 					int y = 0;
 					bool left2Right = false;
@@ -1232,7 +1235,7 @@ namespace VideoTimeline
 
     public bool FindTrackItem(double x, double y, out Track foundTrack, out int foundOid, List<TrackOidPair> list)
     {
-      return Utils.FindTrackItem(this, x, y, out foundTrack, out foundOid, out _);
+      return Utils.FindTrackItem(this, x, y, GuideSnapAperture.X, null, out foundTrack, out foundOid, out _, list);
     }
 
     public bool FindTrackItem(double x, double y, out Track foundTrack, out int foundOid, out int foundNumPointIndex)

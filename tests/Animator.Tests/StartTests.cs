@@ -13,6 +13,8 @@ namespace Animator.Tests
                 form.Show();
                 Assert.True(form.Visible);
                 Assert.Equal("Animator", form.Text);
+                Assert.Same(form.TimelineRuler, form.TimelineRuler.TrackControl.TimelineRuler);
+                Assert.Single(form.TimelineRuler.TrackControl.TracksSource.Tracks);
                 form.ApplicationDocumentCaption = "clip.vtl";
                 Assert.Equal("Animator - clip.vtl", form.Text);
             }

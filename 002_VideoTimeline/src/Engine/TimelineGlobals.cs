@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using Icm.MediaGis.Core;
+using VideoTimeline.TrackItems;
 
 namespace VideoTimeline.Engine
 {
@@ -23,6 +24,22 @@ namespace VideoTimeline.Engine
         /// particles can be carried from one frame to the next.
         /// </summary>
         public static bool PlayingSequentially { get; set; }
+
+        /// <summary>
+        /// A new item of the kind a stored TrackItemID names, to be filled by LoadFromStream; null
+        /// for an unknown kind. numPoints sizes items whose point count varies; every kind here
+        /// is a clip of two points.
+        /// </summary>
+        public static TrackItem CreateTrackItem(int trackItemID, int numPoints)
+        {
+            switch (trackItemID)
+            {
+                case 1: return new BaseTrackItem(TimeSpan.Zero, TimeSpan.Zero, 0);
+                case 2: return new GroupTrackItem(TimeSpan.Zero, TimeSpan.Zero, 0);
+                case 3: return new VideoAudioTrackItem(TimeSpan.Zero, TimeSpan.Zero, 0);
+            }
+            return null;
+        }
     }
 
     /// <summary>

@@ -144,14 +144,14 @@ namespace VideoTimeline.ThreadSafeCollections
         }
 
         /// <summary>
-        /// The lock is released as soon as the enumerator is returned, so enumeration itself runs
-        /// without the lock and a concurrent write makes the enumerator throw.
+        /// The lock is released as soon as the enumerator is returned, so enumeration runs over a
+        /// copy taken under the lock, and a concurrent write does not disturb it.
         /// </summary>
         public IEnumerator<T> GetEnumerator()
         {
             using (new ReadLock(_ListLock))
             {
-                return _List.GetEnumerator();
+                return new List<T>(_List).GetEnumerator();
             }
         }
 

@@ -1,0 +1,10 @@
+namespace VideoTimeline.Engine
+{
+    /// <summary>
+    /// File name extensions the program writes.
+    /// </summary>
+    public static class FileExtentions
+    {
+        public const string JPG = ".jpg";
+    }
+}

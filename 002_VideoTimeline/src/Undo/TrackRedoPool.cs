@@ -1,0 +1,15 @@
+namespace VideoTimeline.Undo
+{
+    /// <summary>
+    /// The redo history of a track control: the edits taken back from its TrackUndoPool.
+    /// </summary>
+    public class TrackRedoPool
+    {
+        private readonly TrackControl _Owner;
+
+        public TrackRedoPool(TrackControl owner)
+        {
+            _Owner = owner;
+        }
+    }
+}
