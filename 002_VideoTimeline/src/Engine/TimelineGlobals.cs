@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using Icm.MediaGis.Core;
+using VideoTimeline.TrackItems;
 
 namespace VideoTimeline.Engine
 {
@@ -33,6 +34,22 @@ namespace VideoTimeline.Engine
         public static Dictionary<string, FrameGrabber> CachedFrameGrabbers
         {
             get { return _CachedFrameGrabbers; }
+        }
+
+        /// <summary>
+        /// A new item of the kind a stored TrackItemID names, to be filled by LoadFromStream; null
+        /// for an unknown kind. numPoints sizes items whose point count varies; every kind here
+        /// is a clip of two points.
+        /// </summary>
+        public static TrackItem CreateTrackItem(int trackItemID, int numPoints)
+        {
+            switch (trackItemID)
+            {
+                case 1: return new BaseTrackItem(TimeSpan.Zero, TimeSpan.Zero, 0);
+                case 2: return new GroupTrackItem(TimeSpan.Zero, TimeSpan.Zero, 0);
+                case 3: return new VideoAudioTrackItem(TimeSpan.Zero, TimeSpan.Zero, 0);
+            }
+            return null;
         }
     }
 
