@@ -17,10 +17,12 @@ namespace Animator.MediaDrawEditor
         }
 
         /// <summary>
-        /// Builds the main window as the start shows it.
+        /// Builds the main window as the start shows it, once the media shapes and events are
+        /// registered after the engine's own shapes (the registry order is stored in documents).
         /// </summary>
         public static MainForm CreateMainForm()
         {
+            VideoTimeline.MediaDraw.MediaGlobals.RegisterMediaShapes();
             return new MainForm();
         }
     }

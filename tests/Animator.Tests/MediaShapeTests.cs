@@ -136,8 +136,9 @@ namespace Animator.Tests
         [Fact]
         public void EachShapeSurvivesSaveAndLoad()
         {
+            MediaGlobals.RegisterMediaShapes();
             var group = new MediaGroupShape();
-            group.Shapes.Add(new PolygonShape(Square(Min, Max, true)));
+            group.Shapes.Add(new MediaPolygonShape(Square(Min, Max, true)));
             group.UpdateBounds();
             var filters = Box(new MediaImageFiltersShape());
             filters.FilterParameters.Add(new GaussianBlurParams { Radius = 3 });
@@ -293,7 +294,8 @@ namespace Animator.Tests
         [Fact]
         public void NamesAndTheTextInsideAShape()
         {
-            Assert.Equal("Rectangle", MediaDrawUtils.GetShapePublicName(typeof(RectangleShape)));
+            MediaGlobals.RegisterMediaShapes();
+            Assert.Equal("Rectangle", MediaDrawUtils.GetShapePublicName(typeof(MediaRoundRectangleShape)));
             Assert.Equal("MediaBaseRectShape", MediaDrawUtils.GetShapePublicName(typeof(MediaBaseRectShape)));
             var round = new MediaRoundRectangleShape();
             var text = new MediaTextExShape();

@@ -8,6 +8,8 @@ using VideoTimeline.FlintSharp.Emitters;
 using VideoTimeline.FlintSharp.Initializers;
 using VideoTimeline.FlintSharp.Particles;
 using VideoTimeline.FlintSharp.Zones;
+using VideoTimeline.MediaDraw;
+using VideoTimeline.MediaDraw.Shapes;
 using VideoTimeline.MediaDriver;
 using Xunit;
 
@@ -74,7 +76,8 @@ namespace Animator.Tests
             Grapher grapher = new Grapher(96, 96);
             grapher.SetViewPort(new Size(100, 100));
             grapher.SetWindow(new RectReal(0, 0, 100, 100));
-            RectangleShape shape = new RectangleShape(new PointReal(0, 0), new PointReal(4, 4));
+            MediaGlobals.RegisterMediaShapes();
+            MediaRoundRectangleShape shape = new MediaRoundRectangleShape(new PointReal(0, 0), new PointReal(4, 4));
             Renderer renderer = new Renderer();
             renderer.ParticleShape = shape;
             List<Particle> particles = new List<Particle> { new Particle { X = 30, Y = 20, Scale = 2, Color = 0xFFFF0000 } };

@@ -273,7 +273,7 @@ namespace VideoTimeline.MediaDraw
                         byte b = Convert.ToByte(vals[2]);
                         // The final part still carries the closing parenthesis, which is cut
                         // before parsing.
-                        byte a = (byte)Math.Ceiling(Convert.ToDouble(vals[3].Substring(0, vals[3].Length - 1)) * 255.0);
+                        byte a = (byte)Math.Ceiling(Convert.ToDouble(vals[3].Substring(0, vals[3].Length - 1), System.Globalization.CultureInfo.InvariantCulture) * 255.0);
                         result = Color.FromArgb(a, r, g, b);
                     }
                 }
@@ -286,10 +286,9 @@ namespace VideoTimeline.MediaDraw
 
         public static string GetHtml5CanvasColor(Color color)
         {
-            // Alpha is written as a 0..1 fraction using the current culture's number format, so a
-            // culture with a decimal comma adds a fifth comma-separated part that the parser above
-            // rejects.
-            return "rgba(" + color.R + "," + color.G + "," + color.B + "," + (((double)color.A) / 255.0) + ")";
+            // Alpha is written as a 0..1 fraction with a decimal point whatever the culture, as
+            // the parser above reads it.
+            return "rgba(" + color.R + "," + color.G + "," + color.B + "," + (((double)color.A) / 255.0).ToString(System.Globalization.CultureInfo.InvariantCulture) + ")";
         }
 
         /// <summary>

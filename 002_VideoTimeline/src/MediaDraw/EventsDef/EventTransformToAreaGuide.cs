@@ -111,6 +111,11 @@ namespace VideoTimeline.MediaDraw.EventsDef
 			}
 		}
 		
+		public override bool HasReference(string reference)
+		{
+			return string.Compare(_AreaGuide, reference, true) == 0 || string.Compare(_AnimationPath, reference, true) == 0;
+		}
+		
 		public bool ApplyScale
 		{
 			get
@@ -536,9 +541,9 @@ namespace VideoTimeline.MediaDraw.EventsDef
 				MediaDraw.Shapes.MediaTextExShape tes = MediaDrawUtils.GetTextExShape(s);
 				if(tes != null)
 				{
-					// Font height follows the vertical scale factor passed to the transform for
-					// this frame, starting from the height read in BeforeStart.
-					tes.FontHeightInPoints = (float)(_SourceFontHeightInPoints*ty);
+					// Font height follows the total vertical scale, starting from the height read
+					// in BeforeStart.
+					tes.FontHeightInPoints = (float)(_SourceFontHeightInPoints*scaleY);
 					tes.UpdateBounds(Grapher);
 				}
 			}

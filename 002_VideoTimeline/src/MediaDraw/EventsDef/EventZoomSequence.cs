@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Icm.MediaGis.Core;
 using System.Drawing;
 using System.IO;
-using VideoTimeline.Player.ZoomSequenceDialog;
 
 namespace VideoTimeline.MediaDraw.EventsDef
 {
@@ -102,7 +101,7 @@ namespace VideoTimeline.MediaDraw.EventsDef
         /// <returns></returns>
         public override bool HasReference(string reference)
         {
-            bool f = false;
+            bool f = string.Compare(InitialZoomShapeName, reference, true) == 0;
             foreach (SequenceItem item in _Sequence)
             {
                 if (string.Compare(item.ShapeName, reference, true) == 0)
@@ -237,7 +236,7 @@ namespace VideoTimeline.MediaDraw.EventsDef
                 r = x.Start.TotalMilliseconds + x.Duration.TotalMilliseconds + x.KeepDuration.TotalMilliseconds;
                 // Non-zoom items target the full frame. A zoom item whose shape cannot be found
                 // throws during playback.
-                if (x.Effect== SequenceTargetZoom.Zoom)
+                if (x.Effect== SequenceTargetZoom.ZoomToShape)
                 {
                     BaseShape sh = Layer.Layers.DataSource.FindShapeByName(x.ShapeName, out l, out i);
                     if (sh == null)

@@ -1,0 +1,21 @@
+using Icm.MediaGis.Core;
+
+namespace VideoTimeline.MediaDraw.EventsDef
+{
+    /// <summary>
+    /// Registered as "Motion Blur", so that stored events keep their place in the
+    /// registry; it has no settings and does nothing yet.
+    /// </summary>
+    public class EventImageMotionBlur : EventBase
+    {
+        public EventImageMotionBlur(Layer layer, int oid)
+            : base(layer, oid)
+        {
+        }
+
+        protected override string GetDescription()
+        {
+            return "Motion Blur";
+        }
+    }
+}
