@@ -267,7 +267,9 @@ namespace Animator.Tests
                     AutoShowObject = true, FollowPathAngle = true, Reverse = true, t1 = 0.25, t2 = 0.75 }, "P"),
                 Tuple.Create<EventBase, string>(new EventChangeProperty(layer, 1) { PropertyName = "Text", PropertyValue = "Hi" }, null),
                 Tuple.Create<EventBase, string>(new EventPixelateAreaGuide(layer, 1) { NumPixelsStart = 3, NumPixelsEnd = 7 }, null),
-                Tuple.Create<EventBase, string>(blur, null), Tuple.Create<EventBase, string>(zoom, "z") };
+                Tuple.Create<EventBase, string>(blur, null), Tuple.Create<EventBase, string>(zoom, "z"),
+                Tuple.Create<EventBase, string>(new EventParticleStarField(layer, 1) { ColorInit1 = Color.Red, ColorInit2 = Color.Blue, VelocityX = 5, VelocityY = -7,
+                    RunAhead = 1500, ZoneAreaGuide = "Zone", CompositeOperation = "lighter", ParticleType = ParticleType.Image }, "zone") };
             foreach (var item in events)
             {
                 EventBase e = item.Item1;

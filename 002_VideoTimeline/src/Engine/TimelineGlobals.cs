@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using Icm.MediaGis.Core;
+using VideoTimeline.MediaDraw.EventsDef;
 using VideoTimeline.TrackItems;
 
 namespace VideoTimeline.Engine
@@ -34,6 +35,17 @@ namespace VideoTimeline.Engine
         public static Dictionary<string, FrameGrabber> CachedFrameGrabbers
         {
             get { return _CachedFrameGrabbers; }
+        }
+
+        private static Dictionary<string, List<EventBase>> _CachedParticleEvents = new Dictionary<string, List<EventBase>>();
+
+        /// <summary>
+        /// The events of the animator shapes that have particle events, by shape and clip, kept
+        /// while playing sequentially so their particles go on from frame to frame.
+        /// </summary>
+        public static Dictionary<string, List<EventBase>> CachedParticleEvents
+        {
+            get { return _CachedParticleEvents; }
         }
 
         /// <summary>

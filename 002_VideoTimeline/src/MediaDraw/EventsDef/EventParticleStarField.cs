@@ -122,6 +122,10 @@ namespace VideoTimeline.MediaDraw.EventsDef
             get { return _ZoneAreaGuide; }
             set { _ZoneAreaGuide = value; }
         }        
+        public override bool HasReference(string reference)
+        {
+            return string.Compare(_ZoneAreaGuide, reference, true) == 0;
+        }
         public int VelocityX
         {
             get { return _VelocityX; }
@@ -177,8 +181,7 @@ namespace VideoTimeline.MediaDraw.EventsDef
                 _Bounds = Grapher.RealToRect(shapeGuide.Bounds);
 
                 Rectangle boundsFrame = new Rectangle(0,0,TracksSource.Width,TracksSource.Height);
-                // Only one emitter is ever added; Update loops over the list but the scrub path
-                // always advances _emitters[0].
+                // Only one emitter is ever added; Update loops over the list.
                 _emitters.Add(_emitter);
                 // Each LineZone is one edge, going clockwise from the top-left corner, so
                 // particles spawn along the rectangle's outline and not inside it.
@@ -235,12 +238,18 @@ namespace VideoTimeline.MediaDraw.EventsDef
                 float timeDiff = 0.0f;
                 if (_TimeLast >= 0)
                 {
-                    // A backward jump in ts gives a negative timeDiff here.
                     timeDiff = (float)(ts.TotalSeconds - _TimeLast);
                 }
                 _TimeLast = ts.TotalSeconds;
                 for (int i = 0; i < _emitters.Count; i++)
                 {
+                    // A backward jump in ts replays the emitter from its start up to ts, as a
+                    // new event would.
+                    if (timeDiff < 0)
+                    {
+                        _emitters[i].Start();
+                        _emitters[i].RunAhead(_RunAhead / 1000f + (float)ts.TotalSeconds, (float)TracksSource.FrameRate);
+                    }
                     _emitters[i].OnUpdateFrame(timeDiff);
                     _Renderer.OnRenderFrame(Grapher, graphics, Grapher.CurrentParams.VisualWindow, _emitters[i].Particles);
                 }
@@ -251,7 +260,7 @@ namespace VideoTimeline.MediaDraw.EventsDef
                 // call, so the result depends on ts and not on earlier frames.
                 for (int i = 0; i < _emitters.Count; i++)
                 {
-                    _emitters[0].RunAhead((float)ts.TotalSeconds, (float)TracksSource.FrameRate);
+                    _emitters[i].RunAhead((float)ts.TotalSeconds, (float)TracksSource.FrameRate);
                     _Renderer.OnRenderFrame(Grapher, graphics, Grapher.CurrentParams.VisualWindow, _emitters[i].Particles);
                 }
             }
