@@ -22,9 +22,9 @@ namespace Animator.Tests
     public class EventTests
     {
         // A canvas 200 x 100 world units shown one unit a pixel (world Y up), with one layer.
-        readonly Layer layer;
-        readonly Grapher grapher = new Grapher(96, 96);
-        readonly Bitmap frame = new Bitmap(200, 100);
+        internal readonly Layer layer;
+        internal readonly Grapher grapher = new Grapher(96, 96);
+        internal readonly Bitmap frame = new Bitmap(200, 100);
 
         public EventTests()
         {
@@ -36,14 +36,14 @@ namespace Animator.Tests
             grapher.SetWindow(new RectReal(0, 0, 200, 100));
         }
 
-        int Add(BaseShape s, string name)
+        internal int Add(BaseShape s, string name)
         {
             s.Name = name;
             return layer.AddShape(s);
         }
 
         // Runs the event as the clip does, at each time (ms from the start of the clip).
-        void Run(EventBase e, params double[] times)
+        internal void Run(EventBase e, params double[] times)
         {
             using (Graphics g = Graphics.FromImage(frame))
                 Run(e, g, times);
@@ -271,21 +271,24 @@ namespace Animator.Tests
                 Tuple.Create<EventBase, string>(new EventParticleStarField(layer, 1) { ColorInit1 = Color.Red, ColorInit2 = Color.Blue, VelocityX = 5, VelocityY = -7,
                     RunAhead = 1500, ZoneAreaGuide = "Zone", CompositeOperation = "lighter", ParticleType = ParticleType.Image }, "zone") };
             foreach (var item in events)
-            {
-                EventBase e = item.Item1;
-                e.Enabled = false;
-                e.Delay = 250.5;
-                e.Duration = 2000;
-                e.EasingFunction = EasingFunction.Bounce;
-                byte[] data = Bytes(e);
-                var r = new BinaryReader(new MemoryStream(data));
-                EventBase copy = MediaGlobals.CreateShapeEventInstance(r.ReadInt32(), layer, 1);
-                copy.LoadFromStream(r);
-                Assert.Equal(data.Length, r.BaseStream.Position);
-                Assert.IsType(e.GetType(), copy);
-                Assert.Equal(data, Bytes(copy));
-                Assert.Equal(item.Item2 != null, copy.HasReference(item.Item2 ?? "G"));
-            }
+                Assert.Equal(item.Item2 != null, RoundTrip(item.Item1, layer).HasReference(item.Item2 ?? "G"));
+        }
+
+        // The event, with its base settings changed, saved and loaded back through the registry.
+        internal static EventBase RoundTrip(EventBase e, Layer layer)
+        {
+            e.Enabled = false;
+            e.Delay = 250.5;
+            e.Duration = 2000;
+            e.EasingFunction = EasingFunction.Bounce;
+            byte[] data = Bytes(e);
+            var r = new BinaryReader(new MemoryStream(data));
+            EventBase copy = MediaGlobals.CreateShapeEventInstance(r.ReadInt32(), layer, 1);
+            copy.LoadFromStream(r);
+            Assert.Equal(data.Length, r.BaseStream.Position);
+            Assert.IsType(e.GetType(), copy);
+            Assert.Equal(data, Bytes(copy));
+            return copy;
         }
 
         [Fact]

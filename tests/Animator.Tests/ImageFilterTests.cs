@@ -117,7 +117,8 @@ namespace Animator.Tests
                 new ImageFilterParams(), new ThresholdParams(),
                 new MotionBlurParams { Angle = -30, Distance = 7, Centered = false },
                 new WetFloorParams { TransparentArea = 30, Alpha = 70, Distance = 40, Ignore = -3, PcTrans = true, Quality = 3 },
-                new GaussianBlurParams { Radius = 6 } };
+                new GaussianBlurParams { Radius = 6 }, new PixelateParams { BlockSize = 4 }, new DistortParams(ImageFilterType.Jitter) { Amount = 2 },
+                new DistortParams(ImageFilterType.WaterDrops) { Amount = 3 }, new DistortParams(ImageFilterType.Sphere) { Amount = 0.5 }, new DistortParams(ImageFilterType.Water) { Amount = 4 } };
             var key = new ChromaKey { ChromaType = ChromaKeyType.KeyBlue, AlphaFunction_LowBound = 0.2f, AlphaFunction_UpperBound = 0.5f, SoftenGreen = false };
             var ms = new MemoryStream();
             var w = new BinaryWriter(ms);

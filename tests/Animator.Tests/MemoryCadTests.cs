@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using Icm.MediaGis.Core;
 using VideoTimeline;
+using VideoTimeline.MediaDraw;
 using VideoTimeline.MediaDraw.Shapes;
 using VideoTimeline.MemCad;
 using Xunit;
@@ -12,9 +13,16 @@ namespace Animator.Tests
 {
     public class MemoryCadTests
     {
-        static RectangleShape Square(string name, double size, Color color)
+        // Shapes are stored by their kind's place in the registry, which other tests fill with the
+        // media shapes; these tests do the same, whatever runs first.
+        public MemoryCadTests()
         {
-            var s = new RectangleShape(new PointReal(0, 0), new PointReal(size, size)) { Name = name };
+            MediaGlobals.RegisterMediaShapes();
+        }
+
+        static MediaRoundRectangleShape Square(string name, double size, Color color)
+        {
+            var s = new MediaRoundRectangleShape(new PointReal(0, 0), new PointReal(size, size)) { Name = name };
             s.BrushStyle.Color = color;
             return s;
         }

@@ -25,6 +25,11 @@ namespace VideoTimeline.Engine
                 case ImageFilterType.MotionBlur: return new MotionBlurParams();
                 case ImageFilterType.WetFloor: return new WetFloorParams();
                 case ImageFilterType.GaussianBlur: return new GaussianBlurParams();
+                case ImageFilterType.Pixelate: return new PixelateParams();
+                case ImageFilterType.Jitter:
+                case ImageFilterType.WaterDrops:
+                case ImageFilterType.Sphere:
+                case ImageFilterType.Water: return new DistortParams(type);
             }
             return null;
         }

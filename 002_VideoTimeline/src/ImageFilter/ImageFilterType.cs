@@ -10,6 +10,11 @@ namespace VideoTimeline.ImageFilter
         Threshold = 1,
         MotionBlur = 2,
         WetFloor = 3,
-        GaussianBlur = 4
+        GaussianBlur = 4,
+        Pixelate = 5,
+        Jitter = 6,
+        WaterDrops = 7,
+        Sphere = 8,
+        Water = 9
     }
 }

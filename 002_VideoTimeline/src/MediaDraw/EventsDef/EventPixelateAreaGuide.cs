@@ -70,6 +70,8 @@ namespace VideoTimeline.MediaDraw.EventsDef
                 // so the area follows zooming.
                 z.UpdateBounds(Grapher);
                 Rectangle bounds = Grapher.RealToRect(z.Bounds);
+                if (bounds.Width < 1 || bounds.Height < 1 || xvalue < 1)
+                    return;
                 using (Bitmap pixBitmap = new Bitmap(bounds.Width, bounds.Height))
                 {
                     //copy from clipping bitmap to pixelate bitmap

@@ -1,21 +1,27 @@
 using Icm.MediaGis.Core;
+using VideoTimeline.ImageFilter;
 
 namespace VideoTimeline.MediaDraw.EventsDef
 {
     /// <summary>
-    /// Registered as "Sphere", so that stored events keep their place in the
-    /// registry; it has no settings and does nothing yet.
+    /// Bulges the middle of an image or video shape out as a spherical lens would; the amount goes
+    /// from 0 (flat) to 1.
     /// </summary>
-    public class EventSphere : EventBase
+    public class EventSphere : EventImageFilterBase
     {
         public EventSphere(Layer layer, int oid)
-            : base(layer, oid)
+            : base(layer, oid, 0, 1)
         {
         }
 
         protected override string GetDescription()
         {
             return "Sphere";
+        }
+
+        protected override ImageFilterParams GetFilter(double amount)
+        {
+            return new DistortParams(ImageFilterType.Sphere) { Amount = amount };
         }
     }
 }

@@ -1,21 +1,26 @@
 using Icm.MediaGis.Core;
+using VideoTimeline.ImageFilter;
 
 namespace VideoTimeline.MediaDraw.EventsDef
 {
     /// <summary>
-    /// Registered as "Water Drops", so that stored events keep their place in the
-    /// registry; it has no settings and does nothing yet.
+    /// Ripples an image or video shape in rings round its centre; the amount is the depth in pixels.
     /// </summary>
-    public class EventWaterDrops : EventBase
+    public class EventWaterDrops : EventImageFilterBase
     {
         public EventWaterDrops(Layer layer, int oid)
-            : base(layer, oid)
+            : base(layer, oid, 0, 5)
         {
         }
 
         protected override string GetDescription()
         {
             return "Water Drops";
+        }
+
+        protected override ImageFilterParams GetFilter(double amount)
+        {
+            return new DistortParams(ImageFilterType.WaterDrops) { Amount = amount };
         }
     }
 }
