@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Icm.MediaGis.Core;
 using VideoTimeline;
+using VideoTimeline.MediaDraw.DrawTracks;
+using VideoTimeline.MediaDraw.EventsDef;
 using VideoTimeline.TracksCore;
 
 namespace Animator.MediaDrawEditor
@@ -21,6 +24,8 @@ namespace Animator.MediaDrawEditor
         private string _ApplicationDocumentCaption = string.Empty;
         private TimelineRuler _TimelineRuler = new TimelineRuler();
         private TrackControl _TrackControl = new TrackControl();
+        private DrawTimelineRuler _DrawTimelineRuler = new DrawTimelineRuler();
+        private DrawTrackControl _DrawTrackControl = new DrawTrackControl();
 
         public MainForm()
         {
@@ -46,6 +51,17 @@ namespace Animator.MediaDrawEditor
             // The view starts at time 0 and shows one minute.
             _TrackControl.Grapher.SetViewTo(new RectReal(0, -1, 60000, 0));
 
+            // The events of the edited clip's shapes, one row each, above the timeline.
+            Panel events = new Panel { Dock = DockStyle.Bottom, Height = 160 };
+            _DrawTrackControl.Dock = DockStyle.Fill;
+            _DrawTimelineRuler.Dock = DockStyle.Top;
+            events.Controls.Add(_DrawTrackControl);
+            events.Controls.Add(_DrawTimelineRuler);
+            _DrawTimelineRuler.DrawTrackControl = _DrawTrackControl;
+            _DrawTrackControl.TrackItemChanged += DrawTrackControl_TrackItemChanged;
+            _DrawTrackControl.Grapher.SetViewTo(new RectReal(0, -1, 60000, 0));
+
+            Controls.Add(events);
             Controls.Add(timeline);
             Controls.Add(menu);
             MainMenuStrip = menu;
@@ -67,6 +83,11 @@ namespace Animator.MediaDrawEditor
         public TimelineRuler TimelineRuler
         {
             get { return _TimelineRuler; }
+        }
+
+        public DrawTimelineRuler DrawTimelineRuler
+        {
+            get { return _DrawTimelineRuler; }
         }
 
         private TracksSource TracksSource
@@ -142,6 +163,30 @@ namespace Animator.MediaDrawEditor
             {
                 _TrackControl.Selection.Add(track, oid);
             }
+        }
+
+        /// <summary>
+        /// Shows one row per event of the canvas's shapes; loadEvents gives the events of a shape
+        /// (AnimatorTrackItem.LoadShapeEvents).
+        /// </summary>
+        public void ShowShapeEvents(DataSource canvas, Func<Layer, IShapeEnumerator, List<EventBase>> loadEvents)
+        {
+            _DrawTrackControl.Selection.Clear();
+            _DrawTrackControl.Source.Clear();
+            _DrawTrackControl.Source.AddRange(DrawTrack.FromCanvas(canvas, loadEvents));
+            // A fresh back buffer, so no bar of the rows before stays on it.
+            _DrawTrackControl.SyncBackBuffer();
+            _DrawTrackControl.Repaint();
+        }
+
+        /// <summary>
+        /// A bar dragged or stretched gives its event new times, stored with the shape's events.
+        /// </summary>
+        private void DrawTrackControl_TrackItemChanged(object sender, DrawTrackItemChangingEventArgs e)
+        {
+            e.Track.Event.Delay = e.NewBounds.Xmin;
+            e.Track.Event.Duration = e.NewBounds.Width;
+            e.Track.SaveEvents();
         }
     }
 }

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using Icm.MediaGis.Core;
 using VideoTimeline;
+using VideoTimeline.MediaDraw;
 using VideoTimeline.MediaDraw.Shapes;
 using VideoTimeline.MemCad;
 using Xunit;
@@ -14,7 +15,9 @@ namespace Animator.Tests
     {
         static RectangleShape Square(string name, double size, Color color)
         {
-            var s = new RectangleShape(new PointReal(0, 0), new PointReal(size, size)) { Name = name };
+            // As the program stores shapes: the media shapes hold the engine's registry slots.
+            MediaGlobals.RegisterMediaShapes();
+            var s = new MediaRoundRectangleShape(new PointReal(0, 0), new PointReal(size, size)) { Name = name };
             s.BrushStyle.Color = color;
             return s;
         }

@@ -1,22 +1,33 @@
 using System.Drawing;
 using Icm.MediaGis.Core;
+using VideoTimeline.MediaDraw.DrawTracks;
 
 namespace VideoTimeline.Engine
 {
     public static class Miscel
     {
-        /// <summary>
-        /// Paints rect with the control's background: BackColor, or a gradient from BackColor to
-        /// BackColor2 (BackColor when empty) as BackgroundFillStyle and its direction say.
-        /// FillStyle.None leaves the canvas as it is.
-        /// </summary>
         public static void ClearCanvas(Graphics g, Rectangle rect, TrackControl control)
         {
+            ClearCanvas(g, rect, control.BackColor, control.BackColor2, control.BackgroundFillStyle, control.BackgroundLinearGradientDirection);
+        }
+
+        public static void DrawClearCanvas(Graphics g, Rectangle rect, DrawTrackControl control)
+        {
+            ClearCanvas(g, rect, control.BackColor, control.BackColor2, control.BackgroundFillStyle, control.BackgroundLinearGradientDirection);
+        }
+
+        /// <summary>
+        /// Paints rect with a control's background: backColor, or a gradient from backColor to
+        /// backColor2 (backColor when empty) as fillStyle and direction say. FillStyle.None leaves
+        /// the canvas as it is.
+        /// </summary>
+        private static void ClearCanvas(Graphics g, Rectangle rect, Color backColor, Color backColor2, FillStyle fillStyle, QuickGradientLinearDirection direction)
+        {
             BrushStyle style = new BrushStyle();
-            style.Color = control.BackColor;
-            style.Style = control.BackgroundFillStyle;
-            style.QuickGradientParameters.ToColor = control.BackColor2.IsEmpty ? control.BackColor : control.BackColor2;
-            style.QuickGradientParameters.QuickGradientLinearDirection = control.BackgroundLinearGradientDirection;
+            style.Color = backColor;
+            style.Style = fillStyle;
+            style.QuickGradientParameters.ToColor = backColor2.IsEmpty ? backColor : backColor2;
+            style.QuickGradientParameters.QuickGradientLinearDirection = direction;
             using (Brush brush = style.CreateGradientBrush(rect))
             {
                 if (brush != null)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using Icm.MediaGis.Core;
+using VideoTimeline.MediaDraw.DrawTracks;
 using VideoTimeline.MediaDraw.EventsDef;
 using VideoTimeline.TrackItems;
 
@@ -62,6 +63,15 @@ namespace VideoTimeline.Engine
                 case 3: return new VideoAudioTrackItem(TimeSpan.Zero, TimeSpan.Zero, 0);
             }
             return null;
+        }
+
+        /// <summary>
+        /// A new, empty item of the given DrawTrackItem type, with room for numPoints points; the
+        /// type needs a constructor taking the number of points.
+        /// </summary>
+        public static DrawTrackItem DrawCreateTrackItem(Type type, int numPoints)
+        {
+            return (DrawTrackItem)Activator.CreateInstance(type, numPoints);
         }
     }
 

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using Icm.MediaGis.Core;
 using VideoTimeline.ImageFilter;
+using VideoTimeline.MediaDraw.DrawTracks;
 using VideoTimeline.RTreeCore;
 using VideoTimeline.TrackItems;
 using VideoTimeline.TracksCore;
@@ -84,9 +85,8 @@ namespace VideoTimeline.Engine
             track = null;
             oid = 0;
             pointIndex = -1;
-            Grapher grapher = control.Grapher;
-            Point p = grapher.RealToPoint(new PointReal(x, y));
-            RectReal area = grapher.RectToReal(new Rectangle(p.X - aperture, p.Y - aperture, 2 * aperture, 2 * aperture));
+            Point p;
+            RectReal area = ApertureArea(control.Grapher, x, y, aperture, out p);
             foreach (Track candidate in control.TracksSource.Tracks)
             {
                 if (!useTrack(candidate))
@@ -110,11 +110,7 @@ namespace VideoTimeline.Engine
                     {
                         track = candidate;
                         oid = storage.Oid;
-                        for (int i = 0; i < item.Points.Count && pointIndex < 0; i++)
-                        {
-                            Point q = grapher.RealToPoint(item.Points[i]);
-                            pointIndex = (Math.Abs(q.X - p.X) <= aperture && Math.Abs(q.Y - p.Y) <= aperture) ? i : -1;
-                        }
+                        pointIndex = PointIndex(control.Grapher, item.Points, p, aperture);
                     }
                     if (list == null)
                     {
@@ -122,6 +118,110 @@ namespace VideoTimeline.Engine
                     }
                     list.Add(new TrackOidPair(candidate, storage.Oid));
                 }
+            }
+            return track != null;
+        }
+
+        /// <summary>
+        /// The world box aperture pixels around the world point (x, y); p is that point in pixels.
+        /// </summary>
+        private static RectReal ApertureArea(Grapher grapher, double x, double y, int aperture, out Point p)
+        {
+            p = grapher.RealToPoint(new PointReal(x, y));
+            return grapher.RectToReal(new Rectangle(p.X - aperture, p.Y - aperture, 2 * aperture, 2 * aperture));
+        }
+
+        /// <summary>
+        /// The index of the first point within aperture pixels of pixel p, or -1.
+        /// </summary>
+        private static int PointIndex(Grapher grapher, Vector points, Point p, int aperture)
+        {
+            for (int i = 0; i < points.Count; i++)
+            {
+                Point q = grapher.RealToPoint(points[i]);
+                if (Math.Abs(q.X - p.X) <= aperture && Math.Abs(q.Y - p.Y) <= aperture)
+                {
+                    return i;
+                }
+            }
+            return -1;
+        }
+
+        #endregion
+
+        #region DrawFindTrackItem
+
+        /// <summary>
+        /// Searches only the tracks of the layers named in selectedLayers (all of them when it is
+        /// null).
+        /// </summary>
+        public static bool DrawFindTrackItem(DrawTrackControl control, double x, double y, out DrawTrack track, out int oid, out int nPoint, List<string> selectedLayers)
+        {
+            return DrawFind(control, x, y, control.GuideSnapAperture.X, t => selectedLayers == null || selectedLayers.Contains(t.Layer.Name), null, null, out track, out oid, out nPoint);
+        }
+
+        public static bool DrawFindTrackItem(DrawTrackControl control, double x, double y, out DrawTrack track, out int oid, out int pointIndex)
+        {
+            return DrawFindTrackItem(control, x, y, out track, out oid, out pointIndex, null);
+        }
+
+        public static bool DrawFindTrackItem(DrawTrackControl control, double x, double y, List<DrawTrackOidPair> list)
+        {
+            return DrawFindTrackItem(control, x, y, list, null);
+        }
+
+        /// <summary>
+        /// Passes over the items whose oid is in ignoreShapes.
+        /// </summary>
+        public static bool DrawFindTrackItem(DrawTrackControl control, double x, double y, List<DrawTrackOidPair> list, List<int> ignoreShapes)
+        {
+            DrawTrack track;
+            int oid, nPoint;
+            return DrawFind(control, x, y, control.GuideSnapAperture.X, t => true, ignoreShapes, list, out track, out oid, out nPoint);
+        }
+
+        /// <summary>
+        /// Searches only the tracks of the layer named layerName (all of them when it is empty),
+        /// within aperture pixels.
+        /// </summary>
+        public static bool DrawFindTrackItem(DrawTrackControl control, double x, double y, int aperture, string layerName, out DrawTrack track, out int oid, out int nPoint, List<DrawTrackOidPair> list)
+        {
+            return DrawFind(control, x, y, aperture, t => string.IsNullOrEmpty(layerName) || t.Layer.Name == layerName, null, list, out track, out oid, out nPoint);
+        }
+
+        public static bool DrawFindTrackItem(DrawTrackControl control, double x, double y, int aperture, string layerName, out DrawTrack track, out int oid, out int nPoint, List<DrawTrackOidPair> list, FindOptions options)
+        {
+            return DrawFindTrackItem(control, x, y, aperture, layerName, out track, out oid, out nPoint, list);
+        }
+
+        /// <summary>
+        /// As Find, over the event bars of the control's tracks.
+        /// </summary>
+        private static bool DrawFind(DrawTrackControl control, double x, double y, int aperture, Predicate<DrawTrack> useTrack, List<int> ignore, List<DrawTrackOidPair> list, out DrawTrack track, out int oid, out int pointIndex)
+        {
+            track = null;
+            oid = 0;
+            pointIndex = -1;
+            Point p;
+            RectReal area = ApertureArea(control.Grapher, x, y, aperture, out p);
+            foreach (DrawTrack candidate in control.Source)
+            {
+                DrawBaseTrackItem item = useTrack(candidate) ? candidate.GetDrawTrackItem(control) : null;
+                if (item == null || !item.Enabled || (ignore != null && ignore.Contains(item.Oid)) || !TrackRTree.Overlaps_rect(item.Bounds, area))
+                {
+                    continue;
+                }
+                if (track == null)
+                {
+                    track = candidate;
+                    oid = item.Oid;
+                    pointIndex = PointIndex(control.Grapher, item.Points, p, aperture);
+                }
+                if (list == null)
+                {
+                    return true;
+                }
+                list.Add(new DrawTrackOidPair(candidate, item.Oid));
             }
             return track != null;
         }

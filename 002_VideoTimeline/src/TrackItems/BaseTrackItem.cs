@@ -45,13 +45,19 @@ namespace VideoTimeline.TrackItems
             get { return _BrushStyle; }
         }
 
-        /// <summary>
-        /// Only the part inside clipArea is drawn. A selected clip is lightened and outlined with
-        /// a wider pen; rubber and dragging draw only a dashed outline.
-        /// </summary>
         public override void Draw(Track track, Grapher grapher, Graphics graphics, RectReal clipArea, ShapeDrawMode mode)
         {
-            RectReal shown = Globals.ClipBoxToArea(Bounds, clipArea);
+            DrawBox(grapher, graphics, Bounds, clipArea, mode, _BrushStyle, PenStyle);
+        }
+
+        /// <summary>
+        /// Draws the part of box inside clipArea, filled with brushStyle and outlined with
+        /// penStyle. A selected box is lightened and outlined with a wider pen; rubber and
+        /// dragging draw only a dashed outline.
+        /// </summary>
+        internal static void DrawBox(Grapher grapher, Graphics graphics, RectReal box, RectReal clipArea, ShapeDrawMode mode, BrushStyle brushStyle, PenStyle penStyle)
+        {
+            RectReal shown = Globals.ClipBoxToArea(box, clipArea);
             if (shown.IsEmpty())
             {
                 return;
@@ -59,7 +65,7 @@ namespace VideoTimeline.TrackItems
             Rectangle rect = grapher.RealToRect(shown);
             if (mode != ShapeDrawMode.Rubber && mode != ShapeDrawMode.Draging)
             {
-                using (Brush brush = _BrushStyle.CreateGradientBrush(rect))
+                using (Brush brush = brushStyle.CreateGradientBrush(rect))
                 {
                     if (brush != null)
                     {
@@ -74,7 +80,7 @@ namespace VideoTimeline.TrackItems
                     }
                 }
             }
-            using (Pen pen = CreatePen(mode))
+            using (Pen pen = TrackItem.CreatePen(penStyle, mode))
             {
                 graphics.DrawRectangle(pen, rect);
             }

@@ -113,7 +113,7 @@ namespace VideoTimeline.TrackItems
         public virtual void Draw(Track track, Grapher grapher, Graphics graphics, RectReal clipArea, ShapeDrawMode mode)
         {
             IntegerList parts = _Points.Parts;
-            using (Pen pen = CreatePen(mode))
+            using (Pen pen = CreatePen(_PenStyle, mode))
             {
                 for (int i = 0; i < Math.Max(1, parts.Count); i++)
                 {
@@ -135,15 +135,15 @@ namespace VideoTimeline.TrackItems
 
         /// <summary>
         /// The outline pen for a draw mode: a dashed pen in the rubber colour for rubber and
-        /// dragging, otherwise the item's pen, twice as wide when selected. The caller disposes it.
+        /// dragging, otherwise penStyle, twice as wide when selected. The caller disposes it.
         /// </summary>
-        protected Pen CreatePen(ShapeDrawMode mode)
+        internal static Pen CreatePen(PenStyle penStyle, ShapeDrawMode mode)
         {
             if (mode == ShapeDrawMode.Rubber || mode == ShapeDrawMode.Draging)
             {
                 return new Pen(TimelineGlobals.Preferences.RubberColor) { DashStyle = DashStyle.Dash };
             }
-            return _PenStyle.CreatePen(mode == ShapeDrawMode.Selected ? 2 * _PenStyle.Thickness : _PenStyle.Thickness);
+            return penStyle.CreatePen(mode == ShapeDrawMode.Selected ? 2 * penStyle.Thickness : penStyle.Thickness);
         }
 
         #region spatial tests (on the bounds)

@@ -1,4 +1,4 @@
-using Lorbefen.MediaGis.Core;
+using Icm.MediaGis.Core;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -13,7 +13,7 @@ using VideoTimeline.TrackItems;
 
 namespace VideoTimeline.MediaDraw.DrawTracks
 {
-    public class DrawTrackControl : System.Windows.Forms.Control
+    public partial class DrawTrackControl : System.Windows.Forms.Control
     {
         #region Constructor
 
@@ -121,6 +121,11 @@ namespace VideoTimeline.MediaDraw.DrawTracks
             // and the caller must not dispose it.
             set
             {
+                if (_gxOff != null)
+                {
+                    _gxOff.Dispose();
+                    _gxOff = null;
+                }
                 if (_BackBuffer != null)
                 {
                     _BackBuffer.Dispose();
@@ -949,7 +954,7 @@ namespace VideoTimeline.MediaDraw.DrawTracks
                                     DrawBaseTrackItem trackItem = track.GetDrawTrackItem(this);
                                     if (trackItem != null)
                                     {
-                                        ShapeDrawMode drawMode = (isSelected) ? ShapeDrawMode.Selected : ShapeDrawMode.Default;
+                                        ShapeDrawMode drawMode = (isSelected) ? ShapeDrawMode.Selected : ShapeDrawMode.Simple;
                                         trackItem.Draw(track, grapher, graphics, lview, drawMode);
                                     }
                                 }
@@ -976,7 +981,7 @@ namespace VideoTimeline.MediaDraw.DrawTracks
             Color col = System.Drawing.Color.FromArgb(247, 226, 154);
             using (Brush myBrush = new SolidBrush(col))
             {
-                using (Font drawFont = new Font("Tahoma", 8, FontStyle.Regular))
+                using (Font drawFont = new Font("Tahoma", 8, System.Drawing.FontStyle.Regular))
                 {
                     int currentPos = 0;
                     bool side = false;
@@ -1094,8 +1099,8 @@ namespace VideoTimeline.MediaDraw.DrawTracks
         #endregion
         #region BackgroundFillStyle
 
-        private FillStyle _BackgroundFillStyle = FillStyle.SolidColor;
-        [DefaultValue(FillStyle.SolidColor)]
+        private FillStyle _BackgroundFillStyle = FillStyle.Solid;
+        [DefaultValue(FillStyle.Solid)]
         public FillStyle BackgroundFillStyle
         {
             get
@@ -1150,7 +1155,7 @@ namespace VideoTimeline.MediaDraw.DrawTracks
         public bool FindTrackItem(double x, double y, out DrawTrack foundTrack, out int foundOid, List<DrawTrackOidPair> list)
         {
             int foundNumPointIndex;
-            return VideoTimeline.Engine.Utils.DrawFindTrackItem(this, x, y, out foundTrack, out foundOid, out foundNumPointIndex);
+            return VideoTimeline.Engine.Utils.DrawFindTrackItem(this, x, y, GuideSnapAperture.X, null, out foundTrack, out foundOid, out foundNumPointIndex, list);
         }
 
         public bool FindTrackItem(double x, double y, out DrawTrack foundTrack, out int foundOid, out int foundNumPointIndex)
@@ -1600,7 +1605,7 @@ namespace VideoTimeline.MediaDraw.DrawTracks
             Rectangle rect = grapher.RealToRect(realArea);
             // A full-window solid fill is done with a plain Clear. Partial areas and other fill
             // styles go through the shared canvas painter, and so does an empty pixel rectangle.
-            if ((BackgroundFillStyle == FillStyle.SolidColor && realArea == grapher.CurrentParams.VisualWindow) || rect.IsEmpty)
+            if ((BackgroundFillStyle == FillStyle.Solid && realArea == grapher.CurrentParams.VisualWindow) || rect.IsEmpty)
             {
                 graphics.Clear(BackColor);
             }

@@ -681,7 +681,7 @@ public abstract class DrawTrackItem : ICloneable
             }
             else
             {
-                return (item is DrawClosedTrackItem) && (item.Points.Count > 1) && ((item.DrawPoints.PointInPolygon2D(Points[0], out dist, 0, TransformMatrix) >= -2));
+                return (item is DrawClosedTrackItem) && (item.Points.Count > 1) && ((item.DrawPoints.PointInPolygon2D(Points[0], out dist, 0, item.TransformMatrix) >= -2));
             }
         }
 
