@@ -4,6 +4,7 @@ using System.IO;
 using System.Windows.Forms;
 using Icm.MediaGis.Core;
 using VideoTimeline;
+using VideoTimeline.TrackItems;
 using VideoTimeline.TracksCore;
 
 namespace Animator.MediaDrawEditor
@@ -11,7 +12,8 @@ namespace Animator.MediaDrawEditor
     /// <summary>
     /// The editor's main window; its caption shows the application and the open document. The
     /// timeline (a TrackControl under its TimelineRuler) fills the bottom, and the File menu
-    /// creates, opens and saves the timeline document.
+    /// creates, opens and saves the timeline document. The frame of the animator clip being
+    /// edited, at the ruler's current time, is shown on the right.
     /// </summary>
     public class MainForm : Form
     {
@@ -21,6 +23,9 @@ namespace Animator.MediaDrawEditor
         private string _ApplicationDocumentCaption = string.Empty;
         private TimelineRuler _TimelineRuler = new TimelineRuler();
         private TrackControl _TrackControl = new TrackControl();
+        private PictureBox _AnimatorPreview = new PictureBox();
+        private AnimatorTrackItem _AnimatorItem;
+        private Track _AnimatorTrack;
 
         public MainForm()
         {
@@ -49,6 +54,7 @@ namespace Animator.MediaDrawEditor
             Controls.Add(timeline);
             Controls.Add(menu);
             MainMenuStrip = menu;
+            AddAnimatorPreview();
             NewDocument();
         }
 
@@ -84,17 +90,22 @@ namespace Animator.MediaDrawEditor
         public void NewDocument()
         {
             TracksSource.New("Track 1");
+            AnimatorTrackItem item = new AnimatorTrackItem("Animator 1", TimeSpan.Zero, TimeSpan.FromSeconds(10), 1);
+            TracksSource.Tracks[0].AddTrackItem(item);
+            EditAnimatorItem(TracksSource.Tracks[0], item);
             ApplicationDocumentCaption = string.Empty;
         }
 
         public void OpenDocument(string fileName)
         {
             TracksSource.Open(fileName);
+            EditFirstAnimatorItem();
             ApplicationDocumentCaption = Path.GetFileName(fileName);
         }
 
         public void SaveDocument(string fileName)
         {
+            StoreAnimatorItem();
             TracksSource.Save(fileName);
             ApplicationDocumentCaption = Path.GetFileName(fileName);
         }
@@ -128,6 +139,93 @@ namespace Animator.MediaDrawEditor
                 }
             }
         }
+
+        #region Animator clip
+
+        /// <summary>
+        /// The animator clip being edited, loaded from the document; SaveDocument stores its
+        /// canvas back. Null when the document has none.
+        /// </summary>
+        public AnimatorTrackItem AnimatorItem
+        {
+            get { return _AnimatorItem; }
+        }
+
+        /// <summary>
+        /// Docked right, in the top area beside the canvas editor's place.
+        /// </summary>
+        private void AddAnimatorPreview()
+        {
+            _AnimatorPreview.Dock = DockStyle.Right;
+            _AnimatorPreview.Width = 320;
+            _AnimatorPreview.SizeMode = PictureBoxSizeMode.Zoom;
+            Controls.Add(_AnimatorPreview);
+            _AnimatorPreview.BringToFront();
+            _TimelineRuler.CurrentTimelineChanged += (s, e) => ShowAnimatorFrame();
+        }
+
+        private void EditFirstAnimatorItem()
+        {
+            foreach (Track track in TracksSource.Tracks)
+            {
+                foreach (TrackItemStorage storage in track.GetTrackItemStorageEnumerator())
+                {
+                    AnimatorTrackItem item = storage.LoadTrackItem() as AnimatorTrackItem;
+                    if (item != null)
+                    {
+                        EditAnimatorItem(track, item);
+                        return;
+                    }
+                }
+            }
+            EditAnimatorItem(null, null);
+        }
+
+        private void EditAnimatorItem(Track track, AnimatorTrackItem item)
+        {
+            _AnimatorTrack = track;
+            _AnimatorItem = item;
+            ShowAnimatorFrame();
+        }
+
+        private void StoreAnimatorItem()
+        {
+            if (_AnimatorItem != null)
+            {
+                foreach (TrackItemStorage storage in new TrackItemStorageEnumerator(_AnimatorTrack, _AnimatorItem.Oid))
+                {
+                    AnimatorTrackItem stored = (AnimatorTrackItem)storage.LoadTrackItem();
+                    stored.Cad = _AnimatorItem.Cad;
+                    storage.UpdateTrackItem(stored);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Renders the clip's frame at the current time, at the movie's size.
+        /// </summary>
+        private void ShowAnimatorFrame()
+        {
+            Bitmap frame = new Bitmap(TracksSource.Width, TracksSource.Height);
+            using (Graphics g = Graphics.FromImage(frame))
+            {
+                g.Clear(Color.Black);
+                if (_AnimatorItem != null)
+                {
+                    Grapher grapher = new Grapher(g.DpiX, g.DpiY);
+                    grapher.SetViewPort(frame.Size);
+                    grapher.SetWindow(new RectReal(0, 0, frame.Width, frame.Height));
+                    _AnimatorItem.BlendImageAtSampleTime(TracksSource, _AnimatorTrack, _AnimatorTrack.Index, grapher, g, _TimelineRuler.CurrentTimeline, null, true, ref frame);
+                }
+            }
+            if (_AnimatorPreview.Image != null)
+            {
+                _AnimatorPreview.Image.Dispose();
+            }
+            _AnimatorPreview.Image = frame;
+        }
+
+        #endregion
 
         /// <summary>
         /// A click selects the item under the mouse alone, or nothing.

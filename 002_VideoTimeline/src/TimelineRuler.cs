@@ -48,6 +48,11 @@ namespace VideoTimeline
             }
         }
 
+        /// <summary>
+        /// Raised when CurrentTimeline is set.
+        /// </summary>
+        public event EventHandler CurrentTimelineChanged;
+
         public TimeSpan CurrentTimeline
         {
             get { return _CurrentTimeline; }
@@ -55,6 +60,10 @@ namespace VideoTimeline
             {
                 _CurrentTimeline = value;
                 OnTimesChanged();
+                if (CurrentTimelineChanged != null)
+                {
+                    CurrentTimelineChanged(this, EventArgs.Empty);
+                }
             }
         }
 

@@ -12,9 +12,15 @@ namespace Animator.Tests
 {
     public class MemoryCadTests
     {
-        static RectangleShape Square(string name, double size, Color color)
+        // As the program, with the media shapes registered in place of the engine's own kinds.
+        public MemoryCadTests()
         {
-            var s = new RectangleShape(new PointReal(0, 0), new PointReal(size, size)) { Name = name };
+            VideoTimeline.MediaDraw.MediaGlobals.RegisterMediaShapes();
+        }
+
+        static MediaRoundRectangleShape Square(string name, double size, Color color)
+        {
+            var s = new MediaRoundRectangleShape(new PointReal(0, 0), new PointReal(size, size)) { Name = name };
             s.BrushStyle.Color = color;
             return s;
         }

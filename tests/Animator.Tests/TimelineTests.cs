@@ -160,7 +160,8 @@ namespace Animator.Tests
                 TracksSource source = form.TimelineRuler.TrackControl.TracksSource;
                 Assert.Equal(path, source.FileName);
                 Assert.Equal(new[] { "Track 1", "Titles" }, source.Tracks.Select(t => t.Name));
-                var clip = (BaseTrackItem)source.Tracks[0].LoadTrackItem(1);
+                // Item 1 is the animator clip of the new document.
+                var clip = (BaseTrackItem)source.Tracks[0].LoadTrackItem(2);
                 Assert.Equal("Intro", clip.Name);
                 Assert.Equal(new[] { 1000.0, 2500 }, new[] { clip.TrackStart.TotalMilliseconds, clip.TrackEnd.TotalMilliseconds });
                 Assert.Equal(Color.Green.ToArgb(), clip.BrushStyle.Color.ToArgb());

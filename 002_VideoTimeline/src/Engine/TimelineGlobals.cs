@@ -60,6 +60,7 @@ namespace VideoTimeline.Engine
                 case 1: return new BaseTrackItem(TimeSpan.Zero, TimeSpan.Zero, 0);
                 case 2: return new GroupTrackItem(TimeSpan.Zero, TimeSpan.Zero, 0);
                 case 3: return new VideoAudioTrackItem(TimeSpan.Zero, TimeSpan.Zero, 0);
+                case 5: return new AnimatorTrackItem();
             }
             return null;
         }

@@ -141,6 +141,7 @@ namespace VideoTimeline.TrackItems
             layer.Go(oid);
             if (layer.Eof())
             {
+                layer.CancelFilter();
                 return null;
             }
             list = LoadShapeEvents(layer, null);
@@ -190,12 +191,12 @@ namespace VideoTimeline.TrackItems
                 {
                     int num4 = reader.ReadInt32();
                     EventBase item = MediaGlobals.CreateShapeEventInstance(num4, layer, oid);
-                    if (item != null)
+                    if (item == null)
                     {
-                        item.LoadFromStream(reader);
+                        // An unknown type index ends the list, as its data cannot be skipped.
+                        break;
                     }
-                    // An unknown type index adds a null entry without reading its data, so any
-                    // later events in the buffer would be read from the wrong position.
+                    item.LoadFromStream(reader);
                     list.Add(item);
                 }
             }
@@ -395,12 +396,12 @@ namespace VideoTimeline.TrackItems
             int num2 = reader.ReadInt32();
             for (int i = 0; i < num2; i++)
             {
-                // Layers saved without a name are skipped without reading any layer data.
+                // Layers saved without a name are read and dropped.
                 string lname = (reader.ReadByte() == 0) ? string.Empty : reader.ReadString();
+                MemoryLayer layer = new MemoryLayer();
+                layer.LoadFromStream(reader);
                 if (!string.IsNullOrEmpty(lname))
                 {
-                    MemoryLayer layer = new MemoryLayer();
-                    layer.LoadFromStream(reader);
                     this._Cad.MemoryLayers.Add(lname, layer);
                 }
             }
@@ -597,7 +598,7 @@ namespace VideoTimeline.TrackItems
                                     // The cache key joins layer name, object id, track number and
                                     // the item's start and end milliseconds, so the same shape on
                                     // another item or track gets its own particle state.
-                                    string key = $"{layer.Name}{oid}{trackno}{base.TrackStart.TotalMilliseconds}{base.TrackEnd.TotalMilliseconds}";
+                                    string key = $"{layer.Name}|{oid}|{trackno}|{base.TrackStart.TotalMilliseconds}|{base.TrackEnd.TotalMilliseconds}";
                                     // Cached particle events are only reused when the event count
                                     // still matches, so edits that add or remove events discard
                                     // the cached list.
@@ -621,19 +622,20 @@ namespace VideoTimeline.TrackItems
                                         {
                                             if (base3 is EventBaseParticles)
                                             {
-                                                key = $"{layer.Name}{oid}{trackno}{base.TrackStart.TotalMilliseconds}{base.TrackEnd.TotalMilliseconds}";
-                                                if (!TimelineGlobals.CachedParticleEvents.TryGetValue(key, out list2))
-                                                {
-                                                    // The whole event list is cached on the first
-                                                    // particle event found, and the loop stops there
-                                                    // since one entry per key is enough.
-                                                    TimelineGlobals.CachedParticleEvents.Add(key, events);
-                                                    break;
-                                                }
+                                                key = $"{layer.Name}|{oid}|{trackno}|{base.TrackStart.TotalMilliseconds}|{base.TrackEnd.TotalMilliseconds}";
+                                                // The whole event list is cached on the first
+                                                // particle event found, replacing a list of another
+                                                // event count, and the loop stops there since one
+                                                // entry per key is enough.
+                                                TimelineGlobals.CachedParticleEvents[key] = events;
+                                                break;
                                             }
                                         }
                                     }
                                 }
+                                // The clip set for this shape, by its Clip Region events and
+                                // by the canvas's clipping guide, ends with the shape.
+                                GraphicsState state = graphics.Save();
                                 foreach (EventBase base4 in events)
                                 {
                                     if (base4.Enabled)
@@ -656,6 +658,7 @@ namespace VideoTimeline.TrackItems
                                 }
                                 if (!flag3)
                                 {
+                                    graphics.Restore(state);
                                     continue;
                                 }
                                 Region clip = null;
@@ -694,10 +697,9 @@ namespace VideoTimeline.TrackItems
                                 }
                                 if (clip != null)
                                 {
-                                    // ResetClip is called first so no earlier clip remains before
-                                    // the new region replaces it.
-                                    graphics.ResetClip();
-                                    graphics.SetClip(clip, CombineMode.Replace);
+                                    // The guide's region is combined with the clip of the shape's
+                                    // events.
+                                    graphics.SetClip(clip, CombineMode.Intersect);
                                 }
                                 if (num6 == num4)
                                 {
@@ -706,7 +708,8 @@ namespace VideoTimeline.TrackItems
                                     {
                                         // An animator shape with empty bounds has no viewport to
                                         // map into, so it is skipped along with its after-paint
-                                        // hooks.
+                                        // hooks; its clip ends here.
+                                        graphics.Restore(state);
                                         continue;
                                     }
                                     Rectangle rect = grapher.RealToRect(shape4.Bounds);
@@ -771,15 +774,11 @@ namespace VideoTimeline.TrackItems
                                 {
                                     shape.Draw(grapher, ref bitmap, graphics, wnd, clip, ShapeDrawMode.Normal);
                                 }
+                                graphics.Restore(state);
                                 if (clip != null)
                                 {
-                                    graphics.ResetClip();
                                     clip.Dispose();
                                     path.Dispose();
-                                    // The clipping shape name is cleared after the first clipped
-                                    // shape, so the clip applies to one shape per render and is
-                                    // not saved afterwards.
-                                    cad.ClippingShape = string.Empty;
                                 }
                                 if (flag2)
                                 {

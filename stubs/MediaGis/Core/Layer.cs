@@ -149,14 +149,15 @@ namespace Icm.MediaGis.Core
         public int NumPoints { get { return _Row.NumPoints; } }
         public object this[string column] { get { return _Row[column]; } set { _Row[column] = value; } }
 
+        // The shape as stored now: it may have been updated since MoveNext.
         public BaseShape LoadShape()
         {
-            return _Row.LoadShape();
+            return _Layer.Row(Oid).LoadShape();
         }
 
         public void LoadShape(BaseShape into)
         {
-            _Row.LoadShape(into);
+            _Layer.Row(Oid).LoadShape(into);
         }
 
         public void SaveDBColumnsChanges()

@@ -9,9 +9,10 @@ using VideoTimeline.MediaDraw.Shapes;
 namespace VideoTimeline.MediaDraw.EventsDef
 {
     /// <summary>
-    /// Clips the canvas to a polygon or ellipse guide while the event runs. The clip is set on
-    /// the frame's graphics before the shape is drawn, so it holds for the shape and for what is
-    /// drawn after it in the frame, until the clip is reset.
+    /// Clips the drawing of its shape to a polygon or ellipse guide once the event has started.
+    /// The clip is set on the frame's graphics before the shape is drawn; the animator clip
+    /// intersects it with the canvas's clipping guide (MemoryCad.ClippingShape) and removes it
+    /// once the shape is drawn.
     /// </summary>
     public class EventClipRegion : EventBase
     {
@@ -74,7 +75,7 @@ namespace VideoTimeline.MediaDraw.EventsDef
                     path.AddPolygon(points.ToArray());
                 }
                 if (path.PointCount > 0)
-                    graphics.SetClip(path, CombineMode.Replace);
+                    graphics.SetClip(path, CombineMode.Intersect);
             }
             base.Update(ts, position, graphics);
         }
