@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using Icm.MediaGis.Core;
+using VideoTimeline.TrackItems;
 using VideoTimeline.MediaDraw.EventsDef;
 
 namespace VideoTimeline.MediaDraw.DrawTracks
@@ -94,23 +94,12 @@ namespace VideoTimeline.MediaDraw.DrawTracks
         /// </summary>
         public void SaveEvents()
         {
-            using (MemoryStream output = new MemoryStream())
+            _Layer.Go(_Oid);
+            if (!_Layer.Eof())
             {
-                BinaryWriter writer = new BinaryWriter(output);
-                writer.Write(_Events.Count);
-                foreach (EventBase e in _Events)
-                {
-                    writer.Write(e.EventIndex);
-                    e.SaveToStream(writer);
-                }
-                _Layer.Go(_Oid);
-                if (!_Layer.Eof())
-                {
-                    _Layer.CurrentRow["Events"] = output.ToArray();
-                    _Layer.CurrentRow.SaveDBColumnsChanges();
-                }
-                _Layer.CancelFilter();
+                AnimatorTrackItem.SaveShapeEvents(_Layer, _Events);
             }
+            _Layer.CancelFilter();
         }
 
         /// <summary>
