@@ -240,7 +240,7 @@ namespace Animator.Tests
             Assert.Equal(new[] { "start", "250:0.75", "2000:0", "end" }, e.Calls);
         }
 
-        static byte[] Bytes(EventBase e)
+        internal static byte[] Bytes(EventBase e)
         {
             var m = new MemoryStream();
             var w = new BinaryWriter(m);

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using Icm.MediaGis.Core;
 using VideoTimeline;
+using VideoTimeline.MediaDraw;
 using VideoTimeline.MediaDraw.Shapes;
 using VideoTimeline.MemCad;
 using Xunit;
@@ -12,10 +13,13 @@ namespace Animator.Tests
 {
     public class MemoryCadTests
     {
+        // The program's rectangle: the media shapes take the engine's places in the registry, so
+        // once any test has registered them an engine rectangle cannot be stored.
         static RectangleShape Square(string name, double size, Color color)
         {
-            var s = new RectangleShape(new PointReal(0, 0), new PointReal(size, size)) { Name = name };
-            s.BrushStyle.Color = color;
+            MediaGlobals.RegisterMediaShapes();
+            var s = new MediaRoundRectangleShape(new PointReal(0, 0), new PointReal(size, size)) { Name = name };
+            s.BrushStyle.Color = s.PenStyle.Color = color;
             return s;
         }
 

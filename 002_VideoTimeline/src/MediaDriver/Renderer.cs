@@ -11,7 +11,8 @@ namespace VideoTimeline.MediaDriver
     /// Y down, FlintSharp.Utils.ScreenSize is the frame size), which are the device pixels the
     /// grapher maps the world to. Each particle's position is turned back into world units through
     /// the grapher, and a copy of the shape is drawn there: centred on the particle, scaled by its
-    /// Scale about its centre, with pen and brush in the particle's colour.
+    /// Scale and turned by its Rotation about its centre, with pen and brush in the particle's
+    /// colour.
     /// </summary>
     public class Renderer
     {
@@ -50,6 +51,9 @@ namespace VideoTimeline.MediaDriver
                 double x = origin.X + particle.X * (unit.X - origin.X);
                 double y = origin.Y + particle.Y * (unit.Y - origin.Y);
                 _Copy.MatrixTransform(MatrixReal.Scale2D(particle.Scale, particle.Scale, centre));
+                // A turn on the frame (Y down) is the opposite turn in a world whose Y points up.
+                double turn = particle.Rotation * System.Math.PI / 180 * System.Math.Sign((unit.X - origin.X) * (unit.Y - origin.Y));
+                _Copy.MatrixTransform(MatrixReal.Rotate2D(turn, centre));
                 _Copy.MatrixTransform(MatrixReal.Translate2D(x - centre.X, y - centre.Y));
                 Color color = Color.FromArgb((int)particle.Color);
                 if (_Copy.PenStyle != null)

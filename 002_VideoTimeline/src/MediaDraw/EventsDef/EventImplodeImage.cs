@@ -3,10 +3,11 @@ using Icm.MediaGis.Core;
 namespace VideoTimeline.MediaDraw.EventsDef
 {
     /// <summary>
-    /// Registered as "Implode Image", so that stored events keep their place in the
-    /// registry; it has no settings and does nothing yet.
+    /// Implode Image: the explosion played backwards over the event's duration, so squares come
+    /// flying in from all round and come together into the event's shape at the end. It has the
+    /// settings and the stream of Explode Image.
     /// </summary>
-    public class EventImplodeImage : EventBaseParticles
+    public class EventImplodeImage : EventExplodeImage
     {
         public EventImplodeImage(Layer layer, int oid)
             : base(layer, oid)
@@ -17,5 +18,7 @@ namespace VideoTimeline.MediaDraw.EventsDef
         {
             return "Implode Image";
         }
+
+        protected override bool Gathers { get { return true; } }
     }
 }
