@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Icm.MediaGis.Core;
+using Icm.MediaGis.WinForms.Actions;
 using VideoTimeline;
 using VideoTimeline.MediaDraw.DrawTracks;
 using VideoTimeline.MediaDraw.EventsDef;
@@ -15,15 +16,18 @@ namespace Animator.MediaDrawEditor
 {
     /// <summary>
     /// The editor's main window; its caption shows the application and the open document. The
-    /// timeline (a TrackControl under its TimelineRuler) fills the bottom, and the File menu
-    /// creates, opens and saves the timeline document. The frame of the animator clip being
-    /// edited, at the ruler's current time, is shown on the right.
+    /// timeline (a TrackControl under its TimelineRuler) fills the bottom, with the event tracks
+    /// of the edited clip's shapes above it, and the File menu creates, opens and saves the
+    /// timeline document. The canvas of the animator clip being edited fills the top, between
+    /// its layers list on the left and, on the right, the clip's frame at the ruler's current
+    /// time. The Edit menu undoes and deletes on the canvas; the Draw menu adds a shape of each
+    /// registered kind. MapContext.Current gives these parts to the editor's code.
     /// </summary>
     public class MainForm : Form
     {
         private const string TimelineFilter = "Timeline (*.vtl)|*.vtl";
 
-        private string _ApplicationCaption = "Animator";
+        private string _ApplicationCaption = Strings.Animator;
         private string _ApplicationDocumentCaption = string.Empty;
         private TimelineRuler _TimelineRuler = new TimelineRuler();
         private TrackControl _TrackControl = new TrackControl();
@@ -32,6 +36,8 @@ namespace Animator.MediaDrawEditor
         private PictureBox _AnimatorPreview = new PictureBox();
         private AnimatorTrackItem _AnimatorItem;
         private Track _AnimatorTrack;
+        private DrawEditorControl _DrawEditorControl;
+        private LayersControl _LayersControl;
 
         public MainForm()
         {
@@ -45,6 +51,8 @@ namespace Animator.MediaDrawEditor
             file.DropDownItems.Add("&Save", null, (s, e) => SaveDocument(false));
             file.DropDownItems.Add("Save &As...", null, (s, e) => SaveDocument(true));
             menu.Items.Add(file);
+            menu.Items.Add(CreateEditMenu());
+            menu.Items.Add(CreateDrawMenu());
 
             // The fill control is added first, so the ruler docks above it.
             Panel timeline = new Panel { Dock = DockStyle.Bottom, Height = 240 };
@@ -72,8 +80,12 @@ namespace Animator.MediaDrawEditor
             Controls.Add(menu);
             MainMenuStrip = menu;
             AddAnimatorPreview();
+            AddCanvas();
+            MapContext.Current = new MapContext(this, _DrawEditorControl, _LayersControl);
             NewDocument();
         }
+
+        #region Captions
 
         public string ApplicationCaption
         {
@@ -87,27 +99,16 @@ namespace Animator.MediaDrawEditor
             set { _ApplicationDocumentCaption = value; UpdateCaption(); }
         }
 
-        public TimelineRuler TimelineRuler
-        {
-            get { return _TimelineRuler; }
-        }
-
-        public DrawTimelineRuler DrawTimelineRuler
-        {
-            get { return _DrawTimelineRuler; }
-        }
-
-        private TracksSource TracksSource
-        {
-            get { return _TrackControl.TracksSource; }
-        }
-
         private void UpdateCaption()
         {
             Text = string.IsNullOrEmpty(_ApplicationDocumentCaption)
                 ? _ApplicationCaption
                 : _ApplicationCaption + " - " + _ApplicationDocumentCaption;
         }
+
+        #endregion
+
+        #region Timeline document
 
         public void NewDocument()
         {
@@ -162,6 +163,8 @@ namespace Animator.MediaDrawEditor
             }
         }
 
+        #endregion
+
         #region Animator clip
 
         /// <summary>
@@ -203,11 +206,17 @@ namespace Animator.MediaDrawEditor
             EditAnimatorItem(null, null);
         }
 
+        /// <summary>
+        /// The canvas edits the clip's document, or an empty one when there is no clip.
+        /// </summary>
         private void EditAnimatorItem(Track track, AnimatorTrackItem item)
         {
             _AnimatorTrack = track;
             _AnimatorItem = item;
-            ShowShapeEvents(item != null ? item.Cad : new MemoryCad(), AnimatorTrackItem.LoadShapeEvents);
+            MemoryCad canvas = item != null ? item.Cad : new MemoryCad();
+            _DrawEditorControl.Edit(canvas);
+            _LayersControl.PopulateLayers();
+            ShowShapeEvents(canvas, AnimatorTrackItem.LoadShapeEvents);
             ShowAnimatorFrame();
         }
 
@@ -250,6 +259,77 @@ namespace Animator.MediaDrawEditor
 
         #endregion
 
+        #region Canvas
+
+        /// <summary>
+        /// The canvas fills the top area, right of its layers list; it is one of the map controls
+        /// of the timeline document, so the actions pushed there run on it.
+        /// </summary>
+        private void AddCanvas()
+        {
+            _DrawEditorControl = new DrawEditorControl(_TimelineRuler) { Dock = DockStyle.Fill };
+            _DrawEditorControl.CanvasChanged += (s, e) => ShowCanvasChanges();
+            _LayersControl = new LayersControl(_DrawEditorControl) { Dock = DockStyle.Left, Width = 160 };
+            Controls.Add(_LayersControl);
+            _LayersControl.BringToFront();
+            Controls.Add(_DrawEditorControl);
+            _DrawEditorControl.BringToFront();
+            TracksSource.MapControls.Add(new MapControlLink(_DrawEditorControl));
+        }
+
+        private ToolStripMenuItem CreateEditMenu()
+        {
+            ToolStripMenuItem edit = new ToolStripMenuItem("&Edit");
+            edit.DropDownItems.Add(new ToolStripMenuItem("&Undo", null, (s, e) => _DrawEditorControl.Undo.Undo(), Keys.Control | Keys.Z));
+            edit.DropDownItems.Add(new ToolStripMenuItem("&Delete", null, (s, e) => _DrawEditorControl.DeleteSelection(), Keys.Delete));
+            return edit;
+        }
+
+        /// <summary>
+        /// One item per registered shape kind: the user then drags the shape's rectangle on the
+        /// canvas.
+        /// </summary>
+        private ToolStripMenuItem CreateDrawMenu()
+        {
+            ToolStripMenuItem draw = new ToolStripMenuItem("&Draw");
+            for (int i = 0; i < Globals.RegisteredShapes.Count; i++)
+            {
+                int index = i;
+                string name = Globals.RegisteredShapes[i].Name;
+                draw.DropDownItems.Add(name, null, (s, e) =>
+                    TracksSource.Push(new AddShapeAction { Shape = Globals.CreateShape(index, 2) }, true, name, string.Empty));
+            }
+            return draw;
+        }
+
+        /// <summary>
+        /// Shapes added, changed or deleted on the canvas show in the event tracks and the frame.
+        /// </summary>
+        private void ShowCanvasChanges()
+        {
+            ShowShapeEvents(_DrawEditorControl.DataSource, AnimatorTrackItem.LoadShapeEvents);
+            ShowAnimatorFrame();
+        }
+
+        #endregion
+
+        #region Timeline and event tracks
+
+        public TimelineRuler TimelineRuler
+        {
+            get { return _TimelineRuler; }
+        }
+
+        public DrawTimelineRuler DrawTimelineRuler
+        {
+            get { return _DrawTimelineRuler; }
+        }
+
+        private TracksSource TracksSource
+        {
+            get { return _TrackControl.TracksSource; }
+        }
+
         /// <summary>
         /// A click selects the item under the mouse alone, or nothing.
         /// </summary>
@@ -288,5 +368,7 @@ namespace Animator.MediaDrawEditor
             e.Track.Event.Duration = e.NewBounds.Width;
             e.Track.SaveEvents();
         }
+
+        #endregion
     }
 }

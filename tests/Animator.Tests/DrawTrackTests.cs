@@ -52,13 +52,13 @@ namespace Animator.Tests
             return control.Grapher.RealToPoint(new PointReal(msecs, (y0 + y1) / 2));
         }
 
-        static void Mouse(Control control, string what, Point at)
+        internal static void Mouse(Control control, string what, Point at)
         {
             typeof(Control).GetMethod("OnMouse" + what, BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0) });
         }
 
-        static void Drag(Control control, Point from, Point to)
+        internal static void Drag(Control control, Point from, Point to)
         {
             Mouse(control, "Down", from);
             Mouse(control, "Move", to);

@@ -162,16 +162,28 @@ namespace Icm.MediaGis.WinForms.Actions
         }
 
         /// <summary>
-        /// Scales and moves the points onto r; a shape without extent gets r's two corners.
+        /// Scales and moves the points onto r; a shape without extent gets r's corners: all four,
+        /// in turn, when it is closed and has no points, else the lower and upper one.
         /// </summary>
         private static void Fit(BaseShape shape, RectReal r)
         {
             RectReal b = shape.Points.Bounds;
             if (shape.Points.Count < 2 || b.IsEmpty())
             {
+                bool corners = shape.Points.Count == 0 && shape.IsClosed();
+                shape.Points.BeginUpdate();
                 shape.Points.Clear();
                 shape.Points.Add(r.Emin);
+                if (corners)
+                {
+                    shape.Points.Add(new PointReal(r.Xmax, r.Ymin));
+                }
                 shape.Points.Add(r.Emax);
+                if (corners)
+                {
+                    shape.Points.Add(new PointReal(r.Xmin, r.Ymax));
+                }
+                shape.Points.EndUpdate();
                 return;
             }
             shape.MatrixTransform(MatrixReal.Translate2D(r.Xmin - b.Xmin, r.Ymin - b.Ymin));

@@ -1,0 +1,166 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Animator.MediaDrawEditor;
+using Icm.MediaGis.Core;
+using VideoTimeline.MediaDraw.EventsDef;
+using VideoTimeline.MediaDraw.Shapes;
+using VideoTimeline.TrackItems;
+using Xunit;
+
+namespace Animator.Tests
+{
+    public class EditorWindowTests
+    {
+        static void Click(MainForm form, string menu, string item) =>
+            ((ToolStripMenuItem)form.MainMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == menu))
+                .DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == item).PerformClick();
+
+        static Point At(DrawEditorControl canvas, double x, double y) => canvas.Grapher.RealToPoint(new PointReal(x, y));
+
+        static MediaRoundRectangleShape Rect(double x1, double y1, double x2, double y2) =>
+            new MediaRoundRectangleShape(new PointReal(x1, y1), new PointReal(x2, y2)) { BrushStyle = { Color = Color.Red } };
+
+        [Fact]
+        public void WindowHoldsTheEditedClipsCanvasWithLayersTimelineAndEventTracksAndTheContextGivesThem()
+        {
+            using (MainForm form = Program.CreateMainForm())
+            {
+                MapContext context = MapContext.Current;
+                DrawEditorControl canvas = context.DrawEditorControl;
+                Control preview = form.Controls.OfType<PictureBox>().Single(), events = form.DrawTimelineRuler.Parent;
+                Assert.True(context.LayersControl.Right <= canvas.Left && canvas.Right <= preview.Left && canvas.Bottom <= events.Top && events.Bottom <= form.TimelineRuler.Parent.Top);
+                Assert.Same(form, context.MainForm);
+                Assert.Same(form.TimelineRuler, canvas.TimelineRuler);
+                Assert.Same(form.TimelineRuler.TrackControl.TracksSource, context.TracksSource);
+                Assert.Same(canvas, context.TracksSource.MapControls.Single().MapControl);
+                Assert.Same(canvas, MapContext.Instance.MapControl);
+                Assert.Same(canvas, MapContext.ActiveMap);
+                // The whole movie frame is in view.
+                Assert.True(new Rectangle(Point.Empty, canvas.ClientSize).Contains(Rectangle.Union(new Rectangle(At(canvas, 0, 0), Size.Empty), new Rectangle(At(canvas, 640, 480), Size.Empty))));
+                for (int i = 0; i < 2; i++)
+                {
+                    Assert.Same(form.AnimatorItem.Cad, context.Cad);
+                    Assert.Same(context.Cad, canvas.DataSource);
+                    Assert.Same(context.Cad, MapContext.AnimatorItem.Instance);
+                    form.NewDocument();
+                }
+            }
+        }
+
+        [Fact]
+        public void DrawMenuAddsAShapeOfEachRegisteredKindWithItsNextFreeName()
+        {
+            using (MainForm form = Program.CreateMainForm())
+            {
+                DrawEditorControl canvas = MapContext.Current.DrawEditorControl;
+                Layer layer = MapContext.Current.Cad.Layers[0];
+                foreach (RegisteredShapeInfo kind in Globals.RegisteredShapes.Concat(Globals.RegisteredShapes.Take(1)))
+                {
+                    Click(form, "&Draw", kind.Name);
+                    Assert.IsType<Icm.MediaGis.WinForms.Actions.AddShapeAction>(canvas.CurrentAction);
+                    DrawTrackTests.Drag(canvas, At(canvas, 400, 300), At(canvas, 500, 400));
+                    BaseShape shape = layer.LoadShape(layer.GetRowCount());
+                    Assert.IsType(kind.Type, shape);
+                    Assert.Equal(kind.Name + (layer.GetRowCount() > Globals.RegisteredShapes.Count ? 2 : 1), shape.Name);
+                }
+                Assert.Null(canvas.CurrentAction);
+            }
+        }
+
+        [Fact]
+        public void CanvasShowsTheShapesKeepsAMouseSelectionAndItsChangesShowInTheEventTracksAndFrame()
+        {
+            using (MainForm form = Program.CreateMainForm())
+            {
+                DrawEditorControl canvas = MapContext.Current.DrawEditorControl;
+                Layer layer = MapContext.Current.Cad.Layers[0];
+                int a = canvas.AddShape("Canvas", Rect(10, 10, 20, 20));
+                layer.Go(a);
+                AnimatorTrackItem.SaveShapeEvents(layer, new List<EventBase> { new EventShow(layer, a) });
+                layer.CancelFilter();
+                Assert.Empty(form.DrawTimelineRuler.DrawTrackControl.Source);
+                int b = canvas.AddShape("CANVAS", Rect(100, 100, 300, 200));
+                Assert.Single(form.DrawTimelineRuler.DrawTrackControl.Source);
+                Assert.Equal(0, canvas.AddShape("Other", Rect(0, 0, 1, 1)));
+                var preview = (Bitmap)form.Controls.OfType<PictureBox>().Single().Image;
+                Assert.Equal(Color.Red.ToArgb(), preview.GetPixel(200, 480 - 150).ToArgb());
+                var view = new Bitmap(canvas.Width, canvas.Height);
+                canvas.DrawToBitmap(view, new Rectangle(Point.Empty, canvas.Size));
+                Point p = At(canvas, 200, 150);
+                Assert.Equal(Color.Red.ToArgb(), view.GetPixel(p.X, p.Y).ToArgb());
+                DrawTrackTests.Mouse(canvas, "Down", p);
+                Assert.Equal(b, canvas.Selection.Single().SelectedOids.Single());
+                Click(form, "&Edit", "&Delete");
+                Assert.Null(layer.LoadShape(b));
+                Assert.Empty(canvas.Selection);
+                preview = (Bitmap)form.Controls.OfType<PictureBox>().Single().Image;
+                Assert.NotEqual(Color.Red.ToArgb(), preview.GetPixel(200, 480 - 150).ToArgb());
+            }
+        }
+
+        [Fact]
+        public void UndoPutsBackTheShapesOfTheLastGroup()
+        {
+            using (MainForm form = Program.CreateMainForm())
+            {
+                DrawEditorControl canvas = MapContext.Current.DrawEditorControl;
+                Layer layer = MapContext.Current.Cad.Layers[0];
+                int a = canvas.AddShape("Canvas", Rect(0, 0, 10, 10)), b = canvas.AddShape("Canvas", Rect(20, 0, 30, 10));
+                canvas.Undo.BeginUndo(UndoAction.Move);
+                canvas.Undo.AddUndo(layer, a, UndoAction.Move);
+                canvas.Undo.AddUndo(layer, b, UndoAction.Move);
+                canvas.Undo.EndUndo();
+                layer.UpdateShape(a, Rect(50, 50, 60, 60));
+                layer.UpdateShape(b, Rect(70, 50, 80, 60));
+                // An empty group is not undone.
+                canvas.Undo.BeginUndo(UndoAction.Move);
+                canvas.Undo.EndUndo();
+                Click(form, "&Edit", "&Undo");
+                Assert.Equal(new[] { 0.0, 20.0 }, new[] { a, b }.Select(oid => layer.LoadShape(oid).Points.Bounds.Xmin));
+                layer.UpdateShape(a, Rect(50, 50, 60, 60));
+                Click(form, "&Edit", "&Undo");
+                Assert.Equal(50, layer.LoadShape(a).Points.Bounds.Xmin);
+            }
+        }
+
+        [Fact]
+        public void LayersListShowsTheCanvasLayersAndFollowsANewLayer()
+        {
+            using (MainForm form = Program.CreateMainForm())
+            {
+                ListBox list = MapContext.Current.LayersControl.Controls.OfType<ListBox>().Single();
+                Cad cad = MapContext.Current.Cad;
+                cad.AddLayer("Photos", new DBColumnCollection { { "Image", typeof(byte[]), 0 }, { "Name", typeof(string), 20 } });
+                cad.CurrentLayerName = "Photos";
+                Assert.Equal(new[] { "Canvas" }, list.Items.Cast<string>());
+                MapContext.Current.LayersControl.PopulateLayers();
+                Assert.Equal(new[] { "Canvas", "Photos" }, list.Items.Cast<string>());
+                Assert.Equal("Photos", list.SelectedItem);
+                list.SelectedIndex = 0;
+                Assert.Equal("Canvas", cad.CurrentLayerName);
+                // The clip's Events column holds no image.
+                Assert.Equal(new[] { "Image" }, DataSourceHost.ImageFieldSource.ImageFields);
+            }
+        }
+
+        [Fact]
+        public void CaptionShowsTheApplicationAndTheTimelineFileName()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".vtl");
+            using (MainForm form = Program.CreateMainForm())
+            {
+                form.SaveDocument(path);
+                Assert.Equal(Strings.Animator + " - " + Path.GetFileName(path), form.Text);
+                form.NewDocument();
+                Assert.Equal(Strings.Animator, form.Text);
+                form.OpenDocument(path);
+                File.Delete(path);
+                Assert.Equal(Strings.Animator + " - " + Path.GetFileName(path), form.Text);
+            }
+        }
+    }
+}
