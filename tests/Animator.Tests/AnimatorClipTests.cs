@@ -25,16 +25,16 @@ namespace Animator.Tests
             MediaGlobals.RegisterMediaShapes();
         }
 
-        static AnimatorTrackItem Clip() => new AnimatorTrackItem("Clip", TimeSpan.Zero, TimeSpan.FromSeconds(10), 1);
+        internal static AnimatorTrackItem Clip() => new AnimatorTrackItem("Clip", TimeSpan.Zero, TimeSpan.FromSeconds(10), 1);
 
-        static MediaRoundRectangleShape Rect(double x1, double y1, double x2, double y2, Color color)
+        internal static MediaRoundRectangleShape Rect(double x1, double y1, double x2, double y2, Color color)
         {
             var s = new MediaRoundRectangleShape(new PointReal(x1, y1), new PointReal(x2, y2));
             s.BrushStyle.Color = color;
             return s;
         }
 
-        static void SetEvents(Layer layer, int oid, params EventBase[] events)
+        internal static void SetEvents(Layer layer, int oid, params EventBase[] events)
         {
             layer.Go(oid);
             AnimatorTrackItem.SaveShapeEvents(layer, events.ToList());
@@ -45,7 +45,7 @@ namespace Animator.Tests
             new EventChangeProperty(layer, oid) { PropertyName = "BrushColor1", PropertyValue = color.ToArgb().ToString(), Delay = 500 };
 
         // A frame of 200 x 100 pixels showing the canvas one unit a pixel (world Y up).
-        static Bitmap Render(AnimatorTrackItem item, double ms, int trackno = 0)
+        internal static Bitmap Render(AnimatorTrackItem item, double ms, int trackno = 0)
         {
             var bmp = new Bitmap(200, 100);
             var grapher = new Grapher(96, 96);
@@ -59,7 +59,7 @@ namespace Animator.Tests
             return bmp;
         }
 
-        static int At(Bitmap b, int x, int y) => b.GetPixel(x, 99 - y).ToArgb();
+        internal static int At(Bitmap b, int x, int y) => b.GetPixel(x, 99 - y).ToArgb();
 
         [Fact]
         public void NewClipHasItsCanvasAndNamesEachNewShapeAfterTheLastOfItsKind()

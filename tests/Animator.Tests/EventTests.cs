@@ -58,7 +58,7 @@ namespace Animator.Tests
             }
         }
 
-        static void AssertPlaced(BaseShape s, double x, double y, double width, double degrees)
+        internal static void AssertPlaced(BaseShape s, double x, double y, double width, double degrees)
         {
             var m = (IMediaShape)s;
             Assert.Equal(x, s.Bounds.Center.X, 6);
@@ -69,7 +69,7 @@ namespace Animator.Tests
         }
 
         // A 20 x 20 rectangle centred on (20, 20), with a 12 point inside text.
-        int Box() => Add(new MediaRoundRectangleShape(new PointReal(10, 10), new PointReal(30, 30)), "S");
+        internal int Box() => Add(new MediaRoundRectangleShape(new PointReal(10, 10), new PointReal(30, 30)), "S");
 
         [Fact]
         public void TransformToAreaGuideMovesScalesAndTurnsOntoTheGuideOrAlongThePath()

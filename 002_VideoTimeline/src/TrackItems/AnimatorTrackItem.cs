@@ -638,7 +638,9 @@ namespace VideoTimeline.TrackItems
                                 GraphicsState state = graphics.Save();
                                 foreach (EventBase base4 in events)
                                 {
-                                    if (base4.Enabled)
+                                    // Once an event has moved the shape to another layer, the
+                                    // rest of them run there.
+                                    if (base4.Enabled && layer.LoadShape(oid) != null)
                                     {
                                         base4.Start(source, this, grapher, bitmap);
                                         base4.AnimateAt(trackts, graphics);
@@ -647,7 +649,9 @@ namespace VideoTimeline.TrackItems
                                 // The shape is reloaded after events run because animating can
                                 // alter the shared shape instance before it is painted.
                                 enumerator.LoadShape(shape);
-                                flag3 = true;
+                                // A shape its events hid, or moved to another layer, is not drawn.
+                                BaseShape live = layer.LoadShape(oid);
+                                flag3 = live != null && (!(live is IMediaShape) || ((IMediaShape)live).Visible);
                                 if (flag)
                                 {
                                     cad.OnBeforePaintShape(layer, oid, shape, grapher, graphics, wnd, ShapeDrawMode.Normal, ref flag3);

@@ -15,6 +15,11 @@ namespace Icm.MediaGis.Core
         public bool IsDeleted;
 
         /// <summary>
+        /// The rows of a layer are drawn by ascending DrawOrder, then by oid; new rows have 0.
+        /// </summary>
+        public int DrawOrder;
+
+        /// <summary>
         /// The shape: shape index, number of points, then its SaveToStream bytes.
         /// </summary>
         public byte[] ShapeData;

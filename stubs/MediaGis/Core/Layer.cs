@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 
 namespace Icm.MediaGis.Core
 {
@@ -92,7 +93,7 @@ namespace Icm.MediaGis.Core
     }
 
     /// <summary>
-    /// Walks every row of a layer, deleted ones included (see IsDeleted).
+    /// Walks every row of a layer in drawing order, deleted ones included (see IsDeleted).
     /// </summary>
     public interface IShapeEnumerator
     {
@@ -124,7 +125,7 @@ namespace Icm.MediaGis.Core
 
         public void Reset()
         {
-            _Oids = _Layer.Storage.GetOids();
+            _Oids = _Layer.GetOidsInDrawOrder();
             _Index = -1;
             _Row = null;
         }
@@ -174,7 +175,7 @@ namespace Icm.MediaGis.Core
     /// <summary>
     /// A layer of a document. Its rows live in its ILayerStorage; LoadShape always returns a new
     /// copy and AddShape/UpdateShape store a copy. The row cursor (First/Next/Eof/CurrentRow)
-    /// walks every row, or only the row chosen by Go until CancelFilter.
+    /// walks every row in drawing order, or only the row chosen by Go until CancelFilter.
     /// </summary>
     public class Layer
     {
@@ -217,7 +218,7 @@ namespace Icm.MediaGis.Core
 
         private static ShapeRecord Copy(ShapeRecord r)
         {
-            return new ShapeRecord { Oid = r.Oid, IsDeleted = r.IsDeleted, ShapeData = r.ShapeData, Values = new Dictionary<string, object>(r.Values) };
+            return new ShapeRecord { Oid = r.Oid, IsDeleted = r.IsDeleted, DrawOrder = r.DrawOrder, ShapeData = r.ShapeData, Values = new Dictionary<string, object>(r.Values) };
         }
 
         /// <summary>
@@ -319,6 +320,46 @@ namespace Icm.MediaGis.Core
             return reader.ReadString();
         }
 
+        /// <summary>
+        /// Draws the row over every other row of the layer.
+        /// </summary>
+        public void BringToFront(int oid)
+        {
+            SetDrawOrder(oid, 1);
+        }
+
+        /// <summary>
+        /// Draws the row under every other row of the layer.
+        /// </summary>
+        public void SendToBack(int oid)
+        {
+            SetDrawOrder(oid, -1);
+        }
+
+        // One past the highest DrawOrder of the other rows and at least 0 (side 1), or one below
+        // the lowest and at most 0 (side -1); the row's own order does not count, so doing it
+        // again changes nothing.
+        private void SetDrawOrder(int oid, int side)
+        {
+            int order = 0;
+            foreach (int id in _Storage.GetOids())
+            {
+                if (id != oid)
+                {
+                    order = side * Math.Max(side * order, side * _Storage.LoadRecord(id).DrawOrder + 1);
+                }
+            }
+            Update(oid, r => r.DrawOrder = order);
+        }
+
+        /// <summary>
+        /// Every stored oid, by DrawOrder and then by oid.
+        /// </summary>
+        internal List<int> GetOidsInDrawOrder()
+        {
+            return _Storage.GetOids().OrderBy(id => _Storage.LoadRecord(id).DrawOrder).ToList();
+        }
+
         public IShapeEnumerator GetEnumerator()
         {
             return new ShapeEnumerator(this);
@@ -343,7 +384,7 @@ namespace Icm.MediaGis.Core
 
         public void First()
         {
-            _CursorOids = _Storage.GetOids();
+            _CursorOids = GetOidsInDrawOrder();
             if (_Filter.HasValue)
             {
                 _CursorOids = _CursorOids.Contains(_Filter.Value) ? new List<int> { _Filter.Value } : new List<int>();

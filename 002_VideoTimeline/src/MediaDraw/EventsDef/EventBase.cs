@@ -113,6 +113,17 @@ namespace VideoTimeline.MediaDraw.EventsDef
             return _Layer.Layers.DataSource.FindShapeByName(name, out l, out oid);
         }
 
+        /// <summary>
+        /// A new copy of the event's shape as stored now; a missing shape throws.
+        /// </summary>
+        protected BaseShape LoadShape()
+        {
+            BaseShape s = _Layer.LoadShape(_Oid);
+            if (s == null)
+                throw new ArgumentException(string.Format("Shape not found {0}.{1}", _Layer.Name, _Oid));
+            return s;
+        }
+
         #region Animation
         public virtual void BeforeStart()
         {

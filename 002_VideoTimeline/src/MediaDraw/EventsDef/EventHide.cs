@@ -1,10 +1,10 @@
 using Icm.MediaGis.Core;
+using VideoTimeline.MediaDraw.Shapes;
 
 namespace VideoTimeline.MediaDraw.EventsDef
 {
     /// <summary>
-    /// Registered as "Hide", so that stored events keep their place in the
-    /// registry; it has no settings and does nothing yet.
+    /// Hides the shape once the event has started: the clip does not draw it.
     /// </summary>
     public class EventHide : EventBase
     {
@@ -16,6 +16,14 @@ namespace VideoTimeline.MediaDraw.EventsDef
         protected override string GetDescription()
         {
             return "Hide";
+        }
+
+        public override void BeforeStart()
+        {
+            BaseShape s = LoadShape();
+            ((IMediaShape)s).Visible = false;
+            Layer.UpdateShape(Oid, s);
+            base.BeforeStart();
         }
     }
 }

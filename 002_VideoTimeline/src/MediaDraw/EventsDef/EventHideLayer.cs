@@ -3,10 +3,10 @@ using Icm.MediaGis.Core;
 namespace VideoTimeline.MediaDraw.EventsDef
 {
     /// <summary>
-    /// Registered as "Hide Layer", so that stored events keep their place in the
-    /// registry; it has no settings and does nothing yet.
+    /// Hides the layer once the event has started: while it is hidden the clip neither draws its
+    /// shapes nor runs their events.
     /// </summary>
-    public class EventHideLayer : EventBase
+    public class EventHideLayer : EventLayerBase
     {
         public EventHideLayer(Layer layer, int oid)
             : base(layer, oid)
@@ -16,6 +16,12 @@ namespace VideoTimeline.MediaDraw.EventsDef
         protected override string GetDescription()
         {
             return "Hide Layer";
+        }
+
+        public override void BeforeStart()
+        {
+            GetLayer().Visible = false;
+            base.BeforeStart();
         }
     }
 }

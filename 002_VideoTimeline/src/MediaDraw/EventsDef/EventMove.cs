@@ -1,13 +1,17 @@
+using System;
+using System.IO;
 using Icm.MediaGis.Core;
 
 namespace VideoTimeline.MediaDraw.EventsDef
 {
     /// <summary>
-    /// Registered as "Move", so that stored events keep their place in the
-    /// registry; it has no settings and does nothing yet.
+    /// Moves the shape by DeltaX, DeltaY (canvas units) over the event.
     /// </summary>
-    public class EventMove : EventBase
+    public class EventMove : EventTransformBase
     {
+        private double _DeltaX;
+        private double _DeltaY;
+
         public EventMove(Layer layer, int oid)
             : base(layer, oid)
         {
@@ -16,6 +20,35 @@ namespace VideoTimeline.MediaDraw.EventsDef
         protected override string GetDescription()
         {
             return "Move";
+        }
+
+        #region Public properties
+        public double DeltaX { get { return _DeltaX; } set { _DeltaX = value; } }
+        public double DeltaY { get { return _DeltaY; } set { _DeltaY = value; } }
+        #endregion
+
+        #region File Read-Write process
+        public override void LoadFromStream(BinaryReader reader)
+        {
+            base.LoadFromStream(reader);
+            reader.ReadInt16();
+            _DeltaX = reader.ReadDouble();
+            _DeltaY = reader.ReadDouble();
+        }
+
+        public override void SaveToStream(BinaryWriter writer)
+        {
+            base.SaveToStream(writer);
+            Int16 ver = 100;
+            writer.Write(ver);
+            writer.Write(_DeltaX);
+            writer.Write(_DeltaY);
+        }
+        #endregion
+
+        protected override MatrixReal GetStep(BaseShape shape, double from, double to)
+        {
+            return Globals.Translate2D(_DeltaX * (to - from), _DeltaY * (to - from));
         }
     }
 }

@@ -3,8 +3,9 @@ using Icm.MediaGis.Core;
 namespace VideoTimeline.MediaDraw.EventsDef
 {
     /// <summary>
-    /// Registered as "Send to Back", so that stored events keep their place in the
-    /// registry; it has no settings and does nothing yet.
+    /// Once the event has started, the shape is drawn under the other shapes of its layer. The clip
+    /// walks a layer in the order its rows had when the frame began, so the shape takes its new
+    /// place from the next frame on.
     /// </summary>
     public class EventSendToBack : EventBase
     {
@@ -16,6 +17,13 @@ namespace VideoTimeline.MediaDraw.EventsDef
         protected override string GetDescription()
         {
             return "Send to Back";
+        }
+
+        public override void BeforeStart()
+        {
+            LoadShape();
+            Layer.SendToBack(Oid);
+            base.BeforeStart();
         }
     }
 }

@@ -1,10 +1,10 @@
 using Icm.MediaGis.Core;
+using VideoTimeline.MediaDraw.Shapes;
 
 namespace VideoTimeline.MediaDraw.EventsDef
 {
     /// <summary>
-    /// Registered as "Show", so that stored events keep their place in the
-    /// registry; it has no settings and does nothing yet.
+    /// Makes the shape visible once the event has started.
     /// </summary>
     public class EventShow : EventBase
     {
@@ -16,6 +16,14 @@ namespace VideoTimeline.MediaDraw.EventsDef
         protected override string GetDescription()
         {
             return "Show";
+        }
+
+        public override void BeforeStart()
+        {
+            BaseShape s = LoadShape();
+            ((IMediaShape)s).Visible = true;
+            Layer.UpdateShape(Oid, s);
+            base.BeforeStart();
         }
     }
 }

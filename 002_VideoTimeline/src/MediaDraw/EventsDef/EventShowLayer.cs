@@ -3,10 +3,10 @@ using Icm.MediaGis.Core;
 namespace VideoTimeline.MediaDraw.EventsDef
 {
     /// <summary>
-    /// Registered as "Show Layer", so that stored events keep their place in the
-    /// registry; it has no settings and does nothing yet.
+    /// Shows the layer once the event has started. The clip runs no events of a hidden layer, so
+    /// the event that shows one belongs to a shape of another layer.
     /// </summary>
-    public class EventShowLayer : EventBase
+    public class EventShowLayer : EventLayerBase
     {
         public EventShowLayer(Layer layer, int oid)
             : base(layer, oid)
@@ -16,6 +16,12 @@ namespace VideoTimeline.MediaDraw.EventsDef
         protected override string GetDescription()
         {
             return "Show Layer";
+        }
+
+        public override void BeforeStart()
+        {
+            GetLayer().Visible = true;
+            base.BeforeStart();
         }
     }
 }
