@@ -247,7 +247,16 @@ namespace Animator.MediaDrawEditor
                     Grapher grapher = new Grapher(g.DpiX, g.DpiY);
                     grapher.SetViewPort(frame.Size);
                     grapher.SetWindow(new RectReal(0, 0, frame.Width, frame.Height));
-                    _AnimatorItem.BlendImageAtSampleTime(TracksSource, _AnimatorTrack, _AnimatorTrack.Index, grapher, g, _TimelineRuler.CurrentTimeline, null, true, ref frame);
+                    // Events change the canvas they run on, so the frame is rendered from a copy
+                    // and the edited canvas stays as drawn.
+                    AnimatorTrackItem copy = new AnimatorTrackItem();
+                    using (MemoryStream stream = new MemoryStream())
+                    {
+                        _AnimatorItem.SaveToStream(new BinaryWriter(stream));
+                        stream.Position = 0;
+                        copy.LoadFromStream(new BinaryReader(stream));
+                    }
+                    copy.BlendImageAtSampleTime(TracksSource, _AnimatorTrack, _AnimatorTrack.Index, grapher, g, _TimelineRuler.CurrentTimeline, null, true, ref frame);
                 }
             }
             if (_AnimatorPreview.Image != null)

@@ -103,6 +103,27 @@ namespace Animator.Tests
         }
 
         [Fact]
+        public void MovingTheCurrentTimeShowsTheFrameAtThatTimeAndLeavesTheCanvasAsDrawn()
+        {
+            using (MainForm form = Program.CreateMainForm())
+            {
+                Layer layer = MapContext.Current.Cad.Layers[0];
+                int a = MapContext.Current.DrawEditorControl.AddShape("Canvas", Rect(0, 0, 100, 100));
+                layer.Go(a);
+                AnimatorTrackItem.SaveShapeEvents(layer, new List<EventBase> { new EventMove(layer, a) { DeltaX = 200 } });
+                layer.CancelFilter();
+                Func<int, int> redAt = x => ((Bitmap)form.Controls.OfType<PictureBox>().Single().Image).GetPixel(x, 480 - 50).ToArgb();
+                for (int i = 0; i < 2; i++)
+                {
+                    form.TimelineRuler.CurrentTimeline = TimeSpan.FromSeconds(1);
+                    Assert.Equal(Color.Red.ToArgb(), redAt(250));
+                    Assert.NotEqual(Color.Red.ToArgb(), redAt(50));
+                }
+                Assert.Equal(0, layer.LoadShape(a).Points.Bounds.Xmin);
+            }
+        }
+
+        [Fact]
         public void UndoPutsBackTheShapesOfTheLastGroup()
         {
             using (MainForm form = Program.CreateMainForm())
