@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Icm.MediaGis.Core;
 using Icm.MediaGis.WinForms;
+using Animator.MediaDrawEditor.Actions;
 using VideoTimeline;
 
 namespace Animator.MediaDrawEditor
@@ -10,7 +11,8 @@ namespace Animator.MediaDrawEditor
     /// <summary>
     /// The canvas: edits the document of the animator clip (Edit), showing the movie frame of the
     /// timeline its ruler belongs to. The view is painted into DoubleBuffer, then onto the
-    /// screen. CanvasChanged tells of shapes added, deleted or changed through it.
+    /// screen. CanvasChanged tells of shapes added, deleted or changed through it. With no other
+    /// action running, the mouse selects and moves shapes (MediaDrawDefaultAction).
     /// </summary>
     public class DrawEditorControl : BaseMapControl
     {
@@ -23,6 +25,7 @@ namespace Animator.MediaDrawEditor
             _TimelineRuler = timelineRuler;
             _Undo = new UndoStack(this);
             Grapher.PreserveAspectRatio = true;
+            DefaultAction = new MediaDrawDefaultAction();
         }
 
         public event EventHandler CanvasChanged;
@@ -90,6 +93,7 @@ namespace Animator.MediaDrawEditor
             canvas.AfterInsertShape += Canvas_AfterInsertShape;
             _Undo = new UndoStack(this);
             DataSource = canvas;
+            Clear();
             ShowFrame();
         }
 
@@ -129,7 +133,8 @@ namespace Animator.MediaDrawEditor
         }
 
         /// <summary>
-        /// Ends the current action; the selection stays.
+        /// Ends the current action and starts the default one, which selects and moves shapes;
+        /// the selection stays.
         /// </summary>
         public void Clear()
         {

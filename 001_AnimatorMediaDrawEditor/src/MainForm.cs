@@ -5,6 +5,7 @@ using System.IO;
 using System.Windows.Forms;
 using Icm.MediaGis.Core;
 using Icm.MediaGis.WinForms.Actions;
+using Animator.MediaDrawEditor.Support;
 using VideoTimeline;
 using VideoTimeline.MediaDraw.DrawTracks;
 using VideoTimeline.MediaDraw.EventsDef;
@@ -53,6 +54,7 @@ namespace Animator.MediaDrawEditor
             menu.Items.Add(file);
             menu.Items.Add(CreateEditMenu());
             menu.Items.Add(CreateDrawMenu());
+            AddCommandMenus(menu);
 
             // The fill control is added first, so the ruler docks above it.
             Panel timeline = new Panel { Dock = DockStyle.Bottom, Height = 240 };
@@ -281,7 +283,7 @@ namespace Animator.MediaDrawEditor
         {
             ToolStripMenuItem edit = new ToolStripMenuItem("&Edit");
             edit.DropDownItems.Add(new ToolStripMenuItem("&Undo", null, (s, e) => _DrawEditorControl.Undo.Undo(), Keys.Control | Keys.Z));
-            edit.DropDownItems.Add(new ToolStripMenuItem("&Delete", null, (s, e) => _DrawEditorControl.DeleteSelection(), Keys.Delete));
+            edit.DropDownItems.Add(new ToolStripMenuItem("&Delete", null, (s, e) => DeleteSelection(), Keys.Delete));
             return edit;
         }
 
@@ -309,6 +311,67 @@ namespace Animator.MediaDrawEditor
         {
             ShowShapeEvents(_DrawEditorControl.DataSource, AnimatorTrackItem.LoadShapeEvents);
             ShowAnimatorFrame();
+        }
+
+        #endregion
+
+        #region Shape commands
+
+        /// <summary>
+        /// Shape: add a shape by its points or an ellipse guide, and turn the selected shapes
+        /// into others. Arrange: align the selected shapes (horizontally, vertically) or space
+        /// them equally.
+        /// </summary>
+        private static void AddCommandMenus(MenuStrip menu)
+        {
+            menu.Items.Add(CreateMenu("&Shape",
+                ("Add &Polyline", ShapeEditorHelpers.BeginAddPolyline),
+                ("Add Poly&gon", ShapeEditorHelpers.BeginAddPolygon),
+                ("Add &Animation Path", ShapeEditorHelpers.BeginAddAnimationPath),
+                ("Add Polygon G&uide", ShapeEditorHelpers.BeginAddPolygonGuide),
+                ("Add Polyline Gui&de", ShapeEditorHelpers.BeginAddPolylineGuide),
+                ("Add &Ellipse Guide", ShapeEditorHelpers.AddEllipseGuide),
+                ("&Text to Polygons", ShapeEditorHelpers.ConvertTextToPolygons),
+                ("Polygon &Clip...", ShapeEditorHelpers.ApplyPolygonClip),
+                ("To Polygon Guide&s", ShapeEditorHelpers.ConvertToPolygonGuides),
+                ("To Animation Pat&hs", ShapeEditorHelpers.ConvertToAnimationPaths),
+                ("C&rop to Image", ShapeEditorHelpers.CropSelectionToImage),
+                ("Copy to &Layer...", ShapeEditorHelpers.CopySelectedToLayer)));
+            List<(string, System.Action)> arrange = new List<(string, System.Action)>();
+            foreach (var item in new[] { ("&Left", AlignMode.Left, AlignMode.None), ("&Center", AlignMode.Center, AlignMode.None),
+                ("&Right", AlignMode.Right, AlignMode.None), ("&Top", AlignMode.None, AlignMode.Top), ("&Middle", AlignMode.None, AlignMode.Center),
+                ("&Bottom", AlignMode.None, AlignMode.Bottom), ("&Fit to Frame", AlignMode.Fit, AlignMode.Fit),
+                ("Space &Horizontally", AlignMode.SpaceEqual, AlignMode.None), ("Space &Vertically", AlignMode.None, AlignMode.SpaceEqual) })
+            {
+                arrange.Add((item.Item1, () => ShapeAligner.AlignSelectedShapes(MapContext.Current.DrawEditorControl, item.Item2, item.Item3)));
+            }
+            menu.Items.Add(CreateMenu("&Arrange", arrange.ToArray()));
+        }
+
+        private static ToolStripMenuItem CreateMenu(string text, params (string Text, System.Action Click)[] items)
+        {
+            ToolStripMenuItem menu = new ToolStripMenuItem(text);
+            foreach (var item in items)
+            {
+                System.Action click = item.Click;
+                menu.DropDownItems.Add(item.Text, null, (s, e) => click());
+            }
+            return menu;
+        }
+
+        /// <summary>
+        /// Deletes the selected shapes, and the events of the other shapes that refer to them.
+        /// </summary>
+        private void DeleteSelection()
+        {
+            foreach (SelectionLayer selected in _DrawEditorControl.Selection)
+            {
+                foreach (int oid in selected.SelectedOids)
+                {
+                    ShapeEditorHelpers.RemoveShapeReferences((MemoryCad)_DrawEditorControl.DataSource, selected.Layer, oid);
+                }
+            }
+            _DrawEditorControl.DeleteSelection();
         }
 
         #endregion

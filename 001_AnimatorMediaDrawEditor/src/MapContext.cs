@@ -52,6 +52,11 @@ namespace Animator.MediaDrawEditor
         }
 
         /// <summary>
+        /// The open form entering the points of a new shape; null when none is open.
+        /// </summary>
+        public static Miscel.Frm_AddPolyShape AddPolyShapeForm { get; internal set; }
+
+        /// <summary>
         /// The editor's messages (Strings.resx).
         /// </summary>
         public static ResourceManager ResourceManager

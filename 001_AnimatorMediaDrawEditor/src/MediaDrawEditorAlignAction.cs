@@ -6,7 +6,6 @@ using Animator.MediaDrawEditor;
 using Animator.MediaDrawEditor.Actions;
 using Icm.MediaGis.Core;
 using Icm.MediaGis.WinForms;
-using DevExpress.XtraBars;
 using VideoTimeline.MediaDraw.EventsDef;
 using VideoTimeline.MediaDraw;
 using VideoTimeline;
@@ -65,7 +64,7 @@ namespace Animator.MediaDrawEditor.Support
         }
 
         /// <summary>
-        /// Format text comes from the string table, so sort order depends on that entry.
+        /// Format text comes from the string table; the shapes are sorted by their numbers.
         /// </summary>
         private static string FormatNum(double value)
         {
@@ -86,6 +85,11 @@ namespace Animator.MediaDrawEditor.Support
         private static double Ymax(Vector points)
         {
             return points.Bounds.Emax.Y;
+        }
+
+        private static double Ymin(Vector points)
+        {
+            return points.Bounds.Emin.Y;
         }
 
         private static double Xmin(Vector points)
@@ -194,10 +198,10 @@ namespace Animator.MediaDrawEditor.Support
                 {
                     RectReal r = Shp[i].Points.Bounds;
                     x.Add(new FormatShape(FormatNum(r.Xmin), Shp[i]));
-                    y.Add(new FormatShape(FormatNum(r.Ymax), Shp[i]));
+                    y.Add(new FormatShape(FormatNum(r.Ymin), Shp[i]));
                 }
-                x.Sort();
-                y.Sort();
+                x.Sort((a, b) => a.Shape.Points.Bounds.Xmin.CompareTo(b.Shape.Points.Bounds.Xmin));
+                y.Sort((a, b) => a.Shape.Points.Bounds.Ymin.CompareTo(b.Shape.Points.Bounds.Ymin));
                 // With one shape there is nothing to space, and the divide by Count - 1 would be
                 // by zero.
                 if (Shp.Count > 1)
@@ -237,17 +241,17 @@ namespace Animator.MediaDrawEditor.Support
                         FormatShape fFirst = y[0];
                         spaceVert -= Height(fFirst.Shape.Points);
 
-                        // Same spacing vertically, measured from Ymax and heights of the shapes
-                        // sorted by Ymax.
-                        double subYmax = Ymax(fLast.Shape.Points) - Ymax(fFirst.Shape.Points) - Height(fFirst.Shape.Points);
+                        // Same spacing vertically, measured from Ymin and heights of the shapes
+                        // sorted by Ymin.
+                        double subYmax = Ymin(fLast.Shape.Points) - Ymin(fFirst.Shape.Points) - Height(fFirst.Shape.Points);
                         subYmax = (subYmax - spaceVert) / (y.Count - 1);
 
-                        double maxY1 = Ymax(fFirst.Shape.Points);
+                        double maxY1 = Ymin(fFirst.Shape.Points);
 
                         for (int i = 0; i < y.Count; i++)
                         {
                             FormatShape f = y[i];
-                            double deltaYMin = Ymax(f.Shape.Points) - maxY1;
+                            double deltaYMin = Ymin(f.Shape.Points) - maxY1;
                             for (int j = 0; j < f.Shape.Points.Count; j++)
                                 f.Shape.Points[j] = new PointReal(f.Shape.Points[j].X, f.Shape.Points[j].Y - deltaYMin);
                             maxY1 = maxY1 + Height(f.Shape.Points) + subYmax;

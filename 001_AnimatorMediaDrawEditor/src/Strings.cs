@@ -30,11 +30,12 @@ namespace Animator.MediaDrawEditor
         internal static string Image { get { return ResourceManager.GetString("Image", CultureInfo.InvariantCulture); } }
         internal static string Moving_from_Layer__0 { get { return ResourceManager.GetString("Moving_from_Layer__0"); } }
         internal static string Name__0__already_exists { get { return ResourceManager.GetString("Name__0__already_exists"); } }
+        internal static string Nothing_is_selected { get { return ResourceManager.GetString("Nothing_is_selected"); } }
         internal static string Nothing_Missing { get { return ResourceManager.GetString("Nothing_Missing"); } }
         internal static string Only_Text_objects_allowed { get { return ResourceManager.GetString("Only_Text_objects_allowed"); } }
         internal static string Select_Only_One_Object_to_Contour { get { return ResourceManager.GetString("Select_Only_One_Object_to_Contour"); } }
+        internal static string Select_at_least_two_objects { get { return ResourceManager.GetString("Select_at_least_two_objects"); } }
         internal static string Selected_Object__0_when_Layer__1 { get { return ResourceManager.GetString("Selected_Object__0_when_Layer__1", CultureInfo.InvariantCulture); } }
-        internal static string To_many_objects_Only_two_objects_are_allowed_as_polygons { get { return ResourceManager.GetString("To_many_objects_Only_two_objects_are_allowed_as_polygons"); } }
         internal static string Write_to_one_Layer_First { get { return ResourceManager.GetString("Write_to_one_Layer_First"); } }
     }
 }

@@ -15,13 +15,13 @@ namespace Animator.Tests
 {
     public class EditorWindowTests
     {
-        static void Click(MainForm form, string menu, string item) =>
+        internal static void Click(MainForm form, string menu, string item) =>
             ((ToolStripMenuItem)form.MainMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == menu))
                 .DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == item).PerformClick();
 
-        static Point At(DrawEditorControl canvas, double x, double y) => canvas.Grapher.RealToPoint(new PointReal(x, y));
+        internal static Point At(DrawEditorControl canvas, double x, double y) => canvas.Grapher.RealToPoint(new PointReal(x, y));
 
-        static MediaRoundRectangleShape Rect(double x1, double y1, double x2, double y2) =>
+        internal static MediaRoundRectangleShape Rect(double x1, double y1, double x2, double y2) =>
             new MediaRoundRectangleShape(new PointReal(x1, y1), new PointReal(x2, y2)) { BrushStyle = { Color = Color.Red } };
 
         [Fact]
@@ -67,7 +67,7 @@ namespace Animator.Tests
                     Assert.IsType(kind.Type, shape);
                     Assert.Equal(kind.Name + (layer.GetRowCount() > Globals.RegisteredShapes.Count ? 2 : 1), shape.Name);
                 }
-                Assert.Null(canvas.CurrentAction);
+                Assert.IsType<Animator.MediaDrawEditor.Actions.MediaDrawDefaultAction>(canvas.CurrentAction);
             }
         }
 

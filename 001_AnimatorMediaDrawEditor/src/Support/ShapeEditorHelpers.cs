@@ -16,14 +16,10 @@ using System.Runtime.InteropServices;
 using Icm.MediaGis.WinForms;
 using Icm.MediaGis.Core;
 
-using DevExpress.XtraGrid;
-using DevExpress.XtraGrid.Columns;
-using DevExpress.XtraGrid.Views.Grid;
 
 using VideoTimeline;
 using VideoTimeline.Engine;
 using VideoTimeline.MediaDraw.Shapes;
-using NAudio.Wave;
 using DevExpress.XtraEditors;
 using Animator.MediaDrawEditor.Actions;
 using Animator.MediaDrawEditor.Miscel;
@@ -31,10 +27,7 @@ using VideoTimeline.MediaDraw.EventsDef;
 using VideoTimeline.TrackItems;
 
 
-using AForge.Video.DirectShow;
-using DirectShowLib;
-using VideoTimeline.Miscel;
-using System.Speech.Synthesis;
+using FrameStyle = Icm.MediaGis.WinForms.FrameStyle;
 
 namespace Animator.MediaDrawEditor.Support
 {
@@ -133,7 +126,7 @@ namespace Animator.MediaDrawEditor.Support
             // References are matched by the same formatted "object when layer" label that
             // FillShapeComboBox and FillShapeListBox put in the pickers. Changing either format
             // string breaks the cleanup for events saved with the old label.
-            string referenceString = string.Format(Strings.Selected_Object__0_when_Layer__1, layer.Name, shape.Name);
+            string referenceString = string.Format(Strings.Selected_Object__0_when_Layer__1, shape.Name, layer.Name);
 
             foreach (Layer curLayer in drawDocument.Layers)
             {
@@ -191,7 +184,7 @@ namespace Animator.MediaDrawEditor.Support
                         if (!currentShape.GetType().Equals(typeof(MediaAnimationPathShape)))
                         {
                             {
-                                int idx = comboBoxEdit.Properties.Items.Add(String.Format(Strings.Selected_Object__0_when_Layer__1, layer.Name, currentShape.Name));
+                                int idx = comboBoxEdit.Properties.Items.Add(String.Format(Strings.Selected_Object__0_when_Layer__1, currentShape.Name, layer.Name));
                             }
                         }
                     }
@@ -218,7 +211,7 @@ namespace Animator.MediaDrawEditor.Support
                         if (!currentShape.GetType().Equals(typeof(MediaAnimationPathShape)))
                         {
                             {
-                                int idx = listBoxControl.Items.Add(String.Format(Strings.Selected_Object__0_when_Layer__1, layer.Name, currentShape.Name));
+                                int idx = listBoxControl.Items.Add(String.Format(Strings.Selected_Object__0_when_Layer__1, currentShape.Name, layer.Name));
                             }
                         }
                     }
@@ -409,7 +402,7 @@ namespace Animator.MediaDrawEditor.Support
             drawDocument.GridSeparation = new PointReal(10.0, 10.0);
             drawDocument.GridSnap = new PointReal(5.0, 5.0);
             drawDocument.CoordSystem = CoordSystem.Relative;
-            drawDocument.CoordUnits = CoordUnits.Pixel;
+            drawDocument.CoordUnits = CoordUnits.Pixels;
             drawDocument.GridOffset = new PointReal(0, 0);
             drawDocument.Bounds = RectReal.Invalid;
 
@@ -597,7 +590,7 @@ namespace Animator.MediaDrawEditor.Support
 
         internal static void BeginAddAnimationPath()
         {
-            if (!CommandValidator.CanStartCommand(MapContext.Current.TracksSource) || (MapContext.AddPolyShapeForm != null && MapContext.AddPolyShapeForm.ShapeType.IsAssignableFrom(typeof(MediaPolylineShape))))
+            if (!CommandValidator.CanStartCommand(MapContext.Current.TracksSource) || (MapContext.AddPolyShapeForm != null && MapContext.AddPolyShapeForm.ShapeType.IsAssignableFrom(typeof(MediaAnimationPathShape))))
             {
                 return;
             }
@@ -642,7 +635,7 @@ namespace Animator.MediaDrawEditor.Support
 
         internal static void BeginAddAnimationPathFromPolyline()
         {
-            if (!CommandValidator.CanStartCommand(MapContext.Current.TracksSource) || (MapContext.AddPolyShapeForm != null && MapContext.AddPolyShapeForm.ShapeType.IsAssignableFrom(typeof(MediaPolylineShape))))
+            if (!CommandValidator.CanStartCommand(MapContext.Current.TracksSource) || (MapContext.AddPolyShapeForm != null && MapContext.AddPolyShapeForm.ShapeType.IsAssignableFrom(typeof(MediaAnimationPathShape))))
             {
                 return;
             }
@@ -748,7 +741,7 @@ namespace Animator.MediaDrawEditor.Support
             // in the dialog.
             if (MapContext.Current.DrawEditorControl.Selection.Count == 0 || MapContext.Current.DrawEditorControl.Selection.SelectedCount < 2)
             {
-                DevExpress.XtraEditors.XtraMessageBox.Show(Strings.To_many_objects_Only_two_objects_are_allowed_as_polygons);
+                DevExpress.XtraEditors.XtraMessageBox.Show(Strings.Select_at_least_two_objects);
                 return;
             }
 
@@ -798,7 +791,8 @@ namespace Animator.MediaDrawEditor.Support
 
             bool sameLayer = true;
             // Column values are copied to the results only when every selected shape is on one
-            // layer. They are always taken from the first selected shape.
+            // layer, the current one where the results go. They are always taken from the first
+            // selected shape.
             for (int i = 1; i < arrayList.Count; i++)
             {
                 if ((Layer)arrayList[i] != (Layer)arrayList[0])
@@ -827,7 +821,7 @@ namespace Animator.MediaDrawEditor.Support
                 // copied.
                 if (newOid > 0)
                 {
-                    if (sameLayer)
+                    if (sameLayer && firstLayer.Name == MapContext.Current.DrawEditorControl.DataSource.CurrentLayerName)
                     {
                         firstLayer.CopyDBColumnsValues(firstOid, newOid);
                     }
@@ -845,7 +839,7 @@ namespace Animator.MediaDrawEditor.Support
 
                     if (newOid > 0)
                     {
-                        if (sameLayer)
+                        if (sameLayer && firstLayer.Name == MapContext.Current.DrawEditorControl.DataSource.CurrentLayerName)
                         {
                             firstLayer.CopyDBColumnsValues(firstOid, newOid);
                         }
@@ -905,7 +899,7 @@ namespace Animator.MediaDrawEditor.Support
                 // Locked fields keep the value the user typed.
                 if (!commander.AccuDraw.DeltaXLocked)
                 {
-                    userControlAccuDraw.X = string.Format("{0:" + Globals.Preferences.NumDecimals.ToString() + "f}", x);
+                    userControlAccuDraw.X = string.Format("{0:F" + Globals.Preferences.NumDecimals.ToString() + "}", x);
                 }
                 if (commander.AccuDraw.FrameStyle == FrameStyle.Polar)
                 {
@@ -915,7 +909,7 @@ namespace Animator.MediaDrawEditor.Support
                 }
                 if (!commander.AccuDraw.DeltaYLocked)
                 {
-                    userControlAccuDraw.Y = string.Format("{0:" + Globals.Preferences.NumDecimals.ToString() + "f}", y);
+                    userControlAccuDraw.Y = string.Format("{0:F" + Globals.Preferences.NumDecimals.ToString() + "}", y);
                 }
                 // Function-curve mode always locks both axes, in the AccuDraw state and in the
                 // control. Other modes copy the AccuDraw lock state.
@@ -961,7 +955,7 @@ namespace Animator.MediaDrawEditor.Support
             Selection selection = MapContext.Current.DrawEditorControl.Selection;
             if (selection.Count == 0)
             {
-                DialogResult dlgResult = DevExpress.XtraEditors.XtraMessageBox.Show(Strings.Select_Only_One_Object_to_Contour);
+                DialogResult dlgResult = DevExpress.XtraEditors.XtraMessageBox.Show(Strings.Nothing_is_selected);
                 return;
             }
             for (int i = 0; i < selection.Count; i++)
@@ -1016,7 +1010,7 @@ namespace Animator.MediaDrawEditor.Support
             Selection selection = MapContext.Current.DrawEditorControl.Selection;
             if (selection.Count == 0)
             {
-                DialogResult dlgResult = DevExpress.XtraEditors.XtraMessageBox.Show(Strings.Select_Only_One_Object_to_Contour);
+                DialogResult dlgResult = DevExpress.XtraEditors.XtraMessageBox.Show(Strings.Nothing_is_selected);
                 return;
             }
             for (int i = 0; i < selection.Count; i++)
@@ -1153,7 +1147,7 @@ namespace Animator.MediaDrawEditor.Support
             Selection selection = drawEditorControl.Selection;
             if (selection.Count == 0)
             {
-                DialogResult dlgResult = DevExpress.XtraEditors.XtraMessageBox.Show(Strings.Select_Only_One_Object_to_Contour);
+                DialogResult dlgResult = DevExpress.XtraEditors.XtraMessageBox.Show(Strings.Nothing_is_selected);
                 return;
             }
             // The clone keeps the view's size and pixel format. It is cleared so that only the
@@ -1201,9 +1195,9 @@ namespace Animator.MediaDrawEditor.Support
                         // swap minimum and maximum.
                         rectReal.Normalize();
 
-                        // The name joins the temporary file's base name with a timestamp, which
-                        // keeps repeated crops from colliding.
-                        String imagePath = Path.Combine(TimelineGlobals.Preferences.MediaPath, Path.GetFileName(Path.ChangeExtension(Path.GetTempFileName(), null) + String.Format(Strings._0__yyyy_MM_dd_HH_mm_ss, DateTime.Now) + FileExtentions.JPG));
+                        // The name joins a new GUID with a timestamp, which keeps repeated crops
+                        // from colliding; the image is a PNG, which keeps the transparency.
+                        String imagePath = Path.Combine(TimelineGlobals.Preferences.MediaPath, Guid.NewGuid().ToString("N") + String.Format(Strings._0__yyyy_MM_dd_HH_mm_ss, DateTime.Now) + FileExtentions.PNG);
 
                         image.Save(imagePath, System.Drawing.Imaging.ImageFormat.Png);
 

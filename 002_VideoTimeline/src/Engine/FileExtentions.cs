@@ -5,6 +5,6 @@ namespace VideoTimeline.Engine
     /// </summary>
     public static class FileExtentions
     {
-        public const string JPG = ".jpg";
+        public const string PNG = ".png";
     }
 }

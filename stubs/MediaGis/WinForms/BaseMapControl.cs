@@ -83,30 +83,39 @@ namespace Icm.MediaGis.WinForms
         }
 
         /// <summary>
-        /// Finishes the current action and starts the given one (null: none).
+        /// The action the map runs when no other does (null: none).
+        /// </summary>
+        public Action DefaultAction { get; set; }
+
+        /// <summary>
+        /// Finishes the current action and starts the given one (null: the default action).
         /// </summary>
         public void StartAction(Action action)
         {
+            Action old = _CurrentAction;
+            _CurrentAction = null;
+            if (old != null)
+            {
+                old.Finish();
+            }
+            _CurrentAction = action ?? DefaultAction;
+            Cursor = Cursors.Default;
             if (_CurrentAction != null)
             {
-                _CurrentAction.Finish();
-            }
-            _CurrentAction = action;
-            if (action != null)
-            {
-                action.Map = this;
-                action.Start(this);
+                _CurrentAction.Map = this;
+                _CurrentAction.Start(this);
             }
             Repaint();
         }
 
+        /// <summary>
+        /// An action that finishes by itself gives the map back to the default action.
+        /// </summary>
         internal void EndAction(Action action)
         {
             if (_CurrentAction == action)
             {
-                _CurrentAction = null;
-                Cursor = Cursors.Default;
-                Repaint();
+                StartAction(null);
             }
         }
 
@@ -195,22 +204,33 @@ namespace Icm.MediaGis.WinForms
             }
         }
 
-        /// <summary>
-        /// Selects the last drawn live shape of a visible layer that holds the point (closed
-        /// shapes) or passes within 3 pixels of it (open ones).
-        /// </summary>
         private void SelectAt(PointReal p, bool add)
         {
             if (!add)
             {
                 _Selection.Clear();
             }
+            Layer hitLayer;
+            int hitOid;
+            if (FindShapeAt(p, out hitLayer, out hitOid))
+            {
+                _Selection.Add(hitLayer, hitOid);
+            }
+            Repaint();
+        }
+
+        /// <summary>
+        /// The last drawn live shape of a visible layer that holds the point (closed shapes) or
+        /// passes within 3 pixels of it (open ones); false when there is none.
+        /// </summary>
+        public bool FindShapeAt(PointReal p, out Layer hitLayer, out int hitOid)
+        {
+            hitLayer = null;
+            hitOid = 0;
             if (_DataSource == null)
             {
-                return;
+                return false;
             }
-            Layer hitLayer = null;
-            int hitOid = 0;
             double tolerance = Globals.Dist2D(_Grapher.PointToReal(Point.Empty), _Grapher.PointToReal(new Point(3, 0)));
             foreach (Layer layer in _DataSource.Layers)
             {
@@ -232,11 +252,7 @@ namespace Icm.MediaGis.WinForms
                     }
                 }
             }
-            if (hitLayer != null)
-            {
-                _Selection.Add(hitLayer, hitOid);
-            }
-            Repaint();
+            return hitLayer != null;
         }
     }
 }
