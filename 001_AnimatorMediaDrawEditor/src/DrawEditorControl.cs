@@ -116,6 +116,7 @@ namespace Animator.MediaDrawEditor
                 }
             }
             Selection.Clear();
+            OnSelectionChanged();
             RepaintAll();
         }
 

@@ -2,7 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
+using Animator.MediaDrawEditor.GlobalEditors;
+using DevExpress.XtraEditors;
+using DevExpress.XtraVerticalGrid;
+using DevExpress.XtraVerticalGrid.Rows;
 using Icm.MediaGis.Core;
 using Icm.MediaGis.WinForms.Actions;
 using VideoTimeline;
@@ -38,6 +43,11 @@ namespace Animator.MediaDrawEditor
         private Track _AnimatorTrack;
         private DrawEditorControl _DrawEditorControl;
         private LayersControl _LayersControl;
+        private VGridControl _ShapeGrid = new VGridControl();
+        private ShapeEditor _ShapeEditor;
+        private Layer _ShapeLayer;
+        private int _ShapeOid;
+        private BaseShape _Shape;
 
         public MainForm()
         {
@@ -81,6 +91,7 @@ namespace Animator.MediaDrawEditor
             MainMenuStrip = menu;
             AddAnimatorPreview();
             AddCanvas();
+            AddShapeGrid();
             MapContext.Current = new MapContext(this, _DrawEditorControl, _LayersControl);
             NewDocument();
         }
@@ -309,6 +320,98 @@ namespace Animator.MediaDrawEditor
         {
             ShowShapeEvents(_DrawEditorControl.DataSource, AnimatorTrackItem.LoadShapeEvents);
             ShowAnimatorFrame();
+        }
+
+        #endregion
+
+        #region Shape grid
+
+        /// <summary>
+        /// The property grid of the canvas's one selected shape, docked right of the canvas.
+        /// </summary>
+        private void AddShapeGrid()
+        {
+            _ShapeGrid.Dock = DockStyle.Right;
+            _ShapeGrid.Width = 280;
+            Controls.Add(_ShapeGrid);
+            _ShapeGrid.BringToFront();
+            _DrawEditorControl.BringToFront();
+            _ShapeGrid.CellValueChanged += ShapeGrid_CellValueChanged;
+            _DrawEditorControl.SelectionChanged += (s, e) => ShowSelectedShape();
+        }
+
+        /// <summary>
+        /// Fills the grid with the rows of the selected shape's kind; none or several selected
+        /// leave it empty.
+        /// </summary>
+        private void ShowSelectedShape()
+        {
+            _ShapeGrid.Rows.Clear();
+            _ShapeEditor = null;
+            Selection selection = _DrawEditorControl.Selection;
+            if (selection.SelectedCount != 1)
+            {
+                return;
+            }
+            _ShapeLayer = selection[0].Layer;
+            _ShapeOid = selection[0].SelectedOids[0];
+            _Shape = _ShapeLayer.LoadShape(_ShapeOid);
+            _ShapeEditor = new ShapeEditor(_Shape);
+            _ShapeEditor.Changed += (s, e) =>
+            {
+                _ShapeLayer.UpdateShape(_ShapeOid, _Shape);
+                _DrawEditorControl.RepaintAll();
+            };
+            _ShapeEditor.AddRows(Globals.GetShapeIndex(_Shape.GetType()), _ShapeGrid, false, _DrawEditorControl.Grapher);
+        }
+
+        /// <summary>
+        /// An edited row sets the ShapeEditor property its field names; a value refused, as a
+        /// name another shape has, is told. Every row then shows its property again, as one
+        /// edit may change another (a shadow's colour changes its transparency).
+        /// </summary>
+        private void ShapeGrid_CellValueChanged(object sender, CellValueChangedEventArgs e)
+        {
+            PropertyInfo property = ShapeProperty(e.Row);
+            if (property == null)
+            {
+                return;
+            }
+            try
+            {
+                property.SetValue(_ShapeEditor, e.Value);
+            }
+            catch (TargetInvocationException ex) when (ex.InnerException is ArgumentException)
+            {
+                XtraMessageBox.Show(ex.InnerException.Message);
+            }
+            ShowShapeValues(_ShapeGrid.Rows);
+        }
+
+        private void ShowShapeValues(VGridRows rows)
+        {
+            foreach (BaseRow row in rows)
+            {
+                PropertyInfo property = ShapeProperty(row);
+                if (property != null)
+                {
+                    row.Properties.Value = property.GetValue(_ShapeEditor);
+                }
+                if (row is CategoryRow)
+                {
+                    ShowShapeValues(((CategoryRow)row).ChildRows);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The ShapeEditor property the row edits; null for a row of no such writable property,
+        /// as the group's member row.
+        /// </summary>
+        private PropertyInfo ShapeProperty(BaseRow row)
+        {
+            PropertyInfo property = typeof(ShapeEditor).GetProperty(row.Properties.FieldName ?? string.Empty);
+            return _ShapeEditor != null && property != null && property.CanWrite ? property : null;
         }
 
         #endregion

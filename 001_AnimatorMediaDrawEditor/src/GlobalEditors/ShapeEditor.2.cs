@@ -450,11 +450,10 @@ namespace Animator.MediaDrawEditor.GlobalEditors
                 groupEditor.BeginUpdate();
                 for (int j = 0; j < thisGroup.Shapes.Count; j++)
                 {
-                    // Substring(12) drops the first 12 characters of the member's full type name.
-                    // A type name shorter than 12 characters would throw. Each entry reads as
+                    // The member's type name, without its namespace. Each entry reads as
                     // "<name> (<j>)", and the index in brackets keeps two members of the same type
                     // distinct.
-                    string shapeName = thisGroup.Shapes[j].GetType().ToString().Substring(12);
+                    string shapeName = thisGroup.Shapes[j].GetType().Name;
                     // Items are added in member order, so combo position j matches
                     // thisGroup.Shapes[j].
                     int indexRow = groupEditor.Items.Add(string.Format("{0} ({1})", shapeName, j));
@@ -468,7 +467,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
                 // combo shows that entry as selected. An empty group leaves the value unset.
                 if (groupEditor.Items.Count > 0)
                 {
-                    string shapeName = thisGroup.Shapes[0].GetType().ToString().Substring(12);
+                    string shapeName = thisGroup.Shapes[0].GetType().Name;
                     currentRow.Properties.Value = string.Format("{0} ({1})", shapeName, 0);
                 }
 

@@ -234,7 +234,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 		}
 
 		//----------------------------------------------------------------
-		[@DisplayName("Height"), @Description("Font unit in pixels")]
+		[DisplayName("Height"), Description("Font unit in pixels")]
 		public double Height {
 			// A shape without text reads 0.0 here, and writes are ignored.
 			get {
@@ -253,7 +253,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 			}
 		}
 
-		[@DisplayName("Alignment"), @Description("StringAlignment")]
+		[DisplayName("Alignment"), Description("StringAlignment")]
 		public string Alignment {
 			get {
 				VideoTimeline.MediaDraw.Shapes.MediaTextExShape tld = getTextShape();
@@ -277,7 +277,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 
 
 
-		[@DisplayName("LineAlignment"), @Description("StringAlignment")]
+		[DisplayName("LineAlignment"), Description("StringAlignment")]
 		public string LineAlignment {
 			get {
 				VideoTimeline.MediaDraw.Shapes.MediaTextExShape tld = getTextShape();
@@ -296,7 +296,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 		}
 
 
-		[@DisplayName("DirectionRightToLeft"), @Description("StringFormatFlags.DirectionRightToLeft")]
+		[DisplayName("DirectionRightToLeft"), Description("StringFormatFlags.DirectionRightToLeft")]
 		public bool FormatFlags_DirectionRightToLeft {
 			get {
 				// A shape without text reports every format flag as false.
@@ -321,7 +321,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 			}
 		}
 
-		[@DisplayName("DirectionVertical"), @Description("StringFormatFlags.DirectionVertical")]
+		[DisplayName("DirectionVertical"), Description("StringFormatFlags.DirectionVertical")]
 		public bool FormatFlags_DirectionVertical {
 			get {
 				VideoTimeline.MediaDraw.Shapes.MediaTextExShape tld = getTextShape();
@@ -342,7 +342,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 			}
 		}
 
-		[@DisplayName("FitBlackBox"), @Description("StringFormatFlags.FitBlackBox")]
+		[DisplayName("FitBlackBox"), Description("StringFormatFlags.FitBlackBox")]
 		public bool FormatFlags_FitBlackBox {
 			get {
 				VideoTimeline.MediaDraw.Shapes.MediaTextExShape tld = getTextShape();
@@ -363,7 +363,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 			}
 		}
 
-		[@DisplayName("DisplayFormatControl"), @Description("StringFormatFlags.DisplayFormatControl")]
+		[DisplayName("DisplayFormatControl"), Description("StringFormatFlags.DisplayFormatControl")]
 		public bool FormatFlags_DisplayFormatControl {
 			get {
 				VideoTimeline.MediaDraw.Shapes.MediaTextExShape tld = getTextShape();
@@ -384,7 +384,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 			}
 		}
 
-		[@DisplayName("NoFontFallback"), @Description("StringFormatFlags.NoFontFallback")]
+		[DisplayName("NoFontFallback"), Description("StringFormatFlags.NoFontFallback")]
 		public bool FormatFlags_NoFontFallback {
 			get {
 				VideoTimeline.MediaDraw.Shapes.MediaTextExShape tld = getTextShape();
@@ -405,7 +405,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 		}
 
 
-		[@DisplayName("MeasureTrailingSpaces"), @Description("StringFormatFlags.MeasureTrailingSpaces")]
+		[DisplayName("MeasureTrailingSpaces"), Description("StringFormatFlags.MeasureTrailingSpaces")]
 		public bool FormatFlags_MeasureTrailingSpaces {
 			get {
 				VideoTimeline.MediaDraw.Shapes.MediaTextExShape tld = getTextShape();
@@ -425,7 +425,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 			}
 		}
 
-		[@DisplayName("NoWrap"), @Description("StringFormatFlags.NoWrap")]
+		[DisplayName("NoWrap"), Description("StringFormatFlags.NoWrap")]
 		public bool FormatFlags_NoWrap {
 			get {
 				VideoTimeline.MediaDraw.Shapes.MediaTextExShape tld = getTextShape();
@@ -446,7 +446,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 			}
 		}
 
-		[@DisplayName("LineLimit"), @Description("StringFormatFlags.LineLimit")]
+		[DisplayName("LineLimit"), Description("StringFormatFlags.LineLimit")]
 		public bool FormatFlags_LineLimit {
 			get {
 				VideoTimeline.MediaDraw.Shapes.MediaTextExShape tld = getTextShape();
@@ -467,7 +467,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 			}
 		}
 
-		[@DisplayName("NoClip"), @Description("StringFormatFlags.NoClip")]
+		[DisplayName("NoClip"), Description("StringFormatFlags.NoClip")]
 		public bool FormatFlags_NoClip {
 			get {
 				VideoTimeline.MediaDraw.Shapes.MediaTextExShape tld = getTextShape();
@@ -552,7 +552,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 		/// <summary>
 		/// There is no setter, so the grid shows the bounds as text and cannot edit them.
 		/// </summary>
-		[@ParenthesizePropertyName(true)]
+		[ParenthesizePropertyName(true)]
 		public string Bounds {
 			get {
 				return baseShape.Bounds.ToString();
@@ -658,13 +658,13 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 		}
 
 		public string TextAutoSizeMode {
-			// A shape without text reports AutoSizeMode.NONE.
+			// A shape without text reports AutoSizeMode.None.
 			get {
 				VideoTimeline.MediaDraw.Shapes.MediaTextExShape tld = getTextShape();
 				if(tld != null)
 					return tld.AutoSizeMode.ToString();
 				else
-					return VideoTimeline.MediaDraw.Shapes.AutoSizeMode.NONE.ToString();
+					return VideoTimeline.MediaDraw.Shapes.AutoSizeMode.None.ToString();
 			}
 			set {
 				VideoTimeline.MediaDraw.Shapes.MediaTextExShape tld = getTextShape();

@@ -1,5 +1,6 @@
 // Stand-in for DevExpress (DevExpress.XtraEditors): the form, message box, button, check box, list
 // box and panel of the editor's dialogs, each the plain WinForms control of the same kind.
+using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Repository;
@@ -12,7 +13,11 @@ namespace DevExpress.XtraEditors
 
     public static class XtraMessageBox
     {
-        public static DialogResult Show(string text) { return MessageBox.Show(text); }
+        /// <summary>The test seam: when set, Show gives it the text and returns its answer instead
+        /// of showing a box, which would wait for a user.</summary>
+        public static Func<string, DialogResult> ShowHandler { get; set; }
+
+        public static DialogResult Show(string text) { return ShowHandler != null ? ShowHandler(text) : MessageBox.Show(text); }
     }
 
     /// <summary>A dialog's AcceptButton or CancelButton closes it with DialogResult.</summary>

@@ -68,7 +68,21 @@ namespace Icm.MediaGis.WinForms
         public DataSource DataSource
         {
             get { return _DataSource; }
-            set { _DataSource = value; _Selection.Clear(); Repaint(); }
+            set { _DataSource = value; _Selection.Clear(); OnSelectionChanged(); Repaint(); }
+        }
+
+        /// <summary>
+        /// Raised when a click or a new document changes the selection; code that changes
+        /// Selection itself calls OnSelectionChanged.
+        /// </summary>
+        public event EventHandler SelectionChanged;
+
+        public void OnSelectionChanged()
+        {
+            if (SelectionChanged != null)
+            {
+                SelectionChanged(this, EventArgs.Empty);
+            }
         }
 
         public Grapher Grapher { get { return _Grapher; } }
@@ -236,6 +250,7 @@ namespace Icm.MediaGis.WinForms
             {
                 _Selection.Add(hitLayer, hitOid);
             }
+            OnSelectionChanged();
             Repaint();
         }
     }
