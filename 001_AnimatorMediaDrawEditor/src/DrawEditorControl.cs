@@ -120,6 +120,7 @@ namespace Animator.MediaDrawEditor
                 }
             }
             Selection.Clear();
+            OnSelectionChanged();
             RepaintAll();
         }
 

@@ -107,6 +107,7 @@ namespace Animator.MediaDrawEditor.Actions
                 {
                     map.Selection.Add(layer, oid);
                 }
+                map.OnSelectionChanged();
             }
             _From = _To = world;
             map.Repaint();
