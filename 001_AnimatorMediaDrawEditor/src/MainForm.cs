@@ -1,9 +1,11 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
+using Animator.MediaDrawEditor.AccuDraw;
 using Animator.MediaDrawEditor.GlobalEditors;
 using DevExpress.XtraEditors;
 using DevExpress.XtraVerticalGrid;
@@ -94,6 +96,7 @@ namespace Animator.MediaDrawEditor
             AddAnimatorPreview();
             AddCanvas();
             AddShapeGrid();
+            AddDocumentCommands(menu, file);
             MapContext.Current = new MapContext(this, _DrawEditorControl, _LayersControl);
             NewDocument();
         }
@@ -129,21 +132,19 @@ namespace Animator.MediaDrawEditor
             AnimatorTrackItem item = new AnimatorTrackItem("Animator 1", TimeSpan.Zero, TimeSpan.FromSeconds(10), 1);
             TracksSource.Tracks[0].AddTrackItem(item);
             EditAnimatorItem(TracksSource.Tracks[0], item);
-            ApplicationDocumentCaption = string.Empty;
         }
 
         public void OpenDocument(string fileName)
         {
             TracksSource.Open(fileName);
             EditFirstAnimatorItem();
-            ApplicationDocumentCaption = Path.GetFileName(fileName);
         }
 
         public void SaveDocument(string fileName)
         {
             StoreAnimatorItem();
             TracksSource.Save(fileName);
-            ApplicationDocumentCaption = Path.GetFileName(fileName);
+            ShapeEditorHelpers.UpdateCaptions(false);
         }
 
         private void OpenDocument()
@@ -220,7 +221,8 @@ namespace Animator.MediaDrawEditor
         }
 
         /// <summary>
-        /// The canvas edits the clip's document, or an empty one when there is no clip.
+        /// The canvas edits the clip's document, or an empty one when there is no clip; the
+        /// captions and the layers list follow.
         /// </summary>
         private void EditAnimatorItem(Track track, AnimatorTrackItem item)
         {
@@ -228,7 +230,7 @@ namespace Animator.MediaDrawEditor
             _AnimatorItem = item;
             MemoryCad canvas = item != null ? item.Cad : new MemoryCad();
             _DrawEditorControl.Edit(canvas);
-            _LayersControl.PopulateLayers();
+            ShapeEditorHelpers.UpdateCaptions(true);
             ShowShapeEvents(canvas, AnimatorTrackItem.LoadShapeEvents);
             ShowAnimatorFrame();
         }
@@ -484,6 +486,139 @@ namespace Animator.MediaDrawEditor
         {
             PropertyInfo property = typeof(ShapeEditor).GetProperty(row.Properties.FieldName ?? string.Empty);
             return _ShapeEditor != null && property != null && property.CanWrite ? property : null;
+        }
+
+        #endregion
+
+        #region Document commands
+
+        private const string BrushStylesFilter = "Brush styles (*.bst)|*.bst";
+        private static readonly string[] MediaExtensions = { ".png", ".jpg", ".bmp", ".gif", ".avi", ".mp4" };
+
+        /// <summary>
+        /// File: a new canvas for the edited clip. View: the frame at its own size, the window
+        /// sized for it, the layer filter, no selection. Tools: the canvas to the clipboard, the
+        /// media files of another folder, the brush styles of the selected shapes. A command is
+        /// refused out of the current layer's zoom range; the AccuDraw panel under the layers
+        /// list follows the mouse on the canvas.
+        /// </summary>
+        private void AddDocumentCommands(MenuStrip menu, ToolStripMenuItem file)
+        {
+            file.DropDownItems.Add("New &Canvas", null, (s, e) => NewCanvas());
+            menu.Items.Add(CreateMenu("&View",
+                ("&Actual Frame Size", () => ShapeEditorHelpers.FitViewToTimeline(TracksSource, _DrawEditorControl)),
+                ("&Window to Frame Size", () => ShapeEditorHelpers.ResizeFormToClient(this, new Rectangle(0, 0,
+                    ClientSize.Width - _DrawEditorControl.ClientSize.Width + TracksSource.Width, ClientSize.Height - _DrawEditorControl.ClientSize.Height + TracksSource.Height))),
+                ("&Layer Filter...", ShapeEditorHelpers.ShowLayerFilterDialog),
+                ("Select &None", () => { ShapeEditorHelpers.ClearAllSelections(); _DrawEditorControl.OnSelectionChanged(); _DrawEditorControl.Repaint(); })));
+            menu.Items.Add(CreateMenu("&Tools",
+                ("&Copy Canvas", () => ShapeEditorHelpers.CopyMapToClipboard(_DrawEditorControl)),
+                ("Copy &Media Files...", CopyMediaFiles),
+                ("&Save Brush Styles...", () => SaveBrushStyles(AskFileName(new SaveFileDialog { Filter = BrushStylesFilter }))),
+                ("&Load Brush Styles...", () => LoadBrushStyles(AskFileName(new OpenFileDialog { Filter = BrushStylesFilter })))));
+            _DrawEditorControl.BeforeCommand += (s, e) => ShapeEditorHelpers.ValidateZoomRange(e);
+            UserControl_AccuDraw accuDraw = new UserControl_AccuDraw { Dock = DockStyle.Bottom };
+            _LayersControl.Controls.Add(accuDraw);
+            MouseEventHandler follow = (s, e) => ShapeEditorHelpers.UpdateAccuDrawFrame(accuDraw, _DrawEditorControl.Commander);
+            _DrawEditorControl.MouseDown += follow;
+            _DrawEditorControl.MouseMove += follow;
+            follow(this, null);
+        }
+
+        /// <summary>
+        /// The edited clip gets an empty canvas with the editor's defaults, which names the
+        /// shapes added to it as the clip's own canvas does.
+        /// </summary>
+        private void NewCanvas()
+        {
+            if (_AnimatorItem == null)
+            {
+                return;
+            }
+            MemoryCad canvas = new MemoryCad();
+            canvas.AfterInsertShape += AnimatorTrackItem.Cad_AfterInsertShape;
+            ShapeEditorHelpers.InitializeDataSource(canvas);
+            _AnimatorItem.Cad = canvas;
+            EditAnimatorItem(_AnimatorTrack, _AnimatorItem);
+        }
+
+        /// <summary>
+        /// The media files of a chosen folder that the media folder lacks are copied there.
+        /// </summary>
+        private void CopyMediaFiles()
+        {
+            using (FolderBrowserDialog dialog = new FolderBrowserDialog())
+            {
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    ShapeEditorHelpers.CopyFilesByExtension(dialog.SelectedPath, VideoTimeline.Engine.TimelineGlobals.Preferences.MediaPath, MediaExtensions);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The file chosen in the dialog; null when cancelled.
+        /// </summary>
+        private string AskFileName(FileDialog dialog)
+        {
+            using (dialog)
+            {
+                return dialog.ShowDialog(this) == DialogResult.OK ? dialog.FileName : null;
+            }
+        }
+
+        /// <summary>
+        /// The brush styles of the selected shapes, in selection order (null: no file chosen).
+        /// </summary>
+        internal void SaveBrushStyles(string fileName)
+        {
+            ArrayList styles = new ArrayList();
+            ForEachSelectedShape(shape => styles.Add(shape.BrushStyle));
+            if (fileName != null)
+            {
+                ShapeEditorHelpers.SaveBrushStyles(styles, fileName, (int)_DrawEditorControl.DoubleBuffer.PixelFormat, styles.Count);
+            }
+        }
+
+        /// <summary>
+        /// The selected shapes take the file's brush styles in turn; a file of no styles changes
+        /// none (null: no file chosen).
+        /// </summary>
+        internal void LoadBrushStyles(string fileName)
+        {
+            ArrayList styles = new ArrayList();
+            int pixelFormat = 0, nColors = 0, next = 0;
+            if (fileName != null)
+            {
+                ShapeEditorHelpers.LoadBrushStyles(styles, fileName, false, ref pixelFormat, ref nColors);
+            }
+            if (styles.Count > 0)
+            {
+                ForEachSelectedShape(shape => shape.BrushStyle.CopyFrom((BrushStyle)styles[next++ % styles.Count]), true);
+            }
+        }
+
+        /// <summary>
+        /// Runs act on each selected shape; with store, the shapes are stored back and shown.
+        /// </summary>
+        private void ForEachSelectedShape(Action<BaseShape> act, bool store = false)
+        {
+            foreach (SelectionLayer selected in _DrawEditorControl.Selection)
+            {
+                foreach (int oid in selected.SelectedOids)
+                {
+                    BaseShape shape = selected.Layer.LoadShape(oid);
+                    act(shape);
+                    if (store)
+                    {
+                        selected.Layer.UpdateShape(oid, shape);
+                    }
+                }
+            }
+            if (store)
+            {
+                _DrawEditorControl.RepaintAll();
+            }
         }
 
         #endregion

@@ -30,6 +30,7 @@ namespace Animator.MediaDrawEditor
         internal static string Image { get { return ResourceManager.GetString("Image", CultureInfo.InvariantCulture); } }
         internal static string Moving_from_Layer__0 { get { return ResourceManager.GetString("Moving_from_Layer__0"); } }
         internal static string Name__0__already_exists { get { return ResourceManager.GetString("Name__0__already_exists"); } }
+        internal static string No_current_layer_in_zoom_range { get { return ResourceManager.GetString("No_current_layer_in_zoom_range"); } }
         internal static string Nothing_is_selected { get { return ResourceManager.GetString("Nothing_is_selected"); } }
         internal static string Nothing_Missing { get { return ResourceManager.GetString("Nothing_Missing"); } }
         internal static string Only_Text_objects_allowed { get { return ResourceManager.GetString("Only_Text_objects_allowed"); } }

@@ -27,12 +27,12 @@ namespace Animator.Tests
 
         public void Dispose() => XtraMessageBox.ShowHandler = null;
 
-        static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
+        internal static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
 
-        static void Press(Form form, string text) => All(form).OfType<Button>().Single(b => b.Text == text).PerformClick();
+        internal static void Press(Form form, string text) => All(form).OfType<Button>().Single(b => b.Text == text).PerformClick();
 
         // Runs act on the modal dialog that open() shows; a failure in act closes it and fails here.
-        static void Drive(Action open, Action<Form> act)
+        internal static void Drive(Action open, Action<Form> act)
         {
             Exception error = null;
             bool ran = false;
@@ -66,7 +66,7 @@ namespace Animator.Tests
 
         static double[] Corner(Layer layer, int oid) => new[] { layer.LoadShape(oid).Points.Bounds.Xmin, layer.LoadShape(oid).Points.Bounds.Ymin };
 
-        static void Select(DrawEditorControl canvas, Layer layer, params int[] oids)
+        internal static void Select(DrawEditorControl canvas, Layer layer, params int[] oids)
         {
             canvas.Selection.Clear();
             foreach (int oid in oids) canvas.Selection.Add(layer, oid);

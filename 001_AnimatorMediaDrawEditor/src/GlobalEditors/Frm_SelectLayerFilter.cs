@@ -19,7 +19,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
         public Frm_SelectLayerFilter()
         {
             Controls.Add(_Layers);
-            DialogFrame.Apply(this, "Layer Filter", 240, 220);
+            DialogFrame.Apply(this, Support.ShapeEditorHelpers.GetLocalizedText("Layer_Filter"), 240, 220);
         }
         #endregion
 
@@ -29,7 +29,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             DrawEditorControl canvas = MapContext.Current.DrawEditorControl;
             foreach (Layer layer in canvas.DataSource.Layers)
                 _Layers.Items.Add(layer.Name, layer.Visible);
-            if (ShowDialog() != DialogResult.OK)
+            if (ShowDialog(Support.ShapeEditorHelpers.FindParentForm(canvas)) != DialogResult.OK)
                 return;
             for (int i = 0; i < _Layers.Items.Count; i++)
                 canvas.DataSource.Layers[i].Visible = _Layers.GetItemChecked(i);

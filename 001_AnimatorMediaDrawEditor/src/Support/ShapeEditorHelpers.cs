@@ -355,11 +355,11 @@ namespace Animator.MediaDrawEditor.Support
                     {
                         RectReal visualWindow = baseMapControl.Grapher.CurrentParams.VisualWindow;
                         baseMapControl.GraphicMaster.PaintShapes(visualWindow, baseMapControl.DataSource, g, baseMapControl.Grapher, baseMapControl.Selection, PrintMode.None, null);
-
-                        // Passing true asks the clipboard to keep the data after the application
-                        // exits.
-                        Clipboard.SetDataObject(metafile, true);
                     }
+
+                    // Passing true asks the clipboard to keep the data after the application
+                    // exits.
+                    Clipboard.SetDataObject(metafile, true);
                 }
 
                 graphics.ReleaseHdc(hdc);
@@ -939,7 +939,7 @@ namespace Animator.MediaDrawEditor.Support
 
             if (layer == null || !layer.IsInZoomRange(g) || !layer.Thematics.IsInZoomRange(g))
             {
-                DialogResult dialogResult = DevExpress.XtraEditors.XtraMessageBox.Show(Strings.Select_Only_One_Object_to_Contour);
+                DialogResult dialogResult = DevExpress.XtraEditors.XtraMessageBox.Show(Strings.No_current_layer_in_zoom_range);
                 // Refuses the command without supplying an error message of its own.
                 cae.Accept = false;
                 cae.ErrorMessage = null;

@@ -102,10 +102,26 @@ namespace Icm.MediaGis.WinForms
         public Action DefaultAction { get; set; }
 
         /// <summary>
-        /// Finishes the current action and starts the given one (null: the default action).
+        /// Raised before a command (an action other than the default one) starts; a handler
+        /// refuses it by clearing Accept.
+        /// </summary>
+        public event EventHandler<BeforeCommandEventArgs> BeforeCommand;
+
+        /// <summary>
+        /// Finishes the current action and starts the given one (null: the default action); a
+        /// refused command leaves the current action running.
         /// </summary>
         public void StartAction(Action action)
         {
+            BeforeCommandEventArgs command = new BeforeCommandEventArgs();
+            if (action != null && BeforeCommand != null)
+            {
+                BeforeCommand(this, command);
+            }
+            if (!command.Accept)
+            {
+                return;
+            }
             Action old = _CurrentAction;
             _CurrentAction = null;
             if (old != null)
@@ -185,9 +201,10 @@ namespace Icm.MediaGis.WinForms
 
         protected override void OnMouseDown(MouseEventArgs e)
         {
-            base.OnMouseDown(e);
+            // The commander follows the mouse before its handlers hear of it.
             PointReal world = _Grapher.PointToReal(e.Location);
             _Commander.AccuDraw.AccuOrigin = world;
+            base.OnMouseDown(e);
             if (_CurrentAction != null)
             {
                 _CurrentAction.OnMouseDown(this, e, world);
@@ -200,9 +217,9 @@ namespace Icm.MediaGis.WinForms
 
         protected override void OnMouseMove(MouseEventArgs e)
         {
-            base.OnMouseMove(e);
             PointReal world = _Grapher.PointToReal(e.Location);
             _Commander.AccuDraw.CurrentPoint = world;
+            base.OnMouseMove(e);
             if (_CurrentAction != null)
             {
                 _CurrentAction.OnMouseMove(this, e, world);
