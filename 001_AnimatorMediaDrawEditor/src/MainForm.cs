@@ -53,6 +53,7 @@ namespace Animator.MediaDrawEditor
             menu.Items.Add(file);
             menu.Items.Add(CreateEditMenu());
             menu.Items.Add(CreateDrawMenu());
+            menu.Items.Add(CreateEventsMenu());
 
             // The fill control is added first, so the ruler docks above it.
             Panel timeline = new Panel { Dock = DockStyle.Bottom, Height = 240 };
@@ -73,6 +74,7 @@ namespace Animator.MediaDrawEditor
             events.Controls.Add(_DrawTimelineRuler);
             _DrawTimelineRuler.DrawTrackControl = _DrawTrackControl;
             _DrawTrackControl.TrackItemChanged += DrawTrackControl_TrackItemChanged;
+            _DrawTrackControl.TrackItemDblClick += DrawTrackControl_TrackItemDblClick;
             _DrawTrackControl.Grapher.SetViewTo(new RectReal(0, -1, 60000, 0));
 
             Controls.Add(events);
@@ -367,6 +369,122 @@ namespace Animator.MediaDrawEditor
             e.Track.Event.Delay = e.NewBounds.Xmin;
             e.Track.Event.Duration = e.NewBounds.Width;
             e.Track.SaveEvents();
+        }
+
+        #endregion
+
+        #region Event editors
+
+        /// <summary>
+        /// One submenu per event group, one item per registered event: the item adds the event to
+        /// the selected shape.
+        /// </summary>
+        private ToolStripMenuItem CreateEventsMenu()
+        {
+            ToolStripMenuItem events = new ToolStripMenuItem("E&vents");
+            foreach (VideoTimeline.MediaDraw.RegisteredEventInfo info in VideoTimeline.MediaDraw.MediaGlobals.RegisteredShapeEvents)
+            {
+                ToolStripMenuItem group = (ToolStripMenuItem)events.DropDownItems[info.Category];
+                if (group == null)
+                {
+                    group = new ToolStripMenuItem(info.Category) { Name = info.Category };
+                    events.DropDownItems.Add(group);
+                }
+                Type type = info.Type;
+                group.DropDownItems.Add(info.Caption, null, (s, e) => AddEvent(type));
+            }
+            return events;
+        }
+
+        /// <summary>
+        /// A new event of the type for the first selected shape, stored after the shape's other
+        /// events when its editor is closed with OK. Nothing happens with no shape selected.
+        /// </summary>
+        private void AddEvent(Type type)
+        {
+            SelectionLayer selected = _DrawEditorControl.Selection.Find(s => s.SelectedOids.Count > 0);
+            if (selected == null)
+            {
+                return;
+            }
+            Layer layer = selected.Layer;
+            int oid = selected.SelectedOids[0];
+            EventBase ev = VideoTimeline.MediaDraw.MediaGlobals.CreateEventInstance(type, layer, oid);
+            if (EditEvent(ev))
+            {
+                List<EventBase> events = AnimatorTrackItem.LoadShapeEvents(layer, oid);
+                events.Add(ev);
+                layer.Go(oid);
+                AnimatorTrackItem.SaveShapeEvents(layer, events);
+                layer.CancelFilter();
+                ShowShapeEvents(_DrawEditorControl.DataSource, AnimatorTrackItem.LoadShapeEvents);
+            }
+        }
+
+        /// <summary>
+        /// A double-clicked bar opens its event again; it is stored with its shape on OK.
+        /// </summary>
+        private void DrawTrackControl_TrackItemDblClick(object sender, DrawTrackItemEventArgs e)
+        {
+            if (EditEvent(e.Track.Event))
+            {
+                e.Track.SaveEvents();
+                _DrawTrackControl.Repaint();
+            }
+        }
+
+        /// <summary>
+        /// Opens the event's dialog, or a property grid of its settings when it has none (an
+        /// Animate event through its adapter); true on OK. Cancel leaves the event as it was.
+        /// </summary>
+        private bool EditEvent(EventBase ev)
+        {
+            switch (ev)
+            {
+                case EventChangeProperty changeProperty:
+                    using (var dialog = new GlobalEditors.Frm_EventChangeProperty()) return dialog.EnterDialog(changeProperty) == DialogResult.OK;
+                case EventClipRegion clipRegion:
+                    using (var dialog = new GlobalEditors.Frm_EventClipRegion()) return dialog.EnterDialog(clipRegion) == DialogResult.OK;
+                case EventParticleStarField starField:
+                    using (var dialog = new GlobalEditors.Frm_EventParticleStarField()) return dialog.EnterDialog(starField) == DialogResult.OK;
+                case EventTransformToAreaGuide areaGuide:
+                    using (var dialog = new GlobalEditors.Frm_EventTransformToAreaGuide()) return dialog.EnterDialog(areaGuide) == DialogResult.OK;
+                case EventTransformToPolygonGuide polygonGuide:
+                    using (var dialog = new GlobalEditors.Frm_EventTransformToPolygonGuide()) return dialog.EnterDialog(polygonGuide) == DialogResult.OK;
+                case EventAnimate animate:
+                    return ShowSettings(new Support.EventAnimateAdapter(animate), ev);
+                default:
+                    return ShowSettings(ev, ev);
+            }
+        }
+
+        /// <summary>
+        /// A property grid of the event's settings, with OK and Cancel; true on OK. The grid
+        /// changes them at once, so Cancel reads the event back as it was.
+        /// </summary>
+        private bool ShowSettings(object settings, EventBase ev)
+        {
+            MemoryStream before = new MemoryStream();
+            ev.SaveToStream(new BinaryWriter(before));
+            using (Form dialog = new Form { Text = VideoTimeline.MediaDraw.MediaGlobals.GetShapeEventCaption(ev.GetType()), ClientSize = new Size(360, 420), StartPosition = FormStartPosition.CenterParent, ShowInTaskbar = false })
+            {
+                Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
+                Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
+                FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true, FlowDirection = FlowDirection.RightToLeft };
+                buttons.Controls.AddRange(new Control[] { cancel, ok });
+                // The fill control is added first, so the buttons dock below it.
+                dialog.Controls.Add(new PropertyGrid { Dock = DockStyle.Fill, SelectedObject = settings });
+                dialog.Controls.Add(buttons);
+                dialog.AcceptButton = ok;
+                dialog.CancelButton = cancel;
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    return true;
+                }
+            }
+            before.Position = 0;
+            ev.LoadFromStream(new BinaryReader(before));
+            return false;
         }
 
         #endregion

@@ -171,7 +171,8 @@ namespace Animator.Tests
                 control.TrackItemDblClick += (s, e) => opened = e.Track;
                 Mouse(control, "DoubleClick", At(control, 2700, 1));
                 Assert.Null(opened);
-                Mouse(control, "DoubleClick", At(control, 100, 2));
+                // The window opens the event's dialog.
+                EventDialogTests.Drive<Form>(() => Mouse(control, "DoubleClick", At(control, 100, 2)), dialog => dialog.Close());
                 Assert.Same(control.Source[2], opened);
             }
         }

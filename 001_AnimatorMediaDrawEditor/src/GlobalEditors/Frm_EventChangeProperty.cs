@@ -268,6 +268,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
                 case "lgcolor":
                 case "bkcolor":
                 case "snakecolor":
+                case "gridcolor":
                 #endregion
                     // Stored as the signed 32-bit ARGB integer in decimal text. For example,
                     // opaque red is FF FF 00 00, which is written as "-65536".
@@ -340,6 +341,8 @@ namespace Animator.MediaDrawEditor.GlobalEditors
                 //GridProperties:
                 case "cellwidth":
                 case "cellheight":
+                case "gridcellwidth":
+                case "gridcellheight":
                 case "lineswidth":
                 case "cellxoffset":
                 case "cellyoffset":
@@ -353,6 +356,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
                 #region ChangeText Event
 
                 case "outstring":
+                case "changetext":
                 #endregion
                     _chp.PropertyValue = ((UserControl_ChangeText)_editor).Value;
                     break;
@@ -496,6 +500,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
                 case "lgcolor":
                 case "bkcolor":
                 case "snakecolor":
+                case "gridcolor":
                 #endregion
                     _editor = new UserControl_Color();
                     // A stored colour string is read through HexColorUtil.HexToColor. Black is the
@@ -578,6 +583,8 @@ namespace Animator.MediaDrawEditor.GlobalEditors
                 //GridProperties:
                 case "cellwidth":
                 case "cellheight":
+                case "gridcellwidth":
+                case "gridcellheight":
                 case "lineswidth":
                 case "cellxoffset":
                 case "cellyoffset":
@@ -592,6 +599,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 
                 #region ChangeText Event
                 case "outstring":
+                case "changetext":
                 #endregion
                     // This editor gets the raw stored value, which may be empty, without any
                     // substitution.

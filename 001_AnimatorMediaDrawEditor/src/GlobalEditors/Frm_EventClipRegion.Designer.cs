@@ -106,7 +106,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             // 
             this.chkEnabled.Location = new System.Drawing.Point(12, 12);
             this.chkEnabled.Name = "chkEnabled";
-            this.chkEnabled.Properties.Caption = "ÌÏôÌóïí";
+            this.chkEnabled.Properties.Caption = "ΜΟτΜσον";
             this.chkEnabled.Size = new System.Drawing.Size(487, 19);
             this.chkEnabled.StyleController = this.layoutControl1;
             this.chkEnabled.TabIndex = 24;
@@ -119,7 +119,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             this.btnCancel.Size = new System.Drawing.Size(76, 22);
             this.btnCancel.StyleController = this.layoutControl1;
             this.btnCancel.TabIndex = 23;
-            this.btnCancel.Text = "Äéá÷ïðÞ";
+            this.btnCancel.Text = "Διαχοπή";
             // 
             // txtBeginTime
             // 
@@ -183,27 +183,27 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             // beginTimeLayoutControlItem
             // 
             this.beginTimeLayoutControlItem.Control = this.txtBeginTime;
-            this.beginTimeLayoutControlItem.CustomizationFormText = "ÐÜñïäïò Åóùôåñééêïý Ôìþìáôïò";
+            this.beginTimeLayoutControlItem.CustomizationFormText = "Πάροδος Εσωτεριικού Τμώματος";
             this.beginTimeLayoutControlItem.Location = new System.Drawing.Point(0, 23);
             this.beginTimeLayoutControlItem.MaxSize = new System.Drawing.Size(0, 24);
             this.beginTimeLayoutControlItem.MinSize = new System.Drawing.Size(239, 24);
             this.beginTimeLayoutControlItem.Name = "beginTimeLayoutControlItem";
             this.beginTimeLayoutControlItem.Size = new System.Drawing.Size(251, 24);
             this.beginTimeLayoutControlItem.SizeConstraintsType = DevExpress.XtraLayout.SizeConstraintsType.Custom;
-            this.beginTimeLayoutControlItem.Text = "ÐÜñïäïò Åóùôåñééêïý Ôìþìáôïò";
+            this.beginTimeLayoutControlItem.Text = "Πάροδος Εσωτεριικού Τμώματος";
             this.beginTimeLayoutControlItem.TextSize = new System.Drawing.Size(80, 13);
             // 
             // endTimeLayoutControlItem
             // 
             this.endTimeLayoutControlItem.Control = this.txtEndTime;
-            this.endTimeLayoutControlItem.CustomizationFormText = "Äéüñèùóç Åóùôåñééêïý Ôìþìáôïò";
+            this.endTimeLayoutControlItem.CustomizationFormText = "Διόρθωση Εσωτεριικού Τμώματος";
             this.endTimeLayoutControlItem.Location = new System.Drawing.Point(251, 23);
             this.endTimeLayoutControlItem.MaxSize = new System.Drawing.Size(0, 24);
             this.endTimeLayoutControlItem.MinSize = new System.Drawing.Size(229, 24);
             this.endTimeLayoutControlItem.Name = "endTimeLayoutControlItem";
             this.endTimeLayoutControlItem.Size = new System.Drawing.Size(240, 24);
             this.endTimeLayoutControlItem.SizeConstraintsType = DevExpress.XtraLayout.SizeConstraintsType.Custom;
-            this.endTimeLayoutControlItem.Text = "Äéüñèùóç Åóùôåñééêïý Ôìþìáôïò";
+            this.endTimeLayoutControlItem.Text = "Διόρθωση Εσωτεριικού Τμώματος";
             this.endTimeLayoutControlItem.TextSize = new System.Drawing.Size(80, 13);
             // 
             // UserControl_EasingLayout
@@ -289,7 +289,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "Frm_EventClipRegion";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
-            this.Text = "Ôñïðïðïßçóç øáëßäáò åðéêÜëõøçò";
+            this.Text = "Τροποποίηση ψαλίδας επικάλυψης";
             ((System.ComponentModel.ISupportInitialize)(this.layoutControl1)).EndInit();
             this.layoutControl1.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.cbxShapes.Properties)).EndInit();

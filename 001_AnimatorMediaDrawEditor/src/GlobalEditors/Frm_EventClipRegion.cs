@@ -61,9 +61,8 @@ namespace Animator.MediaDrawEditor.GlobalEditors
                 return result;
 
             ecr.Enabled = chkEnabled.Checked;
-            // Convert.ToInt32 rounds the masked decimal value, so 1.5 is stored as 2.
-            ecr.Delay = Convert.ToInt32(txtBeginTime.EditValue);
-            ecr.Duration = Convert.ToInt32(txtEndTime.EditValue);
+            ecr.Delay = Convert.ToDouble(txtBeginTime.EditValue);
+            ecr.Duration = Convert.ToDouble(txtEndTime.EditValue);
             ecr.EasingFunction = UserControl_Easing1.SelectedEasing;
             ecr.ClippingShapeName = Convert.ToString(cbxShapes.SelectedItem);
 

@@ -6,7 +6,6 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Mask;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraLayout;
-using DevExpress.XtraLayout.Utils;
 using Icm.MediaGis.Core;
 using System;
 using System.ComponentModel;
@@ -270,6 +269,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             this.edInitColor2.Size = new System.Drawing.Size(288, 20);
             this.edInitColor2.StyleController = (IStyleController)this.layoutControl1;
             this.edInitColor2.TabIndex = 32;
+            this.edInitColor2.ButtonClick += new ButtonPressedEventHandler(this.edColor_ButtonClick);
             this.btnOK.DialogResult = DialogResult.OK;
             this.btnOK.Location = new System.Drawing.Point(284, 399);
             this.btnOK.Name = "btnOK";
@@ -586,6 +586,8 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 
         private void edColor_ButtonClick(object sender, ButtonPressedEventArgs e)
         {
+            if (e.Button.Kind == ButtonPredefines.Delete)
+                return;
             ColorEdit colorEdit = (ColorEdit)sender;
             Color editValue = (Color)colorEdit.EditValue;
             Frm_ColorEditor frmColorEditor = new Frm_ColorEditor();

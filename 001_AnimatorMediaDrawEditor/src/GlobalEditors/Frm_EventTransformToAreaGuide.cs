@@ -4,10 +4,8 @@ using System.Windows.Forms;
 using Icm.MediaGis.Core;
 using VideoTimeline;
 using VideoTimeline.MediaDraw;
-using Icm.MediaGis.Core.Utilities;
 using DevExpress.XtraEditors;
 using VideoTimeline.MediaDraw.EventsDef;
-using Icm.MediaGis.Core.Forms;
 using VideoTimeline.MediaDraw.Shapes;
 using Animator.MediaDrawEditor.Support;
 
@@ -52,6 +50,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             txtDuration.EditValue = ev.Duration;
 
             chkApplyMove.Checked = ev.ApplyMove;
+            layoutGroupMove.Enabled = chkApplyMove.Checked;
             chkApplyScale.Checked = ev.ApplyScale;
             chkApplyRotate.Checked = ev.ApplyRotate;
 

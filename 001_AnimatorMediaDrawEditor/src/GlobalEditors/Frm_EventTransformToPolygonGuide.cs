@@ -71,8 +71,8 @@ namespace Animator.MediaDrawEditor.GlobalEditors
                 return result;
 
             ev.Enabled = checkEdit_Enable.Checked;
-            ev.Delay = Convert.ToInt32(textEdit_Start.EditValue);
-            ev.Duration = Convert.ToInt32(textEdit_End.EditValue);
+            ev.Delay = Convert.ToDouble(textEdit_Start.EditValue);
+            ev.Duration = Convert.ToDouble(textEdit_End.EditValue);
             ev.EasingFunction = userControl_Easing_NonLinear_Basic_CubicBezier.SelectedEasing;
             // With no selection this stores an empty string, since Convert.ToString(null) returns
             // it.

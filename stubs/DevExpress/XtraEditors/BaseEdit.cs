@@ -71,6 +71,16 @@ namespace DevExpress.XtraEditors
             PerformLayout();
         }
 
+        /// <summary>The editor's own drop-down was pressed: a ButtonClick handler, when there is
+        /// one, gets it as the Combo-kind button. False when there is none; the editor then opens
+        /// its drop-down itself.</summary>
+        protected bool RaiseDropDownClick()
+        {
+            if (ButtonClick == null) return false;
+            OnButtonClick(new EditorButton(ButtonPredefines.Combo));
+            return true;
+        }
+
         private void OnButtonClick(EditorButton button)
         {
             ButtonPressedEventArgs e = new ButtonPressedEventArgs(button);

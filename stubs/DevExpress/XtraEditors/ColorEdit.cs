@@ -1,5 +1,6 @@
 // Stand-in for DevExpress (DevExpress.XtraEditors.ColorEdit): shows a colour; its own button opens
-// the colour dialog. EditValue is the boxed Color and is never null (Color.Empty instead).
+// the colour dialog, or raises ButtonClick when a handler picks the colour instead. EditValue is
+// the boxed Color and is never null (Color.Empty instead).
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -38,6 +39,7 @@ namespace DevExpress.XtraEditors
 
         private void OnPick(object sender, EventArgs e)
         {
+            if (RaiseDropDownClick()) return;
             using (ColorDialog dialog = new ColorDialog { Color = _Color })
             {
                 if (dialog.ShowDialog(this) == DialogResult.OK)
