@@ -237,21 +237,6 @@ namespace Icm.MediaGis.Core
 
         #region Control points
 
-        /// <summary>
-        /// The handles the user drags: by default a copy of the points.
-        /// </summary>
-        public virtual Vector GetControlPoints(Grapher grapher)
-        {
-            Vector v = new Vector(_Points.Count);
-            v.CopyFrom(_Points);
-            return v;
-        }
-
-        public virtual ControlPointType GetControlPointType(int index)
-        {
-            return ControlPointType.Node;
-        }
-
         public virtual void UpdateControlPoint(Grapher grapher, int index, PointReal value)
         {
             if (index >= 0 && index < _Points.Count)

@@ -101,22 +101,12 @@ namespace Icm.MediaGis.Core
     /// </summary>
     public class BeforePaintShapeEventArgs : ShapeEventArgs
     {
-        public BeforePaintShapeEventArgs(Layer layer, int oid, BaseShape shape, Grapher grapher, Graphics graphics, RectReal window, ShapeDrawMode drawMode)
+        public BeforePaintShapeEventArgs(Layer layer, int oid)
             : base(layer, oid)
         {
-            Shape = shape;
-            Grapher = grapher;
-            Graphics = graphics;
-            Window = window;
-            DrawMode = drawMode;
             Draw = true;
         }
 
-        public BaseShape Shape { get; private set; }
-        public Grapher Grapher { get; private set; }
-        public Graphics Graphics { get; private set; }
-        public RectReal Window { get; private set; }
-        public ShapeDrawMode DrawMode { get; private set; }
         public bool Draw { get; set; }
     }
 
@@ -298,7 +288,7 @@ namespace Icm.MediaGis.Core
         {
             if (BeforePaintShape != null)
             {
-                BeforePaintShapeEventArgs e = new BeforePaintShapeEventArgs(layer, oid, shape, grapher, g, wnd, mode);
+                BeforePaintShapeEventArgs e = new BeforePaintShapeEventArgs(layer, oid);
                 BeforePaintShape(this, e);
                 draw = draw && e.Draw;
             }

@@ -201,7 +201,6 @@ namespace Icm.MediaGis.Core
         public DBColumnCollection Columns { get { return _Columns; } }
         public bool Visible { get; set; } = true;
         public bool IsOpened { get { return _Storage != null; } }
-        internal ILayerStorage Storage { get { return _Storage; } }
 
         /// <summary>
         /// The thematic display of the layer (the stand-in has none, so it is always in range).

@@ -73,7 +73,7 @@ namespace Icm.MediaGis.Core
         /// 0-3 the corners, 4-7 the middles of the edges (bottom, right, top, left), 8 the centre,
         /// 9 the rotation handle.
         /// </summary>
-        public override Vector GetControlPoints(Grapher grapher)
+        public virtual Vector GetControlPoints(Grapher grapher)
         {
             Vector q = CalcPolyPoints(null);
             PointReal c, h;
@@ -92,7 +92,7 @@ namespace Icm.MediaGis.Core
             return v;
         }
 
-        public override ControlPointType GetControlPointType(int index)
+        public virtual ControlPointType GetControlPointType(int index)
         {
             return index == 9 ? ControlPointType.External : index == 8 ? ControlPointType.Normal : ControlPointType.Node;
         }
