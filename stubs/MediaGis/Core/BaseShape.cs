@@ -20,7 +20,6 @@ namespace Icm.MediaGis.Core
         protected PenStyle _PenStyle;
         protected BrushStyle _BrushStyle;
         protected FontStyle _FontStyle;
-        protected SymbolStyle _SymbolStyle;
 
         protected BaseShape(int numPoints)
         {
@@ -40,7 +39,10 @@ namespace Icm.MediaGis.Core
         public PenStyle PenStyle { get { return _PenStyle; } }
         public BrushStyle BrushStyle { get { return _BrushStyle; } }
         public FontStyle FontStyle { get { return _FontStyle; } }
-        public SymbolStyle SymbolStyle { get { return _SymbolStyle; } }
+        /// <summary>
+        /// No shape of the stand-in, nor of the project, has a point symbol.
+        /// </summary>
+        public SymbolStyle SymbolStyle { get { return null; } }
 
         /// <summary>
         /// The stored points; their meaning depends on the kind of shape.
@@ -266,12 +268,6 @@ namespace Icm.MediaGis.Core
             if (_BrushStyle != null) _BrushStyle.SaveToStream(writer);
             writer.Write(_FontStyle != null);
             if (_FontStyle != null) _FontStyle.SaveToStream(writer);
-            writer.Write(_SymbolStyle != null);
-            if (_SymbolStyle != null)
-            {
-                writer.Write(_SymbolStyle.Index);
-                writer.Write(_SymbolStyle.Height);
-            }
             writer.Write(_TransformMatrix != null);
             if (_TransformMatrix != null) _TransformMatrix.WriteTo(writer);
         }
@@ -287,12 +283,6 @@ namespace Icm.MediaGis.Core
             if (reader.ReadBoolean()) (_PenStyle = _PenStyle ?? new PenStyle()).LoadFromStream(reader);
             if (reader.ReadBoolean()) (_BrushStyle = _BrushStyle ?? new BrushStyle()).LoadFromStream(reader);
             if (reader.ReadBoolean()) (_FontStyle = _FontStyle ?? new FontStyle()).LoadFromStream(reader);
-            if (reader.ReadBoolean())
-            {
-                _SymbolStyle = _SymbolStyle ?? new SymbolStyle();
-                _SymbolStyle.Index = reader.ReadInt32();
-                _SymbolStyle.Height = reader.ReadDouble();
-            }
             _TransformMatrix = reader.ReadBoolean() ? MatrixReal.ReadFrom(reader) : null;
             _Points.EndUpdate();
         }

@@ -13,7 +13,6 @@ namespace Icm.MediaGis.Core
         private LineStyle _Style = LineStyle.Solid;
         private DashStyle _DashStyle = DashStyle.Solid;
         private float _Thickness = 1f;
-        private Pen _CustomPen = null;
 
         public Color Color { get { return _Color; } set { _Color = value; } }
         public LineStyle Style { get { return _Style; } set { _Style = value; } }
@@ -23,7 +22,7 @@ namespace Icm.MediaGis.Core
         /// <summary>
         /// A pen that replaces the style when set; the stand-in never sets one.
         /// </summary>
-        public Pen CustomPen { get { return _CustomPen; } }
+        public Pen CustomPen { get { return null; } }
 
         /// <summary>
         /// A new pen (the caller disposes it); a Solid DashStyle follows the line style.
@@ -76,7 +75,6 @@ namespace Icm.MediaGis.Core
         private Color _Color = Color.White;
         private FillStyle _Style = FillStyle.Solid;
         private QuickGradient _Gradient = new QuickGradient();
-        private Brush _CustomBrush = null;
 
         public Color Color { get { return _Color; } set { _Color = value; } }
         public FillStyle Style { get { return _Style; } set { _Style = value; } }
@@ -85,7 +83,7 @@ namespace Icm.MediaGis.Core
         /// <summary>
         /// A brush that replaces the style when set; the stand-in never sets one.
         /// </summary>
-        public Brush CustomBrush { get { return _CustomBrush; } }
+        public Brush CustomBrush { get { return null; } }
 
         /// <summary>
         /// A new solid brush in Color (the caller disposes it); null for FillStyle.None.

@@ -326,13 +326,11 @@ namespace Icm.MediaGis.Core
                 bool rubber = mode == ShapeDrawMode.Rubber || mode == ShapeDrawMode.Draging;
                 if (closed && brush != null && !rubber)
                 {
-                    Brush b = brush.CustomBrush ?? brush.CreateGradientBrush(Rectangle.Round(path.GetBounds()));
-                    if (b != null)
+                    using (Brush b = brush.CreateGradientBrush(Rectangle.Round(path.GetBounds())))
                     {
-                        graphics.FillPath(b, path);
-                        if (b != brush.CustomBrush)
+                        if (b != null)
                         {
-                            b.Dispose();
+                            graphics.FillPath(b, path);
                         }
                     }
                 }
@@ -345,11 +343,9 @@ namespace Icm.MediaGis.Core
                 }
                 else if (pen != null)
                 {
-                    Pen p = pen.CustomPen ?? pen.CreatePen(grapher.GetPixelsForPen(pen.Thickness));
-                    graphics.DrawPath(p, path);
-                    if (p != pen.CustomPen)
+                    using (Pen p = pen.CreatePen(grapher.GetPixelsForPen(pen.Thickness)))
                     {
-                        p.Dispose();
+                        graphics.DrawPath(p, path);
                     }
                 }
             }
