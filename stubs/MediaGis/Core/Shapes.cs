@@ -485,23 +485,32 @@ namespace Icm.MediaGis.Core
             return _Text.Split('\n');
         }
 
-        private double BoxWidth()
+        /// <summary>
+        /// Width, or without one about the width of the longest line in a font lineHeight high.
+        /// </summary>
+        protected double BoxWidth(double lineHeight)
         {
             int longest = 0;
             foreach (string line in Lines())
             {
                 longest = Math.Max(longest, line.Length);
             }
-            return _Width > 0 ? _Width : _Height * 0.6 * longest;
+            return _Width > 0 ? _Width : lineHeight * 0.6 * longest;
+        }
+
+        protected override Vector GetDrawPoints()
+        {
+            return BoxPoints(BoxWidth(_Height), _Height * Lines().Length);
         }
 
         /// <summary>
-        /// The box: bottom-left, bottom-right, top-right, top-left (Points[0]) and bottom-left again.
+        /// The box w wide and h high, turned by RotationAngle: bottom-left, bottom-right,
+        /// top-right, top-left (Points[0]) and bottom-left again.
         /// </summary>
-        protected override Vector GetDrawPoints()
+        protected Vector BoxPoints(double w, double h)
         {
             PointReal o = Points[0];
-            double w = BoxWidth(), h = _Height * Lines().Length, cos = Math.Cos(RotationAngle), sin = Math.Sin(RotationAngle);
+            double cos = Math.Cos(RotationAngle), sin = Math.Sin(RotationAngle);
             Vector v = new Vector(5);
             v.Add(o.X + h * sin, o.Y - h * cos);
             v.Add(o.X + w * cos + h * sin, o.Y + w * sin - h * cos);

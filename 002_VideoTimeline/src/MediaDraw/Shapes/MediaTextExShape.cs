@@ -40,36 +40,18 @@ namespace VideoTimeline.MediaDraw.Shapes
         /// </summary>
         public float FontHeightInPoints { get { return _FontHeightInPoints; } set { _FontHeightInPoints = value; UpdateBounds(); } }
 
-        private double BoxWidth()
-        {
-            int longest = 0;
-            foreach (string line in Text.Split('\n'))
-            {
-                longest = Math.Max(longest, line.Length);
-            }
-            return Width > 0 ? Width : _FontHeightInPoints * 0.6 * longest;
-        }
-
         /// <summary>
         /// The box: bottom-left, bottom-right, top-right, top-left (Points[0]) and bottom-left
         /// again. Without a Width it is as wide as the longest line is about to be.
         /// </summary>
         protected override Vector GetDrawPoints()
         {
-            PointReal o = Points[0];
-            double w = BoxWidth(), h = Height, cos = Math.Cos(RotationAngle), sin = Math.Sin(RotationAngle);
-            Vector v = new Vector(5);
-            v.Add(o.X + h * sin, o.Y - h * cos);
-            v.Add(o.X + w * cos + h * sin, o.Y + w * sin - h * cos);
-            v.Add(o.X + w * cos, o.Y + w * sin);
-            v.Add(o);
-            v.Add(v[0]);
-            return v;
+            return BoxPoints(BoxWidth(_FontHeightInPoints), Height);
         }
 
         protected override void AddText(GraphicsPath path, FontFamily family, Grapher grapher, PointReal origin)
         {
-            float width = Math.Abs(grapher.RealToPointF(new PointReal(origin.X + BoxWidth(), origin.Y)).X - grapher.RealToPointF(origin).X);
+            float width = Math.Abs(grapher.RealToPointF(new PointReal(origin.X + BoxWidth(_FontHeightInPoints), origin.Y)).X - grapher.RealToPointF(origin).X);
             using (StringFormat format = new StringFormat(_FormatFlags) { Alignment = _Alignment, LineAlignment = _LineAlignment })
             {
                 path.AddString(Text, family, (int)FontStyle.Style, Pixels(grapher, origin, _FontHeightInPoints),
