@@ -114,7 +114,8 @@ namespace Icm.MediaGis.Core
 
         /// <summary>
         /// A new shape of the registered type, through its (int numPoints) constructor, else its
-        /// () constructor, else its (PointReal, PointReal) constructor.
+        /// () constructor (the project replaces the engine's rectangle and image, which have
+        /// neither, before it creates shapes).
         /// </summary>
         public static BaseShape CreateShape(int shapeIndex, int numPoints)
         {
@@ -123,11 +124,7 @@ namespace Icm.MediaGis.Core
             {
                 return (BaseShape)Activator.CreateInstance(t, numPoints);
             }
-            if (t.GetConstructor(Type.EmptyTypes) != null)
-            {
-                return (BaseShape)Activator.CreateInstance(t);
-            }
-            return (BaseShape)Activator.CreateInstance(t, PointReal.Empty, PointReal.Empty);
+            return (BaseShape)Activator.CreateInstance(t);
         }
 
         /// <summary>

@@ -8,7 +8,7 @@ namespace AForge.Imaging.Filters
     /// <summary>
     /// Turns a colour image into an 8bpp grey image by weighting red, green and blue.
     /// </summary>
-    public class Grayscale : IFilter
+    public class Grayscale
     {
         public static class CommonAlgorithms
         {
