@@ -93,9 +93,7 @@ namespace VideoTimeline.MediaDraw.EventsDef
         /// </summary>
         public override void BeforeStart()
         {
-            BaseShape s = Layer.LoadShape(Oid);
-            if (s == null)
-                throw new ArgumentException(string.Format("Shape not found {0}.{1}", Layer.Name, Oid));
+            BaseShape s = LoadShape();
             BaseShape path = FindShape(_AnimationPath);
             if (path == null || path.Points.Count == 0)
                 throw new ArgumentException("Animation path not found", _AnimationPath);

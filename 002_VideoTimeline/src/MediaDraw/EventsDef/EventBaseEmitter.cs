@@ -77,11 +77,7 @@ namespace VideoTimeline.MediaDraw.EventsDef
         {
             if (_Emitter == null)
             {
-                _Shape = Layer.LoadShape(Oid);
-                if (_Shape == null)
-                {
-                    throw new ArgumentException(string.Format("Shape not found {0}.{1}", Layer.Name, Oid));
-                }
+                _Shape = LoadShape();
                 FlintSharp.Utils.ScreenSize = new SizeF(TracksSource.Width, TracksSource.Height);
                 _Renderer.ParticleShape = _Shape;
                 Emitter emitter = new Emitter();
@@ -94,7 +90,6 @@ namespace VideoTimeline.MediaDraw.EventsDef
 
         public override void Update(TimeSpan ts, double position, Graphics graphics)
         {
-            FlintSharp.Utils.RunningTime = (float)ts.TotalSeconds;
             float time = Gathers ? (float)(((1 - position) * Duration + 1) / 1000) : (float)ts.TotalSeconds;
             if (TimelineGlobals.PlayingSequentially && _TimeLast >= 0 && time >= _TimeLast)
             {

@@ -52,9 +52,7 @@ namespace VideoTimeline.MediaDraw.EventsDef
 
         public override void Update(TimeSpan ts, double position, Graphics graphics)
         {
-            BaseShape s = Layer.LoadShape(Oid);
-            if (s == null)
-                throw new ArgumentException(string.Format("Shape not found {0}.{1}", Layer.Name, Oid));
+            BaseShape s = LoadShape();
             if (SetProperty(s))
                 Layer.UpdateShape(Oid, s);
             base.Update(ts, position, graphics);

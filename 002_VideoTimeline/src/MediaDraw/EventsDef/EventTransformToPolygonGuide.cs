@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.IO;
 using Icm.MediaGis.Core;
 using VideoTimeline.MediaDraw.Shapes;
@@ -10,7 +9,7 @@ namespace VideoTimeline.MediaDraw.EventsDef
     /// Animates a shape so that by position 1 it sits centred on a polygon guide, as wide as the
     /// guide's first edge, as high as its second and turned as its first edge is.
     /// </summary>
-    public class EventTransformToPolygonGuide : EventBase
+    public class EventTransformToPolygonGuide : EventTransformBase
     {
         private string _PolygonGuide = string.Empty;
         private double _DeltaX;
@@ -18,7 +17,6 @@ namespace VideoTimeline.MediaDraw.EventsDef
         private double _ScaleDeltaX;
         private double _ScaleDeltaY;
         private double _RotationAngle;
-        private double _PreviousPosition;
 
         public EventTransformToPolygonGuide(Layer layer, int oid)
             : base(layer, oid)
@@ -62,9 +60,7 @@ namespace VideoTimeline.MediaDraw.EventsDef
         /// </summary>
         public override void BeforeStart()
         {
-            BaseShape s = Layer.LoadShape(Oid);
-            if (s == null)
-                throw new ArgumentException(string.Format("Shape not found {0}.{1}", Layer.Name, Oid));
+            BaseShape s = LoadShape();
             BaseShape gs = FindShape(_PolygonGuide);
             if (!(gs is MediaPolygonGuideShape))
                 throw new ArgumentException("Polygon guide shape not found !", _PolygonGuide);
@@ -76,30 +72,23 @@ namespace VideoTimeline.MediaDraw.EventsDef
             _ScaleDeltaX = Globals.Dist2D(gs.Points[0], gs.Points[1]) / ims.RotatedWidth - 1;
             _ScaleDeltaY = Globals.Dist2D(gs.Points[1], gs.Points[2]) / ims.RotatedHeight - 1;
             _RotationAngle = Globals.Angle2D(gs.Points[0], gs.Points[1]) - ims.RotateAngle;
-            _PreviousPosition = 0;
             base.BeforeStart();
         }
 
         /// <summary>
-        /// The stored shape carries the earlier frames, so each frame applies only the change
-        /// since the previous position: the scale along the shape's own axes, then the turn,
-        /// both about its centre, then the move.
+        /// The scale along the shape's own axes, then the turn, both about its centre, then the
+        /// move.
         /// </summary>
-        public override void Update(TimeSpan ts, double position, Graphics graphics)
+        protected override MatrixReal GetStep(BaseShape s, double from, double to)
         {
-            BaseShape s = Layer.LoadShape(Oid);
-            double p0 = _PreviousPosition;
-            _PreviousPosition = position;
             double angle = ((IMediaShape)s).RotateAngle;
             PointReal c = s.Bounds.Center;
-            s.MatrixTransform(Globals.Rotate2D(-angle, c));
-            s.MatrixTransform(Globals.Scale2D((1 + _ScaleDeltaX * position) / (1 + _ScaleDeltaX * p0),
-                (1 + _ScaleDeltaY * position) / (1 + _ScaleDeltaY * p0), c));
-            s.MatrixTransform(Globals.Rotate2D(angle + _RotationAngle * (position - p0), c));
-            s.MatrixTransform(Globals.Translate2D(_DeltaX * (position - p0), _DeltaY * (position - p0)));
-            s.ApplyTransform(Grapher);
-            Layer.UpdateShape(Oid, s);
-            base.Update(ts, position, graphics);
+            MatrixReal m = Globals.Rotate2D(-angle, c);
+            MatrixReal.Matrix3x3PreMultiply(Globals.Scale2D((1 + _ScaleDeltaX * to) / (1 + _ScaleDeltaX * from),
+                (1 + _ScaleDeltaY * to) / (1 + _ScaleDeltaY * from), c), m);
+            MatrixReal.Matrix3x3PreMultiply(Globals.Rotate2D(angle + _RotationAngle * (to - from), c), m);
+            MatrixReal.Matrix3x3PreMultiply(Globals.Translate2D(_DeltaX * (to - from), _DeltaY * (to - from)), m);
+            return m;
         }
     }
 }
