@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Drawing;
 using Icm.MediaGis.Core;
 using VideoTimeline.Engine;
@@ -93,27 +92,14 @@ namespace VideoTimeline
     // Class RubberDrawSelection
     // Draw Rubber for the selected items
     //==========================================================================================
+    /// <summary>
+    /// TrackControl only takes it as a parameter type (Add2RubberList); nothing makes one, so it
+    /// has nothing to draw.
+    /// </summary>
     public class RubberDrawSelection : IRubberDraw
     {
-        private TracksSelection _Selection;
-        private ShapeDrawMode _DrawMode;
-
-        public RubberDrawSelection(TracksSelection selection, ShapeDrawMode mode)
-        {
-            _Selection = selection;
-            _DrawMode = mode;
-        }
-
         public void RubberDraw(Grapher grapher, Graphics graphics, RectReal viewArea)
         {
-            foreach (KeyValuePair<Track, List<int>> pair in _Selection)
-            {
-                foreach (int oid in pair.Value)
-                {
-                    TrackItem item = pair.Key.LoadTrackItem(oid);
-                    if (item != null) item.Draw(pair.Key, grapher, graphics, viewArea, _DrawMode);
-                }
-            }
         }
 
         public bool TrackItemEquals(TrackItem item)
@@ -126,28 +112,14 @@ namespace VideoTimeline
     // Class RubberDrawImage
     // Draw Image
     //==========================================================================================
+    /// <summary>
+    /// TrackControl only takes it as a parameter type (Add2RubberList); nothing makes one, so it
+    /// has nothing to draw.
+    /// </summary>
     public class RubberDrawImage : IRubberDraw
     {
-        private Image _Image;
-        private int _X;
-        private int _Y;
-
-        public RubberDrawImage(Image image, int x, int y)
-        {
-            _Image = image;
-            _X = x;
-            _Y = y;
-        }
-
-        /// <summary>
-        /// The image is drawn unscaled at its pixel position, when that shows in viewArea.
-        /// </summary>
         public void RubberDraw(Grapher grapher, Graphics graphics, RectReal viewArea)
         {
-            RectReal extension = grapher.RectToReal(new Rectangle(_X, _Y, _Image.Width, _Image.Height));
-            if (!Globals.IsRectVisible(extension, viewArea)) return;
-
-            graphics.DrawImageUnscaled(_Image, _X, _Y);
         }
 
         public bool TrackItemEquals(TrackItem item)
@@ -168,16 +140,6 @@ namespace VideoTimeline
         {
             _Track = track;
             _Oid = oid;
-        }
-
-        public Track Track
-        {
-            get { return _Track; }
-        }
-
-        public int Oid
-        {
-            get { return _Oid; }
         }
 
         /// <summary>

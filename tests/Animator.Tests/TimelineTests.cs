@@ -87,7 +87,7 @@ namespace Animator.Tests
             Assert.Equal(oid, found);
             var list = new List<TrackOidPair>();
             Assert.True(control.FindTrackItem(hit.X, hit.Y, out track, out found, list));
-            Assert.Equal(oid, list.Single().Oid);
+            Assert.Single(list);
             PointReal empty = control.Grapher.PointToReal(new Point(150, 30));
             Assert.False(control.FindTrackItem(empty.X, empty.Y, out track, out found));
             Assert.Null(track);

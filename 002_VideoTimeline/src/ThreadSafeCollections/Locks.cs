@@ -33,7 +33,7 @@ namespace VideoTimeline.ThreadSafeCollections
     /// </summary>
     public class ReadLock : IDisposable
     {
-        private ReaderWriterLockAlt _Lock;
+        private readonly ReaderWriterLockAlt _Lock;
 
         public ReadLock(ReaderWriterLockAlt l)
         {
@@ -43,12 +43,7 @@ namespace VideoTimeline.ThreadSafeCollections
 
         public void Dispose()
         {
-            // Cleared on the first call, so a second Dispose does not leave the lock twice.
-            if (_Lock != null)
-            {
-                _Lock.ExitReadLock();
-                _Lock = null;
-            }
+            _Lock.ExitReadLock();
         }
     }
 
@@ -57,7 +52,7 @@ namespace VideoTimeline.ThreadSafeCollections
     /// </summary>
     public class WriteLock : IDisposable
     {
-        private ReaderWriterLockAlt _Lock;
+        private readonly ReaderWriterLockAlt _Lock;
 
         public WriteLock(ReaderWriterLockAlt l)
         {
@@ -67,11 +62,7 @@ namespace VideoTimeline.ThreadSafeCollections
 
         public void Dispose()
         {
-            if (_Lock != null)
-            {
-                _Lock.ExitWriteLock();
-                _Lock = null;
-            }
+            _Lock.ExitWriteLock();
         }
     }
 }

@@ -5,11 +5,8 @@ namespace VideoTimeline.Undo
     /// </summary>
     public class TrackRedoPool
     {
-        private readonly TrackControl _Owner;
-
         public TrackRedoPool(TrackControl owner)
         {
-            _Owner = owner;
         }
     }
 }

@@ -5,11 +5,8 @@ namespace VideoTimeline.Undo
     /// </summary>
     public class TrackUndoPool
     {
-        private readonly TrackControl _Owner;
-
         public TrackUndoPool(TrackControl owner)
         {
-            _Owner = owner;
         }
     }
 }

@@ -39,14 +39,6 @@ namespace VideoTimeline.MediaDraw.Shapes
         public Grapher MyGrapher { set { _MyGrapher = value; } }
 
         /// <summary>
-        /// The nested canvas is mapped onto the upright bounds, so the shape does not turn.
-        /// </summary>
-        public override bool CanRotate()
-        {
-            return false;
-        }
-
-        /// <summary>
         /// Draws the rectangle with its effects, then the movie's area in BackColor with the shapes
         /// of the nested canvas on it.
         /// </summary>
