@@ -12,6 +12,7 @@ using VideoTimeline.ImageFilter;
 using VideoTimeline.MediaDraw;
 using VideoTimeline.MediaDraw.Shapes;
 using VideoTimeline.MediaDraw.Shapes.MoreShapes;
+using VideoTimeline.TrackItems;
 using Xunit;
 
 namespace Animator.Tests
@@ -245,7 +246,7 @@ namespace Animator.Tests
         }
 
         [Fact]
-        public void VideoShapesShowTheFrameAtTheSampleTime()
+        public void VideoShapesShowTheFrameAtTheClipsTime()
         {
             // Red for the first second, blue for the next.
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".avi");
@@ -255,20 +256,17 @@ namespace Animator.Tests
             {
                 Assert.InRange(new FrameGrabber(file).MediaLength, 1.9, 2.1);
                 Draw(new MediaVideoWarpShape(Square(Min, Max, true)));
-                foreach (BaseShape s in new BaseShape[] { new MediaVideoWarpShape(Square(Min, Max, true)) { VideoFileName = file, UseSampleTime = true },
-                    Box(new MediaVideoShape { VideoFileName = file, UseSampleTime = true }) })
+                MediaGlobals.RegisterMediaShapes();
+                foreach (BaseShape s in new BaseShape[] { new MediaVideoWarpShape(Square(Min, Max, true)) { VideoFileName = file },
+                    Box(new MediaVideoShape { VideoFileName = file, SpeedFactor = 0.5 }) })
                 {
-                    Func<double, Color> at = seconds =>
-                    {
-                        if (s is MediaVideoShape)
-                            ((MediaVideoShape)s).SampleTime = TimeSpan.FromSeconds(seconds);
-                        else
-                            ((MediaVideoWarpShape)s).SampleTime = TimeSpan.FromSeconds(seconds);
-                        return Draw(s).GetPixel(30, 50);
-                    };
-                    AssertColor(Color.Red, at(0.5));
-                    AssertColor(Color.Blue, at(1.5));
-                    Assert.Equal(0, at(3).A);
+                    AnimatorTrackItem clip = AnimatorClipTests.Clip();
+                    clip.Cad.Layers[0].AddShape(s);
+                    Func<double, Color> at = seconds => AnimatorClipTests.Render(clip, seconds * 1000).GetPixel(30, 50);
+                    double speed = s is MediaVideoShape ? 2 : 1;
+                    AssertColor(Color.Red, at(0.5 * speed));
+                    AssertColor(Color.Blue, at(1.5 * speed));
+                    Assert.Equal(Color.White.ToArgb(), at(3 * speed).ToArgb());
                 }
             }
             finally

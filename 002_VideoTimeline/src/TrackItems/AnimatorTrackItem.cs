@@ -649,6 +649,17 @@ namespace VideoTimeline.TrackItems
                                 // The shape is reloaded after events run because animating can
                                 // alter the shared shape instance before it is painted.
                                 enumerator.LoadShape(shape);
+                                // Video shapes show the frame at the clip's time, at their speed.
+                                if (shape is MediaVideoWarpShape)
+                                {
+                                    ((MediaVideoWarpShape)shape).SampleTime = TimeSpan.FromMilliseconds(trackts.TotalMilliseconds * ((MediaVideoWarpShape)shape).SpeedFactor);
+                                    ((MediaVideoWarpShape)shape).UseSampleTime = true;
+                                }
+                                else if (shape is MediaVideoShape)
+                                {
+                                    ((MediaVideoShape)shape).SampleTime = TimeSpan.FromMilliseconds(trackts.TotalMilliseconds * ((MediaVideoShape)shape).SpeedFactor);
+                                    ((MediaVideoShape)shape).UseSampleTime = true;
+                                }
                                 // A shape its events hid, or moved to another layer, is not drawn.
                                 BaseShape live = layer.LoadShape(oid);
                                 flag3 = live != null && (!(live is IMediaShape) || ((IMediaShape)live).Visible);
