@@ -58,15 +58,12 @@ namespace Animator.MediaDrawEditor
             StartPosition = FormStartPosition.CenterScreen;
 
             MenuStrip menu = new MenuStrip();
-            ToolStripMenuItem file = new ToolStripMenuItem("&File");
-            file.DropDownItems.Add("&New", null, (s, e) => NewDocument());
-            file.DropDownItems.Add("&Open...", null, (s, e) => OpenDocument());
-            file.DropDownItems.Add("&Save", null, (s, e) => SaveDocument(false));
-            file.DropDownItems.Add("Save &As...", null, (s, e) => SaveDocument(true));
+            ToolStripMenuItem file = CreateMenu("&File", ("&New", NewDocument), ("&Open...", OpenDocument),
+                ("&Save", () => SaveDocument(false)), ("Save &As...", () => SaveDocument(true)));
             menu.Items.Add(file);
             menu.Items.Add(CreateEditMenu());
             menu.Items.Add(CreateDrawMenu());
-            AddCommandMenus(menu);
+            AddShapeCommands(menu);
             menu.Items.Add(CreateEventsMenu());
 
             // The fill control is added first, so the ruler docks above it.
@@ -102,6 +99,24 @@ namespace Animator.MediaDrawEditor
             MapContext.Current = new MapContext(this, _DrawEditorControl, _LayersControl);
             NewDocument();
         }
+
+        #region Menus
+
+        /// <summary>
+        /// A menu of the items given, each running its action when clicked.
+        /// </summary>
+        private static ToolStripMenuItem CreateMenu(string text, params (string Text, System.Action Click)[] items)
+        {
+            ToolStripMenuItem menu = new ToolStripMenuItem(text);
+            foreach (var item in items)
+            {
+                System.Action click = item.Click;
+                menu.DropDownItems.Add(item.Text, null, (s, e) => click());
+            }
+            return menu;
+        }
+
+        #endregion
 
         #region Captions
 
@@ -181,6 +196,63 @@ namespace Animator.MediaDrawEditor
 
         #endregion
 
+        #region Timeline and event tracks
+
+        public TimelineRuler TimelineRuler
+        {
+            get { return _TimelineRuler; }
+        }
+
+        public DrawTimelineRuler DrawTimelineRuler
+        {
+            get { return _DrawTimelineRuler; }
+        }
+
+        private TracksSource TracksSource
+        {
+            get { return _TrackControl.TracksSource; }
+        }
+
+        /// <summary>
+        /// A click selects the item under the mouse alone, or nothing.
+        /// </summary>
+        private void TrackControl_MouseDown(object sender, MouseEventArgs e)
+        {
+            PointReal p = _TrackControl.Grapher.PointToReal(e.Location);
+            Track track;
+            int oid;
+            _TrackControl.Selection.Clear();
+            if (_TrackControl.FindTrackItem(p.X, p.Y, out track, out oid))
+            {
+                _TrackControl.Selection.Add(track, oid);
+            }
+        }
+
+        /// <summary>
+        /// Shows one row per event of the canvas's shapes.
+        /// </summary>
+        private void ShowShapeEvents()
+        {
+            _DrawTrackControl.Selection.Clear();
+            _DrawTrackControl.Source.Clear();
+            _DrawTrackControl.Source.AddRange(DrawTrack.FromCanvas(_DrawEditorControl.DataSource, AnimatorTrackItem.LoadShapeEvents));
+            // A fresh back buffer, so no bar of the rows before stays on it.
+            _DrawTrackControl.SyncBackBuffer();
+            _DrawTrackControl.Repaint();
+        }
+
+        /// <summary>
+        /// A bar dragged or stretched gives its event new times, stored with the shape's events.
+        /// </summary>
+        private void DrawTrackControl_TrackItemChanged(object sender, DrawTrackItemChangingEventArgs e)
+        {
+            e.Track.Event.Delay = e.NewBounds.Xmin;
+            e.Track.Event.Duration = e.NewBounds.Width;
+            e.Track.SaveEvents();
+        }
+
+        #endregion
+
         #region Animator clip
 
         /// <summary>
@@ -233,8 +305,7 @@ namespace Animator.MediaDrawEditor
             MemoryCad canvas = item != null ? item.Cad : new MemoryCad();
             _DrawEditorControl.Edit(canvas);
             ShapeEditorHelpers.UpdateCaptions(true);
-            ShowShapeEvents(canvas, AnimatorTrackItem.LoadShapeEvents);
-            ShowAnimatorFrame();
+            ShowCanvasChanges();
         }
 
         private void StoreAnimatorItem()
@@ -312,6 +383,21 @@ namespace Animator.MediaDrawEditor
         }
 
         /// <summary>
+        /// Deletes the selected shapes, and the events of the other shapes that refer to them.
+        /// </summary>
+        private void DeleteSelection()
+        {
+            foreach (SelectionLayer selected in _DrawEditorControl.Selection)
+            {
+                foreach (int oid in selected.SelectedOids)
+                {
+                    ShapeEditorHelpers.RemoveShapeReferences((MemoryCad)_DrawEditorControl.DataSource, selected.Layer, oid);
+                }
+            }
+            _DrawEditorControl.DeleteSelection();
+        }
+
+        /// <summary>
         /// One item per registered shape kind: the user then drags the shape's rectangle on the
         /// canvas.
         /// </summary>
@@ -333,7 +419,7 @@ namespace Animator.MediaDrawEditor
         /// </summary>
         private void ShowCanvasChanges()
         {
-            ShowShapeEvents(_DrawEditorControl.DataSource, AnimatorTrackItem.LoadShapeEvents);
+            ShowShapeEvents();
             ShowAnimatorFrame();
         }
 
@@ -346,7 +432,7 @@ namespace Animator.MediaDrawEditor
         /// into others. Arrange: align the selected shapes (horizontally, vertically) or space
         /// them equally.
         /// </summary>
-        private static void AddCommandMenus(MenuStrip menu)
+        private static void AddShapeCommands(MenuStrip menu)
         {
             menu.Items.Add(CreateMenu("&Shape",
                 ("Add &Polyline", ShapeEditorHelpers.BeginAddPolyline),
@@ -370,32 +456,6 @@ namespace Animator.MediaDrawEditor
                 arrange.Add((item.Item1, () => ShapeAligner.AlignSelectedShapes(MapContext.Current.DrawEditorControl, item.Item2, item.Item3)));
             }
             menu.Items.Add(CreateMenu("&Arrange", arrange.ToArray()));
-        }
-
-        private static ToolStripMenuItem CreateMenu(string text, params (string Text, System.Action Click)[] items)
-        {
-            ToolStripMenuItem menu = new ToolStripMenuItem(text);
-            foreach (var item in items)
-            {
-                System.Action click = item.Click;
-                menu.DropDownItems.Add(item.Text, null, (s, e) => click());
-            }
-            return menu;
-        }
-
-        /// <summary>
-        /// Deletes the selected shapes, and the events of the other shapes that refer to them.
-        /// </summary>
-        private void DeleteSelection()
-        {
-            foreach (SelectionLayer selected in _DrawEditorControl.Selection)
-            {
-                foreach (int oid in selected.SelectedOids)
-                {
-                    ShapeEditorHelpers.RemoveShapeReferences((MemoryCad)_DrawEditorControl.DataSource, selected.Layer, oid);
-                }
-            }
-            _DrawEditorControl.DeleteSelection();
         }
 
         #endregion
@@ -625,64 +685,6 @@ namespace Animator.MediaDrawEditor
 
         #endregion
 
-        #region Timeline and event tracks
-
-        public TimelineRuler TimelineRuler
-        {
-            get { return _TimelineRuler; }
-        }
-
-        public DrawTimelineRuler DrawTimelineRuler
-        {
-            get { return _DrawTimelineRuler; }
-        }
-
-        private TracksSource TracksSource
-        {
-            get { return _TrackControl.TracksSource; }
-        }
-
-        /// <summary>
-        /// A click selects the item under the mouse alone, or nothing.
-        /// </summary>
-        private void TrackControl_MouseDown(object sender, MouseEventArgs e)
-        {
-            PointReal p = _TrackControl.Grapher.PointToReal(e.Location);
-            Track track;
-            int oid;
-            _TrackControl.Selection.Clear();
-            if (_TrackControl.FindTrackItem(p.X, p.Y, out track, out oid))
-            {
-                _TrackControl.Selection.Add(track, oid);
-            }
-        }
-
-        /// <summary>
-        /// Shows one row per event of the canvas's shapes; loadEvents gives the events of a shape
-        /// (AnimatorTrackItem.LoadShapeEvents).
-        /// </summary>
-        public void ShowShapeEvents(DataSource canvas, Func<Layer, IShapeEnumerator, List<EventBase>> loadEvents)
-        {
-            _DrawTrackControl.Selection.Clear();
-            _DrawTrackControl.Source.Clear();
-            _DrawTrackControl.Source.AddRange(DrawTrack.FromCanvas(canvas, loadEvents));
-            // A fresh back buffer, so no bar of the rows before stays on it.
-            _DrawTrackControl.SyncBackBuffer();
-            _DrawTrackControl.Repaint();
-        }
-
-        /// <summary>
-        /// A bar dragged or stretched gives its event new times, stored with the shape's events.
-        /// </summary>
-        private void DrawTrackControl_TrackItemChanged(object sender, DrawTrackItemChangingEventArgs e)
-        {
-            e.Track.Event.Delay = e.NewBounds.Xmin;
-            e.Track.Event.Duration = e.NewBounds.Width;
-            e.Track.SaveEvents();
-        }
-
-        #endregion
-
         #region Event editors
 
         /// <summary>
@@ -727,7 +729,7 @@ namespace Animator.MediaDrawEditor
                 layer.Go(oid);
                 AnimatorTrackItem.SaveShapeEvents(layer, events);
                 layer.CancelFilter();
-                ShowShapeEvents(_DrawEditorControl.DataSource, AnimatorTrackItem.LoadShapeEvents);
+                ShowShapeEvents();
             }
         }
 
@@ -776,17 +778,10 @@ namespace Animator.MediaDrawEditor
         {
             MemoryStream before = new MemoryStream();
             ev.SaveToStream(new BinaryWriter(before));
-            using (Form dialog = new Form { Text = VideoTimeline.MediaDraw.MediaGlobals.GetShapeEventCaption(ev.GetType()), ClientSize = new Size(360, 420), StartPosition = FormStartPosition.CenterParent, ShowInTaskbar = false })
+            using (Form dialog = new Form())
             {
-                Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
-                Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
-                FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true, FlowDirection = FlowDirection.RightToLeft };
-                buttons.Controls.AddRange(new Control[] { cancel, ok });
-                // The fill control is added first, so the buttons dock below it.
-                dialog.Controls.Add(new PropertyGrid { Dock = DockStyle.Fill, SelectedObject = settings });
-                dialog.Controls.Add(buttons);
-                dialog.AcceptButton = ok;
-                dialog.CancelButton = cancel;
+                dialog.Controls.Add(new PropertyGrid { Bounds = new Rectangle(0, 0, 360, 372), SelectedObject = settings });
+                DialogFrame.Apply(dialog, VideoTimeline.MediaDraw.MediaGlobals.GetShapeEventCaption(ev.GetType()), 360, 420);
                 if (dialog.ShowDialog(this) == DialogResult.OK)
                 {
                     return true;

@@ -15,6 +15,7 @@ using VideoTimeline.MemCad;
 using VideoTimeline.TrackItems;
 using VideoTimeline.TracksCore;
 using Xunit;
+using static Animator.Tests.EditorWindowTests;
 
 namespace Animator.Tests
 {
@@ -26,13 +27,6 @@ namespace Animator.Tests
         }
 
         internal static AnimatorTrackItem Clip() => new AnimatorTrackItem("Clip", TimeSpan.Zero, TimeSpan.FromSeconds(10), 1);
-
-        internal static MediaRoundRectangleShape Rect(double x1, double y1, double x2, double y2, Color color)
-        {
-            var s = new MediaRoundRectangleShape(new PointReal(x1, y1), new PointReal(x2, y2));
-            s.BrushStyle.Color = color;
-            return s;
-        }
 
         internal static void SetEvents(Layer layer, int oid, params EventBase[] events)
         {
@@ -68,12 +62,12 @@ namespace Animator.Tests
             Layer canvas = item.Cad.Layers.Single();
             Assert.Equal("Canvas", item.Cad.CurrentLayer().Name);
             Assert.Equal(typeof(byte[]), canvas.Columns["Events"].Type);
-            canvas.AddShape(Rect(0, 0, 1, 1, Color.Red));
-            canvas.AddShape(Rect(0, 0, 1, 1, Color.Red));
+            canvas.AddShape(Rect(0, 0, 1, 1));
+            canvas.AddShape(Rect(0, 0, 1, 1));
             AnimatorTrackItem.RenameShape(item.Cad, "Rectangle2", "Rectangle7");
             canvas.AddShape(new MediaEllipseShape());
             AnimatorTrackItem.RenameShape(item.Cad, "Ellipse1", "Rectangle9");
-            int r = canvas.AddShape(Rect(0, 0, 1, 1, Color.Red));
+            int r = canvas.AddShape(Rect(0, 0, 1, 1));
             Assert.Equal(new[] { "Rectangle1", "Rectangle7", "Rectangle9", "Rectangle8" }, Enumerable.Range(1, 4).Select(i => canvas.LoadShape(i).Name));
             Assert.Empty(AnimatorTrackItem.LoadShapeEvents(canvas, r));
         }
@@ -83,8 +77,8 @@ namespace Animator.Tests
         {
             AnimatorTrackItem item = Clip();
             Layer canvas = item.Cad.Layers[0];
-            int a = canvas.AddShape(Rect(0, 0, 1, 1, Color.Red));
-            canvas.AddShape(Rect(0, 0, 1, 1, Color.Red));
+            int a = canvas.AddShape(Rect(0, 0, 1, 1));
+            canvas.AddShape(Rect(0, 0, 1, 1));
             // Looking up the events of a missing shape leaves the layer unfiltered.
             Assert.Null(AnimatorTrackItem.LoadShapeEvents(canvas, 99));
             Assert.Throws<ArgumentException>(() => AnimatorTrackItem.RenameShape(item.Cad, "Rectangle1", "RECTANGLE2"));
@@ -98,7 +92,7 @@ namespace Animator.Tests
         public void ShapeEventsAreSavedAndLoadedThroughARowOrAnEnumerator()
         {
             Layer canvas = Clip().Cad.Layers[0];
-            int a = canvas.AddShape(Rect(0, 0, 1, 1, Color.Red));
+            int a = canvas.AddShape(Rect(0, 0, 1, 1));
             SetEvents(canvas, a, new EventClipRegion(canvas, a) { ClippingShapeName = "G" }, ToColor(canvas, a, Color.Blue));
             List<EventBase> events = AnimatorTrackItem.LoadShapeEvents(canvas, a);
             Assert.Equal(new[] { typeof(EventClipRegion), typeof(EventChangeProperty) }, events.Select(e => e.GetType()));
@@ -130,7 +124,7 @@ namespace Animator.Tests
                 // An unnamed layer is dropped.
                 cad.AddLayer("", new DBColumnCollection());
                 cad.AddLayer("Top", new DBColumnCollection());
-                int a = canvas.AddShape(Rect(0, 0, 1, 1, Color.Red));
+                int a = canvas.AddShape(Rect(0, 0, 1, 1));
                 cad.Layers[2].AddShape(new MediaEllipseGuideShape());
                 SetEvents(canvas, a, new EventClipRegion(canvas, a) { ClippingShapeName = "Top,EllipseGuide1" });
                 cad.ClippingShape = "EllipseGuide1";
@@ -146,25 +140,7 @@ namespace Animator.Tests
                 Assert.Equal("EllipseGuide1", cad.Layers[1].LoadShape(1).Name);
                 Assert.Equal("Top,EllipseGuide1", ((EventClipRegion)AnimatorTrackItem.LoadShapeEvents(cad.Layers[0], 1).Single()).ClippingShapeName);
                 Assert.Equal("EllipseGuide1", cad.ClippingShape);
-                Assert.Equal("Rectangle2", cad.Layers[0].LoadShape(cad.Layers[0].AddShape(Rect(0, 0, 1, 1, Color.Red))).Name);
-            }
-        }
-
-        [Fact]
-        public void TheWindowShowsTheFrameOfTheEditedClipAtTheCurrentTime()
-        {
-            using (MainForm form = Program.CreateMainForm())
-            {
-                Track track = form.TimelineRuler.TrackControl.TracksSource.Tracks.Single();
-                Assert.IsType<AnimatorTrackItem>(track.LoadTrackItem(form.AnimatorItem.Oid));
-                Layer canvas = form.AnimatorItem.Cad.Layers[0];
-                int a = canvas.AddShape(Rect(0, 0, 640, 480, Color.Red));
-                SetEvents(canvas, a, ToColor(canvas, a, Color.Blue));
-                var preview = form.Controls.OfType<PictureBox>().Single();
-                form.TimelineRuler.CurrentTimeline = TimeSpan.FromMilliseconds(100);
-                Assert.Equal(Color.Red.ToArgb(), ((Bitmap)preview.Image).GetPixel(320, 240).ToArgb());
-                form.TimelineRuler.CurrentTimeline = TimeSpan.FromSeconds(2);
-                Assert.Equal(Color.Blue.ToArgb(), ((Bitmap)preview.Image).GetPixel(320, 240).ToArgb());
+                Assert.Equal("Rectangle2", cad.Layers[0].LoadShape(cad.Layers[0].AddShape(Rect(0, 0, 1, 1))).Name);
             }
         }
 
@@ -178,7 +154,7 @@ namespace Animator.Tests
             canvas.AddShape(new MediaPolygonGuideShape(new Vector(4) { new PointReal(150, 0), new PointReal(200, 0), new PointReal(200, 100), new PointReal(150, 100) }));
             // A turns blue at 0.5 s. B's event clips B to the polygon guide; that clip ends with B,
             // as does the same event's on an animator shape without bounds, so C shows whole.
-            int a = canvas.AddShape(Rect(30, 10, 70, 40, Color.Red));
+            int a = canvas.AddShape(Rect(30, 10, 70, 40));
             SetEvents(canvas, a, ToColor(canvas, a, Color.Blue));
             int b = canvas.AddShape(Rect(110, 10, 190, 40, Color.Green));
             SetEvents(canvas, b, new EventClipRegion(canvas, b) { ClippingShapeName = "Canvas,PolygonGuide1" });

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -12,12 +11,10 @@ using Animator.MediaDrawEditor.Support;
 using DevExpress.XtraEditors;
 using Icm.MediaGis.Core;
 using Icm.MediaGis.WinForms;
-using VideoTimeline.MediaDraw.EventsDef;
 using VideoTimeline.MediaDraw.Shapes;
 using Xunit;
 using FrameStyle = Icm.MediaGis.WinForms.FrameStyle;
 using static Animator.Tests.EditorWindowTests;
-using static Animator.Tests.ShapeCommandTests;
 
 namespace Animator.Tests
 {
@@ -73,7 +70,7 @@ namespace Animator.Tests
                 Assert.Equal(new Size(640, 480), canvas.ClientSize);
                 Layer layer = MapContext.Current.Cad.Layers[0];
                 Layer photos = MapContext.Current.Cad.Layers[MapContext.Current.Cad.AddLayer("Photos", new DBColumnCollection())];
-                Drive(() => Click(form, "&View", "&Layer Filter..."), dialog =>
+                Drive<Form>(() => Click(form, "&View", "&Layer Filter..."), dialog =>
                 {
                     Assert.Equal(new object[] { "Layer Filter", form }, new object[] { dialog.Text, dialog.Owner });
                     All(dialog).OfType<CheckedListBox>().Single().SetItemChecked(1, false);
@@ -116,18 +113,18 @@ namespace Animator.Tests
                 UserControl_AccuDraw panel = MapContext.Current.LayersControl.Controls.OfType<UserControl_AccuDraw>().Single();
                 Func<string> shown = () => string.Join(" ", All(panel).Select(c => c is CheckBox ? ((CheckBox)c).Checked.ToString() : c.Text));
                 Click(form, "&View", "&Actual Frame Size");
-                DrawTrackTests.Mouse(canvas, "Down", new Point(200, 200));
-                DrawTrackTests.Mouse(canvas, "Move", new Point(230, 160));
+                Mouse(canvas, "Down", new Point(200, 200));
+                Mouse(canvas, "Move", new Point(230, 160));
                 Assert.Equal("ΔX 30.00 False ΔY 40.00 False", shown());
                 accuDraw.FrameStyle = FrameStyle.Polar;
                 accuDraw.DeltaYLocked = true;
-                DrawTrackTests.Mouse(canvas, "Move", new Point(260, 120));
+                Mouse(canvas, "Move", new Point(260, 120));
                 Assert.Equal("ΔD 100.00 False ΔA 40.00 True", shown());
                 accuDraw.DeltaYLocked = false;
-                DrawTrackTests.Mouse(canvas, "Move", new Point(230, 160));
+                Mouse(canvas, "Move", new Point(230, 160));
                 Assert.Equal("ΔD 50.00 False ΔA 53.13 False", shown());
                 accuDraw.FrameStyle = FrameStyle.FunctionCurve;
-                DrawTrackTests.Mouse(canvas, "Move", new Point(0, 0));
+                Mouse(canvas, "Move", new Point(0, 0));
                 PointReal origin = canvas.Grapher.PointToReal(new Point(200, 200));
                 Assert.Equal(string.Format("X {0:F2} True Y {1:F2} True", origin.X, origin.Y), shown());
                 Assert.True(accuDraw.DeltaXLocked && accuDraw.DeltaYLocked);
@@ -194,33 +191,6 @@ namespace Animator.Tests
                 ShapeEditorHelpers.FillShapeListBox(list);
                 Assert.Equal(expected, combo.Properties.Items.Cast<string>());
                 Assert.Equal(expected, list.Items.Cast<string>());
-            }
-        }
-
-        [Fact]
-        public void APropertyGridEditsAnAnimateEventsSettingsThroughItsAdapter()
-        {
-            EventAnimate animate = new EventAnimate(AnimatorClipTests.Clip().Cad.Layers[0], 1);
-            using (PropertyGrid grid = new PropertyGrid { SelectedObject = new EventAnimateAdapter(animate) })
-            {
-                Func<Dictionary<string, GridItem>> rows = () =>
-                {
-                    GridItem root = grid.SelectedGridItem;
-                    while (root.Parent != null)
-                        root = root.Parent;
-                    return root.GridItems.Cast<GridItem>().SelectMany(c => c.GridItems.Cast<GridItem>()).ToDictionary(r => r.Label);
-                };
-                var edits = new Dictionary<string, string> { { "StartTime", "1.5" }, { "EndTime", "4" }, { "AnimationPath", "Selected Object Path1 when Layer Canvas" },
-                    { "AnimationKind", AnimationType.UseObjectAsFirstAnimatePoint.ToString() }, { "Reverse", "True" }, { "AutoShowObject", "True" }, { "FollowPathAngle", "True" } };
-                foreach (var edit in edits)
-                {
-                    PropertyDescriptor property = rows()[edit.Key].PropertyDescriptor;
-                    property.SetValue(grid.SelectedObject, property.Converter.ConvertFromInvariantString(edit.Value));
-                }
-                Assert.Equal(new object[] { 1.5, 4.0, "Selected Object Path1 when Layer Canvas", AnimationType.UseObjectAsFirstAnimatePoint, true, true, true },
-                    new object[] { animate.t1, animate.t2, animate.AnimationPath, animate.AnimationType, animate.Reverse, animate.AutoShowObject, animate.FollowPathAngle });
-                grid.Refresh();
-                Assert.Equal(1.5, rows()["StartTime"].Value);
             }
         }
 

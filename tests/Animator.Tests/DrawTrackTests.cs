@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Animator.MediaDrawEditor;
 using Icm.MediaGis.Core;
@@ -11,35 +9,29 @@ using VideoTimeline.Engine;
 using VideoTimeline.MediaDraw;
 using VideoTimeline.MediaDraw.DrawTracks;
 using VideoTimeline.MediaDraw.EventsDef;
-using VideoTimeline.MemCad;
+using VideoTimeline.TrackItems;
 using Xunit;
+using static Animator.Tests.AnimatorClipTests;
+using static Animator.Tests.EditorWindowTests;
 
 namespace Animator.Tests
 {
     public class DrawTrackTests
     {
-        // Shape A has events over 1000-2000 and 2500-3000 ms, B one over 0-3000 ms; the deleted
-        // C has one too. The window shows them with 10 ms a pixel from the first row down.
+        // Shape A of the window's canvas has events over 1000-2000 and 2500-3000 ms, B one over
+        // 0-3000 ms; the deleted C has one too. The rows show 10 ms a pixel from the first row down.
         static DrawTrackControl Show(MainForm form, out Layer layer, out int a, out int b)
         {
-            var cad = new MemoryCad();
-            var columns = new DBColumnCollection();
-            columns.Add("Events", typeof(byte[]), 0);
-            cad.AddLayer("Canvas", columns);
-            layer = cad.Layers[0];
-            int[] oids = Enumerable.Range(0, 3).Select(i => cad.Layers[0].AddShape(new RectangleShape(new PointReal(0, 0), new PointReal(5, 5)))).ToArray();
+            Layer l = layer = MapContext.Current.Cad.Layers[0];
+            int[] oids = Enumerable.Range(0, 3).Select(i => l.AddShape(Rect(0, 0, 5, 5))).ToArray();
             a = oids[0];
             b = oids[1];
+            Func<int, double, double, EventBase> ev = (oid, delay, duration) => new EventShow(l, oid) { Delay = delay, Duration = duration };
+            SetEvents(layer, a, ev(a, 1000, 1000), ev(a, 2500, 500));
+            SetEvents(layer, b, ev(b, 0, 3000));
+            SetEvents(layer, oids[2], ev(oids[2], 0, 3000));
             layer.DeleteShape(oids[2]);
-            Layer l = layer;
-            Func<int, double, double, EventBase> ev = (oid, delay, duration) => new EventChangeProperty(l, oid) { Delay = delay, Duration = duration };
-            var events = new Dictionary<int, List<EventBase>>
-            {
-                { a, new List<EventBase> { ev(a, 1000, 1000), ev(a, 2500, 500) } },
-                { b, new List<EventBase> { ev(b, 0, 3000) } },
-                { oids[2], new List<EventBase> { ev(oids[2], 0, 3000) } },
-            };
-            form.ShowShapeEvents(cad, (shapes, shape) => events[shape.Oid]);
+            MapContext.Current.DrawEditorControl.RepaintAll();
             DrawTrackControl control = form.DrawTimelineRuler.DrawTrackControl;
             control.Grapher.SetViewTo(new RectReal(0, -control.Height, 10 * control.Width, 0));
             return control;
@@ -50,19 +42,6 @@ namespace Animator.Tests
         {
             control.GetDrawTrackItemYPos(row, out double y0, out double y1);
             return control.Grapher.RealToPoint(new PointReal(msecs, (y0 + y1) / 2));
-        }
-
-        internal static void Mouse(Control control, string what, Point at)
-        {
-            typeof(Control).GetMethod("OnMouse" + what, BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0) });
-        }
-
-        internal static void Drag(Control control, Point from, Point to)
-        {
-            Mouse(control, "Down", from);
-            Mouse(control, "Move", to);
-            Mouse(control, "Up", to);
         }
 
         [Fact]
@@ -132,20 +111,7 @@ namespace Animator.Tests
         }
 
         // The events the window stored for a shape: delay and duration of each.
-        static double[] Saved(Layer layer, int oid)
-        {
-            layer.Go(oid);
-            var reader = new BinaryReader(new MemoryStream((byte[])layer.CurrentRow["Events"]));
-            var times = new List<double>();
-            for (int n = reader.ReadInt32(); n > 0; n--)
-            {
-                EventBase e = MediaGlobals.CreateShapeEventInstance(reader.ReadInt32(), layer, oid);
-                e.LoadFromStream(reader);
-                times.AddRange(new[] { e.Delay, e.Duration });
-            }
-            layer.CancelFilter();
-            return times.ToArray();
-        }
+        static double[] Saved(Layer layer, int oid) => AnimatorTrackItem.LoadShapeEvents(layer, oid).SelectMany(e => new[] { e.Delay, e.Duration }).ToArray();
 
         [Fact]
         public void ABarDraggedOrStretchedGivesItsEventNewTimesThatTheWindowSaves()
@@ -172,7 +138,7 @@ namespace Animator.Tests
                 Mouse(control, "DoubleClick", At(control, 2700, 1));
                 Assert.Null(opened);
                 // The window opens the event's dialog.
-                EventDialogTests.Drive<Form>(() => Mouse(control, "DoubleClick", At(control, 100, 2)), dialog => dialog.Close());
+                Drive<Form>(() => Mouse(control, "DoubleClick", At(control, 100, 2)), dialog => dialog.Close());
                 Assert.Same(control.Source[2], opened);
             }
         }

@@ -4,8 +4,6 @@ using System.Drawing;
 using System.Globalization;
 using Animator.MediaDrawEditor;
 using Animator.MediaDrawEditor.Brushes;
-using Animator.MediaDrawEditor.Support;
-using DevExpress.XtraEditors.Repository;
 using Xunit;
 
 namespace Animator.Tests
@@ -48,14 +46,6 @@ namespace Animator.Tests
             Assert.Equal(Color.FromArgb(255, 255, 0, 0), HexColorUtil.HexToColor("#FF0000"));
             Assert.Equal(Color.FromArgb(0x80, 0x12, 0x34, 0x56), HexColorUtil.HexToColor("#80123456"));
             Assert.Equal(Color.Red.ToArgb(), HexColorUtil.HexToColor(Color.Red.ToArgb().ToString()).ToArgb());
-        }
-
-        [Fact]
-        public void CompositeOperationsStartWithTheDefault()
-        {
-            RepositoryItemComboBox combo = new RepositoryItemComboBox();
-            ComboBoxHelper2.PrepareMRUListComboEdit(combo);
-            Assert.Equal("source-over", combo.Items[0]);
         }
     }
 }

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 using Animator.MediaDrawEditor;
 using Icm.MediaGis.Core;
@@ -21,8 +23,56 @@ namespace Animator.Tests
 
         internal static Point At(DrawEditorControl canvas, double x, double y) => canvas.Grapher.RealToPoint(new PointReal(x, y));
 
-        internal static MediaRoundRectangleShape Rect(double x1, double y1, double x2, double y2) =>
-            new MediaRoundRectangleShape(new PointReal(x1, y1), new PointReal(x2, y2)) { BrushStyle = { Color = Color.Red } };
+        // Filled red, or in the colour given.
+        internal static MediaRoundRectangleShape Rect(double x1, double y1, double x2, double y2, Color? color = null) =>
+            new MediaRoundRectangleShape(new PointReal(x1, y1), new PointReal(x2, y2)) { BrushStyle = { Color = color ?? Color.Red } };
+
+        internal static void Select(DrawEditorControl canvas, Layer layer, params int[] oids)
+        {
+            canvas.Selection.Clear();
+            foreach (int oid in oids) canvas.Selection.Add(layer, oid);
+        }
+
+        internal static void Mouse(Control control, string what, Point at) =>
+            typeof(Control).GetMethod("OnMouse" + what, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0) });
+
+        internal static void Drag(Control control, Point from, Point to)
+        {
+            Mouse(control, "Down", from);
+            Mouse(control, "Move", to);
+            Mouse(control, "Up", to);
+        }
+
+        internal static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
+
+        internal static void Press(Form form, string text) => All(form).OfType<Button>().Single(b => b.Text == text).PerformClick();
+
+        internal static void Press(Form form, DialogResult result) => All(form).OfType<Button>().First(b => b.DialogResult == result).PerformClick();
+
+        // Runs act on the dialog T that open() shows modally; another dialog, or a failure in act,
+        // closes it and fails here.
+        internal static void Drive<T>(Action open, Action<T> act) where T : Form
+        {
+            ExceptionDispatchInfo error = null;
+            bool ran = false;
+            var before = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList();
+            EventHandler idle = null;
+            idle = (s, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && !before.Contains(f));
+                if (dialog == null) return;
+                Application.Idle -= idle;
+                ran = true;
+                try { act((T)dialog); }
+                catch (Exception ex) { error = ExceptionDispatchInfo.Capture(ex); dialog.Close(); }
+            };
+            Application.Idle += idle;
+            open();
+            Application.Idle -= idle;
+            error?.Throw();
+            Assert.True(ran);
+        }
 
         [Fact]
         public void WindowHoldsTheEditedClipsCanvasWithLayersTimelineAndEventTracksAndTheContextGivesThem()
@@ -62,7 +112,7 @@ namespace Animator.Tests
                 {
                     Click(form, "&Draw", kind.Name);
                     Assert.IsType<Icm.MediaGis.WinForms.Actions.AddShapeAction>(canvas.CurrentAction);
-                    DrawTrackTests.Drag(canvas, At(canvas, 400, 300), At(canvas, 500, 400));
+                    Drag(canvas, At(canvas, 400, 300), At(canvas, 500, 400));
                     BaseShape shape = layer.LoadShape(layer.GetRowCount());
                     Assert.IsType(kind.Type, shape);
                     Assert.Equal(kind.Name + (layer.GetRowCount() > Globals.RegisteredShapes.Count ? 2 : 1), shape.Name);
@@ -79,9 +129,7 @@ namespace Animator.Tests
                 DrawEditorControl canvas = MapContext.Current.DrawEditorControl;
                 Layer layer = MapContext.Current.Cad.Layers[0];
                 int a = canvas.AddShape("Canvas", Rect(10, 10, 20, 20));
-                layer.Go(a);
-                AnimatorTrackItem.SaveShapeEvents(layer, new List<EventBase> { new EventShow(layer, a) });
-                layer.CancelFilter();
+                AnimatorClipTests.SetEvents(layer, a, new EventShow(layer, a));
                 Assert.Empty(form.DrawTimelineRuler.DrawTrackControl.Source);
                 int b = canvas.AddShape("CANVAS", Rect(100, 100, 300, 200));
                 Assert.Single(form.DrawTimelineRuler.DrawTrackControl.Source);
@@ -92,7 +140,7 @@ namespace Animator.Tests
                 canvas.DrawToBitmap(view, new Rectangle(Point.Empty, canvas.Size));
                 Point p = At(canvas, 200, 150);
                 Assert.Equal(Color.Red.ToArgb(), view.GetPixel(p.X, p.Y).ToArgb());
-                DrawTrackTests.Mouse(canvas, "Down", p);
+                Mouse(canvas, "Down", p);
                 Assert.Equal(b, canvas.Selection.Single().SelectedOids.Single());
                 Click(form, "&Edit", "&Delete");
                 Assert.Null(layer.LoadShape(b));
@@ -107,11 +155,10 @@ namespace Animator.Tests
         {
             using (MainForm form = Program.CreateMainForm())
             {
+                Assert.IsType<AnimatorTrackItem>(MapContext.Current.TracksSource.Tracks.Single().LoadTrackItem(form.AnimatorItem.Oid));
                 Layer layer = MapContext.Current.Cad.Layers[0];
                 int a = MapContext.Current.DrawEditorControl.AddShape("Canvas", Rect(0, 0, 100, 100));
-                layer.Go(a);
-                AnimatorTrackItem.SaveShapeEvents(layer, new List<EventBase> { new EventMove(layer, a) { DeltaX = 200 } });
-                layer.CancelFilter();
+                AnimatorClipTests.SetEvents(layer, a, new EventMove(layer, a) { DeltaX = 200 });
                 Func<int, int> redAt = x => ((Bitmap)form.Controls.OfType<PictureBox>().Single().Image).GetPixel(x, 480 - 50).ToArgb();
                 for (int i = 0; i < 2; i++)
                 {
@@ -120,31 +167,6 @@ namespace Animator.Tests
                     Assert.NotEqual(Color.Red.ToArgb(), redAt(50));
                 }
                 Assert.Equal(0, layer.LoadShape(a).Points.Bounds.Xmin);
-            }
-        }
-
-        [Fact]
-        public void UndoPutsBackTheShapesOfTheLastGroup()
-        {
-            using (MainForm form = Program.CreateMainForm())
-            {
-                DrawEditorControl canvas = MapContext.Current.DrawEditorControl;
-                Layer layer = MapContext.Current.Cad.Layers[0];
-                int a = canvas.AddShape("Canvas", Rect(0, 0, 10, 10)), b = canvas.AddShape("Canvas", Rect(20, 0, 30, 10));
-                canvas.Undo.BeginUndo(UndoAction.Move);
-                canvas.Undo.AddUndo(layer, a, UndoAction.Move);
-                canvas.Undo.AddUndo(layer, b, UndoAction.Move);
-                canvas.Undo.EndUndo();
-                layer.UpdateShape(a, Rect(50, 50, 60, 60));
-                layer.UpdateShape(b, Rect(70, 50, 80, 60));
-                // An empty group is not undone.
-                canvas.Undo.BeginUndo(UndoAction.Move);
-                canvas.Undo.EndUndo();
-                Click(form, "&Edit", "&Undo");
-                Assert.Equal(new[] { 0.0, 20.0 }, new[] { a, b }.Select(oid => layer.LoadShape(oid).Points.Bounds.Xmin));
-                layer.UpdateShape(a, Rect(50, 50, 60, 60));
-                Click(form, "&Edit", "&Undo");
-                Assert.Equal(50, layer.LoadShape(a).Points.Bounds.Xmin);
             }
         }
 
@@ -165,22 +187,6 @@ namespace Animator.Tests
                 Assert.Equal("Canvas", cad.CurrentLayerName);
                 // The clip's Events column holds no image.
                 Assert.Equal(new[] { "Image" }, DataSourceHost.ImageFieldSource.ImageFields);
-            }
-        }
-
-        [Fact]
-        public void CaptionShowsTheApplicationAndTheTimelineFileName()
-        {
-            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".vtl");
-            using (MainForm form = Program.CreateMainForm())
-            {
-                form.SaveDocument(path);
-                Assert.Equal(Strings.Animator + " - " + Path.GetFileName(path), form.Text);
-                form.NewDocument();
-                Assert.Equal(Strings.Animator, form.Text);
-                form.OpenDocument(path);
-                File.Delete(path);
-                Assert.Equal(Strings.Animator + " - " + Path.GetFileName(path), form.Text);
             }
         }
     }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 using Animator.MediaDrawEditor;
 using Animator.MediaDrawEditor.GlobalEditors;
@@ -15,6 +14,7 @@ using VideoTimeline.MediaDraw.EventsDef;
 using VideoTimeline.MediaDraw.Shapes;
 using VideoTimeline.TrackItems;
 using Xunit;
+using static Animator.Tests.EditorWindowTests;
 
 namespace Animator.Tests
 {
@@ -22,35 +22,7 @@ namespace Animator.Tests
     {
         static T Get<T>(object o, string field) => (T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 
-        static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
-
-        static void Press(Form dialog, DialogResult result) => All(dialog).OfType<Button>().First(b => b.DialogResult == result).PerformClick();
-
         static object[] Items(ComboBoxEdit combo) => combo.Properties.Items.ToArray();
-
-        // Runs act on the dialog T that open() shows modally; another dialog, or a failure in act,
-        // closes it and fails here.
-        internal static void Drive<T>(Action open, Action<T> act) where T : Form
-        {
-            ExceptionDispatchInfo error = null;
-            bool ran = false;
-            var before = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList();
-            EventHandler idle = null;
-            idle = (s, e) =>
-            {
-                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && !before.Contains(f));
-                if (dialog == null) return;
-                Application.Idle -= idle;
-                ran = true;
-                try { act((T)dialog); }
-                catch (Exception ex) { error = ExceptionDispatchInfo.Capture(ex); dialog.Close(); }
-            };
-            Application.Idle += idle;
-            open();
-            Application.Idle -= idle;
-            error?.Throw();
-            Assert.True(ran);
-        }
 
         // The canvas's layer with the shapes added and the last one selected, as the window has it.
         static Layer Canvas(out int oid, params BaseShape[] shapes)
@@ -63,7 +35,6 @@ namespace Animator.Tests
             return layer;
         }
 
-        static BaseShape Target() => new MediaRoundRectangleShape(new PointReal(0, 0), new PointReal(10, 10));
         static Vector Triangle() => new Vector(4) { new PointReal(0, 0), new PointReal(9, 0), new PointReal(0, 9) };
 
         // Adds the event through the Events menu, acting on its dialog.
@@ -88,7 +59,7 @@ namespace Animator.Tests
         {
             using (MainForm form = Program.CreateMainForm())
             {
-                Layer layer = Canvas(out int oid, Target());
+                Layer layer = Canvas(out int oid, Rect(0, 0, 10, 10));
                 Globals.Preferences.GridInfo.ShowGrid = true;
                 // Picks the property and gives its editor the value.
                 Action<Frm_EventChangeProperty> pick<TEditor>(string property, Action<TEditor> set) => dialog =>
@@ -133,7 +104,7 @@ namespace Animator.Tests
             using (MainForm form = Program.CreateMainForm())
             {
                 Layer layer = Canvas(out int oid, new MediaPolygonGuideShape(Triangle()), new MediaEllipseGuideShape(),
-                    new MediaAreaGuideShape(new PointReal(0, 0), new PointReal(5, 5)), Target());
+                    new MediaAreaGuideShape(new PointReal(0, 0), new PointReal(5, 5)), Rect(0, 0, 10, 10));
                 AddEvent<Frm_EventClipRegion>(form, "Shape", "Clip Region", dialog =>
                 {
                     var shapes = Get<ComboBoxEdit>(dialog, "cbxShapes");
@@ -157,7 +128,7 @@ namespace Animator.Tests
             using (MainForm form = Program.CreateMainForm())
             {
                 Layer layer = Canvas(out int oid, new MediaAreaGuideShape(new PointReal(0, 0), new PointReal(5, 5)),
-                    new MediaPolygonGuideShape(Triangle()), new MediaAreaGuideShape(new PointReal(0, 0), new PointReal(5, 5)), Target());
+                    new MediaPolygonGuideShape(Triangle()), new MediaAreaGuideShape(new PointReal(0, 0), new PointReal(5, 5)), Rect(0, 0, 10, 10));
                 AddEvent<Frm_EventParticleStarField>(form, "Particles", "StarField", dialog =>
                 {
                     var zone = Get<ComboBoxEdit>(dialog, "cbZoneArea");
@@ -192,7 +163,7 @@ namespace Animator.Tests
             using (MainForm form = Program.CreateMainForm())
             {
                 Layer layer = Canvas(out int oid, new MediaAreaGuideShape(new PointReal(0, 0), new PointReal(5, 5)),
-                    new MediaAnimationPathShape(Triangle()), new MediaPolygonGuideShape(Triangle()), Target());
+                    new MediaAnimationPathShape(Triangle()), new MediaPolygonGuideShape(Triangle()), Rect(0, 0, 10, 10));
                 AddEvent<Frm_EventTransformToAreaGuide>(form, "Shape", "Transform to Area Guide", dialog =>
                 {
                     Assert.Equal(new[] { "Canvas.AreaGuide1" }, Items(Get<ComboBoxEdit>(dialog, "cmbAreaGuide")));
@@ -224,7 +195,7 @@ namespace Animator.Tests
         {
             using (MainForm form = Program.CreateMainForm())
             {
-                Layer layer = Canvas(out int oid, new MediaEllipseGuideShape(), new MediaPolygonGuideShape(Triangle()), Target());
+                Layer layer = Canvas(out int oid, new MediaEllipseGuideShape(), new MediaPolygonGuideShape(Triangle()), Rect(0, 0, 10, 10));
                 object[] items = null;
                 AddEvent<Frm_EventTransformToPolygonGuide>(form, "Shape", "Transform to Polygon Guide", dialog =>
                 {
@@ -252,7 +223,7 @@ namespace Animator.Tests
             };
             using (MainForm form = Program.CreateMainForm())
             {
-                Layer layer = Canvas(out int oid, Target());
+                Layer layer = Canvas(out int oid, Rect(0, 0, 10, 10));
                 foreach (var (group, caption, lists, choices) in dialogs)
                 {
                     AddEvent<Form>(form, group, caption, dialog =>
@@ -271,10 +242,20 @@ namespace Animator.Tests
         {
             using (MainForm form = Program.CreateMainForm())
             {
-                Layer layer = Canvas(out int oid, Target());
+                Layer layer = Canvas(out int oid, Rect(0, 0, 10, 10));
+                // Animate through its adapter, whose rows name the event's settings.
+                var edits = new Dictionary<string, string> { { "StartTime", "1.5" }, { "EndTime", "4" }, { "AnimationPath", "P" },
+                    { "AnimationKind", AnimationType.UseObjectAsFirstAnimatePoint.ToString() }, { "Reverse", "True" }, { "AutoShowObject", "True" }, { "FollowPathAngle", "True" } };
                 AddEvent<Form>(form, "Shape", "Animate", dialog =>
                 {
-                    Assert.IsType<Animator.MediaDrawEditor.Support.EventAnimateAdapter>(All(dialog).OfType<PropertyGrid>().Single().SelectedObject);
+                    PropertyGrid grid = All(dialog).OfType<PropertyGrid>().Single();
+                    Assert.IsType<Animator.MediaDrawEditor.Support.EventAnimateAdapter>(grid.SelectedObject);
+                    GridItem root = grid.SelectedGridItem;
+                    while (root.Parent != null)
+                        root = root.Parent;
+                    var rows = root.GridItems.Cast<GridItem>().SelectMany(c => c.GridItems.Cast<GridItem>()).ToDictionary(r => r.Label);
+                    foreach (var edit in edits)
+                        rows[edit.Key].PropertyDescriptor.SetValue(grid.SelectedObject, rows[edit.Key].PropertyDescriptor.Converter.ConvertFromInvariantString(edit.Value));
                     Press(dialog, DialogResult.OK);
                 });
                 AddEvent<Form>(form, "Shape", "Show", dialog =>
@@ -291,6 +272,9 @@ namespace Animator.Tests
                 });
                 List<EventBase> events = AnimatorTrackItem.LoadShapeEvents(layer, oid);
                 Assert.Equal(new[] { typeof(EventAnimate), typeof(EventShow) }, events.Select(e => e.GetType()));
+                var animate = (EventAnimate)events[0];
+                Assert.Equal(new object[] { 1.5, 4.0, "P", AnimationType.UseObjectAsFirstAnimatePoint, true, true, true },
+                    new object[] { animate.t1, animate.t2, animate.AnimationPath, animate.AnimationType, animate.Reverse, animate.AutoShowObject, animate.FollowPathAngle });
                 Assert.Equal(40, events[1].Delay);
                 Assert.Equal(new[] { 0.0, 40 }, form.DrawTimelineRuler.DrawTrackControl.Source.Select(t => t.Event.Delay));
             }

@@ -73,7 +73,7 @@ namespace Animator.Tests
         }
 
         [Fact]
-        public void BlurSoftensTheFrameUnderTheGuideOnlyAndAGuideOfNoSizeOrBlocksOfNoneLeaveIt()
+        public void BlurAndPixelateChangeTheFrameUnderTheGuideOnlyAndAGuideOfNoSizeOrBlocksOfNoneLeaveIt()
         {
             // One-pixel black and white stripes; the guide covers pixels (0, 0) to (40, 40).
             for (int x = 0; x < 200; x++)
@@ -91,6 +91,12 @@ namespace Animator.Tests
             events.Run(new EventBlurAreaGuide(events.layer, guide), 1000);
             Assert.InRange(events.frame.GetPixel(20, 20).R, 120, 135);
             Assert.InRange(events.frame.GetPixel(21, 20).R, 120, 135);
+            // On the stripes again, Pixelate makes blocks of 10 pixels there.
+            using (Graphics g = Graphics.FromImage(events.frame))
+                g.DrawImageUnscaled(stripes, 0, 0);
+            events.Run(new EventPixelateAreaGuide(events.layer, guide) { NumPixelsStart = 2, NumPixelsEnd = 10 }, 1000);
+            Assert.Equal(events.frame.GetPixel(0, 0), events.frame.GetPixel(9, 9));
+            Assert.InRange(events.frame.GetPixel(5, 35).R, 120, 135);
             Assert.Equal(Pixels(stripes, outside), Pixels(events.frame, outside));
         }
 
@@ -103,9 +109,7 @@ namespace Animator.Tests
             {
                 e.AmountStart = 2.5;
                 e.AmountEnd = 7.25;
-                EventBase copy = EventTests.RoundTrip(e, l);
-                foreach (var p in e.GetType().GetProperties().Where(p => p.CanWrite))
-                    Assert.Equal(p.GetValue(e), p.GetValue(copy));
+                EventTests.RoundTrip(e, l);
             }
         }
     }

@@ -8,6 +8,7 @@ using VideoTimeline.MediaDraw;
 using VideoTimeline.MediaDraw.Shapes;
 using VideoTimeline.MemCad;
 using Xunit;
+using static Animator.Tests.EditorWindowTests;
 
 namespace Animator.Tests
 {
@@ -20,13 +21,6 @@ namespace Animator.Tests
             MediaGlobals.RegisterMediaShapes();
         }
 
-        static MediaRoundRectangleShape Square(string name, double size, Color color)
-        {
-            var s = new MediaRoundRectangleShape(new PointReal(0, 0), new PointReal(size, size)) { Name = name };
-            s.BrushStyle.Color = color;
-            return s;
-        }
-
         [Fact]
         public void CanvasSavedAsTheClipSavesItReopensWithItsLayersRowsAndValues()
         {
@@ -37,7 +31,7 @@ namespace Animator.Tests
             cad.AddLayer("Top", new DBColumnCollection());
             cad.CurrentLayerName = "Canvas";
             Layer canvas = cad.Layers[0];
-            int a = canvas.AddShape(Square("A", 5, Color.Red)), b = canvas.AddShape(Square("B", 5, Color.Red));
+            int a = canvas.AddShape(Rect(0, 0, 5, 5)), b = canvas.AddShape(Rect(0, 0, 5, 5));
             object[] values = { new byte[] { 1, 2 }, "text", 7, 8L, 2.5, true, null };
             canvas.Go(a);
             for (int i = 0; i < values.Length; i++)
@@ -75,13 +69,13 @@ namespace Animator.Tests
             Assert.Equal(CoordSystem.RightHanded, copy.CoordSystem);
             Layer c = copy.Layers[0];
             Assert.Equal(typeof(byte[]), c.Columns["Events"].Type);
-            Assert.Equal("A", c.LoadShape(a).Name);
+            Assert.Equal(new RectReal(0, 0, 5, 5), c.LoadShape(a).Points.Bounds);
             Assert.Null(c.LoadShape(b));
             c.Go(b);
             Assert.True(c.CurrentRow.IsDeleted);
             c.Go(a);
             Assert.Equal(values, Enumerable.Range(0, values.Length).Select(i => c.CurrentRow["V" + i]));
-            Assert.Equal(b + 1, c.AddShape(Square("C", 5, Color.Red)));
+            Assert.Equal(b + 1, c.AddShape(Rect(0, 0, 5, 5)));
         }
 
         [Fact]
@@ -120,7 +114,7 @@ namespace Animator.Tests
             animator.Points[0] = new PointReal(100, 100);
             animator.Points[1] = new PointReal(200, 200);
             animator.Cad.AddLayer("Canvas", new DBColumnCollection());
-            animator.Cad.Layers[0].AddShape(Square("Red", 50, Color.Red));
+            animator.Cad.Layers[0].AddShape(Rect(0, 0, 50, 50));
             animator.Cad.ClippingShape = "Guide";
             var stream = new MemoryStream();
             animator.SaveToStream(new BinaryWriter(stream));

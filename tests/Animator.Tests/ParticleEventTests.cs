@@ -254,18 +254,7 @@ namespace Animator.Tests
                 new EventParticleTweenToZone(layer, 1) { Count = 1, Speed = 2 },
                 new EventJsParticles(layer, 1) { Rate = 1, Script = "function update(p, dt) { }" } };
             foreach (EventBase e in events)
-            {
-                byte[] data = EventTests.Bytes(e);
-                var r = new BinaryReader(new MemoryStream(data));
-                EventBase copy = MediaGlobals.CreateShapeEventInstance(r.ReadInt32(), layer, 1);
-                copy.LoadFromStream(r);
-                Assert.Equal(data.Length, r.BaseStream.Position);
-                Assert.IsType(e.GetType(), copy);
-                Assert.Equal(data, EventTests.Bytes(copy));
-                Func<object, object> value = v => v is Color ? ((Color)v).ToArgb() : v;
-                foreach (var p in e.GetType().GetProperties().Where(p => p.PropertyType.IsValueType || p.PropertyType == typeof(string)))
-                    Assert.Equal(value(p.GetValue(e)), value(p.GetValue(copy)));
-            }
+                EventTests.RoundTrip(e, layer);
             Assert.True(events[3].HasReference("g"));
         }
     }

@@ -27,31 +27,6 @@ namespace Animator.Tests
 
         public void Dispose() => XtraMessageBox.ShowHandler = null;
 
-        internal static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
-
-        internal static void Press(Form form, string text) => All(form).OfType<Button>().Single(b => b.Text == text).PerformClick();
-
-        // Runs act on the modal dialog that open() shows; a failure in act closes it and fails here.
-        internal static void Drive(Action open, Action<Form> act)
-        {
-            Exception error = null;
-            bool ran = false;
-            EventHandler idle = null;
-            idle = (s, e) =>
-            {
-                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
-                if (dialog == null) return;
-                Application.Idle -= idle;
-                ran = true;
-                try { act(dialog); }
-                catch (Exception ex) { error = ex; dialog.Close(); }
-            };
-            Application.Idle += idle;
-            open();
-            Application.Idle -= idle;
-            Assert.True(ran && error == null, error?.ToString());
-        }
-
         static DrawEditorControl Canvas(out Layer layer)
         {
             layer = MapContext.Current.Cad.Layers[0];
@@ -65,12 +40,6 @@ namespace Animator.Tests
         static IEnumerable<BaseShape> Live(Layer layer) => Enumerable.Range(1, layer.GetRowCount()).Select(layer.LoadShape).Where(s => s != null);
 
         static double[] Corner(Layer layer, int oid) => new[] { layer.LoadShape(oid).Points.Bounds.Xmin, layer.LoadShape(oid).Points.Bounds.Ymin };
-
-        internal static void Select(DrawEditorControl canvas, Layer layer, params int[] oids)
-        {
-            canvas.Selection.Clear();
-            foreach (int oid in oids) canvas.Selection.Add(layer, oid);
-        }
 
         [Fact]
         public void ShapeMenuAddsEachKindByThePointsClickedOrTypedOnceAtATimeAndAnEllipseGuideByDragging()
@@ -86,8 +55,8 @@ namespace Animator.Tests
                     Assert.Equal(kind.Item2, points.ShapeType);
                     Click(form, "&Shape", kind.Item1);
                     Assert.Same(points, MapContext.AddPolyShapeForm);
-                    DrawTrackTests.Mouse(canvas, "Down", At(canvas, 100, 100));
-                    DrawTrackTests.Mouse(canvas, "Down", At(canvas, 200, 100));
+                    Mouse(canvas, "Down", At(canvas, 100, 100));
+                    Mouse(canvas, "Down", At(canvas, 200, 100));
                     SpinEdit[] xy = All(points).OfType<SpinEdit>().ToArray();
                     xy[0].Value = 150;
                     xy[1].Value = 200;
@@ -102,7 +71,7 @@ namespace Animator.Tests
                     Assert.InRange(shape.Points.Bounds.Xmin, 99, 101);
                 }
                 Click(form, "&Shape", "Add &Ellipse Guide");
-                DrawTrackTests.Drag(canvas, At(canvas, 400, 300), At(canvas, 500, 400));
+                Drag(canvas, At(canvas, 400, 300), At(canvas, 500, 400));
                 Assert.IsType<MediaEllipseGuideShape>(Last(layer));
             }
         }
@@ -150,7 +119,7 @@ namespace Animator.Tests
                 {
                     int before = layer.GetRowCount();
                     Select(canvas, photos, a, b);
-                    Drive(() => Click(form, "&Shape", "Polygon &Clip..."), dialog =>
+                    Drive<Form>(() => Click(form, "&Shape", "Polygon &Clip..."), dialog =>
                     {
                         All(dialog).OfType<ComboBoxEdit>().Single().SelectedIndex = op.Item1;
                         All(dialog).OfType<CheckEdit>().Single().Checked = op.Item1 < 3;
@@ -169,7 +138,7 @@ namespace Animator.Tests
                 photos.CurrentRow["Name"] = "c";
                 photos.CurrentRow.SaveDBColumnsChanges();
                 Select(canvas, photos, c, d);
-                Drive(() => Click(form, "&Shape", "Polygon &Clip..."), dialog => Press(dialog, "OK"));
+                Drive<Form>(() => Click(form, "&Shape", "Polygon &Clip..."), dialog => Press(dialog, "OK"));
                 photos.Go(photos.GetRowCount());
                 Assert.Equal("c", photos.CurrentRow["Name"]);
             }
@@ -242,11 +211,9 @@ namespace Animator.Tests
                 DrawEditorControl canvas = Canvas(out Layer layer);
                 Layer photos = Photos();
                 int a = canvas.AddShape("Canvas", Rect(0, 0, 10, 10)), b = canvas.AddShape("Canvas", Rect(20, 0, 30, 10));
-                layer.Go(a);
-                AnimatorTrackItem.SaveShapeEvents(layer, new List<EventBase> { new EventShow(layer, a) });
-                layer.CancelFilter();
+                AnimatorClipTests.SetEvents(layer, a, new EventShow(layer, a));
                 Select(canvas, layer, a);
-                Drive(() => Click(form, "&Shape", "Copy to &Layer..."), dialog =>
+                Drive<Form>(() => Click(form, "&Shape", "Copy to &Layer..."), dialog =>
                 {
                     ListBoxControl layers = All(dialog).OfType<ListBoxControl>().Single();
                     layers.SelectedItem = "Photos";
@@ -291,10 +258,8 @@ namespace Animator.Tests
                 DrawEditorControl canvas = Canvas(out Layer layer);
                 int guide = layer.AddShape(new MediaPolygonGuideShape(new Vector(3) { new PointReal(0, 0), new PointReal(9, 0), new PointReal(0, 9) }));
                 int a = canvas.AddShape("Canvas", Rect(20, 0, 30, 10));
-                layer.Go(a);
-                AnimatorTrackItem.SaveShapeEvents(layer, new List<EventBase> { new EventShow(layer, a),
-                    new EventTransformToPolygonGuide(layer, a) { PolygonGuide = string.Format(Strings.Selected_Object__0_when_Layer__1, layer.LoadShape(guide).Name, "Canvas") } });
-                layer.CancelFilter();
+                AnimatorClipTests.SetEvents(layer, a, new EventShow(layer, a),
+                    new EventTransformToPolygonGuide(layer, a) { PolygonGuide = string.Format(Strings.Selected_Object__0_when_Layer__1, layer.LoadShape(guide).Name, "Canvas") });
                 Select(canvas, layer, guide);
                 Click(form, "&Edit", "&Delete");
                 Assert.Null(layer.LoadShape(guide));
@@ -309,17 +274,19 @@ namespace Animator.Tests
             {
                 DrawEditorControl canvas = Canvas(out Layer layer);
                 int a = canvas.AddShape("Canvas", Rect(100, 100, 200, 150)), b = canvas.AddShape("Canvas", Rect(300, 100, 350, 150));
-                DrawTrackTests.Mouse(canvas, "Down", At(canvas, 150, 125));
-                DrawTrackTests.Mouse(canvas, "Up", At(canvas, 150, 125));
+                Mouse(canvas, "Down", At(canvas, 150, 125));
+                Mouse(canvas, "Up", At(canvas, 150, 125));
                 Assert.Equal(a, canvas.Selection.Single().SelectedOids.Single());
                 canvas.Selection.Add(layer, b);
-                DrawTrackTests.Drag(canvas, At(canvas, 325, 125), At(canvas, 375, 145));
+                Drag(canvas, At(canvas, 325, 125), At(canvas, 375, 145));
                 Assert.Equal(2, canvas.Selection.Single().SelectedOids.Count);
                 Assert.InRange(Corner(layer, a)[0], 149, 151);
                 Assert.InRange(Corner(layer, b)[1], 119, 121);
-                DrawTrackTests.Mouse(canvas, "Down", At(canvas, 600, 400));
+                Mouse(canvas, "Down", At(canvas, 600, 400));
                 Assert.Empty(canvas.Selection);
-                Click(form, "&Edit", "&Undo");
+                // A second undo finds the history empty.
+                for (int i = 0; i < 2; i++)
+                    Click(form, "&Edit", "&Undo");
                 Assert.Equal(new double[] { 100, 100, 300, 100 }, new[] { a, b }.SelectMany(oid => Corner(layer, oid)));
             }
         }

@@ -15,6 +15,7 @@ using VideoTimeline.Engine;
 using VideoTimeline.MediaDraw;
 using VideoTimeline.MediaDraw.Shapes;
 using Xunit;
+using static Animator.Tests.EditorWindowTests;
 
 namespace Animator.Tests
 {
@@ -34,7 +35,7 @@ namespace Animator.Tests
         {
             VGridControl grid = Grid(form);
             int index = Shown(grid.Rows).TakeWhile(r => r.Properties.FieldName != field).Count();
-            DrawTrackTests.Mouse(grid, "Down", new Point(grid.Width - 20, index * (grid.Font.Height + 6) + 3));
+            Mouse(grid, "Down", new Point(grid.Width - 20, index * (grid.Font.Height + 6) + 3));
             return grid.Controls.OfType<BaseEdit>().SingleOrDefault();
         }
 
@@ -47,30 +48,11 @@ namespace Animator.Tests
             typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(button, new object[] { EventArgs.Empty });
         }
 
-        /// <summary>Answers the next dialog of type T once it shows.</summary>
-        static void Answer<T>(Action<T> answer) where T : Form
-        {
-            Timer timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && !(f is MainForm));
-                if (dialog != null)
-                {
-                    timer.Dispose();
-                    answer(dialog);
-                }
-            };
-            timer.Start();
-        }
-
         static void Select(double x, double y)
         {
             DrawEditorControl canvas = MapContext.ActiveMap;
-            DrawTrackTests.Mouse(canvas, "Down", canvas.Grapher.RealToPoint(new PointReal(x, y)));
+            Mouse(canvas, "Down", canvas.Grapher.RealToPoint(new PointReal(x, y)));
         }
-
-        static MediaRoundRectangleShape Rect(double x1, double y1, double x2, double y2) =>
-            new MediaRoundRectangleShape(new PointReal(x1, y1), new PointReal(x2, y2));
 
         [Fact]
         public void SelectingAShapeFillsTheGridWithTheRowsOfItsKind()
@@ -199,13 +181,12 @@ namespace Animator.Tests
                     int rect = MapContext.ActiveMap.AddShape("Canvas", Rect(10, 10, 100, 100));
                     int image = MapContext.ActiveMap.AddShape("Canvas", new MediaImageShape(new PointReal(300, 10), new PointReal(400, 100), "a.png"));
                     Select(50, 50);
-                    Answer<Animator.MediaDrawEditor.GlobalEditors.Frm_ColorEditor>(d =>
+                    Drive<Animator.MediaDrawEditor.GlobalEditors.Frm_ColorEditor>(() => Press(Open(form, "PenColor")), d =>
                     {
                         d.Controls.OfType<ColorEdit>().Single().Color = Color.Green;
                         d.Controls.OfType<SpinEdit>().Single().Value = 100;
                         d.DialogResult = DialogResult.OK;
                     });
-                    Press(Open(form, "PenColor"));
                     Assert.Equal(Color.FromArgb(100, Color.Green).ToArgb(), layer.LoadShape(rect).PenStyle.Color.ToArgb());
                     BaseEdit memo = Open(form, "Text");
                     memo.Controls.OfType<TextBox>().Single().Text = "One\nTwo";
@@ -218,12 +199,11 @@ namespace Animator.Tests
                     Assert.Equal(File.ReadAllBytes(file), File.ReadAllBytes(Path.Combine(folder, Path.GetFileName(file))));
                     Assert.Equal(Path.GetFileName(file), ((MediaImageShape)layer.LoadShape(image)).ImageName);
                     // The open-file dialog (Mono's own form): its file name box and Open button.
-                    Answer<Form>(d =>
+                    Drive<Form>(() => Press(Open(form, "ImageUrl")), d =>
                     {
                         d.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
                         d.AcceptButton.PerformClick();
                     });
-                    Press(Open(form, "ImageUrl"));
                     Assert.Equal(new Uri(file).AbsoluteUri, ((MediaImageShape)layer.LoadShape(image)).ImageUrl);
                 }
             }

@@ -15,8 +15,6 @@ namespace Animator.Tests
                 Assert.Equal("Animator", form.Text);
                 Assert.Same(form.TimelineRuler, form.TimelineRuler.TrackControl.TimelineRuler);
                 Assert.Single(form.TimelineRuler.TrackControl.TracksSource.Tracks);
-                form.ApplicationDocumentCaption = "clip.vtl";
-                Assert.Equal("Animator - clip.vtl", form.Text);
             }
         }
     }

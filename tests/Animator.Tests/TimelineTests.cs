@@ -159,6 +159,7 @@ namespace Animator.Tests
                 File.Delete(path);
                 TracksSource source = form.TimelineRuler.TrackControl.TracksSource;
                 Assert.Equal(path, source.FileName);
+                Assert.Equal("Animator - " + Path.GetFileName(path), form.Text);
                 Assert.Equal(new[] { "Track 1", "Titles" }, source.Tracks.Select(t => t.Name));
                 // Item 1 is the animator clip of the new document.
                 var clip = (BaseTrackItem)source.Tracks[0].LoadTrackItem(2);

@@ -19,16 +19,8 @@ namespace Animator.MediaDrawEditor.GlobalEditors
         {
             _AlphaEdit.Properties.MaxValue = 255;
             _AlphaEdit.Properties.IsFloatValue = false;
-            SimpleButton ok = new SimpleButton { Text = "OK", DialogResult = DialogResult.OK, Bounds = new Rectangle(72, 80, 75, 24) };
-            SimpleButton cancel = new SimpleButton { Text = "Cancel", DialogResult = DialogResult.Cancel, Bounds = new Rectangle(153, 80, 75, 24) };
-            Controls.AddRange(new Control[] { _ColorEdit, new Label { Text = "Alpha", Bounds = new Rectangle(12, 47, 60, 20) }, _AlphaEdit, ok, cancel });
-            AcceptButton = ok;
-            CancelButton = cancel;
-            ClientSize = new Size(240, 116);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = MinimizeBox = ShowInTaskbar = false;
-            StartPosition = FormStartPosition.CenterParent;
-            Text = "Color";
+            Controls.AddRange(new Control[] { _ColorEdit, new Label { Text = "Alpha", Bounds = new Rectangle(12, 47, 60, 20) }, _AlphaEdit });
+            DialogFrame.Apply(this, "Color", 240, 116);
         }
         #endregion
 
