@@ -166,12 +166,10 @@ namespace Animator.MediaDrawEditor
 
         private void OpenDocument()
         {
-            using (OpenFileDialog dialog = new OpenFileDialog { Filter = TimelineFilter })
+            string fileName = AskFileName(new OpenFileDialog { Filter = TimelineFilter });
+            if (fileName != null)
             {
-                if (dialog.ShowDialog(this) == DialogResult.OK)
-                {
-                    OpenDocument(dialog.FileName);
-                }
+                OpenDocument(fileName);
             }
         }
 
@@ -180,17 +178,23 @@ namespace Animator.MediaDrawEditor
         /// </summary>
         private void SaveDocument(bool saveAs)
         {
-            if (!saveAs && !string.IsNullOrEmpty(TracksSource.FileName))
+            string fileName = !saveAs && !string.IsNullOrEmpty(TracksSource.FileName)
+                ? TracksSource.FileName
+                : AskFileName(new SaveFileDialog { Filter = TimelineFilter });
+            if (fileName != null)
             {
-                SaveDocument(TracksSource.FileName);
-                return;
+                SaveDocument(fileName);
             }
-            using (SaveFileDialog dialog = new SaveFileDialog { Filter = TimelineFilter })
+        }
+
+        /// <summary>
+        /// The file chosen in the dialog; null when cancelled.
+        /// </summary>
+        private string AskFileName(FileDialog dialog)
+        {
+            using (dialog)
             {
-                if (dialog.ShowDialog(this) == DialogResult.OK)
-                {
-                    SaveDocument(dialog.FileName);
-                }
+                return dialog.ShowDialog(this) == DialogResult.OK ? dialog.FileName : null;
             }
         }
 
@@ -615,17 +619,6 @@ namespace Animator.MediaDrawEditor
                 {
                     ShapeEditorHelpers.CopyFilesByExtension(dialog.SelectedPath, VideoTimeline.Engine.TimelineGlobals.Preferences.MediaPath, MediaExtensions);
                 }
-            }
-        }
-
-        /// <summary>
-        /// The file chosen in the dialog; null when cancelled.
-        /// </summary>
-        private string AskFileName(FileDialog dialog)
-        {
-            using (dialog)
-            {
-                return dialog.ShowDialog(this) == DialogResult.OK ? dialog.FileName : null;
             }
         }
 

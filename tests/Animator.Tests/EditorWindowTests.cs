@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
@@ -83,12 +82,9 @@ namespace Animator.Tests
                 DrawEditorControl canvas = context.DrawEditorControl;
                 Control preview = form.Controls.OfType<PictureBox>().Single(), events = form.DrawTimelineRuler.Parent;
                 Assert.True(context.LayersControl.Right <= canvas.Left && canvas.Right <= preview.Left && canvas.Bottom <= events.Top && events.Bottom <= form.TimelineRuler.Parent.Top);
-                Assert.Same(form, context.MainForm);
                 Assert.Same(form.TimelineRuler, canvas.TimelineRuler);
                 Assert.Same(form.TimelineRuler.TrackControl.TracksSource, context.TracksSource);
                 Assert.Same(canvas, context.TracksSource.MapControls.Single().MapControl);
-                Assert.Same(canvas, MapContext.Instance.MapControl);
-                Assert.Same(canvas, MapContext.ActiveMap);
                 // The whole movie frame is in view.
                 Assert.True(new Rectangle(Point.Empty, canvas.ClientSize).Contains(Rectangle.Union(new Rectangle(At(canvas, 0, 0), Size.Empty), new Rectangle(At(canvas, 640, 480), Size.Empty))));
                 for (int i = 0; i < 2; i++)

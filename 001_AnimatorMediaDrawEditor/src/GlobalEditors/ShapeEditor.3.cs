@@ -88,11 +88,11 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 		#region Geometry
 		public double Rotangle {
 			get {
-				IMediaShape mediaShape = this.Shape as IMediaShape;
+				IMediaShape mediaShape = this.baseShape as IMediaShape;
 				return mediaShape.RotateAngle;
 			}
 			set {
-				IMediaShape mediaShape = this.Shape as IMediaShape;
+				IMediaShape mediaShape = this.baseShape as IMediaShape;
 				mediaShape.RotateAngle = value;
 				OnChanged();
 			}
@@ -733,11 +733,11 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 		#region Options, font, line, brush and symbol
 		public string OutlineEffect {
 			get {
-				IMediaShape mediaShape = this.Shape as IMediaShape;
+				IMediaShape mediaShape = this.baseShape as IMediaShape;
 				return mediaShape.OutlineEffect.ToString();
 			}
 			set {
-				IMediaShape mediaShape = this.Shape as IMediaShape;
+				IMediaShape mediaShape = this.baseShape as IMediaShape;
 				mediaShape.OutlineEffect = (VideoTimeline.MediaDraw.Shapes.OutlineEffect)Enum.Parse(typeof(VideoTimeline.MediaDraw.Shapes.OutlineEffect), value, true);
 				OnChanged();
 			}
