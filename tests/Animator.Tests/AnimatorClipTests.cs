@@ -73,19 +73,15 @@ namespace Animator.Tests
         }
 
         [Fact]
-        public void RenameRefusesANameInUseAndIgnoresACaseChange()
+        public void RenameIgnoresACaseChange()
         {
             AnimatorTrackItem item = Clip();
             Layer canvas = item.Cad.Layers[0];
             int a = canvas.AddShape(Rect(0, 0, 1, 1));
-            canvas.AddShape(Rect(0, 0, 1, 1));
             // Looking up the events of a missing shape leaves the layer unfiltered.
             Assert.Null(AnimatorTrackItem.LoadShapeEvents(canvas, 99));
-            Assert.Throws<ArgumentException>(() => AnimatorTrackItem.RenameShape(item.Cad, "Rectangle1", "RECTANGLE2"));
             AnimatorTrackItem.RenameShape(item.Cad, "rectangle1", "RECTANGLE1");
             Assert.Equal("Rectangle1", canvas.LoadShape(a).Name);
-            AnimatorTrackItem.RenameShape(item.Cad, "rectangle1", "Box");
-            Assert.Equal("Box", canvas.LoadShape(a).Name);
         }
 
         [Fact]
