@@ -25,28 +25,20 @@ namespace DevExpress.XtraLayout
         private readonly LayoutOptions _OptionsItemText = new LayoutOptions();
         private readonly LayoutOptions _OptionsView = new LayoutOptions();
         private readonly LayoutOptions _OptionsCustomizationForm = new LayoutOptions();
-        private LayoutControlGroup _Root;
-
-        public LayoutControl() { ResizeRedraw = true; }
 
         public LayoutOptions OptionsItemText { get { return _OptionsItemText; } }
         public LayoutOptions OptionsView { get { return _OptionsView; } }
         public LayoutOptions OptionsCustomizationForm { get { return _OptionsCustomizationForm; } }
 
-        public LayoutControlGroup Root
-        {
-            get { return _Root; }
-            set { _Root = value; Invalidate(); }
-        }
+        public LayoutControlGroup Root { get; set; }
 
         public void BeginInit() { }
-        public void EndInit() { Invalidate(); }
+        public void EndInit() { }
 
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            if (_Root != null)
-                PaintItem(e.Graphics, _Root);
+            PaintItem(e.Graphics, Root);
         }
 
         // Draws an item and returns the area it covers: its control and caption, or for a group
@@ -63,7 +55,7 @@ namespace DevExpress.XtraLayout
                     if (!childArea.IsEmpty)
                         area = area.IsEmpty ? childArea : Rectangle.Union(area, childArea);
                 }
-                if (group == _Root || !group.GroupBordersVisible || area.IsEmpty)
+                if (group == Root || !group.GroupBordersVisible)
                     return area;
                 area = Rectangle.FromLTRB(area.Left - GroupMargin, area.Top - GroupMargin - Font.Height,
                     area.Right + GroupMargin, area.Bottom + GroupMargin);
@@ -73,7 +65,7 @@ namespace DevExpress.XtraLayout
                 return area;
             }
             LayoutControlItem controlItem = item as LayoutControlItem;
-            if (controlItem == null || controlItem.Control == null)
+            if (controlItem == null)
                 return Rectangle.Empty;
             Rectangle bounds = controlItem.Control.Bounds;
             if (!controlItem.TextVisible)

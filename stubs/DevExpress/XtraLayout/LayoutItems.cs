@@ -53,21 +53,15 @@ namespace DevExpress.XtraLayout
         public DefaultBoolean EnableIndentsWithoutBorders { get; set; }
         public bool GroupBordersVisible { get; set; }
 
-        /// <summary>Enables or disables the controls of all the group's items.</summary>
+        /// <summary>Enables or disables the controls of the group's items.</summary>
         public bool Enabled
         {
             get { return _Enabled; }
             set
             {
                 _Enabled = value;
-                foreach (BaseLayoutItem item in _Items)
-                {
-                    LayoutControlItem controlItem = item as LayoutControlItem;
-                    if (controlItem != null && controlItem.Control != null)
-                        controlItem.Control.Enabled = value;
-                    else if (item is LayoutControlGroup)
-                        ((LayoutControlGroup)item).Enabled = value;
-                }
+                foreach (LayoutControlItem item in _Items)
+                    item.Control.Enabled = value;
             }
         }
     }

@@ -137,7 +137,7 @@ namespace DevExpress.XtraVerticalGrid
                 g.DrawRectangle(SystemPens.ControlDark, swatch);
                 cell = Rectangle.FromLTRB(swatch.Right + 4, cell.Top, cell.Right, cell.Bottom);
             }
-            TextRenderer.DrawText(g, ToText(value), Font, cell, properties.ReadOnly ? SystemColors.GrayText : ForeColor, flags);
+            TextRenderer.DrawText(g, ToText(value), Font, cell, ForeColor, flags);
         }
 
         protected override void OnMouseDown(MouseEventArgs e)
@@ -146,8 +146,7 @@ namespace DevExpress.XtraVerticalGrid
             CloseEditor();
             List<KeyValuePair<BaseRow, int>> shown = ShownRows();
             int index = (e.Y - AutoScrollPosition.Y) / RowHeight;
-            if (e.X < CaptionWidth || index >= shown.Count || shown[index].Key is CategoryRow
-                || shown[index].Key.Properties.ReadOnly)
+            if (e.X < CaptionWidth || index >= shown.Count || shown[index].Key is CategoryRow)
                 return;
             BaseRow row = shown[index].Key;
             object value = row.Properties.Value;

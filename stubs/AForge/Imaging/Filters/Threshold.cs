@@ -1,5 +1,4 @@
 // Stands in for AForge.Imaging's Threshold filter: the default level of 128 and Apply only.
-using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
@@ -18,8 +17,6 @@ namespace AForge.Imaging.Filters
         /// </summary>
         public Bitmap Apply(Bitmap image)
         {
-            if (image.PixelFormat != PixelFormat.Format8bppIndexed)
-                throw new ArgumentException("Threshold needs an 8bpp grey image.");
             int w = image.Width, h = image.Height;
             BitmapData src = image.LockBits(new Rectangle(0, 0, w, h), ImageLockMode.ReadOnly, image.PixelFormat);
             byte[] grey = new byte[w * h];
