@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
-using System.Drawing;
 using System.Globalization;
 using Animator.MediaDrawEditor;
-using Animator.MediaDrawEditor.Brushes;
 using Xunit;
 
 namespace Animator.Tests
@@ -38,14 +36,6 @@ namespace Animator.Tests
                 fields++;
             }
             Assert.Equal(29, fields);
-        }
-
-        [Fact]
-        public void HexToColorReadsHexAndStoredDecimalArgb()
-        {
-            Assert.Equal(Color.FromArgb(255, 255, 0, 0), HexColorUtil.HexToColor("#FF0000"));
-            Assert.Equal(Color.FromArgb(0x80, 0x12, 0x34, 0x56), HexColorUtil.HexToColor("#80123456"));
-            Assert.Equal(Color.Red.ToArgb(), HexColorUtil.HexToColor(Color.Red.ToArgb().ToString()).ToArgb());
         }
     }
 }

@@ -121,8 +121,7 @@ namespace Animator.MediaDrawEditor.Miscel
         {
             if (MapContext.AddPolyShapeForm == this)
                 MapContext.AddPolyShapeForm = null;
-            if (_Action != null && _Action.Map != null)
-                _Action.Finish();
+            _Action.Finish();
             base.OnFormClosed(e);
         }
         #endregion

@@ -24,7 +24,7 @@ namespace Animator.MediaDrawEditor.Miscel
 
         #region Function
         /// <summary>
-        /// Shows the layers of dataSource but excludedLayer (null: none left out).
+        /// Shows the layers of dataSource (the one caller passes no excludedLayer).
         /// </summary>
         /// <returns>The layer chosen, or null when the dialog is cancelled or none is chosen</returns>
         public static Layer GetLayerFromDialog(DataSource dataSource, Layer excludedLayer)
@@ -32,16 +32,12 @@ namespace Animator.MediaDrawEditor.Miscel
             using (Frm_LayerSelect form = new Frm_LayerSelect())
             {
                 foreach (Layer layer in dataSource.Layers)
-                {
-                    if (layer != excludedLayer)
-                        form._Layers.Items.Add(layer.Name);
-                }
+                    form._Layers.Items.Add(layer.Name);
                 if (form._Layers.Items.Count > 0)
                     form._Layers.SelectedIndex = 0;
-                if (form.ShowDialog() != DialogResult.OK)
+                if (form.ShowDialog() != DialogResult.OK || form._Layers.SelectedIndex < 0)
                     return null;
-                string name = (string)form._Layers.SelectedItem;
-                return dataSource.Layers.Find(layer => layer.Name == name && layer != excludedLayer);
+                return dataSource.Layers[form._Layers.SelectedIndex];
             }
         }
         #endregion
