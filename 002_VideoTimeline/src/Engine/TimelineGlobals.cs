@@ -109,19 +109,19 @@ namespace VideoTimeline.Engine
             }
         }
 
-        public bool CentroidAsCG { get; set; } = true;
-        public Color ControlPointsPenColor { get; set; } = Color.Black;
-        public Color ControlPointsDisabledColor { get; set; } = Color.Gray;
-        public Color ControlPointsDisabledFillColor { get; set; } = Color.LightGray;
-        public Color ControlPointNodeStartFillColor { get; set; } = Color.LimeGreen;
-        public Color ControlPointNodeEndFillColor { get; set; } = Color.Red;
-        public bool ControlPointsShowNumber { get; set; }
+        public bool CentroidAsCG { get; } = true;
+        public Color ControlPointsPenColor { get; } = Color.Black;
+        public Color ControlPointsDisabledColor { get; } = Color.Gray;
+        public Color ControlPointsDisabledFillColor { get; } = Color.LightGray;
+        public Color ControlPointNodeStartFillColor { get; } = Color.LimeGreen;
+        public Color ControlPointNodeEndFillColor { get; } = Color.Red;
+        public bool ControlPointsShowNumber { get; }
         /// <summary>Width of a control point square, in pixels.</summary>
-        public int ControlPointsWidth { get; set; } = 7;
+        public int ControlPointsWidth { get; } = 7;
         /// <summary>Width of the rubber pen, in inches.</summary>
-        public double RubberPenWeight { get; set; } = 0.01;
+        public double RubberPenWeight { get; } = 0.01;
         /// <summary>Distance within which a point touches another, in world units.</summary>
-        public double TouchLimit { get; set; } = 3.0;
+        public double TouchLimit { get; } = 3.0;
         /// <summary>Index of the point last hit.</summary>
         public int GNumPoint { get; set; }
 
@@ -131,9 +131,8 @@ namespace VideoTimeline.Engine
         public Color RubberColor
         {
             get { return Globals.Preferences.RubberColor; }
-            set { Globals.Preferences.RubberColor = value; }
         }
 
-        public Color RubberFillColor { get; set; } = Color.FromArgb(64, Color.Red);
+        public Color RubberFillColor { get; } = Color.FromArgb(64, Color.Red);
     }
 }

@@ -3,7 +3,7 @@ using System;
 namespace VideoTimeline.ImageFilter
 {
     /// <summary>
-    /// Range and step of a numeric filter setting.
+    /// Range of a numeric filter setting; the step and the flag are not read.
     /// </summary>
     [AttributeUsage(AttributeTargets.Property)]
     public class FilterRangeAttribute : Attribute
@@ -12,13 +12,9 @@ namespace VideoTimeline.ImageFilter
         {
             Min = min;
             Max = max;
-            Step = step;
-            Flag = flag;
         }
 
         public double Min { get; }
         public double Max { get; }
-        public double Step { get; }
-        public bool Flag { get; }
     }
 }

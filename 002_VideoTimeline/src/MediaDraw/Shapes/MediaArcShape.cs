@@ -20,7 +20,7 @@ namespace VideoTimeline.MediaDraw.Shapes
             _Media = new MediaEffects(this);
         }
 
-        public MediaTextExShape TextShape { get { return _TextShape; } set { _TextShape = value; } }
+        public MediaTextExShape TextShape { get { return _TextShape; } }
 
         public override void LoadFromStream(BinaryReader reader)
         {

@@ -73,16 +73,11 @@ namespace VideoTimeline.MediaDraw.Shapes
         }
 
         /// <summary>
-        /// Reads the filter-type byte and that filter's parameters; an unknown type gives plain
-        /// parameters (no filter) without reading further.
+        /// Reads the filter-type byte and that filter's parameters.
         /// </summary>
         public static ImageFilterParams LoadImageFilterParams(BinaryReader reader)
         {
             ImageFilterParams filter = Utils.GetImageFilterParams((ImageFilterType)reader.ReadByte());
-            if (filter == null)
-            {
-                return new ImageFilterParams();
-            }
             filter.LoadFromStream(reader);
             return filter;
         }

@@ -21,10 +21,6 @@ namespace VideoTimeline.MediaDraw.Shapes
         private string _BindingText = string.Empty;
         private float _FontHeightInPoints = 12f;
 
-        public MediaTextExShape()
-        {
-        }
-
         public StringAlignment Alignment { get { return _Alignment; } set { _Alignment = value; } }
         public StringAlignment LineAlignment { get { return _LineAlignment; } set { _LineAlignment = value; } }
         public StringFormatFlags FormatFlags { get { return _FormatFlags; } set { _FormatFlags = value; } }

@@ -20,7 +20,7 @@ namespace VideoTimeline.MediaDraw.Shapes.MoreShapes
         {
         }
 
-        public MediaTextExShape TextShape { get { return _TextShape; } set { _TextShape = value; } }
+        public MediaTextExShape TextShape { get { return _TextShape; } }
 
         /// <summary>
         /// Adds the corners of the figure in the rectangle's own frame: x from 0 to width, y from
