@@ -98,7 +98,7 @@ namespace Animator.Tests
         }
 
         [Fact]
-        public void TypewriterTypesTheTextLetterByLetterAndPlaySoundReportsItsFileOnTheFrameItStarts()
+        public void TypewriterTypesTheTextLetterByLetterAndPlaySoundPlaysItsFileOnTheFrameItStarts()
         {
             Layer layer = events.layer;
             var box = (MediaRoundRectangleShape)layer.LoadShape(events.Box());
@@ -114,10 +114,11 @@ namespace Animator.Tests
                     Assert.Equal(t.Item2, text(layer.LoadShape(oid)));
                 }
             }
-            // One frame lasts 40 ms at the timeline's 25 frames a second.
-            int played = EventPlaySound.Played.Count;
-            events.Run(new EventPlaySound(layer, 1) { FileName = "bell.wav", Delay = 200 }, 100, 200, 240, 300);
-            Assert.Equal(new[] { "bell.wav" }, EventPlaySound.Played.Skip(played));
+            // One frame lasts 40 ms at the timeline's 25 frames a second; only the first frame
+            // plays the sound, so only it finds the file missing.
+            var sound = new EventPlaySound(layer, 1) { FileName = "missing.wav", Delay = 200 };
+            events.Run(sound, 100, 240, 300);
+            Assert.ThrowsAny<Exception>(() => events.Run(sound, 200));
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.IO;
 using VideoTimeline.FlintSharp.Counters;
 
@@ -11,6 +12,7 @@ namespace VideoTimeline.MediaDraw.CustomParticles
     /// particles over Period seconds; ZeroCounter, none; an ImageCounter, one particle for each
     /// block of Max pixels of the event's shape (made by the event, which has the shape).
     /// </summary>
+    [TypeConverter(typeof(ExpandableObjectConverter))]
     public class CounterInfo : IPersistInfo
     {
         private CounterId _Id = CounterId.Steady;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using VideoTimeline.FlintSharp.Zones;
@@ -12,6 +13,7 @@ namespace VideoTimeline.MediaDraw.CustomParticles
     /// MinAngle and MaxAngle; a Line from (X, Y) to (X2, Y2); a Rectangle with those corners, or
     /// its outline (LinearRectangle); a MultiZone, the union of Zones.
     /// </summary>
+    [TypeConverter(typeof(ExpandableObjectConverter))]
     public class ZoneInfo : IPersistInfo
     {
         private ZoneId _Id;

@@ -1,7 +1,7 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Media;
 using Icm.MediaGis.Core;
 
 namespace VideoTimeline.MediaDraw.EventsDef
@@ -12,7 +12,6 @@ namespace VideoTimeline.MediaDraw.EventsDef
     /// </summary>
     public class EventPlaySound : EventBase
     {
-        private static readonly List<string> _Played = new List<string>();
         private string _FileName = string.Empty;
 
         public EventPlaySound(Layer layer, int oid)
@@ -26,12 +25,6 @@ namespace VideoTimeline.MediaDraw.EventsDef
         }
 
         public string FileName { get { return _FileName; } set { _FileName = value; } }
-
-        /// <summary>
-        /// The files the events were asked to play, in order. The machines this runs on have no
-        /// sound device, so a stand-in plays nothing: it only adds the file here.
-        /// </summary>
-        public static List<string> Played { get { return _Played; } }
 
         #region File Read-Write process
         public override void LoadFromStream(BinaryReader reader)
@@ -53,7 +46,12 @@ namespace VideoTimeline.MediaDraw.EventsDef
         public override void Update(TimeSpan ts, double position, Graphics graphics)
         {
             if (ts.TotalMilliseconds < 1000 / TracksSource.FrameRate)
-                _Played.Add(_FileName);
+            {
+                // Loaded here, so a missing file throws now; it plays on while the clip goes on.
+                SoundPlayer player = new SoundPlayer(_FileName);
+                player.Load();
+                player.Play();
+            }
             base.Update(ts, position, graphics);
         }
     }
