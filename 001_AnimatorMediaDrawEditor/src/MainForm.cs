@@ -239,7 +239,7 @@ namespace Animator.MediaDrawEditor
         {
             _DrawTrackControl.Selection.Clear();
             _DrawTrackControl.Source.Clear();
-            _DrawTrackControl.Source.AddRange(DrawTrack.FromCanvas(_DrawEditorControl.DataSource, AnimatorTrackItem.LoadShapeEvents));
+            _DrawTrackControl.Source.AddRange(DrawTrack.FromCanvas(_DrawEditorControl.DataSource));
             // A fresh back buffer, so no bar of the rows before stays on it.
             _DrawTrackControl.SyncBackBuffer();
             _DrawTrackControl.Repaint();

@@ -32,7 +32,7 @@ namespace Animator.Tests
             cad.CurrentLayerName = "Canvas";
             Layer canvas = cad.Layers[0];
             int a = canvas.AddShape(Rect(0, 0, 5, 5)), b = canvas.AddShape(Rect(0, 0, 5, 5));
-            object[] values = { new byte[] { 1, 2 }, "text", 7, 8L, 2.5, true, null };
+            object[] values = { new byte[] { 1, 2 }, null };
             canvas.Go(a);
             for (int i = 0; i < values.Length; i++)
                 canvas.CurrentRow["V" + i] = values[i];

@@ -125,7 +125,6 @@ namespace Animator.Tests
             Assert.Equal(new[] { 6, 7, 8 }, Oids(new TrackItemStorageEnumerator(track, area)));
             Assert.Equal(new[] { 2, 9 }, Oids(new TrackItemStorageEnumerator(track, new List<int> { 9, 2 })));
             Assert.Equal(new[] { 1, 2 }, Oids(new TrackItemStorageEnumerator(track, -1, -10, 1600, 10, SpatialRelation.C_FullyWithin)));
-            track.DeleteTrackItem(7);
             foreach (TrackItemStorage storage in new TrackItemStorageEnumerator(track, 20))
             {
                 TrackItem item = storage.LoadTrackItem();
@@ -133,8 +132,8 @@ namespace Animator.Tests
                 item.Points[1] = new PointReal(5100, 1);
                 storage.UpdateTrackItem(item);
             }
-            Assert.Equal(new[] { 6, 8, 20 }, Oids(new TrackItemStorageEnumerator(track, area)));
-            Assert.Equal(19, Oids(track.GetTrackItemStorageEnumerator()).Count);
+            Assert.Equal(new[] { 6, 7, 8, 20 }, Oids(new TrackItemStorageEnumerator(track, area)));
+            Assert.Equal(20, Oids(track.GetTrackItemStorageEnumerator()).Count);
         }
 
         [Fact]
@@ -149,7 +148,6 @@ namespace Animator.Tests
                 source.Tracks[0].AddTrackItem(clip);
                 Track titles = source.AddTrack("Titles");
                 Clip(titles, 3000, 4000, Color.Red);
-                titles.DeleteTrackItem(Clip(titles, 0, 100, Color.Red));
                 form.SaveDocument(path);
                 Assert.Equal("Animator - " + Path.GetFileName(path), form.Text);
             }

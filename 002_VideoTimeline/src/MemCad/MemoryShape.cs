@@ -56,61 +56,22 @@ namespace VideoTimeline.MemCad
 
         #endregion
 
-        // A column value is its TypeCode (Object for byte[]) followed by its data; null and
-        // DBNull have no data and both read back as null.
+        // A column value is a flag, then for byte[] (the only column type the layers have) its
+        // length and data; null, DBNull and any other value read back as null.
         private static void WriteValue(BinaryWriter writer, object value)
         {
-            TypeCode code = Convert.GetTypeCode(value);
-            writer.Write((byte)code);
-            switch (code)
+            byte[] bytes = value as byte[];
+            writer.Write(bytes != null);
+            if (bytes != null)
             {
-                case TypeCode.Empty:
-                case TypeCode.DBNull:
-                    break;
-                case TypeCode.Object:
-                    byte[] bytes = (byte[])value;
-                    writer.Write(bytes.Length);
-                    writer.Write(bytes);
-                    break;
-                case TypeCode.String:
-                    writer.Write((string)value);
-                    break;
-                case TypeCode.Boolean:
-                    writer.Write((bool)value);
-                    break;
-                case TypeCode.Int32:
-                    writer.Write((int)value);
-                    break;
-                case TypeCode.Int64:
-                    writer.Write((long)value);
-                    break;
-                case TypeCode.Double:
-                    writer.Write((double)value);
-                    break;
-                default:
-                    throw new NotSupportedException(code.ToString());
+                writer.Write(bytes.Length);
+                writer.Write(bytes);
             }
         }
 
         private static object ReadValue(BinaryReader reader)
         {
-            switch ((TypeCode)reader.ReadByte())
-            {
-                case TypeCode.Object:
-                    return reader.ReadBytes(reader.ReadInt32());
-                case TypeCode.String:
-                    return reader.ReadString();
-                case TypeCode.Boolean:
-                    return reader.ReadBoolean();
-                case TypeCode.Int32:
-                    return reader.ReadInt32();
-                case TypeCode.Int64:
-                    return reader.ReadInt64();
-                case TypeCode.Double:
-                    return reader.ReadDouble();
-                default:
-                    return null;
-            }
+            return reader.ReadBoolean() ? reader.ReadBytes(reader.ReadInt32()) : null;
         }
     }
 }

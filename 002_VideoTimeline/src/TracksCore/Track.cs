@@ -71,21 +71,6 @@ namespace VideoTimeline.TracksCore
         }
 
         /// <summary>
-        /// Marks the item deleted and takes it out of the R-tree; enumerations pass it over.
-        /// </summary>
-        public void DeleteTrackItem(int oid)
-        {
-            TrackItemRecord record = _Storage.LoadTrackItemStorageObject(oid) as TrackItemRecord;
-            if (record == null || record.IsDeleted)
-            {
-                return;
-            }
-            record.IsDeleted = true;
-            _Storage.UpdateTrackItemStorageObject(record);
-            _RTree.Delete(oid, record.Bounds);
-        }
-
-        /// <summary>
         /// Null when no live item has this oid.
         /// </summary>
         public TrackItem LoadTrackItem(int oid)

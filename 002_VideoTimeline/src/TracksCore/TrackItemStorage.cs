@@ -67,19 +67,15 @@ namespace VideoTimeline.TracksCore
 
         /// <summary>
         /// Stores the item's state in this record and moves the record's R-tree entry to the new
-        /// bounds. False when the record is no longer stored.
+        /// bounds.
         /// </summary>
-        public bool UpdateTrackItem(TrackItem item)
+        public void UpdateTrackItem(TrackItem item)
         {
             RectReal oldBounds = _Record.Bounds;
             _Record.Store(item);
-            if (!_Track.Storage.UpdateTrackItemStorageObject(_Record))
-            {
-                return false;
-            }
+            _Track.Storage.UpdateTrackItemStorageObject(_Record);
             _Track.RTree.Delete(_Record.Oid, oldBounds);
             _Track.RTree.Insert(_Record.Oid, _Record.Bounds);
-            return true;
         }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using Icm.MediaGis.Core;
 using VideoTimeline.TrackItems;
@@ -104,10 +103,8 @@ namespace VideoTimeline.MediaDraw.DrawTracks
 
         /// <summary>
         /// One row per event of each live shape of the canvas, layer by layer and shape by shape.
-        /// loadEvents gives the events of the shape under the enumerator
-        /// (AnimatorTrackItem.LoadShapeEvents).
         /// </summary>
-        public static List<DrawTrack> FromCanvas(DataSource canvas, Func<Layer, IShapeEnumerator, List<EventBase>> loadEvents)
+        public static List<DrawTrack> FromCanvas(DataSource canvas)
         {
             List<DrawTrack> tracks = new List<DrawTrack>();
             foreach (Layer layer in canvas.Layers)
@@ -115,7 +112,7 @@ namespace VideoTimeline.MediaDraw.DrawTracks
                 IShapeEnumerator shapes = layer.GetEnumerator();
                 while (shapes.MoveNext())
                 {
-                    List<EventBase> events = shapes.IsDeleted ? new List<EventBase>() : loadEvents(layer, shapes);
+                    List<EventBase> events = shapes.IsDeleted ? new List<EventBase>() : AnimatorTrackItem.LoadShapeEvents(layer, shapes);
                     for (int i = 0; i < events.Count; i++)
                     {
                         tracks.Add(new DrawTrack(layer, shapes.Oid, events, i, tracks.Count, i == events.Count - 1));
