@@ -30,7 +30,7 @@ namespace Animator.Tests
         public EventTests()
         {
             MediaGlobals.RegisterMediaShapes();
-            var cad = new Cad();
+            var cad = new VideoTimeline.MemCad.MemoryCad();
             cad.AddLayer("L", null);
             layer = cad.Layers[0];
             grapher.SetViewPort(new Size(200, 100));

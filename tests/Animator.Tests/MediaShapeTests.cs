@@ -169,16 +169,13 @@ namespace Animator.Tests
         }
 
         [Fact]
-        public void DefinedShapesAreHitAndReshapedByTheirControlPoints()
+        public void DefinedShapesAreReshapedByTheirControlPoints()
         {
             var round = Box(new MediaRoundRectangleShape());
             var defined = new BaseShape[] { round, Box(new MediaAreaGuideShape()), Box(new MediaImageFiltersShape()),
                 new MediaImageWarpShape(Square(Min, Max, true)), new MediaVideoWarpShape(Square(Min, Max, true)), new MediaSplineShape(Square(Min, Max, false).ToArray()) };
             foreach (BaseShape s in defined)
             {
-                PointReal p = s.Points[0];
-                Assert.False(s.FullyOutside(new PolygonShape(Square(new PointReal(p.X - 1, p.Y - 1), new PointReal(p.X + 1, p.Y + 1), true))), s.GetType().Name);
-                Assert.True(s.FullyOutside(new PolygonShape(Square(new PointReal(80, 5), new PointReal(90, 15), true))), s.GetType().Name);
                 RectReal before = s.Bounds;
                 s.UpdateControlPoint(null, 2, new PointReal(60, 80));
                 Assert.NotEqual(before, s.Bounds);

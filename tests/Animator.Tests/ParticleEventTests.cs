@@ -31,7 +31,7 @@ namespace Animator.Tests
         public ParticleEventTests()
         {
             MediaGlobals.RegisterMediaShapes();
-            var cad = new Cad();
+            var cad = new VideoTimeline.MemCad.MemoryCad();
             cad.AddLayer("L", null);
             layer = cad.Layers[0];
             grapher.SetViewPort(new Size(640, 480));

@@ -114,7 +114,7 @@ namespace Animator.Tests
             // A 640 x 480 movie drawn on an 800 x 480 frame, one world unit a pixel (world Y up);
             // the guide's edges are the pixels x 100..300, y 180..280.
             MediaGlobals.RegisterMediaShapes();
-            var cad = new Cad();
+            var cad = new VideoTimeline.MemCad.MemoryCad();
             cad.AddLayer("L", null);
             Layer layer = cad.Layers[0];
             layer.AddShape(new MediaAreaGuideShape(new PointReal(100, 200), new PointReal(300, 300)) { Name = "Zone" });

@@ -123,10 +123,6 @@ namespace Icm.MediaGis.Core
         /// </summary>
         public void MatrixTransform(MatrixReal m)
         {
-            if (m == null)
-            {
-                return;
-            }
             if (_TransformMatrix == null)
             {
                 _TransformMatrix = new MatrixReal(true);
@@ -161,78 +157,36 @@ namespace Icm.MediaGis.Core
 
         #region Hit tests (this shape against another)
 
-        private int Code(PointReal p)
-        {
-            double d;
-            return IsClosed() ? DrawPoints.PointInPolygon2D(p, out d, Globals.Fuzz, _TransformMatrix) : -3;
-        }
+        // Nothing asks a shape these; they are here for the project's shapes to override.
 
-        private bool AnyPoint(BaseShape shape, Func<int, bool> test)
+        public virtual bool FullyContains(BaseShape shape)
         {
-            foreach (PointReal p in shape.DrawPoints)
-            {
-                if (test(Code(MatrixReal.TransformPoint2D(p, shape.TransformMatrix))))
-                {
-                    return true;
-                }
-            }
             return false;
         }
 
-        /// <summary>
-        /// Every point of the other shape lies strictly inside this closed shape.
-        /// </summary>
-        public virtual bool FullyContains(BaseShape shape)
-        {
-            return shape.DrawPoints.Count > 0 && !AnyPoint(shape, c => c != -2);
-        }
-
-        /// <summary>
-        /// Every point of the other shape lies inside or on this closed shape.
-        /// </summary>
         public virtual bool Contains(BaseShape shape)
         {
-            return shape.DrawPoints.Count > 0 && !AnyPoint(shape, c => c < -2);
+            return false;
         }
 
-        /// <summary>
-        /// The outlines cross, or one shape holds a point of the other.
-        /// </summary>
         public virtual bool Intersects(BaseShape shape)
         {
-            Vector a = Transformed(this);
-            return Globals.VectIntersect(a, Transformed(shape), null, IsClosed(), shape.IsClosed())
-                || (a.Count > 0 && shape.Code(a[0]) >= -2) || AnyPoint(shape, c => c >= -2);
-        }
-
-        private static Vector Transformed(BaseShape s)
-        {
-            Vector v = new Vector(s.DrawPoints.Count);
-            foreach (PointReal p in s.DrawPoints)
-            {
-                v.Add(MatrixReal.TransformPoint2D(p, s.TransformMatrix));
-            }
-            return v;
+            return false;
         }
 
         public virtual bool ContainsCentroid(BaseShape shape)
         {
-            double x, y;
-            shape.Centroid(out x, out y);
-            return Code(new PointReal(x, y)) >= -2;
+            return false;
         }
 
-        /// <summary>
-        /// Some point of the other shape lies outside this shape.
-        /// </summary>
         public virtual bool Outside(BaseShape shape)
         {
-            return !Contains(shape);
+            return false;
         }
 
         public virtual bool FullyOutside(BaseShape shape)
         {
-            return !Intersects(shape);
+            return false;
         }
 
         #endregion

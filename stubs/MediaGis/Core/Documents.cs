@@ -53,35 +53,6 @@ namespace Icm.MediaGis.Core
         List<int> GetOids();
     }
 
-    internal class MemoryLayerStorage : ILayerStorage
-    {
-        private readonly SortedDictionary<int, ShapeRecord> _Records = new SortedDictionary<int, ShapeRecord>();
-        private int _LastOid;
-
-        public int AddRecord(ShapeRecord record)
-        {
-            record.Oid = ++_LastOid;
-            _Records[record.Oid] = record;
-            return record.Oid;
-        }
-
-        public ShapeRecord LoadRecord(int oid)
-        {
-            ShapeRecord r;
-            return _Records.TryGetValue(oid, out r) ? r : null;
-        }
-
-        public void UpdateRecord(ShapeRecord record)
-        {
-            _Records[record.Oid] = record;
-        }
-
-        public List<int> GetOids()
-        {
-            return new List<int>(_Records.Keys);
-        }
-    }
-
     public class ShapeEventArgs : EventArgs
     {
         public ShapeEventArgs(Layer layer, int oid)
@@ -201,10 +172,10 @@ namespace Icm.MediaGis.Core
     }
 
     /// <summary>
-    /// A drawing document with its settings and events. Each layer keeps its rows in an
-    /// ILayerStorage (in memory unless a subclass gives another).
+    /// A drawing document with its settings and events. Each layer keeps its rows in the
+    /// ILayerStorage the subclass gives.
     /// </summary>
-    public class Cad : DataSource, IDisposable
+    public abstract class Cad : DataSource, IDisposable
     {
         public event ShapeEventHandler AfterInsertShape;
         public event BeforePaintShapeEventHandler BeforePaintShape;
@@ -232,10 +203,7 @@ namespace Icm.MediaGis.Core
             return Layers.Count - 1;
         }
 
-        protected virtual ILayerStorage CreateLayerStorage(string layerName, DBColumnCollection columns)
-        {
-            return new MemoryLayerStorage();
-        }
+        protected abstract ILayerStorage CreateLayerStorage(string layerName, DBColumnCollection columns);
 
         /// <summary>
         /// Adds a layer over an existing storage.
@@ -349,7 +317,7 @@ namespace Icm.MediaGis.Core
         }
 
         /// <summary>
-        /// Selects the shape (no change when it already is).
+        /// Selects the shape.
         /// </summary>
         public void Add(Layer layer, int oid)
         {
@@ -359,10 +327,7 @@ namespace Icm.MediaGis.Core
                 Add(new SelectionLayer(layer));
                 i = Count - 1;
             }
-            if (!this[i].IsSelected(oid))
-            {
-                this[i].SelectedOids.Add(oid);
-            }
+            this[i].SelectedOids.Add(oid);
         }
     }
 }

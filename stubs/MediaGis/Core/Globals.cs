@@ -417,7 +417,7 @@ namespace Icm.MediaGis.Core
 
         public static string RemoveSlash(string path)
         {
-            return string.IsNullOrEmpty(path) ? path : path.TrimEnd('\\', '/');
+            return path.TrimEnd('\\', '/');
         }
     }
 }

@@ -150,14 +150,13 @@ namespace Icm.MediaGis.WinForms.Actions
             }
             _Dragging = false;
             RectReal r = Globals.ReorderRect2D(new RectReal(_From, world));
-            Layer layer = map.DataSource != null ? map.DataSource.CurrentLayer() : null;
-            if (r.IsEmpty() || Shape == null || layer == null)
+            if (r.IsEmpty())
             {
                 map.Repaint();
                 return;
             }
             Fit(Shape, r);
-            layer.AddShape(Shape);
+            map.DataSource.CurrentLayer().AddShape(Shape);
             Finish();
         }
 

@@ -47,8 +47,7 @@ namespace Icm.MediaGis.WinForms
     }
 
     /// <summary>
-    /// A control showing a DataSource. With no current action, a left click selects the topmost
-    /// shape under the mouse (Shift adds it to the selection).
+    /// A control showing a DataSource; the mouse goes to the current action.
     /// </summary>
     public class BaseMapControl : UserControl
     {
@@ -72,8 +71,8 @@ namespace Icm.MediaGis.WinForms
         }
 
         /// <summary>
-        /// Raised when a click or a new document changes the selection; code that changes
-        /// Selection itself calls OnSelectionChanged.
+        /// Raised when a new document clears the selection; code that changes Selection itself
+        /// calls OnSelectionChanged.
         /// </summary>
         public event EventHandler SelectionChanged;
 
@@ -162,10 +161,6 @@ namespace Icm.MediaGis.WinForms
             Cad cad = _DataSource as Cad;
             e.Graphics.Clear(cad != null ? cad.MapControlColor : BackColor);
             RectReal visual = _Grapher.CurrentParams.VisualWindow;
-            if (Globals.Preferences.GridInfo.ShowGrid)
-            {
-                DrawGrid(e.Graphics, visual, cad != null ? cad.GridSeparation : new PointReal(10, 10), cad != null ? cad.GridOffset : PointReal.Empty);
-            }
             if (_DataSource != null)
             {
                 _GraphicMaster.PaintShapes(visual, _DataSource, e.Graphics, _Grapher, _Selection, PrintMode.None, null);
@@ -173,29 +168,6 @@ namespace Icm.MediaGis.WinForms
             if (_CurrentAction != null)
             {
                 _CurrentAction.OnPaint(this, e.Graphics);
-            }
-        }
-
-        /// <summary>
-        /// Grid lines every separation from offset, when they are at least 4 pixels apart.
-        /// </summary>
-        private void DrawGrid(Graphics g, RectReal visual, PointReal separation, PointReal offset)
-        {
-            PointF o = _Grapher.RealToPointF(PointReal.Empty), s = _Grapher.RealToPointF(separation);
-            if (Math.Abs(s.X - o.X) < 4 || Math.Abs(s.Y - o.Y) < 4)
-            {
-                return;
-            }
-            using (Pen pen = new Pen(Color.LightGray))
-            {
-                for (double x = Math.Ceiling((visual.Xmin - offset.X) / separation.X) * separation.X + offset.X; x <= visual.Xmax; x += separation.X)
-                {
-                    g.DrawLine(pen, _Grapher.RealToPointF(new PointReal(x, visual.Ymin)), _Grapher.RealToPointF(new PointReal(x, visual.Ymax)));
-                }
-                for (double y = Math.Ceiling((visual.Ymin - offset.Y) / separation.Y) * separation.Y + offset.Y; y <= visual.Ymax; y += separation.Y)
-                {
-                    g.DrawLine(pen, _Grapher.RealToPointF(new PointReal(visual.Xmin, y)), _Grapher.RealToPointF(new PointReal(visual.Xmax, y)));
-                }
             }
         }
 
@@ -208,10 +180,6 @@ namespace Icm.MediaGis.WinForms
             if (_CurrentAction != null)
             {
                 _CurrentAction.OnMouseDown(this, e, world);
-            }
-            else if (e.Button == MouseButtons.Left)
-            {
-                SelectAt(world, (ModifierKeys & Keys.Shift) != 0);
             }
         }
 
@@ -233,22 +201,6 @@ namespace Icm.MediaGis.WinForms
             {
                 _CurrentAction.OnMouseUp(this, e, _Grapher.PointToReal(e.Location));
             }
-        }
-
-        private void SelectAt(PointReal p, bool add)
-        {
-            if (!add)
-            {
-                _Selection.Clear();
-            }
-            Layer hitLayer;
-            int hitOid;
-            if (FindShapeAt(p, out hitLayer, out hitOid))
-            {
-                _Selection.Add(hitLayer, hitOid);
-            }
-            OnSelectionChanged();
-            Repaint();
         }
 
         /// <summary>
