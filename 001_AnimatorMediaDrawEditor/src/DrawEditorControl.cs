@@ -103,7 +103,7 @@ namespace Animator.MediaDrawEditor
         /// </summary>
         public int AddShape(string layerName, BaseShape shape)
         {
-            Layer layer = DataSource != null ? DataSource.Layers.Find(l => string.Equals(l.Name, layerName, StringComparison.OrdinalIgnoreCase)) : null;
+            Layer layer = DataSource.Layers.Find(l => string.Equals(l.Name, layerName, StringComparison.OrdinalIgnoreCase));
             return layer != null ? layer.AddShape(shape) : 0;
         }
 

@@ -17,17 +17,13 @@ namespace Animator.MediaDrawEditor
             get
             {
                 List<string> fields = new List<string>();
-                Cad cad = MapContext.Current != null ? MapContext.Current.Cad : null;
-                if (cad != null)
+                foreach (Layer layer in MapContext.Current.Cad.Layers)
                 {
-                    foreach (Layer layer in cad.Layers)
+                    foreach (DBColumn column in layer.Columns)
                     {
-                        foreach (DBColumn column in layer.Columns)
+                        if (column.Type == typeof(byte[]) && column.ColumnName != "Events" && !fields.Contains(column.ColumnName))
                         {
-                            if (column.Type == typeof(byte[]) && column.ColumnName != "Events" && !fields.Contains(column.ColumnName))
-                            {
-                                fields.Add(column.ColumnName);
-                            }
+                            fields.Add(column.ColumnName);
                         }
                     }
                 }

@@ -32,14 +32,11 @@ namespace Animator.MediaDrawEditor
             _Populating = true;
             _Layers.BeginUpdate();
             _Layers.Items.Clear();
-            if (document != null)
+            foreach (Layer layer in document.Layers)
             {
-                foreach (Layer layer in document.Layers)
-                {
-                    _Layers.Items.Add(layer.Name);
-                }
-                _Layers.SelectedIndex = document.Layers.IndexOf(document.CurrentLayer());
+                _Layers.Items.Add(layer.Name);
             }
+            _Layers.SelectedIndex = document.Layers.IndexOf(document.CurrentLayer());
             _Layers.EndUpdate();
             _Populating = false;
         }

@@ -122,13 +122,11 @@ namespace Animator.MediaDrawEditor
 
         public string ApplicationCaption
         {
-            get { return _ApplicationCaption; }
             set { _ApplicationCaption = value; UpdateCaption(); }
         }
 
         public string ApplicationDocumentCaption
         {
-            get { return _ApplicationDocumentCaption; }
             set { _ApplicationDocumentCaption = value; UpdateCaption(); }
         }
 
@@ -201,16 +199,6 @@ namespace Animator.MediaDrawEditor
         #endregion
 
         #region Timeline and event tracks
-
-        public TimelineRuler TimelineRuler
-        {
-            get { return _TimelineRuler; }
-        }
-
-        public DrawTimelineRuler DrawTimelineRuler
-        {
-            get { return _DrawTimelineRuler; }
-        }
 
         private TracksSource TracksSource
         {

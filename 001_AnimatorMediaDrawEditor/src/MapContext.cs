@@ -43,12 +43,12 @@ namespace Animator.MediaDrawEditor
         /// </summary>
         public static AnimatorItemContext AnimatorItem
         {
-            get { return _Current != null && _Current._MainForm.AnimatorItem != null ? _Current._AnimatorItem : null; }
+            get { return _Current._MainForm.AnimatorItem != null ? _Current._AnimatorItem : null; }
         }
 
         public static DrawEditorControl ActiveMap
         {
-            get { return _Current != null ? _Current._DrawEditorControl : null; }
+            get { return _Current._DrawEditorControl; }
         }
 
         /// <summary>

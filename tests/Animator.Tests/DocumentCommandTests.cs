@@ -78,10 +78,10 @@ namespace Animator.Tests
                 });
                 Assert.Equal(new[] { true, false }, new[] { layer.Visible, photos.Visible });
                 Select(canvas, layer, canvas.AddShape("Canvas", Rect(0, 0, 10, 10)));
-                form.TimelineRuler.TrackControl.Selection.Add(MapContext.Current.TracksSource.Tracks[0], form.AnimatorItem.Oid);
+                MapContext.ActiveMap.TimelineRuler.TrackControl.Selection.Add(MapContext.Current.TracksSource.Tracks[0], form.AnimatorItem.Oid);
                 Click(form, "&View", "Select &None");
                 Assert.Empty(canvas.Selection);
-                Assert.Empty(form.TimelineRuler.TrackControl.Selection);
+                Assert.Empty(MapContext.ActiveMap.TimelineRuler.TrackControl.Selection);
             }
         }
 

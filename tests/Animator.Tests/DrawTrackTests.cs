@@ -32,7 +32,7 @@ namespace Animator.Tests
             SetEvents(layer, oids[2], ev(oids[2], 0, 3000));
             layer.DeleteShape(oids[2]);
             MapContext.Current.DrawEditorControl.RepaintAll();
-            DrawTrackControl control = form.DrawTimelineRuler.DrawTrackControl;
+            DrawTrackControl control = All(form).OfType<DrawTrackControl>().Single();
             control.Grapher.SetViewTo(new RectReal(0, -control.Height, 10 * control.Width, 0));
             return control;
         }
@@ -50,7 +50,7 @@ namespace Animator.Tests
             using (MainForm form = Program.CreateMainForm())
             {
                 DrawTrackControl control = Show(form, out _, out _, out _);
-                form.DrawTimelineRuler.CurrentTimeline = TimeSpan.FromMilliseconds(3500);
+                control.DrawTimelineRuler.CurrentTimeline = TimeSpan.FromMilliseconds(3500);
                 Assert.Equal(new[] { false, true, true }, control.Source.Select(t => t.IsBorder));
                 control.Selection.Add(control.Source[1]);
                 var bmp = new Bitmap(control.Width, control.Height);
@@ -61,7 +61,7 @@ namespace Animator.Tests
                 Assert.Equal(new[] { control.BackColor.ToArgb(), control.BackColor.ToArgb() }, new[] { pixel(900, 0), pixel(2100, 0) });
                 Color selected = Color.FromArgb(pixel(2750, 1));
                 Assert.True(selected.R > Color.FromArgb(bar).R, selected.ToString());
-                Assert.Equal(form.DrawTimelineRuler.CurrentFrameColor.ToArgb(), pixel(3500, 0));
+                Assert.Equal(control.DrawTimelineRuler.CurrentFrameColor.ToArgb(), pixel(3500, 0));
                 Assert.Equal(3, control.Source.Count);
             }
         }

@@ -7,6 +7,7 @@ using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 using Animator.MediaDrawEditor;
 using Icm.MediaGis.Core;
+using VideoTimeline.MediaDraw.DrawTracks;
 using VideoTimeline.MediaDraw.EventsDef;
 using VideoTimeline.MediaDraw.Shapes;
 using VideoTimeline.TrackItems;
@@ -80,10 +81,9 @@ namespace Animator.Tests
             {
                 MapContext context = MapContext.Current;
                 DrawEditorControl canvas = context.DrawEditorControl;
-                Control preview = form.Controls.OfType<PictureBox>().Single(), events = form.DrawTimelineRuler.Parent;
-                Assert.True(context.LayersControl.Right <= canvas.Left && canvas.Right <= preview.Left && canvas.Bottom <= events.Top && events.Bottom <= form.TimelineRuler.Parent.Top);
-                Assert.Same(form.TimelineRuler, canvas.TimelineRuler);
-                Assert.Same(form.TimelineRuler.TrackControl.TracksSource, context.TracksSource);
+                Control preview = form.Controls.OfType<PictureBox>().Single(), events = All(form).OfType<DrawTimelineRuler>().Single().Parent;
+                Assert.True(context.LayersControl.Right <= canvas.Left && canvas.Right <= preview.Left && canvas.Bottom <= events.Top && events.Bottom <= canvas.TimelineRuler.Parent.Top);
+                Assert.Same(canvas.TimelineRuler.TrackControl.TracksSource, context.TracksSource);
                 Assert.Same(canvas, context.TracksSource.MapControls.Single().MapControl);
                 // The whole movie frame is in view.
                 Assert.True(new Rectangle(Point.Empty, canvas.ClientSize).Contains(Rectangle.Union(new Rectangle(At(canvas, 0, 0), Size.Empty), new Rectangle(At(canvas, 640, 480), Size.Empty))));
@@ -126,9 +126,9 @@ namespace Animator.Tests
                 Layer layer = MapContext.Current.Cad.Layers[0];
                 int a = canvas.AddShape("Canvas", Rect(10, 10, 20, 20));
                 AnimatorClipTests.SetEvents(layer, a, new EventShow(layer, a));
-                Assert.Empty(form.DrawTimelineRuler.DrawTrackControl.Source);
+                Assert.Empty(All(form).OfType<DrawTrackControl>().Single().Source);
                 int b = canvas.AddShape("CANVAS", Rect(100, 100, 300, 200));
-                Assert.Single(form.DrawTimelineRuler.DrawTrackControl.Source);
+                Assert.Single(All(form).OfType<DrawTrackControl>().Single().Source);
                 Assert.Equal(0, canvas.AddShape("Other", Rect(0, 0, 1, 1)));
                 var preview = (Bitmap)form.Controls.OfType<PictureBox>().Single().Image;
                 Assert.Equal(Color.Red.ToArgb(), preview.GetPixel(200, 480 - 150).ToArgb());
@@ -158,7 +158,7 @@ namespace Animator.Tests
                 Func<int, int> redAt = x => ((Bitmap)form.Controls.OfType<PictureBox>().Single().Image).GetPixel(x, 480 - 50).ToArgb();
                 for (int i = 0; i < 2; i++)
                 {
-                    form.TimelineRuler.CurrentTimeline = TimeSpan.FromSeconds(1);
+                    MapContext.ActiveMap.TimelineRuler.CurrentTimeline = TimeSpan.FromSeconds(1);
                     Assert.Equal(Color.Red.ToArgb(), redAt(250));
                     Assert.NotEqual(Color.Red.ToArgb(), redAt(50));
                 }

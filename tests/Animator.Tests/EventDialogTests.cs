@@ -10,6 +10,7 @@ using Animator.MediaDrawEditor.GlobalEditors.UserControls;
 using DevExpress.XtraEditors;
 using DevExpress.XtraLayout;
 using Icm.MediaGis.Core;
+using VideoTimeline.MediaDraw.DrawTracks;
 using VideoTimeline.MediaDraw.EventsDef;
 using VideoTimeline.MediaDraw.Shapes;
 using VideoTimeline.TrackItems;
@@ -48,7 +49,7 @@ namespace Animator.Tests
         // Opens the last event bar again, as a double click does.
         static void Reopen<T>(MainForm form, Action<T> act) where T : Form
         {
-            var tracks = form.DrawTimelineRuler.DrawTrackControl;
+            var tracks = All(form).OfType<DrawTrackControl>().Single();
             Drive(() => tracks.OnTrackitemDblClick(tracks.Source.Last(), 0), act);
         }
 
@@ -93,7 +94,7 @@ namespace Animator.Tests
                     Press(dialog, DialogResult.Cancel);
                 });
                 // The bar's event is saved again with its shape's other events.
-                Assert.Equal("hello", ((EventChangeProperty)form.DrawTimelineRuler.DrawTrackControl.Source.Last().Event).PropertyValue);
+                Assert.Equal("hello", ((EventChangeProperty)All(form).OfType<DrawTrackControl>().Single().Source.Last().Event).PropertyValue);
                 Assert.Single(AnimatorTrackItem.LoadShapeEvents(layer, oid));
             }
         }
@@ -276,7 +277,7 @@ namespace Animator.Tests
                 Assert.Equal(new object[] { 1.5, 4.0, "P", AnimationType.UseObjectAsFirstAnimatePoint, true, true, true },
                     new object[] { animate.t1, animate.t2, animate.AnimationPath, animate.AnimationType, animate.Reverse, animate.AutoShowObject, animate.FollowPathAngle });
                 Assert.Equal(40, events[1].Delay);
-                Assert.Equal(new[] { 0.0, 40 }, form.DrawTimelineRuler.DrawTrackControl.Source.Select(t => t.Event.Delay));
+                Assert.Equal(new[] { 0.0, 40 }, All(form).OfType<DrawTrackControl>().Single().Source.Select(t => t.Event.Delay));
             }
         }
     }

@@ -13,8 +13,8 @@ namespace Animator.Tests
                 form.Show();
                 Assert.True(form.Visible);
                 Assert.Equal("Animator", form.Text);
-                Assert.Same(form.TimelineRuler, form.TimelineRuler.TrackControl.TimelineRuler);
-                Assert.Single(form.TimelineRuler.TrackControl.TracksSource.Tracks);
+                Assert.Same(MapContext.ActiveMap.TimelineRuler, MapContext.ActiveMap.TimelineRuler.TrackControl.TimelineRuler);
+                Assert.Single(MapContext.ActiveMap.TimelineRuler.TrackControl.TracksSource.Tracks);
             }
         }
     }

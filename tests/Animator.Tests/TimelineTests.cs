@@ -143,7 +143,7 @@ namespace Animator.Tests
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".vtl");
             using (MainForm form = Program.CreateMainForm())
             {
-                TracksSource source = form.TimelineRuler.TrackControl.TracksSource;
+                TracksSource source = MapContext.ActiveMap.TimelineRuler.TrackControl.TracksSource;
                 var clip = new BaseTrackItem(TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(2.5), 1) { Name = "Intro" };
                 clip.BrushStyle.Color = Color.Green;
                 source.Tracks[0].AddTrackItem(clip);
@@ -157,7 +157,7 @@ namespace Animator.Tests
             {
                 form.OpenDocument(path);
                 File.Delete(path);
-                TracksSource source = form.TimelineRuler.TrackControl.TracksSource;
+                TracksSource source = MapContext.ActiveMap.TimelineRuler.TrackControl.TracksSource;
                 Assert.Equal(path, source.FileName);
                 Assert.Equal("Animator - " + Path.GetFileName(path), form.Text);
                 Assert.Equal(new[] { "Track 1", "Titles" }, source.Tracks.Select(t => t.Name));

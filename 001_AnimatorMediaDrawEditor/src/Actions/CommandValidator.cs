@@ -13,12 +13,7 @@ namespace Animator.MediaDrawEditor.Actions
         /// </summary>
         public static bool CanStartCommand(TracksSource tracksSource)
         {
-            if (tracksSource == null || !tracksSource.IsOpened || tracksSource.MapControls.Count == 0)
-            {
-                return false;
-            }
-            Icm.MediaGis.Core.DataSource dataSource = tracksSource.MapControls[0].MapControl.DataSource;
-            return dataSource != null && dataSource.CurrentLayer() != null;
+            return tracksSource.IsOpened && tracksSource.MapControls[0].MapControl.DataSource.CurrentLayer() != null;
         }
     }
 }
