@@ -1,5 +1,5 @@
 // Stand-in for the Icm.MediaGis CAD engine: the base of every shape (points, styles, pending
-// transform, bounds, hit tests, control points, stream format and a plain GDI+ Draw).
+// transform, bounds, hit-test hooks, control points, stream format and a plain GDI+ Draw).
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
