@@ -12,7 +12,6 @@ namespace Animator.MediaDrawEditor
     {
         private readonly DrawEditorControl _DrawEditorControl;
         private readonly ListBox _Layers = new ListBox();
-        private bool _Populating;
 
         public LayersControl(DrawEditorControl drawEditorControl)
         {
@@ -29,7 +28,6 @@ namespace Animator.MediaDrawEditor
         public void PopulateLayers()
         {
             DataSource document = _DrawEditorControl.DataSource;
-            _Populating = true;
             _Layers.BeginUpdate();
             _Layers.Items.Clear();
             foreach (Layer layer in document.Layers)
@@ -38,12 +36,11 @@ namespace Animator.MediaDrawEditor
             }
             _Layers.SelectedIndex = document.Layers.IndexOf(document.CurrentLayer());
             _Layers.EndUpdate();
-            _Populating = false;
         }
 
         private void Layers_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (!_Populating && _Layers.SelectedIndex >= 0)
+            if (_Layers.SelectedIndex >= 0)
             {
                 _DrawEditorControl.DataSource.CurrentLayerName = (string)_Layers.SelectedItem;
             }
