@@ -67,7 +67,6 @@ namespace VideoTimeline.TrackItems
         public bool Enabled
         {
             get { return _Enabled; }
-            set { _Enabled = value; }
         }
 
         public Vector Points
