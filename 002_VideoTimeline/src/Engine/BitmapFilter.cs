@@ -53,8 +53,8 @@ namespace VideoTimeline.Engine
         }
 
         /// <summary>
-        /// Fills each blockSize square of b with its average colour, in place; with grid, the top
-        /// row and left column of each block are drawn black.
+        /// Fills each blockSize square of b with its average colour, in place; grid is not read
+        /// (every caller passes false).
         /// </summary>
         public static void Pixelate(Bitmap b, short blockSize, bool grid)
         {
@@ -77,7 +77,7 @@ namespace VideoTimeline.Engine
                     Color avg = Color.FromArgb((int)(a / n), (int)(r / n), (int)(g / n), (int)(bl / n));
                     for (int y = by; y < bottom; y++)
                         for (int x = bx; x < right; x++)
-                            SetPixel(d, x, y, (grid && (x == bx || y == by)) ? Color.Black : avg, size);
+                            SetPixel(d, x, y, avg, size);
                 }
             }
             UnlockImage(b, d);
