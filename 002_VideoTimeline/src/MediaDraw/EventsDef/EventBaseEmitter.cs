@@ -3,6 +3,7 @@ using System.Drawing;
 using System.IO;
 using Icm.MediaGis.Core;
 using VideoTimeline.Engine;
+using VideoTimeline.FlintSharp.Counters;
 using VideoTimeline.FlintSharp.Emitters;
 using VideoTimeline.MediaDriver;
 
@@ -106,17 +107,23 @@ namespace VideoTimeline.MediaDraw.EventsDef
         }
 
         /// <summary>
-        /// The event's shape drawn alone on a clear bitmap of the frame's size.
+        /// Gives the emitter, as its counter and an initializer, one particle for each block of
+        /// blockSize pixels of the event's shape, drawn alone on a clear bitmap of the frame's size.
         /// </summary>
-        protected Bitmap DrawShape()
+        protected void AddShapeBlocks(Emitter emitter, int blockSize)
         {
-            Bitmap bitmap = new Bitmap(Image.Width, Image.Height);
+            ImageCounter blocks;
             Bitmap cache = null;
-            using (Graphics graphics = Graphics.FromImage(bitmap))
+            using (Bitmap bitmap = new Bitmap(Image.Width, Image.Height))
             {
-                _Shape.Draw(Grapher, ref cache, graphics, Grapher.CurrentParams.VisualWindow, null, ShapeDrawMode.Normal);
+                using (Graphics graphics = Graphics.FromImage(bitmap))
+                {
+                    _Shape.Draw(Grapher, ref cache, graphics, Grapher.CurrentParams.VisualWindow, null, ShapeDrawMode.Normal);
+                }
+                blocks = new ImageCounter(bitmap, blockSize);
             }
-            return bitmap;
+            emitter.Counter = blocks;
+            emitter.AddInitializer(blocks);
         }
 
         /// <summary>

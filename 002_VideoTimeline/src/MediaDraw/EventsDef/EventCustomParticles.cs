@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.IO;
 using Icm.MediaGis.Core;
 using VideoTimeline.FlintSharp.Actions;
-using VideoTimeline.FlintSharp.Counters;
 using VideoTimeline.FlintSharp.Emitters;
 using VideoTimeline.MediaDraw.CustomParticles;
 using VideoTimeline.MediaDriver;
@@ -80,13 +78,7 @@ namespace VideoTimeline.MediaDraw.EventsDef
         {
             if (_Counter.Id == CounterId.ImageCounter)
             {
-                ImageCounter blocks;
-                using (Bitmap image = DrawShape())
-                {
-                    blocks = new ImageCounter(image, Math.Max(1, (int)_Counter.Max));
-                }
-                emitter.Counter = blocks;
-                emitter.AddInitializer(blocks);
+                AddShapeBlocks(emitter, Math.Max(1, (int)_Counter.Max));
             }
             else
             {

@@ -1,7 +1,6 @@
 using System.Drawing;
 using Icm.MediaGis.Core;
 using VideoTimeline.FlintSharp.Actions;
-using VideoTimeline.FlintSharp.Counters;
 using VideoTimeline.FlintSharp.Emitters;
 using VideoTimeline.FlintSharp.Initializers;
 using VideoTimeline.MediaDraw.Shapes;
@@ -43,13 +42,7 @@ namespace VideoTimeline.MediaDraw.EventsDef
 
         protected override void BuildEmitter(Emitter emitter, Renderer renderer)
         {
-            ImageCounter blocks;
-            using (Bitmap image = DrawShape())
-            {
-                blocks = new ImageCounter(image, _BlockSize);
-            }
-            emitter.Counter = blocks;
-            emitter.AddInitializer(blocks);
+            AddShapeBlocks(emitter, _BlockSize);
             emitter.AddInitializer(new Velocity(ShapeCentre(), _Speed / 2f, _Speed));
             emitter.AddAction(new Move());
             emitter.AddAction(new DeathOffScreen());
