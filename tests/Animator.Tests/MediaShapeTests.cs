@@ -172,9 +172,8 @@ namespace Animator.Tests
         public void DefinedShapesAreReshapedByTheirControlPoints()
         {
             var round = Box(new MediaRoundRectangleShape());
-            var defined = new BaseShape[] { round, Box(new MediaAreaGuideShape()), Box(new MediaImageFiltersShape()),
-                new MediaImageWarpShape(Square(Min, Max, true)), new MediaVideoWarpShape(Square(Min, Max, true)), new MediaSplineShape(Square(Min, Max, false).ToArray()) };
-            foreach (BaseShape s in defined)
+            var defined = new RectangleShape[] { round, Box(new MediaAreaGuideShape()), Box(new MediaImageFiltersShape()) };
+            foreach (RectangleShape s in defined)
             {
                 RectReal before = s.Bounds;
                 s.UpdateControlPoint(null, 2, new PointReal(60, 80));

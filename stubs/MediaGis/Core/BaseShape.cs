@@ -1,5 +1,5 @@
 // Stand-in for the Icm.MediaGis CAD engine: the base of every shape (points, styles, pending
-// transform, bounds, hit-test hooks, control points, stream format and a plain GDI+ Draw).
+// transform, bounds, hit-test hooks, stream format and a plain GDI+ Draw).
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -187,18 +187,6 @@ namespace Icm.MediaGis.Core
         public virtual bool FullyOutside(BaseShape shape)
         {
             return false;
-        }
-
-        #endregion
-
-        #region Control points
-
-        public virtual void UpdateControlPoint(Grapher grapher, int index, PointReal value)
-        {
-            if (index >= 0 && index < _Points.Count)
-            {
-                _Points[index] = value;
-            }
         }
 
         #endregion

@@ -187,10 +187,9 @@ namespace Icm.MediaGis.Core
 
         public bool IsEqualTo(MatrixReal m)
         {
-            MatrixReal o = m ?? IDENTITY_MATRIX2D;
             for (int i = 0; i < 9; i++)
             {
-                if (Math.Abs(_M[i] - o._M[i]) > Globals.Fuzz)
+                if (Math.Abs(_M[i] - m._M[i]) > Globals.Fuzz)
                 {
                     return false;
                 }
@@ -200,7 +199,7 @@ namespace Icm.MediaGis.Core
 
         public void CopyFrom(MatrixReal m)
         {
-            Array.Copy((m ?? IDENTITY_MATRIX2D)._M, _M, 9);
+            Array.Copy(m._M, _M, 9);
         }
 
         /// <summary>

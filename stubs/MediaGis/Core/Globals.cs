@@ -28,8 +28,8 @@ namespace Icm.MediaGis.Core
         public IDictionary<string, Image> Images { get { return _Images; } }
 
         public string ImagesPath { get; set; } = string.Empty;
-        public int NumDecimals { get; set; } = 2;
-        public Color RubberColor { get; set; } = Color.Red;
+        public int NumDecimals { get; } = 2;
+        public Color RubberColor { get; } = Color.Red;
 
         /// <summary>
         /// The cached image, or a new one loaded from ImagesPath (owned is then true: the caller

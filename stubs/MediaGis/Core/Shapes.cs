@@ -2,7 +2,6 @@
 // media shapes derive from.
 using System;
 using System.Drawing;
-using System.Drawing.Drawing2D;
 using System.IO;
 
 namespace Icm.MediaGis.Core
@@ -101,7 +100,7 @@ namespace Icm.MediaGis.Core
         /// A corner or edge handle resizes with the opposite side kept, the centre moves the
         /// shape and the rotation handle turns it.
         /// </summary>
-        public override void UpdateControlPoint(Grapher grapher, int index, PointReal value)
+        public virtual void UpdateControlPoint(Grapher grapher, int index, PointReal value)
         {
             PointReal c, h;
             MoveAndRotateControlPts(out c, out h);
@@ -542,42 +541,6 @@ namespace Icm.MediaGis.Core
             Points[0] = q[3];
             ResetTransform();
             Points.EndUpdate();
-        }
-
-        /// <summary>
-        /// The text in the font, filled with the font's brush.
-        /// </summary>
-        public override void Draw(Grapher grapher, ref Bitmap bitmap, Graphics graphics, RectReal clipArea, Region region, ShapeDrawMode drawMode)
-        {
-            PointReal o = MatrixReal.TransformPoint2D(Points[0], TransformMatrix);
-            PointF po = grapher.RealToPointF(o);
-            float h = Math.Abs(grapher.RealToPointF(new PointReal(o.X, o.Y - _Height)).Y - po.Y);
-            float w = Math.Abs(grapher.RealToPointF(new PointReal(o.X + _Width, o.Y)).X - po.X);
-            if (_Text.Length > 0 && h >= 1)
-            {
-                GraphicsState state = graphics.Save();
-                if (region != null)
-                {
-                    graphics.SetClip(region, CombineMode.Intersect);
-                }
-                graphics.TranslateTransform(po.X, po.Y);
-                graphics.RotateTransform((float)(-RotationAngle * 180 / Math.PI));
-                using (Font font = new Font(_FontStyle.Name, h, _FontStyle.Style, GraphicsUnit.Pixel))
-                using (Brush brush = _FontStyle.BrushStyle.CreateBrush() ?? new SolidBrush(Color.Black))
-                using (StringFormat format = new StringFormat(StringFormatFlags.NoClip))
-                {
-                    if (_Width > 0)
-                    {
-                        graphics.DrawString(_Text, font, brush, new RectangleF(0, 0, w, h * 2 * Lines().Length), format);
-                    }
-                    else
-                    {
-                        graphics.DrawString(_Text, font, brush, PointF.Empty, format);
-                    }
-                }
-                graphics.Restore(state);
-            }
-            DrawSelection(grapher, graphics, drawMode);
         }
 
         public override void SaveToStream(BinaryWriter writer)

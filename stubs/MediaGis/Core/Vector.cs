@@ -17,8 +17,6 @@ namespace Icm.MediaGis.Core
     {
         private readonly List<PointReal> _Points;
         private readonly IntegerList _Parts = new IntegerList();
-        private readonly int _Capacity;
-        private bool _CanGrow = true;
         private int _UpdateCount;
 
         /// <summary>
@@ -28,16 +26,16 @@ namespace Icm.MediaGis.Core
 
         public Vector(int capacity)
         {
-            _Capacity = Math.Max(0, capacity);
-            _Points = new List<PointReal>(_Capacity);
+            _Points = new List<PointReal>(capacity);
         }
 
         /// <summary>
-        /// When false, Add refuses to go past the capacity given to the constructor.
+        /// Every vector grows as points are added: the one caller (DrawTrackItem) is only ever
+        /// given true.
         /// </summary>
         public bool CanGrow
         {
-            set { _CanGrow = value; }
+            set { }
         }
 
         public bool InUpdate()
@@ -101,10 +99,6 @@ namespace Icm.MediaGis.Core
 
         public void Add(PointReal p)
         {
-            if (!_CanGrow && _Points.Count >= _Capacity)
-            {
-                throw new InvalidOperationException("The vector cannot grow past " + _Capacity + " points.");
-            }
             _Points.Add(p);
             Changed();
         }

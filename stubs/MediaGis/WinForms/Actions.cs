@@ -59,7 +59,10 @@ namespace Icm.MediaGis.WinForms
     /// </summary>
     public class AccuDrawInfo
     {
-        public FrameStyle FrameStyle { get; set; }
+        /// <summary>
+        /// Nothing in the program switches the frame, so it stays Cartesian.
+        /// </summary>
+        public FrameStyle FrameStyle { get; }
 
         /// <summary>
         /// Where the mouse was last pressed.
@@ -71,21 +74,12 @@ namespace Icm.MediaGis.WinForms
         public bool DeltaYLocked { get; set; }
 
         /// <summary>
-        /// From the origin to the mouse: dx and dy, or in the polar frame the distance and the
-        /// angle in radians.
+        /// From the origin to the mouse: dx and dy.
         /// </summary>
         public void CurrentDimensions(ref double x, ref double y)
         {
-            if (FrameStyle == FrameStyle.Polar)
-            {
-                x = Globals.Dist2D(AccuOrigin, CurrentPoint);
-                y = Globals.Angle2D(AccuOrigin, CurrentPoint);
-            }
-            else
-            {
-                x = CurrentPoint.X - AccuOrigin.X;
-                y = CurrentPoint.Y - AccuOrigin.Y;
-            }
+            x = CurrentPoint.X - AccuOrigin.X;
+            y = CurrentPoint.Y - AccuOrigin.Y;
         }
     }
 

@@ -22,11 +22,11 @@ namespace Icm.MediaGis.WinForms
         {
             foreach (Layer layer in ds.Layers)
             {
-                if (!layer.IsOpened || !layer.Visible)
+                if (!layer.Visible)
                 {
                     continue;
                 }
-                int selected = sel != null ? sel.IndexOf(layer) : -1;
+                int selected = sel.IndexOf(layer);
                 IShapeEnumerator shapes = layer.GetEnumerator();
                 while (shapes.MoveNext())
                 {
