@@ -13,6 +13,7 @@ using Icm.MediaGis.Core;
 using Icm.MediaGis.WinForms;
 using VideoTimeline.MediaDraw.Shapes;
 using Xunit;
+using FrameStyle = Icm.MediaGis.WinForms.FrameStyle;
 using static Animator.Tests.EditorWindowTests;
 
 namespace Animator.Tests
@@ -103,7 +104,7 @@ namespace Animator.Tests
         }
 
         [Fact]
-        public void TheAccuDrawPanelShowsTheMouseWithItsLocks()
+        public void TheAccuDrawPanelShowsTheMouseInTheCartesianPolarOrFunctionCurveFrameWithItsLocks()
         {
             using (MainForm form = Program.CreateMainForm())
             {
@@ -115,9 +116,18 @@ namespace Animator.Tests
                 Mouse(canvas, "Down", new Point(200, 200));
                 Mouse(canvas, "Move", new Point(230, 160));
                 Assert.Equal("ΔX 30.00 False ΔY 40.00 False", shown());
+                accuDraw.FrameStyle = FrameStyle.Polar;
                 accuDraw.DeltaYLocked = true;
                 Mouse(canvas, "Move", new Point(260, 120));
-                Assert.Equal("ΔX 60.00 False ΔY 40.00 True", shown());
+                Assert.Equal("ΔD 100.00 False ΔA 40.00 True", shown());
+                accuDraw.DeltaYLocked = false;
+                Mouse(canvas, "Move", new Point(230, 160));
+                Assert.Equal("ΔD 50.00 False ΔA 53.13 False", shown());
+                accuDraw.FrameStyle = FrameStyle.FunctionCurve;
+                Mouse(canvas, "Move", new Point(0, 0));
+                PointReal origin = canvas.Grapher.PointToReal(new Point(200, 200));
+                Assert.Equal(string.Format("X {0:F2} True Y {1:F2} True", origin.X, origin.Y), shown());
+                Assert.True(accuDraw.DeltaXLocked && accuDraw.DeltaYLocked);
             }
         }
 

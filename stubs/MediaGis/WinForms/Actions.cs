@@ -59,10 +59,7 @@ namespace Icm.MediaGis.WinForms
     /// </summary>
     public class AccuDrawInfo
     {
-        /// <summary>
-        /// Nothing in the program switches the frame, so it stays Cartesian.
-        /// </summary>
-        public FrameStyle FrameStyle { get; }
+        public FrameStyle FrameStyle { get; set; }
 
         /// <summary>
         /// Where the mouse was last pressed.
@@ -74,12 +71,21 @@ namespace Icm.MediaGis.WinForms
         public bool DeltaYLocked { get; set; }
 
         /// <summary>
-        /// From the origin to the mouse: dx and dy.
+        /// From the origin to the mouse: dx and dy, or in the polar frame the distance and the
+        /// angle in radians.
         /// </summary>
         public void CurrentDimensions(ref double x, ref double y)
         {
-            x = CurrentPoint.X - AccuOrigin.X;
-            y = CurrentPoint.Y - AccuOrigin.Y;
+            if (FrameStyle == FrameStyle.Polar)
+            {
+                x = Globals.Dist2D(AccuOrigin, CurrentPoint);
+                y = Globals.Angle2D(AccuOrigin, CurrentPoint);
+            }
+            else
+            {
+                x = CurrentPoint.X - AccuOrigin.X;
+                y = CurrentPoint.Y - AccuOrigin.Y;
+            }
         }
     }
 
