@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Drawing.Imaging;
+using VideoTimeline.ImageFilter;
 
 namespace VideoTimeline.Engine
 {
@@ -53,28 +54,25 @@ namespace VideoTimeline.Engine
         }
 
         /// <summary>
-        /// Fills each blockSize square of b with its average colour, in place; grid is not read
-        /// (every caller passes false).
+        /// Fills each blockSize square of b with its average colour (WetFloorParams.Blend), in
+        /// place; grid is not read (every caller passes false).
         /// </summary>
         public static void Pixelate(Bitmap b, short blockSize, bool grid)
         {
             BitmapData d = LockImage(b);
             int size = GetPixelSize(d);
+            Color[] block = new Color[blockSize * blockSize];
             for (int by = 0; by < b.Height; by += blockSize)
             {
                 for (int bx = 0; bx < b.Width; bx += blockSize)
                 {
                     int right = System.Math.Min(bx + blockSize, b.Width);
                     int bottom = System.Math.Min(by + blockSize, b.Height);
-                    long a = 0, r = 0, g = 0, bl = 0;
+                    int n = 0;
                     for (int y = by; y < bottom; y++)
                         for (int x = bx; x < right; x++)
-                        {
-                            Color c = GetPixel(d, x, y, size);
-                            a += c.A; r += c.R; g += c.G; bl += c.B;
-                        }
-                    int n = (right - bx) * (bottom - by);
-                    Color avg = Color.FromArgb((int)(a / n), (int)(r / n), (int)(g / n), (int)(bl / n));
+                            block[n++] = GetPixel(d, x, y, size);
+                    Color avg = WetFloorParams.Blend(block, n);
                     for (int y = by; y < bottom; y++)
                         for (int x = bx; x < right; x++)
                             SetPixel(d, x, y, avg, size);
