@@ -7,8 +7,8 @@ using Icm.MediaGis.Core;
 namespace VideoTimeline.MemCad
 {
     /// <summary>
-    /// One row of a memory layer: its deleted flag, its shape data, its column values and (from
-    /// version 101) its drawing order. The ID is the row's oid.
+    /// One row of a memory layer: its deleted flag, its shape data, its column values and its
+    /// drawing order. The ID is the row's oid.
     /// </summary>
     public class MemoryShape
     {
@@ -35,12 +35,12 @@ namespace VideoTimeline.MemCad
                 string column = reader.ReadString();
                 _Record.Values[column] = ReadValue(reader);
             }
-            _Record.DrawOrder = ver >= 101 ? reader.ReadInt32() : 0;
+            _Record.DrawOrder = reader.ReadInt32();
         }
 
         public void SaveToStream(BinaryWriter writer)
         {
-            Int16 ver = 101;
+            Int16 ver = 100;
             writer.Write(ver);
             writer.Write(_Record.IsDeleted);
             writer.Write(_Record.ShapeData.Length);
