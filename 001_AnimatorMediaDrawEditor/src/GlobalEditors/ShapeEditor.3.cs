@@ -296,8 +296,6 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 					return ((MediaPictureShape)baseShape).FieldName;
 				if(baseShape is MediaImageWarpShape)
 					return ((MediaImageWarpShape)baseShape).FieldName;
-				if(baseShape is MediaVideoShape)
-					return ((MediaVideoShape)baseShape).FieldName;
 				if(baseShape is MediaVideoWarpShape)
 					return ((MediaVideoWarpShape)baseShape).FieldName;
 				return string.Empty;
@@ -307,8 +305,6 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 					((MediaPictureShape)baseShape).FieldName = value;
 				else if(baseShape is MediaImageWarpShape)
 					((MediaImageWarpShape)baseShape).FieldName = value;
-				else if(baseShape is MediaVideoShape)
-					((MediaVideoShape)baseShape).FieldName = value;
 				else if(baseShape is MediaVideoWarpShape)
 					((MediaVideoWarpShape)baseShape).FieldName = value;
 				else
@@ -323,8 +319,6 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 					return ((MediaPictureShape)baseShape).Opacity;
 				if(baseShape is MediaImageWarpShape)
 					return ((MediaImageWarpShape)baseShape).Opacity;
-				if(baseShape is MediaVideoShape)
-					return ((MediaVideoShape)baseShape).Opacity;
 				if(baseShape is MediaVideoWarpShape)
 					return ((MediaVideoWarpShape)baseShape).Opacity;
 				return 0f;
@@ -334,8 +328,6 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 					((MediaPictureShape)baseShape).Opacity = value;
 				else if(baseShape is MediaImageWarpShape)
 					((MediaImageWarpShape)baseShape).Opacity = value;
-				else if(baseShape is MediaVideoShape)
-					((MediaVideoShape)baseShape).Opacity = value;
 				else if(baseShape is MediaVideoWarpShape)
 					((MediaVideoWarpShape)baseShape).Opacity = value;
 				else

@@ -69,7 +69,7 @@ namespace VideoTimeline.MediaDraw.Shapes
         public double RotatedWidth { get { return Globals.Dist2D(CalcPolyPoints(null)[0], CalcPolyPoints(null)[1]); } }
         public double RotatedHeight { get { return Globals.Dist2D(CalcPolyPoints(null)[1], CalcPolyPoints(null)[2]); } }
 
-        public virtual void SetOpacity(float opacity) { _Media.SetOpacity(opacity); }
+        public void SetOpacity(float opacity) { _Media.SetOpacity(opacity); }
 
         #endregion
     }

@@ -7,8 +7,8 @@ using Icm.MediaGis.Core;
 namespace VideoTimeline.MediaDraw.Shapes
 {
     /// <summary>
-    /// Base of the image shapes: a picture stretched over a turnable rectangle at its opacity,
-    /// over the rectangle's pen, brush (none at first), outline effect and drop shadow.
+    /// Base of the image and video shapes: a picture stretched over a turnable rectangle at its
+    /// opacity, over the rectangle's pen, brush (none at first), outline effect and drop shadow.
     /// </summary>
     public abstract class MediaPictureShape : ImageShape, IMediaShape
     {

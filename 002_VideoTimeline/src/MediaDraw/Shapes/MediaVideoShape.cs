@@ -10,14 +10,12 @@ namespace VideoTimeline.MediaDraw.Shapes
     /// <summary>
     /// A video shown in a turnable rectangle: the frame at the current time (SampleTime, set for
     /// each frame of the timeline) keyed, filtered and drawn at its opacity over the rectangle's
-    /// effects. Settings are saved as the video warp saves them.
+    /// effects.
     /// </summary>
-    public class MediaVideoShape : MediaBoxShape
+    public class MediaVideoShape : MediaPictureShape
     {
         private string _VideoFileName = string.Empty;
         private string _VideoUrl = string.Empty;
-        private string _FieldName = string.Empty;
-        private float _Opacity = 1.0f;
         private double _SpeedFactor = 1.0;
         private bool _Reverse;
         private ChromaKey _ChromaKey = new ChromaKey();
@@ -28,8 +26,6 @@ namespace VideoTimeline.MediaDraw.Shapes
         public MediaVideoShape()
             : base(PointReal.Empty, PointReal.Empty)
         {
-            BrushStyle.Style = FillStyle.None;
-            PenStyle.Color = Color.Transparent;
         }
 
         /// <summary>
@@ -38,8 +34,6 @@ namespace VideoTimeline.MediaDraw.Shapes
         /// </summary>
         public string VideoFileName { get { return _VideoFileName; } set { _VideoFileName = value; } }
         public string VideoUrl { get { return _VideoUrl; } set { _VideoUrl = value; } }
-        public string FieldName { get { return _FieldName; } set { _FieldName = value; } }
-        public float Opacity { get { return _Opacity; } set { _Opacity = value; } }
         public double SpeedFactor { get { return _SpeedFactor; } set { _SpeedFactor = value; } }
         public bool Reverse { get { return _Reverse; } set { _Reverse = value; } }
         public ChromaKey ChromaKey { get { return _ChromaKey; } }
@@ -51,33 +45,20 @@ namespace VideoTimeline.MediaDraw.Shapes
         public TimeSpan SampleTime { get { return _SampleTime; } set { _SampleTime = value; } }
         public bool UseSampleTime { get { return _UseSampleTime; } set { _UseSampleTime = value; } }
 
-        public override void SetOpacity(float opacity)
-        {
-            _Opacity = opacity;
-            base.SetOpacity(opacity);
-        }
-
         /// <summary>
-        /// A sample time past the end of the video shows no frame.
+        /// The frame keyed and filtered; a sample time past the end of the video shows no frame.
         /// </summary>
-        public override void Draw(Grapher grapher, ref Bitmap bitmap, Graphics graphics, RectReal clipArea, Region region, ShapeDrawMode drawMode)
+        protected override Image GetPicture(out bool owned)
         {
-            base.Draw(grapher, ref bitmap, graphics, clipArea, region, drawMode);
+            owned = true;
             FrameGrabber grabber = OpenVideo();
-            if (grabber == null || drawMode == ShapeDrawMode.Rubber || drawMode == ShapeDrawMode.Draging
-                || _SampleTime.TotalSeconds > grabber.MediaLength)
+            if (grabber == null || _SampleTime.TotalSeconds > grabber.MediaLength)
             {
-                return;
+                return null;
             }
             using (Image frame = grabber.GetImageAtTime(_UseSampleTime ? _SampleTime.TotalSeconds : grabber.MediaLength / 2))
             {
-                if (frame != null)
-                {
-                    using (Image image = MediaEffects.Prepare(frame, _ChromaKey, _ImageFilterParams))
-                    {
-                        MediaEffects.DrawImage(grapher, graphics, region, image, CalcPolyPoints(TransformMatrix), _Opacity, 0);
-                    }
-                }
+                return frame == null ? null : MediaEffects.Prepare(frame, _ChromaKey, _ImageFilterParams);
             }
         }
 
@@ -113,11 +94,9 @@ namespace VideoTimeline.MediaDraw.Shapes
         {
             base.LoadFromStream(reader);
             Int16 version = reader.ReadInt16();
-            _FieldName = reader.ReadString();
             _ChromaKey.LoadFromStream(reader);
             _ImageFilterParams = MediaImageShape.LoadImageFilterParams(reader);
             _VideoFileName = reader.ReadString();
-            _Opacity = reader.ReadSingle();
             _Reverse = reader.ReadByte() != 0;
             _SpeedFactor = reader.ReadDouble();
             _VideoUrl = reader.ReadString();
@@ -128,12 +107,10 @@ namespace VideoTimeline.MediaDraw.Shapes
             base.SaveToStream(writer);
             Int16 version = 100;
             writer.Write(version);
-            writer.Write(_FieldName ?? string.Empty);
             _ChromaKey.SaveToStream(writer);
             writer.Write((byte)_ImageFilterParams.FilterType);
             _ImageFilterParams.SaveToStream(writer);
             writer.Write(_VideoFileName ?? string.Empty);
-            writer.Write(_Opacity);
             writer.Write((byte)(_Reverse ? 1 : 0));
             writer.Write(_SpeedFactor);
             writer.Write(_VideoUrl ?? string.Empty);
