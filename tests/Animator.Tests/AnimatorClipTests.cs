@@ -189,7 +189,7 @@ namespace Animator.Tests
         {
             AnimatorTrackItem item = Clip();
             Layer canvas = item.Cad.Layers[0];
-            item.Cad.AddLayer("Guides", null);
+            item.Cad.AddLayer("Guides", new DBColumnCollection());
             item.Cad.Layers[1].AddShape(new MediaAreaGuideShape(new PointReal(20, 20), new PointReal(80, 80)));
             Func<int, EventParticleStarField> field = oid => new EventParticleStarField(canvas, oid) { ZoneAreaGuide = "AreaGuide1", ColorInit1 = Color.Yellow, ColorInit2 = Color.Yellow };
             // Eleven black dots, the first and the last sending stars.

@@ -32,7 +32,7 @@ namespace Animator.Tests
         {
             MediaGlobals.RegisterMediaShapes();
             var cad = new VideoTimeline.MemCad.MemoryCad();
-            cad.AddLayer("L", null);
+            cad.AddLayer("L", new DBColumnCollection());
             layer = cad.Layers[0];
             grapher.SetViewPort(new Size(640, 480));
             grapher.SetWindow(new RectReal(0, 0, 640, 480));

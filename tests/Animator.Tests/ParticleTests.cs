@@ -115,7 +115,7 @@ namespace Animator.Tests
             // the guide's edges are the pixels x 100..300, y 180..280.
             MediaGlobals.RegisterMediaShapes();
             var cad = new VideoTimeline.MemCad.MemoryCad();
-            cad.AddLayer("L", null);
+            cad.AddLayer("L", new DBColumnCollection());
             Layer layer = cad.Layers[0];
             layer.AddShape(new MediaAreaGuideShape(new PointReal(100, 200), new PointReal(300, 300)) { Name = "Zone" });
             int star = layer.AddShape(new MediaRoundRectangleShape(new PointReal(0, 0), new PointReal(2, 2)));

@@ -32,7 +32,7 @@ namespace Icm.MediaGis.Core
                 : op == PolygonClipOperation.Intersection ? ClipType.Intersection
                 : op == PolygonClipOperation.Exclude ? ClipType.Difference : ClipType.Xor;
             PathsD solution = Clipper.BooleanOp(type, Paths(subject), Paths(clip), FillRule.NonZero, 6);
-            BaseShape first = subject.Count > 0 ? subject[0] : null;
+            BaseShape first = subject[0];
             foreach (PathD path in solution)
             {
                 BaseShape polygon = Globals.CreateShape(Globals.PolygonIndex, path.Count + 1);
@@ -43,8 +43,8 @@ namespace Icm.MediaGis.Core
                 }
                 polygon.Points.Add(path[0].x, path[0].y);
                 polygon.Points.EndUpdate();
-                if (first != null && first.PenStyle != null && polygon.PenStyle != null) polygon.PenStyle.CopyFrom(first.PenStyle);
-                if (first != null && first.BrushStyle != null && polygon.BrushStyle != null) polygon.BrushStyle.CopyFrom(first.BrushStyle);
+                if (first.PenStyle != null) polygon.PenStyle.CopyFrom(first.PenStyle);
+                if (first.BrushStyle != null) polygon.BrushStyle.CopyFrom(first.BrushStyle);
                 result.Add(polygon);
             }
         }

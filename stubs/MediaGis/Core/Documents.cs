@@ -210,7 +210,7 @@ namespace Icm.MediaGis.Core
         /// </summary>
         protected Layer OpenLayer(string name, DBColumnCollection columns, ILayerStorage storage)
         {
-            Layer layer = new Layer(name, Layers, columns ?? new DBColumnCollection(), storage);
+            Layer layer = new Layer(name, Layers, columns, storage);
             Layers.Add(layer);
             return layer;
         }

@@ -47,7 +47,7 @@ namespace Icm.MediaGis.Core
             {
                 return image;
             }
-            string path = Path.Combine(ImagesPath ?? string.Empty, name);
+            string path = Path.Combine(ImagesPath, name);
             if (!File.Exists(path))
             {
                 return null;
