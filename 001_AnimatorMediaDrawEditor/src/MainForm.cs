@@ -559,6 +559,7 @@ namespace Animator.MediaDrawEditor
         private void AddDocumentCommands(MenuStrip menu, ToolStripMenuItem file)
         {
             file.DropDownItems.Add("New &Canvas", null, (s, e) => NewCanvas());
+            file.DropDownItems.Add("New &Layer", null, (s, e) => NewLayer());
             menu.Items.Add(CreateMenu("&View",
                 ("&Actual Frame Size", () => ShapeEditorHelpers.FitViewToTimeline(TracksSource, _DrawEditorControl)),
                 ("&Window to Frame Size", () => ShapeEditorHelpers.ResizeFormToClient(this, new Rectangle(0, 0,
@@ -594,6 +595,29 @@ namespace Animator.MediaDrawEditor
             ShapeEditorHelpers.InitializeDataSource(canvas);
             _AnimatorItem.Cad = canvas;
             EditAnimatorItem(_AnimatorTrack, _AnimatorItem);
+        }
+
+        /// <summary>
+        /// The edited clip's canvas gets an empty layer with the columns of its first one, named
+        /// LayerN with the first N from the layer count up that no layer has; it becomes current.
+        /// </summary>
+        private void NewLayer()
+        {
+            if (_AnimatorItem == null)
+            {
+                return;
+            }
+            Cad canvas = _AnimatorItem.Cad;
+            int n = canvas.Layers.Count + 1;
+            while (canvas.Layers.Exists(l => string.Equals(l.Name, "Layer" + n, StringComparison.OrdinalIgnoreCase)))
+            {
+                n++;
+            }
+            DBColumnCollection columns = new DBColumnCollection();
+            columns.AddRange(canvas.Layers[0].Columns);
+            canvas.AddLayer("Layer" + n, columns);
+            canvas.CurrentLayerName = "Layer" + n;
+            _LayersControl.PopulateLayers();
         }
 
         /// <summary>

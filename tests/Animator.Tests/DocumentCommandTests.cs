@@ -56,6 +56,22 @@ namespace Animator.Tests
         }
 
         [Fact]
+        public void NewLayerAddsToTheCanvasAnEmptyLayerOfANameNoOtherHasThatIsListedAndCurrent()
+        {
+            using (MainForm form = Program.CreateMainForm())
+            {
+                Cad cad = MapContext.Current.Cad;
+                cad.AddLayer("LAYER3", new DBColumnCollection());
+                Click(form, "&File", "New &Layer");
+                Assert.Equal(new[] { "Canvas", "LAYER3", "Layer4" }, MapContext.Current.LayersControl.Controls.OfType<ListBox>().Single().Items.Cast<string>());
+                Assert.Equal("Layer4", cad.CurrentLayer().Name);
+                Assert.Equal(0, cad.Layers[2].GetRowCount());
+                // Its shapes keep their events as the canvas's do.
+                Assert.NotNull(cad.Layers[2].Columns["Events"]);
+            }
+        }
+
+        [Fact]
         public void ViewShowsTheFrameAtItsOwnSizeFiltersTheLayersAndClearsEverySelection()
         {
             using (MainForm form = Program.CreateMainForm())
