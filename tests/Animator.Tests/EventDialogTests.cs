@@ -239,6 +239,32 @@ namespace Animator.Tests
         }
 
         [Fact]
+        public void GaussianBlurOpensItsStartAndEndParametersForEditingInItsGrid()
+        {
+            using (MainForm form = Program.CreateMainForm())
+            {
+                Layer layer = Canvas(out int oid, new MediaImageShape());
+                AddEvent<Form>(form, "Shape", "Gaussian Blur", dialog =>
+                {
+                    PropertyGrid grid = All(dialog).OfType<PropertyGrid>().Single();
+                    GridItem root = grid.SelectedGridItem;
+                    while (root.Parent != null)
+                        root = root.Parent;
+                    var rows = root.GridItems.Cast<GridItem>().SelectMany(c => c.GridItems.Cast<GridItem>()).ToDictionary(r => r.Label);
+                    foreach (var (name, radius) in new[] { ("ParamsStart", 2), ("ParamsEnd", 8) })
+                    {
+                        GridItem row = rows[name].GridItems.Cast<GridItem>().Single(r => r.Label == "Radius");
+                        Assert.False(row.PropertyDescriptor.IsReadOnly);
+                        row.PropertyDescriptor.SetValue(rows[name].Value, radius);
+                    }
+                    Press(dialog, DialogResult.OK);
+                });
+                var blur = Stored<EventImageGaussianBlur>(layer, oid);
+                Assert.Equal(new[] { 2, 8 }, new[] { blur.ParamsStart.Radius, blur.ParamsEnd.Radius });
+            }
+        }
+
+        [Fact]
         public void AnEventWithoutADialogIsEditedInAPropertyGridAndStoredOnOKOnly()
         {
             using (MainForm form = Program.CreateMainForm())

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -9,6 +10,7 @@ namespace VideoTimeline.ImageFilter
     /// <summary>
     /// Gaussian blur over Radius pixels on each side, with a sigma of half the radius.
     /// </summary>
+    [TypeConverter(typeof(ExpandableObjectConverter))]
     public class GaussianBlurParams : ImageFilterParams
     {
         protected override ImageFilterType GetFilterType()
