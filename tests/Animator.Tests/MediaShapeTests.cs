@@ -253,15 +253,17 @@ namespace Animator.Tests
                 Assert.InRange(new FrameGrabber(file).MediaLength, 1.9, 2.1);
                 Draw(new MediaVideoWarpShape(Square(Min, Max, true)));
                 MediaGlobals.RegisterMediaShapes();
-                foreach (BaseShape s in new BaseShape[] { new MediaVideoWarpShape(Square(Min, Max, true)) { VideoFileName = file },
-                    Box(new MediaVideoShape { VideoFileName = file, SpeedFactor = 0.5 }) })
+                // Reversed, the video plays from its end.
+                foreach (bool reverse in new[] { false, true })
+                foreach (BaseShape s in new BaseShape[] { new MediaVideoWarpShape(Square(Min, Max, true)) { VideoFileName = file, Reverse = reverse },
+                    Box(new MediaVideoShape { VideoFileName = file, SpeedFactor = 0.5, Reverse = reverse }) })
                 {
                     AnimatorTrackItem clip = AnimatorClipTests.Clip();
                     clip.Cad.Layers[0].AddShape(s);
                     Func<double, Color> at = seconds => AnimatorClipTests.Render(clip, seconds * 1000).GetPixel(30, 50);
                     double speed = s is MediaVideoShape ? 2 : 1;
-                    AssertColor(Color.Red, at(0.5 * speed));
-                    AssertColor(Color.Blue, at(1.5 * speed));
+                    AssertColor(reverse ? Color.Blue : Color.Red, at(0.5 * speed));
+                    AssertColor(reverse ? Color.Red : Color.Blue, at(1.5 * speed));
                     Assert.Equal(Color.White.ToArgb(), at(3 * speed).ToArgb());
                 }
             }

@@ -47,6 +47,7 @@ namespace VideoTimeline.MediaDraw.Shapes
 
         /// <summary>
         /// The frame keyed and filtered; a sample time past the end of the video shows no frame.
+        /// Reversed, the sample time counts back from the end.
         /// </summary>
         protected override Image GetPicture(out bool owned)
         {
@@ -56,7 +57,7 @@ namespace VideoTimeline.MediaDraw.Shapes
             {
                 return null;
             }
-            using (Image frame = grabber.GetImageAtTime(_UseSampleTime ? _SampleTime.TotalSeconds : grabber.MediaLength / 2))
+            using (Image frame = grabber.GetImageAtTime(!_UseSampleTime ? grabber.MediaLength / 2 : _Reverse ? grabber.MediaLength - _SampleTime.TotalSeconds : _SampleTime.TotalSeconds))
             {
                 return frame == null ? null : MediaEffects.Prepare(frame, _ChromaKey, _ImageFilterParams);
             }

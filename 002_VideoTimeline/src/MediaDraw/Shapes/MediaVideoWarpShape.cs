@@ -420,11 +420,12 @@ namespace VideoTimeline.MediaDraw.Shapes
                 }
 
                 // MediaLength is in seconds, so it is scaled to milliseconds before comparing. A
-                // SampleTime past the end draws no frame.
+                // SampleTime past the end draws no frame; reversed, it counts back from the end.
                 if (this.SampleTime.TotalMilliseconds <= (frameGrabber.MediaLength * 1000))
                 {
                     // Without a sample time the middle frame is used, e.g. 5 s into a 10 s clip.
-                    TimeSpan time = _UseSampleTime ? _SampleTime : TimeSpan.FromSeconds(frameGrabber.MediaLength / 2);
+                    TimeSpan time = !_UseSampleTime ? TimeSpan.FromSeconds(frameGrabber.MediaLength / 2)
+                        : _Reverse ? TimeSpan.FromSeconds(frameGrabber.MediaLength) - _SampleTime : _SampleTime;
                     Image overlayImage = frameGrabber.GetImageAtTime(time.TotalMilliseconds / 1000);
 
                     try
