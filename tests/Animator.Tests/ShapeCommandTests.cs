@@ -61,6 +61,8 @@ namespace Animator.Tests
                     xy[0].Value = 150;
                     xy[1].Value = 200;
                     Press(points, "Add");
+                    ListBoxControl list = All(points).OfType<ListBoxControl>().Single();
+                    Assert.Equal("150; 200", list.GetItemText(list.Items[2]));
                     Press(points, "OK");
                     Assert.Null(MapContext.AddPolyShapeForm);
                     Assert.IsType<MediaDrawDefaultAction>(canvas.CurrentAction);

@@ -62,6 +62,11 @@ namespace Icm.MediaGis.Core
         {
             return X.GetHashCode() ^ (Y.GetHashCode() * 31);
         }
+
+        public override string ToString()
+        {
+            return string.Format(CultureInfo.InvariantCulture, "{0:0.##}; {1:0.##}", X, Y);
+        }
     }
 
     /// <summary>
