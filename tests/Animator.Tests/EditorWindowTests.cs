@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
@@ -106,14 +108,82 @@ namespace Animator.Tests
                 Layer layer = MapContext.Current.Cad.Layers[0];
                 foreach (RegisteredShapeInfo kind in Globals.RegisteredShapes.Concat(Globals.RegisteredShapes.Take(1)))
                 {
+                    // A group takes the selected shapes; a text is added once its text is entered.
+                    if (kind.Type == typeof(MediaGroupShape)) Select(canvas, layer, layer.GetRowCount());
                     Click(form, "&Draw", kind.Name);
                     Assert.IsType<Icm.MediaGis.WinForms.Actions.AddShapeAction>(canvas.CurrentAction);
-                    Drag(canvas, At(canvas, 400, 300), At(canvas, 500, 400));
+                    Action drag = () => Drag(canvas, At(canvas, 400, 300), At(canvas, 500, 400));
+                    if (typeof(TextShape).IsAssignableFrom(kind.Type)) Drive<Form>(drag, f => Press(f, DialogResult.OK)); else drag();
                     BaseShape shape = layer.LoadShape(layer.GetRowCount());
                     Assert.IsType(kind.Type, shape);
                     Assert.Equal(kind.Name + (layer.GetRowCount() > Globals.RegisteredShapes.Count ? 2 : 1), shape.Name);
                 }
                 Assert.IsType<Animator.MediaDrawEditor.Actions.MediaDrawDefaultAction>(canvas.CurrentAction);
+            }
+        }
+
+        [Fact]
+        public void DrawnWarpsShowTheirPictureOrVideoFrameUprightInTheDraggedRectangle()
+        {
+            // Red above blue, as a picture and as a one-second video of it.
+            string picture = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".png"), video = Path.ChangeExtension(picture, ".avi");
+            using (var bmp = new Bitmap(40, 40))
+            {
+                using (Graphics g = Graphics.FromImage(bmp)) { g.Clear(Color.Blue); g.FillRectangle(Brushes.Red, 0, 0, 40, 20); }
+                bmp.Save(picture);
+            }
+            Process.Start(new ProcessStartInfo("ffmpeg", $"-v error -loop 1 -i {picture} -t 1 -q:v 2 {video}") { UseShellExecute = false }).WaitForExit();
+            using (MainForm form = Program.CreateMainForm())
+            {
+                DrawEditorControl canvas = MapContext.Current.DrawEditorControl;
+                Layer layer = MapContext.Current.Cad.Layers[0];
+                foreach (string kind in new[] { "ImageWarp", "VideoWarp" })
+                {
+                    Click(form, "&Draw", kind);
+                    Drag(canvas, At(canvas, 100, 300), At(canvas, 300, 100));
+                    int oid = layer.GetRowCount();
+                    BaseShape warp = layer.LoadShape(oid);
+                    if (warp is MediaImageWarpShape image) image.ImageName = picture; else ((MediaVideoWarpShape)warp).VideoFileName = video;
+                    layer.UpdateShape(oid, warp);
+                    var view = new Bitmap(canvas.Width, canvas.Height);
+                    canvas.DrawToBitmap(view, new Rectangle(Point.Empty, canvas.Size));
+                    Color top = view.GetPixel(At(canvas, 200, 250).X, At(canvas, 200, 250).Y), bottom = view.GetPixel(At(canvas, 200, 150).X, At(canvas, 200, 150).Y);
+                    Assert.True(top.R > 200 && top.B < 60 && bottom.B > 200 && bottom.R < 60, kind);
+                    layer.DeleteShape(oid);
+                }
+            }
+            File.Delete(picture);
+            File.Delete(video);
+        }
+
+        [Fact]
+        public void DrawnTextsTakeTheDraggedBoxAndTheTextAskedForAsTheyAreAdded()
+        {
+            using (MainForm form = Program.CreateMainForm())
+            {
+                DrawEditorControl canvas = MapContext.Current.DrawEditorControl;
+                Layer layer = MapContext.Current.Cad.Layers[0];
+                Action drag = () => Drag(canvas, At(canvas, 100, 300), At(canvas, 400, 200));
+                foreach (string kind in new[] { "Text", "TextEx" })
+                {
+                    Click(form, "&Draw", kind);
+                    Drive<Form>(drag, f => { All(f).OfType<TextBox>().Single().Text = "Hi"; Press(f, DialogResult.OK); });
+                    int oid = layer.GetRowCount();
+                    var text = (TextShape)layer.LoadShape(oid);
+                    Assert.Equal("Hi", text.Text);
+                    Assert.True(new[] { text.Bounds.Xmin - 100, text.Bounds.Ymax - 300, text.Bounds.Width - 300, text.Bounds.Height - 100 }.All(d => Math.Abs(d) < 2), kind);
+                    var view = new Bitmap(canvas.Width, canvas.Height);
+                    canvas.DrawToBitmap(view, new Rectangle(Point.Empty, canvas.Size));
+                    Rectangle box = canvas.Grapher.RealToRect(text.Bounds);
+                    Assert.Contains(Enumerable.Range(box.Left, box.Width).SelectMany(x => Enumerable.Range(box.Top, box.Height).Select(y => view.GetPixel(x, y).R)), r => r < 100);
+                    // A click inside the box, far from its corner, selects it.
+                    Mouse(canvas, "Down", At(canvas, 390, 210));
+                    Assert.Equal(oid, canvas.Selection.Single().SelectedOids.Single());
+                    layer.DeleteShape(oid);
+                }
+                Click(form, "&Draw", "Text");
+                Drive<Form>(drag, f => Press(f, DialogResult.Cancel));
+                Assert.Equal(2, layer.GetRowCount());
             }
         }
 

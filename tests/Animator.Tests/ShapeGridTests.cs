@@ -163,6 +163,29 @@ namespace Animator.Tests
         }
 
         [Fact]
+        public void DrawGroupMakesAGroupOfTheSelectedShapesThatShowsIsSelectedByAClickAndListsThemInTheMemberCombo()
+        {
+            using (MainForm form = Program.CreateMainForm())
+            {
+                DrawEditorControl canvas = MapContext.ActiveMap;
+                int a = canvas.AddShape("Canvas", Rect(10, 10, 100, 100)), b = canvas.AddShape("Canvas", new MediaEllipseShape { Points = { [0] = new PointReal(200, 200), [1] = new PointReal(300, 300) } });
+                Layer layer = canvas.Data.Layers[0];
+                EditorWindowTests.Select(canvas, layer, b, a);
+                Click(form, "&Draw", "Group");
+                Drag(canvas, At(canvas, 400, 400), At(canvas, 450, 450));
+                int group = layer.GetRowCount();
+                Assert.True(layer.LoadShape(a) == null && layer.LoadShape(b) == null);
+                var view = new Bitmap(canvas.Width, canvas.Height);
+                canvas.DrawToBitmap(view, new Rectangle(Point.Empty, canvas.Size));
+                Assert.Equal(Color.Red.ToArgb(), view.GetPixel(At(canvas, 50, 50).X, At(canvas, 50, 50).Y).ToArgb());
+                Select(150, 150);
+                Assert.Equal(group, canvas.Selection.Single().SelectedOids.Single());
+                var members = (RepositoryItemComboBox)Row(form, "Shape").Properties.RowEdit;
+                Assert.Equal(new[] { "MediaRoundRectangleShape (0)", "MediaEllipseShape (1)" }, members.Items.Cast<string>());
+            }
+        }
+
+        [Fact]
         public void TheEditorButtonsPickAColourFetchAnImageChooseAFileAndEndATextEdit()
         {
             string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()), file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".png");

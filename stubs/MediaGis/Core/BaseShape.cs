@@ -23,11 +23,18 @@ namespace Icm.MediaGis.Core
 
         protected BaseShape(int numPoints)
         {
+            NumPoints = numPoints;
             _Points = new Vector(numPoints);
             _Points.Change = UpdateBounds;
         }
 
         public string Name { get { return _Name; } set { _Name = value ?? string.Empty; } }
+
+        /// <summary>
+        /// The number of points the kind of shape was built for: 5 for an outline of four
+        /// corners closed by the first again.
+        /// </summary>
+        internal int NumPoints { get; }
 
         /// <summary>
         /// The index of the shape's exact type in Globals.RegisteredShapes (-1 when absent).

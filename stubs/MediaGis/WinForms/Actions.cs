@@ -1,5 +1,6 @@
-// Stand-in for the Icm.MediaGis CAD engine: mouse actions of the map control, the command
-// helper (AccuDraw) and command validation arguments.
+// Stand-in for the Icm.MediaGis CAD engine: mouse actions of the map control (the add-shape tool
+// asks a text's text in a small box and groups the selected shapes), the command helper
+// (AccuDraw) and command validation arguments.
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -110,7 +111,8 @@ namespace Icm.MediaGis.WinForms.Actions
 {
     /// <summary>
     /// The user presses and drags a rectangle; Shape is fitted into it and added to the current
-    /// layer of the map's document (raising AfterInsertShape), and the action finishes.
+    /// layer of the map's document (raising AfterInsertShape), and the action finishes. A text is
+    /// added once its text is entered, a group holding the selected shapes (none: no group).
     /// </summary>
     public class AddShapeAction : Icm.MediaGis.WinForms.Action
     {
@@ -155,32 +157,61 @@ namespace Icm.MediaGis.WinForms.Actions
                 map.Repaint();
                 return;
             }
-            Fit(Shape, r);
-            map.DataSource.CurrentLayer().AddShape(Shape);
+            GroupShape group = Shape as GroupShape;
+            TextShape text = Shape as TextShape;
+            if (group != null)
+            {
+                Group(map, group);
+            }
+            else
+            {
+                Fit(Shape, r);
+            }
+            if (group != null ? group.Shapes.Count > 0 : text == null || AskText(map, text))
+            {
+                map.DataSource.CurrentLayer().AddShape(Shape);
+            }
             Finish();
         }
 
         /// <summary>
-        /// Scales and moves the points onto r; a shape without extent gets r's corners: all four,
-        /// in turn, when it is closed and has no points, else the lower and upper one.
+        /// Scales and moves the points onto r; a text takes r as its box (its top-left corner,
+        /// width and height); a shape without extent gets r's corners: when it is closed and
+        /// has no points all four, clockwise on screen from the top-left one (and that one again
+        /// when it was built for five points), else the lower and upper one.
         /// </summary>
         private static void Fit(BaseShape shape, RectReal r)
         {
             RectReal b = shape.Points.Bounds;
+            TextShape text = shape as TextShape;
+            if (text != null)
+            {
+                text.Points[0] = new PointReal(r.Xmin, r.Ymax);
+                text.Width = r.Width;
+                text.Height = r.Height;
+                return;
+            }
             if (shape.Points.Count < 2 || b.IsEmpty())
             {
                 bool corners = shape.Points.Count == 0 && shape.IsClosed();
                 shape.Points.BeginUpdate();
                 shape.Points.Clear();
-                shape.Points.Add(r.Emin);
                 if (corners)
                 {
-                    shape.Points.Add(new PointReal(r.Xmax, r.Ymin));
-                }
-                shape.Points.Add(r.Emax);
-                if (corners)
-                {
+                    // From the top-left, which the top-left of a picture warped onto them takes.
                     shape.Points.Add(new PointReal(r.Xmin, r.Ymax));
+                    shape.Points.Add(r.Emax);
+                    shape.Points.Add(new PointReal(r.Xmax, r.Ymin));
+                    shape.Points.Add(r.Emin);
+                    if (shape.NumPoints == 5)
+                    {
+                        shape.Points.Add(shape.Points[0]);
+                    }
+                }
+                else
+                {
+                    shape.Points.Add(r.Emin);
+                    shape.Points.Add(r.Emax);
                 }
                 shape.Points.EndUpdate();
                 return;
@@ -188,6 +219,47 @@ namespace Icm.MediaGis.WinForms.Actions
             shape.MatrixTransform(MatrixReal.Translate2D(r.Xmin - b.Xmin, r.Ymin - b.Ymin));
             shape.MatrixTransform(MatrixReal.Scale2D(r.Width / b.Width, r.Height / b.Height, r.Emin));
             shape.ApplyTransform(null);
+        }
+
+        /// <summary>
+        /// As the engine's grouping: the selected shapes leave their layers, in drawing order,
+        /// and become the group's members; the selection is then empty.
+        /// </summary>
+        private static void Group(BaseMapControl map, GroupShape group)
+        {
+            foreach (SelectionLayer selected in map.Selection)
+            {
+                foreach (int oid in selected.Layer.GetOidsInDrawOrder().FindAll(selected.IsSelected))
+                {
+                    group.Shapes.Add(selected.Layer.LoadShape(oid));
+                    selected.Layer.DeleteShape(oid);
+                }
+            }
+            group.UpdateBounds();
+            map.Selection.Clear();
+            map.OnSelectionChanged();
+        }
+
+        /// <summary>
+        /// As the engine's add-text tool: asks for the text in a small box; false when cancelled.
+        /// </summary>
+        private static bool AskText(BaseMapControl map, TextShape text)
+        {
+            using (Form form = new Form { Text = "Text", ClientSize = new Size(300, 70), FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterParent })
+            {
+                TextBox box = new TextBox { Bounds = new Rectangle(10, 10, 280, 20) };
+                Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Bounds = new Rectangle(130, 40, 75, 23) };
+                Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Bounds = new Rectangle(215, 40, 75, 23) };
+                form.Controls.AddRange(new Control[] { box, ok, cancel });
+                form.AcceptButton = ok;
+                form.CancelButton = cancel;
+                if (form.ShowDialog(map) != DialogResult.OK)
+                {
+                    return false;
+                }
+                text.Text = box.Text;
+                return true;
+            }
         }
 
         public override void OnPaint(BaseMapControl map, Graphics g)
