@@ -314,7 +314,9 @@ namespace Animator.MediaDrawEditor
         }
 
         /// <summary>
-        /// Renders the clip's frame at the current time, at the movie's size.
+        /// Renders the clip's frame at the current time, at the movie's size. An event that
+        /// refuses to run (its guide not found, its script wrong, ...) is told, and the frame
+        /// shown stays as it was.
         /// </summary>
         private void ShowAnimatorFrame()
         {
@@ -336,7 +338,17 @@ namespace Animator.MediaDrawEditor
                         stream.Position = 0;
                         copy.LoadFromStream(new BinaryReader(stream));
                     }
-                    copy.BlendImageAtSampleTime(TracksSource, _AnimatorTrack, _AnimatorTrack.Index, grapher, g, _TimelineRuler.CurrentTimeline, null, true, ref frame);
+                    try
+                    {
+                        copy.BlendImageAtSampleTime(TracksSource, _AnimatorTrack, _AnimatorTrack.Index, grapher, g, _TimelineRuler.CurrentTimeline, null, true, ref frame);
+                    }
+                    catch (Exception ex)
+                    {
+                        g.Dispose();
+                        frame.Dispose();
+                        XtraMessageBox.Show(ex.Message);
+                        return;
+                    }
                 }
             }
             if (_AnimatorPreview.Image != null)
@@ -369,9 +381,26 @@ namespace Animator.MediaDrawEditor
         private ToolStripMenuItem CreateEditMenu()
         {
             ToolStripMenuItem edit = new ToolStripMenuItem("&Edit");
-            edit.DropDownItems.Add(new ToolStripMenuItem("&Undo", null, (s, e) => _DrawEditorControl.Undo.Undo(), Keys.Control | Keys.Z));
-            edit.DropDownItems.Add(new ToolStripMenuItem("&Delete", null, (s, e) => DeleteSelection(), Keys.Delete));
+            // Mono drops the keys given to the item's constructor; it keeps those of ShortcutKeys.
+            // A shortcut is taken before the text box with the focus sees it, so ProcessCmdKey
+            // takes the Delete key instead.
+            edit.DropDownItems.Add(new ToolStripMenuItem("&Undo", null, (s, e) => _DrawEditorControl.Undo.Undo()) { ShortcutKeys = Keys.Control | Keys.Z });
+            edit.DropDownItems.Add(new ToolStripMenuItem("&Delete", null, (s, e) => DeleteSelection()) { ShortcutKeyDisplayString = "Delete" });
             return edit;
+        }
+
+        /// <summary>
+        /// The Delete key deletes the selected shapes, unless a text box has the focus (the
+        /// AccuDraw values, a grid editor): that keeps the key for its text.
+        /// </summary>
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            if (keyData == Keys.Delete && !(FromHandle(msg.HWnd) is TextBoxBase))
+            {
+                DeleteSelection();
+                return true;
+            }
+            return base.ProcessCmdKey(ref msg, keyData);
         }
 
         /// <summary>

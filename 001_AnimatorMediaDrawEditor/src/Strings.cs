@@ -5,8 +5,9 @@ namespace Animator.MediaDrawEditor
 {
     /// <summary>
     /// A strongly-typed resource class for the editor's messages and names (Strings.resx).
-    /// Image, DefaultGroupLayer and Selected_Object__0_when_Layer__1 are stored as data (a column
-    /// name, a layer name and a shape reference), so they are read in the invariant culture.
+    /// Image and DefaultGroupLayer are stored as data (a column name and a layer name), so they
+    /// are read in the invariant culture; Selected_Object__0_when_Layer__1 is the events' own
+    /// EventBase.ShapeLabel, which their HasReference matches.
     /// </summary>
     internal static class Strings
     {
@@ -36,7 +37,7 @@ namespace Animator.MediaDrawEditor
         internal static string Only_Text_objects_allowed { get { return ResourceManager.GetString("Only_Text_objects_allowed"); } }
         internal static string Select_Only_One_Object_to_Contour { get { return ResourceManager.GetString("Select_Only_One_Object_to_Contour"); } }
         internal static string Select_at_least_two_objects { get { return ResourceManager.GetString("Select_at_least_two_objects"); } }
-        internal static string Selected_Object__0_when_Layer__1 { get { return ResourceManager.GetString("Selected_Object__0_when_Layer__1", CultureInfo.InvariantCulture); } }
+        internal static string Selected_Object__0_when_Layer__1 { get { return VideoTimeline.MediaDraw.EventsDef.EventBase.ShapeLabel; } }
         internal static string Write_to_one_Layer_First { get { return ResourceManager.GetString("Write_to_one_Layer_First"); } }
     }
 }

@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 using Animator.MediaDrawEditor;
+using DevExpress.XtraEditors;
 using Icm.MediaGis.Core;
 using VideoTimeline.MediaDraw.DrawTracks;
 using VideoTimeline.MediaDraw.EventsDef;
@@ -163,6 +164,31 @@ namespace Animator.Tests
                     Assert.NotEqual(Color.Red.ToArgb(), redAt(50));
                 }
                 Assert.Equal(0, layer.LoadShape(a).Points.Bounds.Xmin);
+            }
+        }
+
+        [Fact]
+        public void AnEventThatRefusesToRunIsToldAndTheWindowKeepsTheFrameItShowed()
+        {
+            var shown = new List<string>();
+            XtraMessageBox.ShowHandler = text => { shown.Add(text); return DialogResult.OK; };
+            try
+            {
+                using (MainForm form = Program.CreateMainForm())
+                {
+                    Layer layer = MapContext.Current.Cad.Layers[0];
+                    int a = MapContext.Current.DrawEditorControl.AddShape("Canvas", Rect(0, 0, 100, 100));
+                    Image frame = form.Controls.OfType<PictureBox>().Single().Image;
+                    // The guide chosen in the dialog with none on the canvas.
+                    AnimatorClipTests.SetEvents(layer, a, new EventTransformToAreaGuide(layer, a) { AreaGuide = "" });
+                    MapContext.ActiveMap.TimelineRuler.CurrentTimeline = TimeSpan.FromSeconds(1);
+                    Assert.Equal(new[] { "Area guide shape not found !" }, shown);
+                    Assert.Same(frame, form.Controls.OfType<PictureBox>().Single().Image);
+                }
+            }
+            finally
+            {
+                XtraMessageBox.ShowHandler = null;
             }
         }
 

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Animator.MediaDrawEditor;
 using Animator.MediaDrawEditor.Actions;
@@ -251,19 +252,43 @@ namespace Animator.Tests
         }
 
         [Fact]
-        public void DeleteAlsoRemovesTheEventsOfOtherShapesThatReferToTheDeletedShape()
+        public void DeleteAlsoRemovesTheEventsOfOtherShapesThatReferToTheDeletedShapeInTheFormTheirDialogOrGridStored()
         {
             using (MainForm form = Program.CreateMainForm())
             {
                 DrawEditorControl canvas = Canvas(out Layer layer);
                 int guide = layer.AddShape(new MediaPolygonGuideShape(new Vector(3) { new PointReal(0, 0), new PointReal(9, 0), new PointReal(0, 9) }));
+                int area = layer.AddShape(new MediaAreaGuideShape(new PointReal(0, 0), new PointReal(5, 5)));
+                int path = layer.AddShape(new MediaAnimationPathShape(new Vector(2) { new PointReal(0, 0), new PointReal(9, 9) }));
                 int a = canvas.AddShape("Canvas", Rect(20, 0, 30, 10));
-                AnimatorClipTests.SetEvents(layer, a, new EventShow(layer, a),
-                    new EventTransformToPolygonGuide(layer, a) { PolygonGuide = string.Format(Strings.Selected_Object__0_when_Layer__1, layer.LoadShape(guide).Name, "Canvas") });
-                Select(canvas, layer, guide);
+                Func<int, string> name = oid => layer.LoadShape(oid).Name;
+                // Clip Region's and StarField's dialogs store "layer,shape" and "layer\shape"; Animate's grid the name typed.
+                AnimatorClipTests.SetEvents(layer, a, new EventShow(layer, a), new EventClipRegion(layer, a) { ClippingShapeName = "Canvas," + name(guide) },
+                    new EventParticleStarField(layer, a) { ZoneAreaGuide = "Canvas\\" + name(area) }, new EventAnimate(layer, a) { AnimationPath = name(path) });
+                Select(canvas, layer, guide, area, path);
                 Click(form, "&Edit", "&Delete");
                 Assert.Null(layer.LoadShape(guide));
                 Assert.IsType<EventShow>(AnimatorTrackItem.LoadShapeEvents(layer, a).Single());
+            }
+        }
+
+        [Fact]
+        public void CtrlZAndTheDeleteKeyReachTheirEditItemsButATextBoxKeepsTheDeleteKey()
+        {
+            using (MainForm form = Program.CreateMainForm())
+            {
+                DrawEditorControl canvas = Canvas(out Layer layer);
+                int a = canvas.AddShape("Canvas", Rect(100, 100, 200, 150));
+                Select(canvas, layer, a);
+                Drag(canvas, At(canvas, 150, 125), At(canvas, 250, 125));
+                Action<Control, Keys> press = (control, keys) => typeof(Control).GetMethod("ProcessCmdKey", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(control, new object[] { Message.Create(control.Handle, 0x100, IntPtr.Zero, IntPtr.Zero), keys });
+                press(canvas, Keys.Control | Keys.Z);
+                Assert.Equal(new double[] { 100, 100 }, Corner(layer, a));
+                press(All(form).OfType<TextBox>().First(), Keys.Delete);
+                Assert.NotNull(layer.LoadShape(a));
+                press(canvas, Keys.Delete);
+                Assert.Null(layer.LoadShape(a));
             }
         }
 

@@ -173,7 +173,9 @@ namespace Icm.MediaGis.WinForms
 
         protected override void OnMouseDown(MouseEventArgs e)
         {
-            // The commander follows the mouse before its handlers hear of it.
+            // A click takes the focus from a text box, as the keys then go to the map. The
+            // commander follows the mouse before its handlers hear of it.
+            Focus();
             PointReal world = _Grapher.PointToReal(e.Location);
             _Commander.AccuDraw.AccuOrigin = world;
             base.OnMouseDown(e);

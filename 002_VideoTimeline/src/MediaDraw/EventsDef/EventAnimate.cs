@@ -54,7 +54,7 @@ namespace VideoTimeline.MediaDraw.EventsDef
 
         public override bool HasReference(string reference)
         {
-            return string.Compare(_AnimationPath, reference, true) == 0;
+            return NamesShape(_AnimationPath, reference);
         }
 
         #region File Read-Write process

@@ -114,6 +114,25 @@ namespace VideoTimeline.MediaDraw.EventsDef
         }
 
         /// <summary>
+        /// The label the editor's shape pickers give a shape, and hand to HasReference when the
+        /// shape is deleted: {0} is the shape's name, {1} its layer's.
+        /// </summary>
+        public const string ShapeLabel = "Selected Object {0} when Layer {1}";
+
+        /// <summary>
+        /// Whether label is the ShapeLabel of the shape that the stored name names, in any form
+        /// FindShape takes, or is that name itself (an event that stored the label).
+        /// </summary>
+        protected bool NamesShape(string name, string label)
+        {
+            Layer l;
+            int oid;
+            BaseShape shape = _Layer.Layers.DataSource.FindShapeByName(name, out l, out oid);
+            return string.Compare(name, label, true) == 0
+                || shape != null && string.Compare(string.Format(ShapeLabel, shape.Name, l.Name), label, true) == 0;
+        }
+
+        /// <summary>
         /// A new copy of the event's shape as stored now; a missing shape throws.
         /// </summary>
         protected BaseShape LoadShape()
@@ -142,7 +161,8 @@ namespace VideoTimeline.MediaDraw.EventsDef
         }
 
         /// <summary>
-        /// Whether the event names the shape given by reference (so it must go with that shape).
+        /// Whether the event uses the shape whose ShapeLabel is reference (so it must go with
+        /// that shape).
         /// </summary>
         public virtual bool HasReference(string reference)
         {

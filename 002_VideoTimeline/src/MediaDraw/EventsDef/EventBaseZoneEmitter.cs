@@ -48,7 +48,7 @@ namespace VideoTimeline.MediaDraw.EventsDef
 
         public override bool HasReference(string reference)
         {
-            return string.Compare(_ZoneAreaGuide, reference, true) == 0;
+            return NamesShape(_ZoneAreaGuide, reference);
         }
 
         /// <summary>

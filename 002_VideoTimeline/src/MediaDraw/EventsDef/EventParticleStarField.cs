@@ -124,7 +124,7 @@ namespace VideoTimeline.MediaDraw.EventsDef
         }        
         public override bool HasReference(string reference)
         {
-            return string.Compare(_ZoneAreaGuide, reference, true) == 0;
+            return NamesShape(_ZoneAreaGuide, reference);
         }
         public int VelocityX
         {

@@ -113,7 +113,7 @@ namespace VideoTimeline.MediaDraw.EventsDef
 		
 		public override bool HasReference(string reference)
 		{
-			return string.Compare(_AreaGuide, reference, true) == 0 || string.Compare(_AnimationPath, reference, true) == 0;
+			return NamesShape(_AreaGuide, reference) || NamesShape(_AnimationPath, reference);
 		}
 		
 		public bool ApplyScale

@@ -35,7 +35,7 @@ namespace VideoTimeline.MediaDraw.EventsDef
 
         public override bool HasReference(string reference)
         {
-            return string.Compare(_PolygonGuide, reference, true) == 0;
+            return NamesShape(_PolygonGuide, reference);
         }
 
         #region File Read-Write process

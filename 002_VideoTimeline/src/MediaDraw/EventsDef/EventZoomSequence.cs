@@ -101,7 +101,7 @@ namespace VideoTimeline.MediaDraw.EventsDef
         /// <returns></returns>
         public override bool HasReference(string reference)
         {
-            bool f = string.Compare(InitialZoomShapeName, reference, true) == 0;
+            bool f = NamesShape(InitialZoomShapeName, reference);
             foreach (SequenceItem item in _Sequence)
             {
                 if (string.Compare(item.ShapeName, reference, true) == 0)
