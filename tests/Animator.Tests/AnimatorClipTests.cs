@@ -124,6 +124,7 @@ namespace Animator.Tests
                 cad.Layers[2].AddShape(new MediaEllipseGuideShape());
                 SetEvents(canvas, a, new EventClipRegion(canvas, a) { ClippingShapeName = "Top,EllipseGuide1" });
                 cad.ClippingShape = "EllipseGuide1";
+                cad.GridSnap = new PointReal(2, 3);
                 form.SaveDocument(path);
             }
             using (MainForm form = Program.CreateMainForm())
@@ -136,6 +137,7 @@ namespace Animator.Tests
                 Assert.Equal("EllipseGuide1", cad.Layers[1].LoadShape(1).Name);
                 Assert.Equal("Top,EllipseGuide1", ((EventClipRegion)AnimatorTrackItem.LoadShapeEvents(cad.Layers[0], 1).Single()).ClippingShapeName);
                 Assert.Equal("EllipseGuide1", cad.ClippingShape);
+                Assert.Equal(3, cad.GridSnap.Y);
                 Assert.Equal("Rectangle2", cad.Layers[0].LoadShape(cad.Layers[0].AddShape(Rect(0, 0, 1, 1))).Name);
             }
         }

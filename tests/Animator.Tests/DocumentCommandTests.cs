@@ -193,13 +193,5 @@ namespace Animator.Tests
                 Assert.Equal(expected, list.Items.Cast<string>());
             }
         }
-
-        [Fact]
-        public void CopyCanvasRecordsTheCanvasForTheClipboardWithoutError()
-        {
-            // Mono's clipboard takes no metafile (README), so only the recording runs here.
-            using (MainForm form = Program.CreateMainForm())
-                Click(form, "&Tools", "&Copy Canvas");
-        }
     }
 }

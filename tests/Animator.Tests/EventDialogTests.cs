@@ -192,23 +192,36 @@ namespace Animator.Tests
         }
 
         [Fact]
-        public void TransformToPolygonGuideListsThePolygonGuidesAndStoresTheChosenOne()
+        public void TransformToPolygonGuideListsThePolygonGuidesStoresTheChosenOneAndTheWindowTellsWhenTheEventCannotFindIt()
         {
-            using (MainForm form = Program.CreateMainForm())
+            var shown = new List<string>();
+            XtraMessageBox.ShowHandler = text => { shown.Add(text); return DialogResult.OK; };
+            try
             {
-                Layer layer = Canvas(out int oid, new MediaEllipseGuideShape(), new MediaPolygonGuideShape(Triangle()), Rect(0, 0, 10, 10));
-                object[] items = null;
-                AddEvent<Frm_EventTransformToPolygonGuide>(form, "Shape", "Transform to Polygon Guide", dialog =>
+                using (MainForm form = Program.CreateMainForm())
                 {
-                    var guides = Get<ComboBoxEdit>(dialog, "comboBoxEdit_Guide");
-                    items = Items(guides);
-                    guides.SelectedIndex = 0;
-                    Get<TextEdit>(dialog, "textEdit_Start").EditValue = 0.5;
-                    Press(dialog, DialogResult.OK);
-                });
-                Assert.Single(items);
-                Assert.Equal(items[0], Stored<EventTransformToPolygonGuide>(layer, oid).PolygonGuide);
-                Assert.Equal(0.5, Stored<EventTransformToPolygonGuide>(layer, oid).Delay);
+                    Layer layer = Canvas(out int oid, new MediaEllipseGuideShape(), new MediaPolygonGuideShape(Triangle()), Rect(0, 0, 10, 10));
+                    object[] items = null;
+                    AddEvent<Frm_EventTransformToPolygonGuide>(form, "Shape", "Transform to Polygon Guide", dialog =>
+                    {
+                        var guides = Get<ComboBoxEdit>(dialog, "comboBoxEdit_Guide");
+                        items = Items(guides);
+                        guides.SelectedIndex = 0;
+                        Get<TextEdit>(dialog, "textEdit_Start").EditValue = 0.5;
+                        Press(dialog, DialogResult.OK);
+                    });
+                    Assert.Single(items);
+                    Assert.Equal(items[0], Stored<EventTransformToPolygonGuide>(layer, oid).PolygonGuide);
+                    Assert.Equal(0.5, Stored<EventTransformToPolygonGuide>(layer, oid).Delay);
+                    // The label the dialog stores for the guide is one the event's lookup doesn't take
+                    // here: the frame at a time inside the event tells so and the window stays.
+                    MapContext.ActiveMap.TimelineRuler.CurrentTimeline = TimeSpan.FromSeconds(1);
+                    Assert.StartsWith("Polygon guide shape not found", shown.Single());
+                }
+            }
+            finally
+            {
+                XtraMessageBox.ShowHandler = null;
             }
         }
 

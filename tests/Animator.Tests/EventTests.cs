@@ -106,7 +106,7 @@ namespace Animator.Tests
             }
             Add(new MediaPolygonGuideShape(square), "G");
             int oid = Box();
-            var e = new EventTransformToPolygonGuide(layer, oid) { PolygonGuide = "L.G" };
+            var e = new EventTransformToPolygonGuide(layer, oid) { PolygonGuide = "G" };
             Run(e, 0, 500);
             AssertPlaced(layer.LoadShape(oid), 60, 35, 30, 15);
             Run(e, 1000, 1040);

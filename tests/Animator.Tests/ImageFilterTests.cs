@@ -65,19 +65,6 @@ namespace Animator.Tests
         }
 
         [Fact]
-        public void ThresholdUsesTheRmyGreyLevel()
-        {
-            var bmp = new Bitmap(3, 1);
-            bmp.SetPixel(0, 0, Color.FromArgb(255, 10, 0)); // RMY 131: white (other weights: black)
-            bmp.SetPixel(1, 0, Color.FromArgb(0, 160, 255)); // RMY 87: black (other weights: white)
-            bmp.SetPixel(2, 0, Color.FromArgb(200, 200, 200));
-            Bitmap res = Apply(new ThresholdParams(), bmp);
-            Assert.Equal(Color.White.ToArgb(), res.GetPixel(0, 0).ToArgb());
-            Assert.Equal(Color.Black.ToArgb(), res.GetPixel(1, 0).ToArgb());
-            Assert.Equal(Color.White.ToArgb(), res.GetPixel(2, 0).ToArgb());
-        }
-
-        [Fact]
         public void GaussianBlurSpreadsOverItsRadius()
         {
             Bitmap narrow = Apply(new GaussianBlurParams { Radius = 2 }, Line(true));

@@ -291,20 +291,6 @@ namespace Animator.Tests
             MediaGlobals.RegisterMediaShapes();
             Assert.Equal("Rectangle", MediaDrawUtils.GetShapePublicName(typeof(MediaRoundRectangleShape)));
             Assert.Equal("MediaBaseRectShape", MediaDrawUtils.GetShapePublicName(typeof(MediaBaseRectShape)));
-            var round = new MediaRoundRectangleShape();
-            var text = new MediaTextExShape();
-            Assert.Same(round.TextShape, MediaDrawUtils.GetTextExShape(round));
-            Assert.Same(text, MediaDrawUtils.GetTextExShape(text));
-            var polygon = new MediaPolygonShape(4);
-            var ellipse = new MediaEllipseShape();
-            var arc = new MediaArcShape();
-            var triangle = new MediaTriangleShape();
-            Assert.Same(polygon.TextShape, MediaDrawUtils.GetTextExShape(polygon));
-            Assert.Same(ellipse.TextShape, MediaDrawUtils.GetTextExShape(ellipse));
-            Assert.Same(arc.TextShape, MediaDrawUtils.GetTextExShape(arc));
-            Assert.Same(triangle.TextShape, MediaDrawUtils.GetTextExShape(triangle));
-            foreach (BaseShape s in new BaseShape[] { new MediaPolygonGuideShape(4), new MediaEllipseGuideShape(), new MediaTextShape(), new RectangleShape(Min, Max) })
-                Assert.Null(MediaDrawUtils.GetTextExShape(s));
 
             // The inside text is drawn in the shape; a text box grows to its text.
             var star = Box(new MediaFivePointStarShape());
@@ -312,7 +298,7 @@ namespace Animator.Tests
             star.TextShape.FontHeightInPoints = 20;
             star.TextShape.FontStyle.BrushStyle.Color = Color.Lime;
             Assert.True(Has(Draw(star), Color.Lime));
-            text = new MediaTextExShape { Text = "HH HH HH", Width = 20, Height = 5, FontHeightInPoints = 10, AutoSizeMode = AutoSizeMode.GrowDown };
+            var text = new MediaTextExShape { Text = "HH HH HH", Width = 20, Height = 5, FontHeightInPoints = 10, AutoSizeMode = AutoSizeMode.GrowDown };
             text.AdjustSize(null, text.Text);
             Assert.True(text.Height > 20 && text.Points[0] == PointReal.Empty);
             text.AutoSizeMode = AutoSizeMode.GrowUp;

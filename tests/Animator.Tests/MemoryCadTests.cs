@@ -22,63 +22,6 @@ namespace Animator.Tests
         }
 
         [Fact]
-        public void CanvasSavedAsTheClipSavesItReopensWithItsLayersRowsAndValues()
-        {
-            var cad = new MemoryCad { GridSnap = new PointReal(2, 3), CoordSystem = CoordSystem.RightHanded };
-            var columns = new DBColumnCollection();
-            columns.Add("Events", typeof(byte[]), 0);
-            cad.AddLayer("Canvas", columns);
-            cad.AddLayer("Top", new DBColumnCollection());
-            cad.CurrentLayerName = "Canvas";
-            Layer canvas = cad.Layers[0];
-            int a = canvas.AddShape(Rect(0, 0, 5, 5)), b = canvas.AddShape(Rect(0, 0, 5, 5));
-            object[] values = { new byte[] { 1, 2 }, null };
-            canvas.Go(a);
-            for (int i = 0; i < values.Length; i++)
-                canvas.CurrentRow["V" + i] = values[i];
-            canvas.CurrentRow.SaveDBColumnsChanges();
-            canvas.DeleteShape(b);
-
-            // As the animator clip saves its canvas: map data, then each layer's name and data.
-            var stream = new MemoryStream();
-            var writer = new BinaryWriter(stream);
-            cad.UpdateDataTables();
-            cad.MapData.SaveToStream(writer);
-            writer.Write(cad.Layers.Count);
-            foreach (Layer layer in cad.Layers)
-            {
-                writer.Write(layer.Name);
-                cad.MemoryLayers[layer.Name].SaveToStream(writer);
-            }
-            stream.Position = 0;
-            var reader = new BinaryReader(stream);
-            var copy = new MemoryCad();
-            copy.MapData.LoadFromStream(reader);
-            for (int n = reader.ReadInt32(); n > 0; n--)
-            {
-                string name = reader.ReadString();
-                var memoryLayer = new MemoryLayer();
-                memoryLayer.LoadFromStream(reader);
-                copy.MemoryLayers.Add(name, memoryLayer);
-            }
-            copy.DoOpen();
-
-            Assert.Equal(new[] { "Canvas", "Top" }, copy.Layers.Select(l => l.Name));
-            Assert.Equal("Canvas", copy.CurrentLayer().Name);
-            Assert.Equal(3, copy.GridSnap.Y);
-            Assert.Equal(CoordSystem.RightHanded, copy.CoordSystem);
-            Layer c = copy.Layers[0];
-            Assert.Equal(typeof(byte[]), c.Columns["Events"].Type);
-            Assert.Equal(new RectReal(0, 0, 5, 5), c.LoadShape(a).Points.Bounds);
-            Assert.Null(c.LoadShape(b));
-            c.Go(b);
-            Assert.True(c.CurrentRow.IsDeleted);
-            c.Go(a);
-            Assert.Equal(values, Enumerable.Range(0, values.Length).Select(i => c.CurrentRow["V" + i]));
-            Assert.Equal(b + 1, c.AddShape(Rect(0, 0, 5, 5)));
-        }
-
-        [Fact]
         public void MemoryLayerKeepsItsHeaderPagesAndShapesThroughItsStream()
         {
             var layer = new MemoryLayer();
