@@ -51,6 +51,7 @@ namespace Animator.MediaDrawEditor
         private Layer _ShapeLayer;
         private int _ShapeOid;
         private BaseShape _Shape;
+        private bool _StoringShape;
 
         public MainForm()
         {
@@ -86,6 +87,8 @@ namespace Animator.MediaDrawEditor
             _DrawTimelineRuler.DrawTrackControl = _DrawTrackControl;
             _DrawTrackControl.TrackItemChanged += DrawTrackControl_TrackItemChanged;
             _DrawTrackControl.TrackItemDblClick += DrawTrackControl_TrackItemDblClick;
+            _DrawTrackControl.MouseWheel += DrawTrackControl_MouseWheel;
+            _DrawTrackControl.MouseEnter += (s, e) => _DrawTrackControl.Focus();
             _DrawTrackControl.Grapher.SetViewTo(new RectReal(0, -1, 60000, 0));
 
             Controls.Add(events);
@@ -234,13 +237,26 @@ namespace Animator.MediaDrawEditor
         }
 
         /// <summary>
-        /// A bar dragged or stretched gives its event new times, stored with the shape's events.
+        /// The wheel over the rows moves them by one, up to the first row and down to the last;
+        /// the rows take the focus when the mouse enters them, as the wheel goes to the focus.
+        /// </summary>
+        private void DrawTrackControl_MouseWheel(object sender, MouseEventArgs e)
+        {
+            double row = _DrawTrackControl.TrackHeight;
+            double below = _DrawTrackControl.Grapher.CurrentParams.VisualWindow.Ymin + row * _DrawTrackControl.Source.Count;
+            _DrawTrackControl.Panning(0, e.Delta > 0 ? row : -Math.Min(row, Math.Max(0, below)));
+        }
+
+        /// <summary>
+        /// A bar dragged or stretched gives its event new times, stored with the shape's events;
+        /// the frame shows them.
         /// </summary>
         private void DrawTrackControl_TrackItemChanged(object sender, DrawTrackItemChangingEventArgs e)
         {
             e.Track.Event.Delay = e.NewBounds.Xmin;
             e.Track.Event.Duration = e.NewBounds.Width;
             e.Track.SaveEvents();
+            ShowAnimatorFrame();
         }
 
         #endregion
@@ -336,7 +352,18 @@ namespace Animator.MediaDrawEditor
                         stream.Position = 0;
                         copy.LoadFromStream(new BinaryReader(stream));
                     }
-                    copy.BlendImageAtSampleTime(TracksSource, _AnimatorTrack, _AnimatorTrack.Index, grapher, g, _TimelineRuler.CurrentTimeline, null, true, ref frame);
+                    try
+                    {
+                        copy.RunStartedLayerEvents(_TimelineRuler.CurrentTimeline);
+                        copy.BlendImageAtSampleTime(TracksSource, _AnimatorTrack, _AnimatorTrack.Index, grapher, g, _TimelineRuler.CurrentTimeline, null, true, ref frame);
+                    }
+                    catch (Exception ex)
+                    {
+                        g.Dispose();
+                        frame.Dispose();
+                        XtraMessageBox.Show(ex.Message);
+                        return;
+                    }
                 }
             }
             if (_AnimatorPreview.Image != null)
@@ -466,6 +493,7 @@ namespace Animator.MediaDrawEditor
             _DrawEditorControl.BringToFront();
             _ShapeGrid.CellValueChanged += ShapeGrid_CellValueChanged;
             _DrawEditorControl.SelectionChanged += (s, e) => ShowSelectedShape();
+            _DrawEditorControl.CanvasChanged += (s, e) => ShowShapeChanges();
         }
 
         /// <summary>
@@ -488,9 +516,27 @@ namespace Animator.MediaDrawEditor
             _ShapeEditor.Changed += (s, e) =>
             {
                 _ShapeLayer.UpdateShape(_ShapeOid, _Shape);
+                // The grid's copy is the shape as stored now: it is not read again.
+                _StoringShape = true;
                 _DrawEditorControl.RepaintAll();
+                _StoringShape = false;
             };
             _ShapeEditor.AddRows(Globals.GetShapeIndex(_Shape.GetType()), _ShapeGrid, false, _DrawEditorControl.Grapher);
+        }
+
+        /// <summary>
+        /// The grid's copy of the shape is read again from its layer, as a move, a command or an
+        /// undo may have changed the stored shape; every row then shows it as it is now.
+        /// </summary>
+        private void ShowShapeChanges()
+        {
+            if (_ShapeEditor != null && !_StoringShape && _ShapeLayer.LoadShape(_ShapeOid) != null)
+            {
+                _ShapeLayer.Go(_ShapeOid);
+                _ShapeLayer.CurrentRow.LoadShape(_Shape);
+                _ShapeLayer.CancelFilter();
+                ShowShapeValues(_ShapeGrid.Rows);
+            }
         }
 
         /// <summary>
@@ -524,6 +570,10 @@ namespace Animator.MediaDrawEditor
                 if (property != null)
                 {
                     row.Properties.Value = property.GetValue(_ShapeEditor);
+                }
+                else if (row.Properties.FieldName == SR.Bounds && _ShapeEditor != null)
+                {
+                    row.Properties.Value = _ShapeEditor.Bounds;
                 }
                 if (row is CategoryRow)
                 {
@@ -691,7 +741,8 @@ namespace Animator.MediaDrawEditor
 
         /// <summary>
         /// A new event of the type for the first selected shape, stored after the shape's other
-        /// events when its editor is closed with OK. Nothing happens with no shape selected.
+        /// events when its editor is closed with OK, and shown in the event rows and the frame.
+        /// Nothing happens with no shape selected.
         /// </summary>
         private void AddEvent(Type type)
         {
@@ -710,12 +761,13 @@ namespace Animator.MediaDrawEditor
                 layer.Go(oid);
                 AnimatorTrackItem.SaveShapeEvents(layer, events);
                 layer.CancelFilter();
-                ShowShapeEvents();
+                ShowCanvasChanges();
             }
         }
 
         /// <summary>
-        /// A double-clicked bar opens its event again; it is stored with its shape on OK.
+        /// A double-clicked bar opens its event again; it is stored with its shape on OK, and the
+        /// frame shows it.
         /// </summary>
         private void DrawTrackControl_TrackItemDblClick(object sender, DrawTrackItemEventArgs e)
         {
@@ -723,6 +775,7 @@ namespace Animator.MediaDrawEditor
             {
                 e.Track.SaveEvents();
                 _DrawTrackControl.Repaint();
+                ShowAnimatorFrame();
             }
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Animator.MediaDrawEditor;
 using Icm.MediaGis.Core;
@@ -108,6 +109,31 @@ namespace Animator.Tests
             control.Panning(250, -60);
             view = control.Grapher.CurrentParams.VisualWindow;
             Assert.Equal(new[] { 250.0, -60 }, new[] { view.Xmin, view.Ymax });
+        }
+
+        [Fact]
+        public void TheWheelMovesTheRowsDownToTheLastOneWhoseBarCanThenBeDragged()
+        {
+            using (MainForm form = Program.CreateMainForm())
+            {
+                Layer layer = MapContext.Current.Cad.Layers[0];
+                int a = layer.AddShape(Rect(0, 0, 5, 5));
+                SetEvents(layer, a, Enumerable.Range(0, 5).Select(i => new EventShow(layer, a) { Delay = 1000 * i }).ToArray());
+                MapContext.Current.DrawEditorControl.RepaintAll();
+                DrawTrackControl control = All(form).OfType<DrawTrackControl>().Single();
+                control.Grapher.SetViewTo(new RectReal(0, -control.Height, 10 * control.Width, 0));
+                Action<int> wheel = delta => typeof(Control).GetMethod("OnMouseWheel", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(control, new object[] { new MouseEventArgs(MouseButtons.None, 0, 10, 10, delta) });
+                Assert.True(At(control, 4500, 4).Y > control.Height);
+                for (int i = 0; i < 5; i++)
+                    wheel(-120);
+                Assert.Equal(-5 * control.TrackHeight, control.Grapher.CurrentParams.VisualWindow.Ymin, 6);
+                Drag(control, At(control, 4500, 4), At(control, 6500, 4));
+                Assert.Equal(6000, AnimatorTrackItem.LoadShapeEvents(layer, a)[4].Delay);
+                for (int i = 0; i < 5; i++)
+                    wheel(120);
+                Assert.Equal(0, control.Grapher.CurrentParams.VisualWindow.Ymax);
+            }
         }
 
         // The events the window stored for a shape: delay and duration of each.

@@ -185,5 +185,53 @@ namespace Animator.Tests
                 Assert.Equal(new[] { "Image" }, DataSourceHost.ImageFieldSource.ImageFields);
             }
         }
+
+        [Fact]
+        public void AddingDraggingOrEditingAnEventShowsTheFrameWithTheChange()
+        {
+            using (MainForm form = Program.CreateMainForm())
+            {
+                DrawEditorControl canvas = MapContext.Current.DrawEditorControl;
+                canvas.AddShape("Canvas", Rect(0, 0, 100, 100));
+                Mouse(canvas, "Down", At(canvas, 50, 50));
+                canvas.TimelineRuler.CurrentTimeline = TimeSpan.FromMilliseconds(500);
+                Func<bool> red = () => ((Bitmap)form.Controls.OfType<PictureBox>().Single().Image).GetPixel(50, 430).ToArgb() == Color.Red.ToArgb();
+                var events = (ToolStripMenuItem)form.MainMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == "E&vents");
+                Drive<Form>(((ToolStripMenuItem)events.DropDownItems["Shape"]).DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Hide").PerformClick, d => Press(d, DialogResult.OK));
+                Assert.False(red());
+                // The bar, 10 ms a pixel, is dragged to start after the current time, then set back to 0.
+                DrawTrackControl tracks = All(form).OfType<DrawTrackControl>().Single();
+                tracks.Grapher.SetViewTo(new RectReal(0, -tracks.Height, 10 * tracks.Width, 0));
+                Func<double, Point> bar = ms => tracks.Grapher.RealToPoint(new PointReal(ms, -25));
+                Drag(tracks, bar(500), bar(1500));
+                Assert.True(red());
+                Drive<Form>(() => Mouse(tracks, "DoubleClick", bar(1500)), d =>
+                {
+                    ((EventBase)All(d).OfType<PropertyGrid>().Single().SelectedObject).Delay = 0;
+                    Press(d, DialogResult.OK);
+                });
+                Assert.False(red());
+            }
+        }
+
+        [Fact]
+        public void BringToFrontAndHideLayerShowInTheFrameFromTheirStart()
+        {
+            using (MainForm form = Program.CreateMainForm())
+            {
+                DrawEditorControl canvas = MapContext.Current.DrawEditorControl;
+                // The frame's pixel where the red and the blue rectangle overlap, at a time.
+                Func<int, int> overlap = s =>
+                {
+                    canvas.TimelineRuler.CurrentTimeline = TimeSpan.FromSeconds(s);
+                    return ((Bitmap)form.Controls.OfType<PictureBox>().Single().Image).GetPixel(75, 430).ToArgb();
+                };
+                Layer layer = MapContext.Current.Cad.Layers[0];
+                int a = canvas.AddShape("Canvas", Rect(0, 0, 100, 100));
+                canvas.AddShape("Canvas", Rect(50, 0, 150, 100, Color.Blue));
+                AnimatorClipTests.SetEvents(layer, a, new EventBringToFront(layer, a) { Delay = 2000 }, new EventHideLayer(layer, a) { Delay = 4000 });
+                Assert.Equal(new[] { Color.Blue, Color.Red, Color.Black }.Select(c => c.ToArgb()), new[] { 1, 3, 5 }.Select(overlap));
+            }
+        }
     }
 }

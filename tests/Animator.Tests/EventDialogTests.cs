@@ -19,8 +19,13 @@ using static Animator.Tests.EditorWindowTests;
 
 namespace Animator.Tests
 {
-    public class EventDialogTests
+    public class EventDialogTests : IDisposable
     {
+        // Adding an event draws the frame, which tells the refusal of an event without its guide.
+        public EventDialogTests() => XtraMessageBox.ShowHandler = text => DialogResult.OK;
+
+        public void Dispose() => XtraMessageBox.ShowHandler = null;
+
         static T Get<T>(object o, string field) => (T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 
         static object[] Items(ComboBoxEdit combo) => combo.Properties.Items.ToArray();

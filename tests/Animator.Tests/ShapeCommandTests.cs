@@ -39,6 +39,8 @@ namespace Animator.Tests
 
         static IEnumerable<BaseShape> Live(Layer layer) => Enumerable.Range(1, layer.GetRowCount()).Select(layer.LoadShape).Where(s => s != null);
 
+        static DevExpress.XtraVerticalGrid.VGridControl Grid(MainForm form) => form.Controls.OfType<DevExpress.XtraVerticalGrid.VGridControl>().Single();
+
         static double[] Corner(Layer layer, int oid) => new[] { layer.LoadShape(oid).Points.Bounds.Xmin, layer.LoadShape(oid).Points.Bounds.Ymin };
 
         [Fact]
@@ -158,9 +160,13 @@ namespace Animator.Tests
                 foreach (var kind in new[] { ("To Polygon Guide&s", typeof(MediaPolygonGuideShape)), ("To Animation Pat&hs", typeof(MediaAnimationPathShape)) })
                 {
                     int a = canvas.AddShape("Canvas", Rect(0, 0, 10, 10));
+                    // The grid shows the outline clicked; the frame, the new shape in its place.
+                    Mouse(canvas, "Down", At(canvas, 5, 5));
                     Select(canvas, layer, a, text);
                     Click(form, "&Shape", kind.Item1);
                     Assert.Empty(canvas.Selection);
+                    Assert.Empty(Grid(form).Rows);
+                    Assert.NotEqual(Color.Red.ToArgb(), ((Bitmap)form.Controls.OfType<PictureBox>().Single().Image).GetPixel(5, 475).ToArgb());
                     Assert.Null(layer.LoadShape(a));
                     Assert.NotNull(layer.LoadShape(text));
                     Assert.IsType(kind.Item2, Last(layer));
@@ -181,8 +187,10 @@ namespace Animator.Tests
                 {
                     DrawEditorControl canvas = Canvas(out Layer layer);
                     int a = canvas.AddShape("Canvas", Rect(100, 100, 200, 150)), b = canvas.AddShape("Canvas", Rect(300, 100, 350, 200));
+                    Mouse(canvas, "Down", At(canvas, 150, 125));
                     Select(canvas, layer, a, b);
                     Click(form, "&Shape", "C&rop to Image");
+                    Assert.Empty(Grid(form).Rows);
                     Assert.Equal(new[] { (BaseShape)null, null }, new[] { a, b }.Select(layer.LoadShape));
                     MediaImageShape image = Assert.IsType<MediaImageShape>(Last(layer));
                     Assert.Equal(".png", Path.GetExtension(image.ImageName));

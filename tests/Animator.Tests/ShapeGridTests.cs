@@ -112,6 +112,33 @@ namespace Animator.Tests
         }
 
         [Fact]
+        public void TheGridShowsAndEditsTheShapeAsAMoveAndLoadedBrushStylesLeftIt()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bst");
+            using (MainForm form = Program.CreateMainForm())
+            {
+                DrawEditorControl canvas = MapContext.ActiveMap;
+                Layer layer = canvas.Data.Layers[0];
+                canvas.AddShape("Canvas", Rect(10, 10, 100, 100, Color.Blue));
+                int b = canvas.AddShape("Canvas", Rect(200, 10, 300, 100));
+                Select(50, 50);
+                form.SaveBrushStyles(file);
+                Select(250, 50);
+                form.LoadBrushStyles(file);
+                Assert.Equal(Color.Blue.ToArgb(), ((Color)Row(form, "Color").Properties.Value).ToArgb());
+                Drag(canvas, At(canvas, 250, 50), At(canvas, 300, 80));
+                Assert.Equal(layer.LoadShape(b).Bounds.ToString(), Row(form, "Bounds").Properties.Value);
+                Edit(form, "PenThickness", "3");
+                Grid(form).CloseEditor();
+                BaseShape stored = layer.LoadShape(b);
+                // Moved by about 50 from 200, not put back.
+                Assert.Equal(new[] { 250.0, 3 }, new[] { Math.Round(stored.Points.Bounds.Xmin), stored.PenStyle.Thickness });
+                Assert.Equal(Color.Blue.ToArgb(), stored.BrushStyle.Color.ToArgb());
+            }
+            File.Delete(file);
+        }
+
+        [Fact]
         public void TheNameRowRenamesTheShapeInTheClipAndRefusesANameInUse()
         {
             using (MainForm form = Program.CreateMainForm())
@@ -159,6 +186,12 @@ namespace Animator.Tests
                 Assert.DoesNotContain("Shape", Fields(form));
                 Edit(form, "FontHeight", 30.0);
                 Assert.Equal(30f, ((MediaTextExShape)((GroupShape)layer.LoadShape(oid)).Shapes[1]).FontHeightInPoints);
+                // The member edited after a move is the moved group's.
+                Drag(MapContext.ActiveMap, At(MapContext.ActiveMap, 50, 50), At(MapContext.ActiveMap, 150, 50));
+                Edit(form, "FontHeight", 20.0);
+                group = (MediaGroupShape)layer.LoadShape(oid);
+                Assert.InRange(group.Shapes[0].Points.Bounds.Xmin, 105, 115);
+                Assert.Equal(20f, ((MediaTextExShape)group.Shapes[1]).FontHeightInPoints);
             }
         }
 

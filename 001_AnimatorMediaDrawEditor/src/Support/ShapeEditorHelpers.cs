@@ -1001,7 +1001,8 @@ namespace Animator.MediaDrawEditor.Support
                 }
             }
             MapContext.Current.DrawEditorControl.Selection.Clear();
-            MapContext.Current.DrawEditorControl.Repaint();
+            MapContext.Current.DrawEditorControl.OnSelectionChanged();
+            MapContext.Current.DrawEditorControl.RepaintAll();
         }
 
 
@@ -1050,7 +1051,8 @@ namespace Animator.MediaDrawEditor.Support
                 }
             }
             MapContext.Current.DrawEditorControl.Selection.Clear();
-            MapContext.Current.DrawEditorControl.Repaint();
+            MapContext.Current.DrawEditorControl.OnSelectionChanged();
+            MapContext.Current.DrawEditorControl.RepaintAll();
         }
 
         /// <summary>
@@ -1208,7 +1210,8 @@ namespace Animator.MediaDrawEditor.Support
                         int oid0 = drawEditorControl.AddShape(drawEditorControl.DataSource.CurrentLayerName, mediaImageShape);
                     }
                     selection.Clear();
-                    drawEditorControl.Repaint();
+                    drawEditorControl.OnSelectionChanged();
+                    drawEditorControl.RepaintAll();
                 }
             }
         }

@@ -208,6 +208,30 @@ namespace VideoTimeline.TrackItems
         }
 
         /// <summary>
+        /// Runs the Bring to Front, Send to Back and layer events that have started at tsabs, in
+        /// the clip's order. The clip reads a layer's visibility and drawing order before its
+        /// shapes' events run, so their change shows from the next frame drawn from the same
+        /// canvas; a frame drawn from a fresh copy after this shows it from their start.
+        /// </summary>
+        public void RunStartedLayerEvents(TimeSpan tsabs)
+        {
+            foreach (Layer layer in this.Cad.Layers)
+            {
+                IShapeEnumerator enumerator = layer.GetEnumerator();
+                while (layer.Visible && enumerator.MoveNext())
+                {
+                    foreach (EventBase ev in LoadShapeEvents(layer, enumerator))
+                    {
+                        if (ev.Enabled && (ev is EventBringToFront || ev is EventSendToBack || ev is EventLayerBase) && layer.LoadShape(ev.Oid) != null)
+                        {
+                            ev.AnimateAt(tsabs - base.TrackStart, null);
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
         /// Renaming is case-insensitive; a name that differs only in case from the current one is
         /// ignored, and a new name already used on any layer throws.
         /// </summary>

@@ -138,13 +138,14 @@ namespace Icm.MediaGis.Core
         }
 
         /// <summary>
-        /// Reads an envelope into the given shape, or into a new one when into is null.
+        /// Reads an envelope into the given shape, or into a new one when into is null or (a
+        /// group's member) of another kind.
         /// </summary>
         internal static BaseShape ReadShape(BinaryReader reader, BaseShape into)
         {
             int index = reader.ReadInt32();
             int numPoints = reader.ReadInt32();
-            BaseShape shape = into ?? CreateShape(index, numPoints);
+            BaseShape shape = into != null && into.ShapeIndex == index ? into : CreateShape(index, numPoints);
             shape.LoadFromStream(reader);
             return shape;
         }

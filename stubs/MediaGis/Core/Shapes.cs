@@ -635,11 +635,14 @@ namespace Icm.MediaGis.Core
         public override void LoadFromStream(BinaryReader reader)
         {
             base.LoadFromStream(reader);
+            // The members are loaded into those the group holds, so a reference to one stays the
+            // group's member.
+            BaseShape[] members = _Shapes.ToArray();
             _Shapes.Clear();
             int count = reader.ReadInt32();
             for (int i = 0; i < count; i++)
             {
-                _Shapes.Add(Globals.ReadShape(reader, null));
+                _Shapes.Add(Globals.ReadShape(reader, i < members.Length ? members[i] : null));
             }
             UpdateBounds();
         }
