@@ -88,7 +88,7 @@ namespace Animator.MediaDrawEditor
             _DrawTrackControl.TrackItemChanged += DrawTrackControl_TrackItemChanged;
             _DrawTrackControl.TrackItemDblClick += DrawTrackControl_TrackItemDblClick;
             _DrawTrackControl.MouseWheel += DrawTrackControl_MouseWheel;
-            _DrawTrackControl.MouseEnter += (s, e) => _DrawTrackControl.Focus();
+            _DrawTrackControl.MouseMove += (s, e) => { if (!_DrawTrackControl.Focused) _DrawTrackControl.Focus(); };
             _DrawTrackControl.Grapher.SetViewTo(new RectReal(0, -1, 60000, 0));
 
             Controls.Add(events);
@@ -233,18 +233,26 @@ namespace Animator.MediaDrawEditor
             _DrawTrackControl.Source.AddRange(DrawTrack.FromCanvas(_DrawEditorControl.DataSource));
             // A fresh back buffer, so no bar of the rows before stays on it.
             _DrawTrackControl.SyncBackBuffer();
-            _DrawTrackControl.Repaint();
+            // The view moves up by the empty space below the last row, so every row that fits shows.
+            _DrawTrackControl.Panning(0, Math.Max(0, -RowsBelowView()));
+        }
+
+        /// <summary>
+        /// How far the last row reaches below the view; negative for empty space below it.
+        /// </summary>
+        private double RowsBelowView()
+        {
+            return _DrawTrackControl.Grapher.CurrentParams.VisualWindow.Ymin + _DrawTrackControl.TrackHeight * _DrawTrackControl.Source.Count;
         }
 
         /// <summary>
         /// The wheel over the rows moves them by one, up to the first row and down to the last;
-        /// the rows take the focus when the mouse enters them, as the wheel goes to the focus.
+        /// the rows take the focus whenever the mouse is over them, as the wheel goes to the focus.
         /// </summary>
         private void DrawTrackControl_MouseWheel(object sender, MouseEventArgs e)
         {
             double row = _DrawTrackControl.TrackHeight;
-            double below = _DrawTrackControl.Grapher.CurrentParams.VisualWindow.Ymin + row * _DrawTrackControl.Source.Count;
-            _DrawTrackControl.Panning(0, e.Delta > 0 ? row : -Math.Min(row, Math.Max(0, below)));
+            _DrawTrackControl.Panning(0, e.Delta > 0 ? row : -Math.Min(row, Math.Max(0, RowsBelowView())));
         }
 
         /// <summary>

@@ -130,9 +130,17 @@ namespace Animator.Tests
                 Assert.Equal(-5 * control.TrackHeight, control.Grapher.CurrentParams.VisualWindow.Ymin, 6);
                 Drag(control, At(control, 4500, 4), At(control, 6500, 4));
                 Assert.Equal(6000, AnimatorTrackItem.LoadShapeEvents(layer, a)[4].Delay);
-                for (int i = 0; i < 5; i++)
-                    wheel(120);
+                wheel(120);
+                Assert.Equal(-4 * control.TrackHeight, control.Grapher.CurrentParams.VisualWindow.Ymin, 6);
+                // Rows filled again show from the top when they all fit.
+                SetEvents(layer, a, new EventShow(layer, a));
+                MapContext.Current.DrawEditorControl.RepaintAll();
                 Assert.Equal(0, control.Grapher.CurrentParams.VisualWindow.Ymax);
+                // The mouse over the rows gives them the focus the wheel goes to.
+                form.Show();
+                MapContext.Current.DrawEditorControl.Focus();
+                Mouse(control, "Move", At(control, 0, 0));
+                Assert.True(control.Focused);
             }
         }
 

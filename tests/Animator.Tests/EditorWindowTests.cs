@@ -316,17 +316,22 @@ namespace Animator.Tests
             using (MainForm form = Program.CreateMainForm())
             {
                 DrawEditorControl canvas = MapContext.Current.DrawEditorControl;
-                // The frame's pixel where the red and the blue rectangle overlap, at a time.
-                Func<int, int> overlap = s =>
+                // The frame's pixel at x where the red and the blue rectangle overlap, at a time.
+                Func<int, int, int> pixel = (x, s) =>
                 {
                     canvas.TimelineRuler.CurrentTimeline = TimeSpan.FromSeconds(s);
-                    return ((Bitmap)form.Controls.OfType<PictureBox>().Single().Image).GetPixel(75, 430).ToArgb();
+                    return ((Bitmap)form.Controls.OfType<PictureBox>().Single().Image).GetPixel(x, 430).ToArgb();
                 };
                 Layer layer = MapContext.Current.Cad.Layers[0];
                 int a = canvas.AddShape("Canvas", Rect(0, 0, 100, 100));
                 canvas.AddShape("Canvas", Rect(50, 0, 150, 100, Color.Blue));
                 AnimatorClipTests.SetEvents(layer, a, new EventBringToFront(layer, a) { Delay = 2000 }, new EventHideLayer(layer, a) { Delay = 4000 });
-                Assert.Equal(new[] { Color.Blue, Color.Red, Color.Black }.Select(c => c.ToArgb()), new[] { 1, 3, 5 }.Select(overlap));
+                Assert.Equal(new[] { Color.Blue, Color.Red, Color.Black }.Select(k => k.ToArgb()), new[] { 1, 3, 5 }.Select(s => pixel(75, s)));
+                // A shape drawn after the one that hides its layer still moves to a visible layer.
+                Click(form, "&File", "New &Layer");
+                int c = canvas.AddShape("Canvas", Rect(160, 0, 200, 100, Color.Green));
+                AnimatorClipTests.SetEvents(layer, c, new EventMoveToLayer(layer, c) { LayerName = "Layer2", Delay = 5000 });
+                Assert.Equal(Color.Green.ToArgb(), pixel(175, 9));
             }
         }
     }

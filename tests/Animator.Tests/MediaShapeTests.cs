@@ -262,6 +262,7 @@ namespace Animator.Tests
                     clip.Cad.Layers[0].AddShape(s);
                     Func<double, Color> at = seconds => AnimatorClipTests.Render(clip, seconds * 1000).GetPixel(30, 50);
                     double speed = s is MediaVideoShape ? 2 : 1;
+                    AssertColor(reverse ? Color.Blue : Color.Red, at(0));
                     AssertColor(reverse ? Color.Blue : Color.Red, at(0.5 * speed));
                     AssertColor(reverse ? Color.Red : Color.Blue, at(1.5 * speed));
                     Assert.Equal(Color.White.ToArgb(), at(3 * speed).ToArgb());

@@ -139,10 +139,10 @@ namespace Animator.Tests
             shape.FilterParameters.Add(new WetFloorParams { Quality = 4 });
             int oid = events.Add(shape, "F");
             events.Run(new EventImageFilterPropertyValue(layer, oid) { FilterType = ImageFilterType.WetFloor, PropertyName = "alpha", AmountStart = 10, AmountEnd = 30 }, 500);
-            events.Run(new EventImageFilterPropertyValue(layer, oid) { FilterType = ImageFilterType.Pixelate, PropertyName = "BlockSize" }, 500);
+            events.Run(new EventImageFilterPropertyValue(layer, oid) { FilterType = ImageFilterType.GaussianBlur, PropertyName = "Radius", AmountEnd = 400 }, 500);
             var filters = ((MediaImageFiltersShape)layer.LoadShape(oid)).FilterParameters;
-            Assert.Equal(new[] { ImageFilterType.Threshold, ImageFilterType.WetFloor, ImageFilterType.Pixelate }, filters.Select(f => f.FilterType).ToArray());
-            Assert.Equal(Tuple.Create(20.0, 4, 10), Tuple.Create(((WetFloorParams)filters[1]).Alpha, ((WetFloorParams)filters[1]).Quality, ((PixelateParams)filters[2]).BlockSize));
+            Assert.Equal(new[] { ImageFilterType.Threshold, ImageFilterType.WetFloor, ImageFilterType.GaussianBlur }, filters.Select(f => f.FilterType).ToArray());
+            Assert.Equal(Tuple.Create(20.0, 4, 100), Tuple.Create(((WetFloorParams)filters[1]).Alpha, ((WetFloorParams)filters[1]).Quality, ((GaussianBlurParams)filters[2]).Radius));
             // A setting that is not a filter property.
             Assert.Throws<ArgumentException>(() => events.Run(new EventImageFilterPropertyValue(layer, oid) { FilterType = ImageFilterType.WetFloor, PropertyName = "Position" }, 0));
         }

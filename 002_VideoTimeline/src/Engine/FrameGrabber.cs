@@ -14,6 +14,7 @@ namespace VideoTimeline.Engine
     {
         private readonly string _FilePath;
         private double _MediaLength = -1;
+        private double _LastFrameStart = -1;
 
         public FrameGrabber(string filePath)
         {
@@ -38,15 +39,41 @@ namespace VideoTimeline.Engine
         }
 
         /// <summary>
+        /// The start of the video's last frame in seconds, the latest time of its packets; probed
+        /// once.
+        /// </summary>
+        private double LastFrameStart
+        {
+            get
+            {
+                if (_LastFrameStart < 0)
+                {
+                    _LastFrameStart = 0;
+                    string text = System.Text.Encoding.ASCII.GetString(Run("ffprobe", "-v error -select_streams v:0 -show_entries packet=pts_time -of csv=p=0 \"" + _FilePath + "\""));
+                    foreach (string line in text.Split('\n'))
+                    {
+                        double start;
+                        if (double.TryParse(line.Split(',')[0].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out start))
+                            _LastFrameStart = Math.Max(_LastFrameStart, start);
+                    }
+                }
+                return _LastFrameStart;
+            }
+        }
+
+        /// <summary>
         /// A new 32bpp ARGB bitmap of the frame shown at the given time (the caller disposes it);
-        /// a time past the end gives the last frame, null when the file gives no frame.
+        /// a time past the last frame's start gives the last frame, null when the file gives no
+        /// frame.
         /// </summary>
         public Image GetImageAtTime(double seconds)
         {
-            // The last frame starts before the end: step back a little to land on it.
-            double time = Math.Max(0, Math.Min(seconds, MediaLength - 0.05));
-            byte[] data = Run("ffmpeg", "-v error -ss " + time.ToString("0.###", CultureInfo.InvariantCulture)
-                + " -i \"" + _FilePath + "\" -frames:v 1 -f image2pipe -c:v bmp -");
+            byte[] data = Grab(Math.Max(0, Math.Min(seconds, MediaLength)));
+            // ffmpeg gives no frame from a time past the last frame's start: that frame is taken.
+            if (data.Length == 0 && seconds > 0)
+            {
+                data = Grab(LastFrameStart);
+            }
             if (data.Length == 0)
             {
                 return null;
@@ -56,6 +83,12 @@ namespace VideoTimeline.Engine
             {
                 return new Bitmap(frame);
             }
+        }
+
+        private byte[] Grab(double time)
+        {
+            return Run("ffmpeg", "-v error -ss " + time.ToString("0.######", CultureInfo.InvariantCulture)
+                + " -i \"" + _FilePath + "\" -frames:v 1 -f image2pipe -c:v bmp -");
         }
 
         private static byte[] Run(string program, string arguments)

@@ -18,6 +18,8 @@ namespace VideoTimeline.ImageFilter
             return ImageFilterType.GaussianBlur;
         }
 
+        [FilterProperty]
+        [FilterRange(0d, 100d, 1d, false)]
         public int Radius { get; set; }
 
         public override void LoadFromStream(BinaryReader reader)

@@ -218,7 +218,8 @@ namespace VideoTimeline.TrackItems
             foreach (Layer layer in this.Cad.Layers)
             {
                 IShapeEnumerator enumerator = layer.GetEnumerator();
-                while (layer.Visible && enumerator.MoveNext())
+                bool visible = layer.Visible;
+                while (visible && enumerator.MoveNext())
                 {
                     foreach (EventBase ev in LoadShapeEvents(layer, enumerator))
                     {
