@@ -316,7 +316,7 @@ namespace Animator.Tests
             using (MainForm form = Program.CreateMainForm())
             {
                 DrawEditorControl canvas = MapContext.Current.DrawEditorControl;
-                // The frame's pixel at x where the red and the blue rectangle overlap, at a time.
+                // The frame's pixel at x, at a time; at 75 the red and the blue rectangle overlap.
                 Func<int, int, int> pixel = (x, s) =>
                 {
                     canvas.TimelineRuler.CurrentTimeline = TimeSpan.FromSeconds(s);

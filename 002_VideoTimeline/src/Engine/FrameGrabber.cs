@@ -70,7 +70,7 @@ namespace VideoTimeline.Engine
         {
             byte[] data = Grab(Math.Max(0, Math.Min(seconds, MediaLength)));
             // ffmpeg gives no frame from a time past the last frame's start: that frame is taken.
-            if (data.Length == 0 && seconds > 0)
+            if (data.Length == 0)
             {
                 data = Grab(LastFrameStart);
             }
