@@ -118,9 +118,9 @@ namespace Animator.Tests
                 Select(canvas, photos, a);
                 Click(form, "&Shape", "Polygon &Clip...");
                 Assert.Equal(new[] { Strings.Select_at_least_two_objects }, _Messages);
-                // Union, Intersection, Exclude, Xor (the union, then the mask less the selection); the
-                // last one removes the originals.
-                foreach (var op in new[] { (0, 300.0, 1), (1, 100.0, 2), (2, 100.0, 2), (3, 400.0, 2) })
+                // Union, Intersection, Exclude, Xor (the selection less the mask, then the mask less
+                // the selection: the overlaps are left out); the last one removes the originals.
+                foreach (var op in new[] { (0, 300.0, 1), (1, 100.0, 2), (2, 100.0, 2), (3, 200.0, 3) })
                 {
                     int before = layer.GetRowCount();
                     Select(canvas, photos, a, b);

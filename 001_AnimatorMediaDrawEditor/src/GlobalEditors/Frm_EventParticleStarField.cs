@@ -565,10 +565,9 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             if (dialogResult == DialogResult.OK)
             {
                 es.Enabled = this.edEnabled.Checked;
-                // ToInt32 rounds to the nearest integer, with halves going to even, so a delay of
-                // 12.5 is stored as 12 and 13.5 as 14.
-                es.Delay = (double)Convert.ToInt32(this.edDelayMilliseconds.EditValue);
-                es.Duration = (double)Convert.ToInt32(this.edDurationMilliseconds.EditValue);
+                // The fraction the three-decimal mask allows is kept, so a delay of 12.5 stays 12.5.
+                es.Delay = Convert.ToDouble(this.edDelayMilliseconds.EditValue);
+                es.Duration = Convert.ToDouble(this.edDurationMilliseconds.EditValue);
                 es.EasingFunction = this.ucEasing.SelectedEasing;
                 es.ColorInit1 = this.edInitColor1.Color;
                 es.ColorInit2 = this.edInitColor2.Color;

@@ -132,7 +132,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             // 
             this.textEdit_End.Location = new System.Drawing.Point(339, 35);
             this.textEdit_End.Name = "maskedTextBox_Duration";
-            this.textEdit_End.Properties.Mask.EditMask = "([0-9]+:)?[0-5]?[0-9]:[0-5][0-9](\\.[0-9]+)?";
+            this.textEdit_End.Properties.Mask.EditMask = "f";
             this.textEdit_End.Properties.Mask.MaskType = DevExpress.XtraEditors.Mask.MaskType.Numeric;
             this.textEdit_End.Properties.Mask.UseMaskAsDisplayFormat = true;
             this.textEdit_End.Size = new System.Drawing.Size(96, 20);
@@ -143,7 +143,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             // 
             this.textEdit_Start.Location = new System.Drawing.Point(126, 35);
             this.textEdit_Start.Name = "maskedTextBox_Delay";
-            this.textEdit_Start.Properties.Mask.EditMask = "([0-9]+:)?[0-5]?[0-9]:[0-5][0-9](\\.[0-9]+)?";
+            this.textEdit_Start.Properties.Mask.EditMask = "f";
             this.textEdit_Start.Properties.Mask.MaskType = DevExpress.XtraEditors.Mask.MaskType.Numeric;
             this.textEdit_Start.Properties.Mask.UseMaskAsDisplayFormat = true;
             this.textEdit_Start.Size = new System.Drawing.Size(95, 20);

@@ -24,11 +24,6 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             textEdit_Start.EditValue = ev.Delay;
             textEdit_End.EditValue = ev.Duration;
 
-            // The grid setting is saved here and restored right after ShowDialog returns, whatever
-            // the result.
-            bool showGrid = Icm.MediaGis.Core.Globals.Preferences.GridInfo.ShowGrid;
-            Icm.MediaGis.Core.Globals.Preferences.GridInfo.ShowGrid = false;
-
             userControl_Easing_NonLinear_Basic_CubicBezier.EnterControl(ev);
 
             Icm.MediaGis.Core.DataSource dataSource = ev.Layer.Layers.DataSource;
@@ -65,6 +60,10 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             // Stays -1, so nothing is selected, when no entry matches the stored guide.
             comboBoxEdit_Guide.SelectedIndex = selectedIndex;
 
+            // The grid setting is saved once the dialog is filled and restored right after
+            // ShowDialog returns, whatever the result.
+            bool showGrid = Icm.MediaGis.Core.Globals.Preferences.GridInfo.ShowGrid;
+            Icm.MediaGis.Core.Globals.Preferences.GridInfo.ShowGrid = false;
             DialogResult result = ShowDialog();
             Icm.MediaGis.Core.Globals.Preferences.GridInfo.ShowGrid = showGrid;
             if (result != DialogResult.OK)

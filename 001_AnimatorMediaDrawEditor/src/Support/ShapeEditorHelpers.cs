@@ -804,10 +804,10 @@ namespace Animator.MediaDrawEditor.Support
 
             shapeList2.Add(maskShape);
             PolygonClipOperation op = polygonClipOperation;
-            // Xor runs as two passes: first the selection united with the mask, then the mask
+            // Xor runs as two passes: first the selection excluding the mask, then the mask
             // excluding the selection in the block below.
             if (polygonClipOperation == PolygonClipOperation.Xor)
-                op = PolygonClipOperation.Union;
+                op = PolygonClipOperation.Exclude;
             Icm.MediaGis.Core.ClipPolygon.PolygonClip(op, shapeList1, shapeList2, shapeList3, null);
 
             int newOid;
