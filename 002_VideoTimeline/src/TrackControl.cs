@@ -341,13 +341,14 @@ namespace VideoTimeline
       {
         return _PixelFormat;
       }
-      // The new format applies only the next time SyncBackBuffer builds a bitmap. The current one
-      // is left as it is.
+      // The back buffer is made again in the new format.
       set
       {
         if (_PixelFormat == value)
           return;
         _PixelFormat = value;
+        BackBuffer = null;
+        Repaint();
 
         Refresh();
       }
@@ -1594,7 +1595,7 @@ namespace VideoTimeline
         ClearBackground(grapher, _gxOff, view);
       }
 
-      PaintTracks(Grapher, _gxOff, Grapher.CurrentParams.VisualWindow, _Selection);
+      PaintTracks(grapher, _gxOff, grapher.CurrentParams.VisualWindow, _Selection);
       this.Invalidate();
       return true;
     }
@@ -1757,6 +1758,11 @@ namespace VideoTimeline
 			{
 				components.Dispose();
 			}
+			// The back buffer and its Graphics go with the control.
+			if (disposing && _gxOff != null)
+				_gxOff.Dispose();
+			if (disposing && _BackBuffer != null)
+				_BackBuffer.Dispose();
 			base.Dispose(disposing);
 		}
 	}

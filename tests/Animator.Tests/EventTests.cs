@@ -146,6 +146,9 @@ namespace Animator.Tests
             Assert.Equal(new RectReal(10, 10, 30, 30), grapher.CurrentParams.VisualWindow);
             Run(e, 2000);
             Assert.Equal(new RectReal(0, 0, 640, 480), grapher.CurrentParams.VisualWindow);
+            // Back in the first segment, the view starts again from the initial shape.
+            Run(e, 500);
+            Assert.Equal(new RectReal(15, 15, 45, 40), grapher.CurrentParams.VisualWindow);
         }
 
         [Fact]

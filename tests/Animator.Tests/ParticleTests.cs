@@ -91,6 +91,14 @@ namespace Animator.Tests
                 VideoTimeline.Engine.TimelineGlobals.PlayingSequentially = false;
                 Assert.InRange(Yellow(render(1000), all), counts[1000] * 0.9, counts[1000] * 1.1);
                 Assert.True(Yellow(frame, right) > 0);
+                // Drawn at the same time again, the field is the same, whatever was drawn before.
+                int scrubbed = Yellow(frame, all);
+                using (Graphics g = Graphics.FromImage(frame))
+                {
+                    g.Clear(Color.Black);
+                    field.AnimateAt(TimeSpan.FromMilliseconds(1000), g);
+                }
+                Assert.Equal(scrubbed, Yellow(frame, all));
             }
             finally
             {

@@ -125,6 +125,9 @@ namespace Animator.Tests
             Assert.Equal(new[] { 6, 7, 8 }, Oids(new TrackItemStorageEnumerator(track, area)));
             Assert.Equal(new[] { 2, 9 }, Oids(new TrackItemStorageEnumerator(track, new List<int> { 9, 2 })));
             Assert.Equal(new[] { 1, 2 }, Oids(new TrackItemStorageEnumerator(track, -1, -10, 1600, 10, SpatialRelation.C_FullyWithin)));
+            // Outside: all but the first item, whose box holds the area's.
+            Assert.Equal(Enumerable.Range(2, 19), Oids(new TrackItemStorageEnumerator(track, 100, 0.2, 200, 0.8, SpatialRelation.C_Outside)));
+            Assert.False(((System.Collections.IEnumerable)new TrackItemStorageEnumerator(track, new RectReal(30000, -10, 31000, 10))).GetEnumerator().MoveNext());
             foreach (TrackItemStorage storage in new TrackItemStorageEnumerator(track, 20))
             {
                 TrackItem item = storage.LoadTrackItem();

@@ -107,12 +107,14 @@ namespace VideoTimeline.TrackItems
                                 // and trimmed with an ellipsis.
                                 rectangle2.Width = destRect.Right - rectangle2.Left;
                             }
-                            StringFormat format = new StringFormat();
-                            format.Alignment = StringAlignment.Near;
-                            format.LineAlignment = StringAlignment.Far;
-                            format.FormatFlags |= StringFormatFlags.NoWrap;
-                            format.Trimming = StringTrimming.EllipsisCharacter;
-                            graphics.DrawString(text, font, brush, rectangle2, format);
+                            using (StringFormat format = new StringFormat())
+                            {
+                                format.Alignment = StringAlignment.Near;
+                                format.LineAlignment = StringAlignment.Far;
+                                format.FormatFlags |= StringFormatFlags.NoWrap;
+                                format.Trimming = StringTrimming.EllipsisCharacter;
+                                graphics.DrawString(text, font, brush, rectangle2, format);
+                            }
                         }
                     }
                 }
@@ -750,6 +752,11 @@ namespace VideoTimeline.TrackItems
                                         // map into, so it is skipped along with its after-paint
                                         // hooks; its clip ends here.
                                         graphics.Restore(state);
+                                        if (clip != null)
+                                        {
+                                            clip.Dispose();
+                                            path.Dispose();
+                                        }
                                         continue;
                                     }
                                     Rectangle rect = grapher.RealToRect(shape4.Bounds);

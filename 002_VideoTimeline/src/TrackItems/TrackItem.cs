@@ -168,12 +168,12 @@ namespace VideoTimeline.TrackItems
         }
 
         /// <summary>
-        /// True for disjoint boxes and also for boxes that intersect, so it is not the opposite of
-        /// Contains.
+        /// True for disjoint boxes and for boxes that intersect without this one holding the item's
+        /// whole box.
         /// </summary>
         public virtual bool Outside(TrackItem item)
         {
-            return TrackRTree.Disjoint_rect(Bounds, item.Bounds) || Intersects(item);
+            return TrackRTree.Disjoint_rect(Bounds, item.Bounds) || (Intersects(item) && !FullyContains(item));
         }
 
         public virtual bool FullyOutside(TrackItem item)

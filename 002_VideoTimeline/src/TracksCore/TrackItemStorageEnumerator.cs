@@ -109,7 +109,7 @@ namespace VideoTimeline.TracksCore
                 List<int> lst = new List<int>();
                 _Track.RTree.Search(area, lst);
                 // An empty search result leaves _Enumerator null. MoveNext then returns false,
-                // Current returns null and the non-generic GetEnumerator returns null.
+                // Current returns null and the non-generic GetEnumerator yields nothing.
                 _Enumerator = lst.Count>0 ?_Track.Storage.GetStorageEnumerator(lst):null;
             }
         }
@@ -248,7 +248,7 @@ namespace VideoTimeline.TracksCore
         IEnumerator IEnumerable.GetEnumerator()
         {
             // The object is its own enumerator, so the caller shares its position.
-            if (_Enumerator == null) return null;
+            if (_Enumerator == null) return new object[0].GetEnumerator();
             return this;
         }
 
@@ -283,12 +283,13 @@ namespace VideoTimeline.TracksCore
                         do
                         {
                             // The full item must be loaded for the geometric tests. A null load
-                            // ends enumeration with false and skips Dispose.
+                            // ends enumeration with false.
                             TrackItem ti = ((TrackItemStorage)Current).LoadTrackItem();
                             // check for the next satisfying track item
                             if (ti == null)
                             {
                                 res = false;
+                                Dispose();
                                 return res;
                             }
                             bool sat = false;

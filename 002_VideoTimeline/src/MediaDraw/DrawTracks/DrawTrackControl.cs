@@ -341,6 +341,9 @@ namespace VideoTimeline.MediaDraw.DrawTracks
                     return;
                 }
                 _PixelFormat = value;
+                // The back buffer is made again in the new format.
+                BackBuffer = null;
+                Repaint();
                 Refresh();
             }
         }
@@ -1591,7 +1594,7 @@ namespace VideoTimeline.MediaDraw.DrawTracks
             {
                 ClearBackground(grapher, _gxOff, view);
             }
-            PaintTracks(Grapher, _gxOff, Grapher.CurrentParams.VisualWindow, _Selection);
+            PaintTracks(grapher, _gxOff, grapher.CurrentParams.VisualWindow, _Selection);
             Invalidate();
             return true;
         }
@@ -1663,6 +1666,11 @@ namespace VideoTimeline.MediaDraw.DrawTracks
             {
                 components.Dispose();
             }
+            // The back buffer and its Graphics go with the control.
+            if (disposing && _gxOff != null)
+                _gxOff.Dispose();
+            if (disposing && _BackBuffer != null)
+                _BackBuffer.Dispose();
             base.Dispose(disposing);
         }
 

@@ -655,9 +655,9 @@ public abstract class DrawTrackItem : ICloneable
 
     public virtual Boolean Outside(DrawTrackItem item)
     {
-        // This is true for disjoint boxes and also for boxes that intersect, so it is not the
-        // opposite of Contains.
-        return TrackRTree.Disjoint_rect(Bounds, item.Bounds) || Intersects(item);
+        // True for disjoint boxes and for boxes that intersect without this one holding the
+        // item's whole box.
+        return TrackRTree.Disjoint_rect(Bounds, item.Bounds) || (Intersects(item) && !FullyContains(item));
     }
 
     public virtual Boolean FullyOutside(DrawTrackItem item)

@@ -59,11 +59,13 @@ namespace VideoTimeline.MediaDraw.DrawTracks
 
 			if (_Color != Color.Empty && _TrackItem.PenStyle != null)
 			{
-				// Setting a colour writes it into the item's own PenStyle and leaves it there, so
-				// the item keeps that colour after this overlay is gone; the item is then drawn in
-				// Normal mode so the colour shows.
+				// The colour is written into the item's own PenStyle for this draw only, and the
+				// item's colour is put back after it; the item is drawn in Normal mode so the
+				// colour shows.
+				Color penColor = _TrackItem.PenStyle.Color;
 				_TrackItem.PenStyle.Color = _Color;
 				_TrackItem.Draw(null, grapher, graphics, viewArea, ShapeDrawMode.Normal);
+				_TrackItem.PenStyle.Color = penColor;
 			}
 			else
 				_TrackItem.Draw(null, grapher, graphics, viewArea, ShapeDrawMode.Rubber);

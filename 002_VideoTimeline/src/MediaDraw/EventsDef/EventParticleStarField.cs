@@ -250,17 +250,20 @@ namespace VideoTimeline.MediaDraw.EventsDef
                         _emitters[i].Start();
                         _emitters[i].RunAhead(_RunAhead / 1000f + (float)ts.TotalSeconds, (float)TracksSource.FrameRate);
                     }
-                    _emitters[i].OnUpdateFrame(timeDiff);
+                    // A forward jump is run in frame steps, as playing through it would be.
+                    _emitters[i].RunAhead(timeDiff, (float)TracksSource.FrameRate);
                     _Renderer.OnRenderFrame(Grapher, graphics, Grapher.CurrentParams.VisualWindow, _emitters[i].Particles);
                 }
             }
             else
             {
-                // When scrubbing, the emitter is run ahead by the full timeline position on every
-                // call, so the result depends on ts and not on earlier frames.
+                // When scrubbing, the emitter is started again and run ahead by its run-ahead time
+                // and the full timeline position on every call, so the result depends on ts and
+                // not on earlier frames.
                 for (int i = 0; i < _emitters.Count; i++)
                 {
-                    _emitters[i].RunAhead((float)ts.TotalSeconds, (float)TracksSource.FrameRate);
+                    _emitters[i].Start();
+                    _emitters[i].RunAhead(_RunAhead / 1000f + (float)ts.TotalSeconds, (float)TracksSource.FrameRate);
                     _Renderer.OnRenderFrame(Grapher, graphics, Grapher.CurrentParams.VisualWindow, _emitters[i].Particles);
                 }
             }

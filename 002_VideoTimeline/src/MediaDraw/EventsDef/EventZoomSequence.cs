@@ -82,6 +82,7 @@ namespace VideoTimeline.MediaDraw.EventsDef
     public class EventZoomSequence : EventBase
     {
         private RectReal _PivotView;
+        private RectReal _InitialView;
         //Read from file
         private List<SequenceItem> _Sequence = new List<SequenceItem>();
         //Working 
@@ -209,10 +210,14 @@ namespace VideoTimeline.MediaDraw.EventsDef
                 { throw new ArgumentException(string.Format("Shape not found {0}", InitialZoomShapeName)); }
                 _PivotView = z.Bounds;
             }
+            _InitialView = _PivotView;
             base.BeforeStart();
         }
         public override void Update(TimeSpan ts, double position, Graphics graphics)
         {
+            // The segments are walked from the initial view at every time, so a jump back into
+            // the first segment starts from it again.
+            _PivotView = _InitialView;
             RectReal src = _PivotView;
             double ms = ts.TotalMilliseconds;
             //Calc total duration

@@ -387,8 +387,13 @@ namespace VideoTimeline.MediaDraw.Shapes
             {
                 Rectangle bounds = grapher.RealToRect(v.Bounds);
                 // A degenerate on-screen size would make Bitmap creation throw and the warp divide
-                // by zero.
-                if (bounds.Width == 0 || bounds.Height == 0) return;
+                // by zero; the image and the smoothing mode are released as at the end.
+                if (bounds.Width == 0 || bounds.Height == 0)
+                {
+                    if (bImageRes) img.Dispose();
+                    graphics.SmoothingMode = saveSmoothingMode;
+                    return;
+                }
 
                 using (Bitmap bmp = new System.Drawing.Bitmap(bounds.Width, bounds.Height))
                 {
@@ -408,7 +413,7 @@ namespace VideoTimeline.MediaDraw.Shapes
                         var bmpData = bmp1.LockBits(new Rectangle(0, 0, w1, h1), ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
                         var stride = bmpData.Stride;
                         var scan0 = bmpData.Scan0;
-                        var bmData = bmp.LockBits(new Rectangle(0, 0, w, h), ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                        var bmData = bmp.LockBits(new Rectangle(0, 0, w, h), ImageLockMode.ReadWrite, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
                         var stride2 = bmData.Stride;
                         var scan02 = bmData.Scan0;
 
@@ -483,8 +488,6 @@ namespace VideoTimeline.MediaDraw.Shapes
                 }
             }
 
-            // The smoothing mode is restored only on this path; the early returns after it is set
-            // leave the changed mode on graphics.
             if (bImageRes) img.Dispose();
             graphics.SmoothingMode = saveSmoothingMode;
         }

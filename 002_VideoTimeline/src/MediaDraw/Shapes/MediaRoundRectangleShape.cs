@@ -418,9 +418,10 @@ namespace VideoTimeline.MediaDraw.Shapes
                                     BrushStyle.Style == FillStyle.RadialGradient)
                                 {
                                     // The current rotated transform is passed so the gradient
-                                    // lines up with the rotated path.
-                                    backBrush = BrushStyle.CreateGradientBrush(grapher.RealToRect(Bounds),
-                                        graphics.Transform);
+                                    // lines up with the rotated path; its copy is released here.
+                                    using (Matrix transform = graphics.Transform)
+                                        backBrush = BrushStyle.CreateGradientBrush(grapher.RealToRect(Bounds),
+                                            transform);
                                 }
                                 else
                                 {
