@@ -109,10 +109,10 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             // The outline effect combo is shared by the shape's OutlineEffect row and by the
             // inside-text OutlineEffect row. HideTextEditor limits input to picking one of the
             // enum names.
-            RepositoryItemComboBox editorItem = new RepositoryItemComboBox();
-            editorItem.Items.AddRange(Enum.GetNames(typeof(OutlineEffect)));
-            editorItem.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
-            vg.RepositoryItems.Add(editorItem);
+            RepositoryItemComboBox outlineEffectCombo = new RepositoryItemComboBox();
+            outlineEffectCombo.Items.AddRange(Enum.GetNames(typeof(OutlineEffect)));
+            outlineEffectCombo.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
+            vg.RepositoryItems.Add(outlineEffectCombo);
 
             CategoryRow category;
             EditorRow currentRow;
@@ -171,11 +171,11 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 
             if (shapeIndex == Globals.GetShapeIndex(typeof(MediaArcShape)))
             {
-                // The count is read before Add, so value equals editorIndex. That is the index of
-                // the ArcStyle combo filled on the next line.
-                int value = vg.RepositoryItems.Count;
+                // The count is read before Add, so arcStyleIndex equals editorIndex. That is the
+                // index of the ArcStyle combo filled on the next line.
+                int arcStyleIndex = vg.RepositoryItems.Count;
                 int editorIndex = vg.RepositoryItems.Add(new RepositoryItemComboBox());
-                ComboBoxHelper.Fill(vg.RepositoryItems[value] as RepositoryItemComboBox, Enum.GetNames(typeof(ArcStyle)));
+                ComboBoxHelper.Fill(vg.RepositoryItems[arcStyleIndex] as RepositoryItemComboBox, Enum.GetNames(typeof(ArcStyle)));
 
                 category = new CategoryRow(SR.Arc);
 
@@ -203,7 +203,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
                 // point-count rows use the grid's default editor for each value's type.
                 currentRow = new EditorRow(SR.ArcStyle);
                 currentRow.Properties.Caption = SR.Style;
-                currentRow.Properties.RowEdit = vg.RepositoryItems[value];
+                currentRow.Properties.RowEdit = vg.RepositoryItems[arcStyleIndex];
                 currentRow.Properties.Value = ArcStyle;
                 category.ChildRows.Add(currentRow);
 
@@ -237,25 +237,25 @@ namespace Animator.MediaDrawEditor.GlobalEditors
                 // All four repository items are added even for the current-frame editor, where the
                 // rows that use the first three are skipped. That keeps the number of items added
                 // by this block the same in both modes.
-                int value = vg.RepositoryItems.Count;
-                RepositoryItemButtonEdit editorItem1 = new RepositoryItemButtonEdit();
-                editorItem1.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.Standard;
-                editorItem1.ButtonClick += this.OnImageButtonClick;
-                vg.RepositoryItems.Add(editorItem1);
+                int urlButtonIndex = vg.RepositoryItems.Count;
+                RepositoryItemButtonEdit urlButtonEditor = new RepositoryItemButtonEdit();
+                urlButtonEditor.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.Standard;
+                urlButtonEditor.ButtonClick += this.OnImageButtonClick;
+                vg.RepositoryItems.Add(urlButtonEditor);
 
-                int valueE1 = vg.RepositoryItems.Count;
-                RepositoryItemButtonEdit editorItem2 = new RepositoryItemButtonEdit();
-                editorItem2.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.Standard;
-                editorItem2.ButtonClick += this.OnImageFileButtonClick;
-                int editorIndex = vg.RepositoryItems.Add(editorItem2);
+                int fileButtonIndex = vg.RepositoryItems.Count;
+                RepositoryItemButtonEdit fileButtonEditor = new RepositoryItemButtonEdit();
+                fileButtonEditor.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.Standard;
+                fileButtonEditor.ButtonClick += this.OnImageFileButtonClick;
+                int editorIndex = vg.RepositoryItems.Add(fileButtonEditor);
 
-                int valueEF = vg.RepositoryItems.Count;
+                int imageFieldsIndex = vg.RepositoryItems.Count;
                 // This combo is filled from the data source's image fields only when the full
                 // editor is built. In the current-frame editor it stays empty and unused.
                 RepositoryItemComboBox editorItemFields = new RepositoryItemComboBox();
                 vg.RepositoryItems.Add(editorItemFields);
 
-                int valueEFK = vg.RepositoryItems.Count;
+                int chromaKeysIndex = vg.RepositoryItems.Count;
                 RepositoryItemComboBox editorItemFieldsKeys = new RepositoryItemComboBox();
                 // Chroma key choices come from the ChromaKeyType enum names, so a value added to
                 // that enum shows up here without any change in this file.
@@ -298,7 +298,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
                     // row.
                     currentRow = new EditorRow(SR.ImageName);
                     currentRow.Properties.Caption = SR.ImageFromURL;
-                    currentRow.Properties.RowEdit = editorItem1;
+                    currentRow.Properties.RowEdit = urlButtonEditor;
                     currentRow.Properties.Value = this.ImageName;
                     category.ChildRows.Add(currentRow);
 
@@ -308,7 +308,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
                     {
                         currentRow = new EditorRow(SR.ImageUrl);
                         currentRow.Properties.Caption = SR.ImageFromFile;
-                        currentRow.Properties.RowEdit = editorItem2;
+                        currentRow.Properties.RowEdit = fileButtonEditor;
                         currentRow.Properties.Value = this.ImageUrl;
                         category.ChildRows.Add(currentRow);
                     }
@@ -435,7 +435,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 
             if (shapeIndex == Globals.GetShapeIndex(typeof(MediaGroupShape)))
             {
-                int value = vg.RepositoryItems.Count;
+                int groupEditorIndex = vg.RepositoryItems.Count;
                 RepositoryItemComboBox groupEditor = new RepositoryItemComboBox();
                 groupEditor.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
                 // Selecting another member in this combo raises OnEditorItemChanged. The grid
@@ -477,35 +477,35 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 
             if (shapeIndex == Globals.GetShapeIndex(typeof(MediaTextExShape)))
             {
-                // Repository layout for this block: value is the memo editor for text, value + 1
-                // and value + 2 are the StringAlignment combos, and value + 3 is the checked
+                // Repository layout for this block: textIndex is the memo editor for text, textIndex + 1
+                // and textIndex + 2 are the StringAlignment combos, and textIndex + 3 is the checked
                 // combo. The fill calls and RowEdit lookups below rely on these offsets.
-                int value = vg.RepositoryItems.Count;
-                RepositoryItemMemoExEdit meEditor1 = new RepositoryItemMemoExEdit();
-                DevExpress.XtraEditors.Controls.EditorButton eButtonCommon =
+                int textIndex = vg.RepositoryItems.Count;
+                RepositoryItemMemoExEdit textMemoEditor = new RepositoryItemMemoExEdit();
+                DevExpress.XtraEditors.Controls.EditorButton closeButton =
                     new DevExpress.XtraEditors.Controls.EditorButton(
                       DevExpress.XtraEditors.Controls.ButtonPredefines.Close);
-                meEditor1.Buttons.Add(eButtonCommon);
+                textMemoEditor.Buttons.Add(closeButton);
                 // The memo editor's close button runs OnMemoButtonClick. The text and binding-text
                 // rows share this one editor and therefore this handler.
-                meEditor1.ButtonClick += this.OnMemoButtonClick;
-                meEditor1.ShowIcon = false;
-                meEditor1.ScrollBars = ScrollBars.Vertical;
-                meEditor1.PopupFormSize = new Size(400, 50);
-                int editorIndex = vg.RepositoryItems.Add(meEditor1);
+                textMemoEditor.ButtonClick += this.OnMemoButtonClick;
+                textMemoEditor.ShowIcon = false;
+                textMemoEditor.ScrollBars = ScrollBars.Vertical;
+                textMemoEditor.PopupFormSize = new Size(400, 50);
+                int memoIndex = vg.RepositoryItems.Add(textMemoEditor);
 
-                int editorIndex1 = vg.RepositoryItems.Add(new RepositoryItemComboBox());
+                int alignmentIndex = vg.RepositoryItems.Add(new RepositoryItemComboBox());
 
-                int editorIndex2 = vg.RepositoryItems.Add(new RepositoryItemComboBox());
+                int lineAlignmentIndex = vg.RepositoryItems.Add(new RepositoryItemComboBox());
 
-                RepositoryItemCheckedComboBoxEdit sminoModeEditor = new RepositoryItemCheckedComboBoxEdit();
-                vg.RepositoryItems.Add(sminoModeEditor);
+                RepositoryItemCheckedComboBoxEdit checkedComboEditor = new RepositoryItemCheckedComboBoxEdit();
+                vg.RepositoryItems.Add(checkedComboEditor);
 
 
-                // value + 1 feeds the Alignment row and value + 2 feeds the LineAlignment row.
+                // textIndex + 1 feeds the Alignment row and textIndex + 2 feeds the LineAlignment row.
                 // Both lists hold the same StringAlignment names.
-                ComboBoxHelper.Fill(vg.RepositoryItems[value + 1] as RepositoryItemComboBox, Enum.GetNames(typeof(StringAlignment)));
-                ComboBoxHelper.Fill(vg.RepositoryItems[value + 2] as RepositoryItemComboBox, Enum.GetNames(typeof(StringAlignment)));
+                ComboBoxHelper.Fill(vg.RepositoryItems[textIndex + 1] as RepositoryItemComboBox, Enum.GetNames(typeof(StringAlignment)));
+                ComboBoxHelper.Fill(vg.RepositoryItems[textIndex + 2] as RepositoryItemComboBox, Enum.GetNames(typeof(StringAlignment)));
 
                 category = null;
                 category = new CategoryRow(SR.TextShape);
@@ -515,21 +515,21 @@ namespace Animator.MediaDrawEditor.GlobalEditors
                 {
                     currentRow = new EditorRow(SR.Text);
                     currentRow.Properties.Caption = SR.Text;
-                    currentRow.Properties.RowEdit = vg.RepositoryItems[value];
+                    currentRow.Properties.RowEdit = vg.RepositoryItems[textIndex];
                     currentRow.Properties.Value = this.Text;
                     category.ChildRows.Add(currentRow);
 
                     currentRow = new EditorRow(SR.BindingTextField);
                     currentRow.Properties.Caption = SR.BindingText;
-                    currentRow.Properties.RowEdit = vg.RepositoryItems[value];
+                    currentRow.Properties.RowEdit = vg.RepositoryItems[textIndex];
                     currentRow.Properties.Value = this.BindingText;
-                    int indexOfEditor = category.ChildRows.Add(currentRow);
+                    int bindingTextRowIndex = category.ChildRows.Add(currentRow);
                 }
 
                 currentRow = new EditorRow(SR.FontHeightField);
                 currentRow.Properties.Caption = SR.FontHeight;
                 currentRow.Properties.Value = this.FontHeight;
-                int indexFont2 = category.ChildRows.Add(currentRow);
+                int fontHeightRowIndex = category.ChildRows.Add(currentRow);
 
                 // Font fill layout from indexEditorFontFill: +0 FillStyle, +1 linear gradient
                 // direction, +2 button edit, +3 radial position, +4 gradient style, +5 auto-size
@@ -537,14 +537,14 @@ namespace Animator.MediaDrawEditor.GlobalEditors
                 // the auto-size row uses item 17. Adding or removing an item here shifts every
                 // later offset.
                 int indexEditorFontFill = vg.RepositoryItems.Count;
-                RepositoryItemComboBox fontEditor1 = new RepositoryItemComboBox();
-                int IndexcolorEditor = vg.RepositoryItems.Add(fontEditor1);
+                RepositoryItemComboBox fillStyleCombo = new RepositoryItemComboBox();
+                int fillStyleIndex = vg.RepositoryItems.Add(fillStyleCombo);
 
-                RepositoryItemComboBox fontEditor2 = new RepositoryItemComboBox();
-                int editorFontFill2Index = vg.RepositoryItems.Add(fontEditor2);
+                RepositoryItemComboBox linearDirectionCombo = new RepositoryItemComboBox();
+                int linearDirectionIndex = vg.RepositoryItems.Add(linearDirectionCombo);
 
-                RepositoryItemButtonEdit ButtonEditorFontFill = new RepositoryItemButtonEdit();
-                int buttonEditorFontFill = vg.RepositoryItems.Add(ButtonEditorFontFill);
+                RepositoryItemButtonEdit fontFillButtonEdit = new RepositoryItemButtonEdit();
+                int fontFillButtonIndex = vg.RepositoryItems.Add(fontFillButtonEdit);
 
                 vg.RepositoryItems.Add(new RepositoryItemComboBox());
 
@@ -565,7 +565,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
                 currentRow.Properties.FieldName = SR.FontFillStyle;
                 currentRow.Properties.RowEdit = vg.RepositoryItems[indexEditorFontFill];
                 currentRow.Properties.Value = this.FontFillStyle;
-                int colorRow = category.ChildRows.Add(currentRow);
+                category.ChildRows.Add(currentRow);
 
                 currentRow = new EditorRow();
                 currentRow.Properties.Caption = SR.TextColor;
@@ -574,103 +574,103 @@ namespace Animator.MediaDrawEditor.GlobalEditors
                 // after the clear.
                 currentRow.Properties.RowEdit = vg.RepositoryItems[repItemIndex];
                 currentRow.Properties.Value = this.FontColor;
-                colorRow = category.ChildRows.Add(currentRow);
+                category.ChildRows.Add(currentRow);
 
                 currentRow = new EditorRow();
                 currentRow.Properties.Caption = SR.TextGradientStyle;
                 currentRow.Properties.FieldName = SR.FontGradientStyle;
                 currentRow.Properties.RowEdit = vg.RepositoryItems[indexEditorFontFill + 4];
                 currentRow.Properties.Value = this.FontGradientStyle;
-                colorRow = category.ChildRows.Add(currentRow);
+                category.ChildRows.Add(currentRow);
 
                 currentRow = new EditorRow();
                 currentRow.Properties.Caption = SR.TextQuickGradientLinearDirection;
                 currentRow.Properties.FieldName = SR.FontLinearGradientDirection;
                 currentRow.Properties.RowEdit = vg.RepositoryItems[indexEditorFontFill + 1];
                 currentRow.Properties.Value = this.FontLinearGradientDirection;
-                colorRow = category.ChildRows.Add(currentRow);
+                category.ChildRows.Add(currentRow);
 
                 currentRow = new EditorRow();
                 currentRow.Properties.Caption = SR.TextQuickGradientRadialPosition;
                 currentRow.Properties.FieldName = SR.FontRadialGradientOrigin;
                 currentRow.Properties.RowEdit = vg.RepositoryItems[indexEditorFontFill + 3];
                 currentRow.Properties.Value = this.FontRadialGradientOrigin;
-                colorRow = category.ChildRows.Add(currentRow);
+                category.ChildRows.Add(currentRow);
 
                 currentRow = new EditorRow();
                 currentRow.Properties.Caption = SR.TextGradientToColor;
                 currentRow.Properties.FieldName = SR.FontGradientToColor;
                 currentRow.Properties.RowEdit = vg.RepositoryItems[repItemIndex];
                 currentRow.Properties.Value = this.FontGradientToColor;
-                colorRow = category.ChildRows.Add(currentRow);
+                category.ChildRows.Add(currentRow);
 
                 currentRow = new EditorRow(SR.AngleField); currentRow.Properties.Caption = SR.TextAngle;
                 currentRow.Properties.Value = this.Angle;
-                colorRow = category.ChildRows.Add(currentRow);
+                category.ChildRows.Add(currentRow);
 
                 currentRow = new EditorRow(SR.Alignment); currentRow.Properties.Caption = SR.Alignment;
-                currentRow.Properties.RowEdit = vg.RepositoryItems[value + 1];
+                currentRow.Properties.RowEdit = vg.RepositoryItems[textIndex + 1];
                 currentRow.Properties.Value = this.Alignment;
                 category.ChildRows.Add(currentRow);
 
                 currentRow = new EditorRow(SR.LineAlignmentField);
                 currentRow.Properties.Caption = SR.LineAlignment;
-                currentRow.Properties.RowEdit = vg.RepositoryItems[value + 2];
+                currentRow.Properties.RowEdit = vg.RepositoryItems[textIndex + 2];
                 currentRow.Properties.Value = this.LineAlignment;
                 category.ChildRows.Add(currentRow);
 
-                // Despite the variable name, this subcategory holds the string format flag rows.
+                // This subcategory, captioned Text Rendering Hints, holds the string format flag rows.
                 // Smoothing mode is set in the Options category.
-                CategoryRow smoothing = new CategoryRow(SR.TextRenderingHints);
+                CategoryRow formatFlagsCategory = new CategoryRow(SR.TextRenderingHints);
 
                 currentRow = new EditorRow(SR.FormatFlags_DirectionRightToLeftField);
                 currentRow.Properties.Caption = SR.FormatFlags_DirectionRightToLeft;
                 currentRow.Properties.Value = FormatFlags_DirectionRightToLeft;
-                smoothing.ChildRows.Add(currentRow);
+                formatFlagsCategory.ChildRows.Add(currentRow);
 
                 currentRow = new EditorRow(SR.FormatFlags_DirectionVerticalField);
                 currentRow.Properties.Caption = SR.FormatFlags_DirectionVertical;
                 currentRow.Properties.Value = FormatFlags_DirectionVertical;
-                smoothing.ChildRows.Add(currentRow);
+                formatFlagsCategory.ChildRows.Add(currentRow);
 
                 currentRow = new EditorRow(SR.FormatFlags_FitBlackBoxField);
                 currentRow.Properties.Caption = SR.FormatFlags_FitBlackBox;
                 currentRow.Properties.Value = FormatFlags_FitBlackBox;
-                smoothing.ChildRows.Add(currentRow);
+                formatFlagsCategory.ChildRows.Add(currentRow);
 
                 currentRow = new EditorRow(SR.FormatFlags_DisplayFormatControlField);
                 currentRow.Properties.Caption = SR.FormatFlags_DisplayFormatControl;
                 currentRow.Properties.Value = FormatFlags_DisplayFormatControl;
-                smoothing.ChildRows.Add(currentRow);
+                formatFlagsCategory.ChildRows.Add(currentRow);
 
                 currentRow = new EditorRow(SR.FormatFlags_NoFontFallbackField);
                 currentRow.Properties.Caption = SR.FormatFlags_NoFontFallback;
                 currentRow.Properties.Value = FormatFlags_NoFontFallback;
-                smoothing.ChildRows.Add(currentRow);
+                formatFlagsCategory.ChildRows.Add(currentRow);
 
                 currentRow = new EditorRow(SR.FormatFlags_MeasureTrailingSpacesField);
                 currentRow.Properties.Caption = SR.FormatFlags_MeasureTrailingSpaces;
                 currentRow.Properties.Value = FormatFlags_MeasureTrailingSpaces;
-                smoothing.ChildRows.Add(currentRow);
+                formatFlagsCategory.ChildRows.Add(currentRow);
 
                 currentRow = new EditorRow(SR.FormatFlags_NoWrapField);
                 currentRow.Properties.Caption = SR.FormatFlags_NoWrap;
                 currentRow.Properties.Value = FormatFlags_NoWrap;
-                smoothing.ChildRows.Add(currentRow);
+                formatFlagsCategory.ChildRows.Add(currentRow);
 
                 currentRow = new EditorRow(SR.FormatFlags_LineLimitField);
                 currentRow.Properties.Caption = SR.FormatFlags_LineLimit;
                 currentRow.Properties.Value = FormatFlags_LineLimit;
-                smoothing.ChildRows.Add(currentRow);
+                formatFlagsCategory.ChildRows.Add(currentRow);
 
                 currentRow = new EditorRow(SR.FormatFlags_NoClipField);
                 currentRow.Properties.Caption = SR.FormatFlags_NoClip;
                 currentRow.Properties.Value = FormatFlags_NoClip;
-                smoothing.ChildRows.Add(currentRow);
+                formatFlagsCategory.ChildRows.Add(currentRow);
 
                 // The flag subcategory is nested inside the text category, above the auto-size
                 // row.
-                category.ChildRows.Add(smoothing);
+                category.ChildRows.Add(formatFlagsCategory);
 
                 currentRow = new EditorRow(SR.TextAutoSizeMode);
                 currentRow.Properties.Caption = SR.Autosize;
@@ -738,7 +738,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 
             currentRow = new EditorRow(SR.OutlineEffectField);
             currentRow.Properties.Caption = SR.OutlineEffect;
-            currentRow.Properties.RowEdit = editorItem;
+            currentRow.Properties.RowEdit = outlineEffectCombo;
             currentRow.Properties.Value = this.OutlineEffect;
             category.ChildRows.Add(currentRow);
 
@@ -755,7 +755,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             RepositoryItemSpinEdit spinEditor = new RepositoryItemSpinEdit();
             spinEditor.MinValue = 0;
             spinEditor.MaxValue = 255;
-            int editorSpinOpacityIndex = vg.RepositoryItems.Add(spinEditor);
+            int spinEditorIndex = vg.RepositoryItems.Add(spinEditor);
 
             currentRow = new EditorRow();
             currentRow.Properties.Caption = SR.Bounds;
@@ -780,11 +780,11 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 
                 // FontFamily.Families lists the font families installed on the machine, so the
                 // face list depends on the system the editor runs on.
-                FontFamily[] fontFamilities = FontFamily.Families;
+                FontFamily[] fontFamilies = FontFamily.Families;
                 item.BeginUpdate();
-                for (int ix = 0; ix < fontFamilities.Length; ix++)
+                for (int ix = 0; ix < fontFamilies.Length; ix++)
                 {
-                    item.Items.Add(fontFamilities[ix].Name);
+                    item.Items.Add(fontFamilies[ix].Name);
                 }
                 item.EndUpdate();
 
@@ -1027,7 +1027,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             // repItemIndex.
             currentRow.Properties.RowEdit = colorEditor;
             currentRow.Properties.Value = this.DropShadowColor;
-            int colorRow1 = category.ChildRows.Add(currentRow);
+            int IndexRowShadowColor = category.ChildRows.Add(currentRow);
 
             currentRow = new EditorRow();
             currentRow.Properties.Caption = SR.Transparency;
@@ -1036,13 +1036,13 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             currentRow.Properties.RowEdit = spinEditor;
             currentRow.Properties.Value = this.DropShadowTransparency;
             int IndexRowTransparency = category.ChildRows.Add(currentRow);
-            int parentRowIndex2 = vg.Rows.Add(category);
+            int dropShadowCategoryIndex = vg.Rows.Add(category);
 
             category = new CategoryRow(SR.Glow);
             currentRow = new EditorRow();
             currentRow.Properties.Caption = SR.ShowGlow; currentRow.Properties.FieldName = SR.GlowVisible;
             currentRow.Properties.Value = this.GlowVisible;
-            int IndexRowGlowOutline = category.ChildRows.Add(currentRow);
+            int IndexRowGlowVisible = category.ChildRows.Add(currentRow);
 
             currentRow = new EditorRow();
             currentRow.Properties.Caption = SR.OutlineColor1; 
@@ -1094,24 +1094,24 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 
                 var insideTextParentRow = new CategoryRow(SR.InsideTextParentRows);
 
-                // Inside-text layout: value/editorIndex is the memo, editorIndex1 and editorIndex2
-                // are the alignment combos, and one more combo follows unfilled.
-                int value = vg.RepositoryItems.Count;
-                RepositoryItemMemoExEdit meEditor1 = new RepositoryItemMemoExEdit();
-                DevExpress.XtraEditors.Controls.EditorButton eButtonCommon1 = new DevExpress.XtraEditors.Controls.EditorButton(
+                // Inside-text layout: insideTextIndex/memoIndex is the memo, alignmentIndex and
+                // lineAlignmentIndex are the alignment combos, and one more combo follows unfilled.
+                int insideTextIndex = vg.RepositoryItems.Count;
+                RepositoryItemMemoExEdit textMemoEditor = new RepositoryItemMemoExEdit();
+                DevExpress.XtraEditors.Controls.EditorButton closeButton = new DevExpress.XtraEditors.Controls.EditorButton(
                   DevExpress.XtraEditors.Controls.ButtonPredefines.Close);
-                meEditor1.Buttons.Add(eButtonCommon1);
-                meEditor1.ButtonClick += this.OnMemoButtonClick;
-                meEditor1.ShowIcon = false;
-                meEditor1.ScrollBars = ScrollBars.Vertical;
-                meEditor1.PopupFormSize = new Size(400, 50);
-                int editorIndex = vg.RepositoryItems.Add(meEditor1);
+                textMemoEditor.Buttons.Add(closeButton);
+                textMemoEditor.ButtonClick += this.OnMemoButtonClick;
+                textMemoEditor.ShowIcon = false;
+                textMemoEditor.ScrollBars = ScrollBars.Vertical;
+                textMemoEditor.PopupFormSize = new Size(400, 50);
+                int memoIndex = vg.RepositoryItems.Add(textMemoEditor);
 
-                int editorIndex1 = vg.RepositoryItems.Add(new RepositoryItemComboBox());
-                int editorIndex2 = vg.RepositoryItems.Add(new RepositoryItemComboBox());
+                int alignmentIndex = vg.RepositoryItems.Add(new RepositoryItemComboBox());
+                int lineAlignmentIndex = vg.RepositoryItems.Add(new RepositoryItemComboBox());
                 vg.RepositoryItems.Add(new RepositoryItemComboBox());
-                ComboBoxHelper.Fill(vg.RepositoryItems[editorIndex1] as RepositoryItemComboBox, Enum.GetNames(typeof(StringAlignment)));
-                ComboBoxHelper.Fill(vg.RepositoryItems[editorIndex2] as RepositoryItemComboBox, Enum.GetNames(typeof(StringAlignment)));
+                ComboBoxHelper.Fill(vg.RepositoryItems[alignmentIndex] as RepositoryItemComboBox, Enum.GetNames(typeof(StringAlignment)));
+                ComboBoxHelper.Fill(vg.RepositoryItems[lineAlignmentIndex] as RepositoryItemComboBox, Enum.GetNames(typeof(StringAlignment)));
 
                 // The text and font rows here use the same field names as the text shape's own
                 // rows. The shadow and glow rows below use InsideText field names.
@@ -1119,39 +1119,39 @@ namespace Animator.MediaDrawEditor.GlobalEditors
                 if (!isCurrentFrameEditor)
                 {
                     currentRow = new EditorRow(SR.Text); currentRow.Properties.Caption = SR.Text;
-                    currentRow.Properties.RowEdit = vg.RepositoryItems[editorIndex];
+                    currentRow.Properties.RowEdit = vg.RepositoryItems[memoIndex];
                     currentRow.Properties.Value = this.Text;
                     category.ChildRows.Add(currentRow);
 
                     currentRow = new EditorRow(SR.BindingTextField);
                     currentRow.Properties.Caption = SR.BindingText;
-                    currentRow.Properties.RowEdit = vg.RepositoryItems[editorIndex];
+                    currentRow.Properties.RowEdit = vg.RepositoryItems[memoIndex];
                     currentRow.Properties.Value = this.BindingText;
-                    int indexOfEditor = category.ChildRows.Add(currentRow);
+                    int bindingTextRowIndex = category.ChildRows.Add(currentRow);
                 }
 
                 // The shared outline effect combo is reused here with the InsideTextOutlineEffect
                 // field.
                 currentRow = new EditorRow(SR.InsideTextOutlineEffect);
                 currentRow.Properties.Caption = SR.OutlineEffect;
-                currentRow.Properties.RowEdit = editorItem;
+                currentRow.Properties.RowEdit = outlineEffectCombo;
                 currentRow.Properties.Value = this.InsideTextOutlineEffect;
                 category.ChildRows.Add(currentRow);
 
                 currentRow = new EditorRow(SR.FontHeightField);
                 currentRow.Properties.Caption = SR.FontHeight;
                 currentRow.Properties.Value = this.FontHeight;
-                int indexFont2 = category.ChildRows.Add(currentRow);
+                int fontHeightRowIndex = category.ChildRows.Add(currentRow);
 
                 // This repeats the font fill offsets +0 to +5 from the text shape block, with the
                 // same meaning.
                 int indexEditorFontFill = vg.RepositoryItems.Count;
-                RepositoryItemComboBox fontEditor1 = new RepositoryItemComboBox();
-                int IndexcolorEditor = vg.RepositoryItems.Add(fontEditor1);
-                RepositoryItemComboBox fontEditor2 = new RepositoryItemComboBox();
-                int editorFontFill2Index = vg.RepositoryItems.Add(fontEditor2);
-                RepositoryItemButtonEdit ButtonEditorFontFill = new RepositoryItemButtonEdit();
-                int buttonEditorFontFill = vg.RepositoryItems.Add(ButtonEditorFontFill);
+                RepositoryItemComboBox fillStyleCombo = new RepositoryItemComboBox();
+                int fillStyleIndex = vg.RepositoryItems.Add(fillStyleCombo);
+                RepositoryItemComboBox linearDirectionCombo = new RepositoryItemComboBox();
+                int linearDirectionIndex = vg.RepositoryItems.Add(linearDirectionCombo);
+                RepositoryItemButtonEdit fontFillButtonEdit = new RepositoryItemButtonEdit();
+                int fontFillButtonIndex = vg.RepositoryItems.Add(fontFillButtonEdit);
                 vg.RepositoryItems.Add(new RepositoryItemComboBox());
                 int editorFontGradStyleIndex = vg.RepositoryItems.Add(new RepositoryItemComboBox());
                 vg.RepositoryItems.Add(new RepositoryItemComboBox());
@@ -1166,7 +1166,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
                 currentRow.Properties.FieldName = SR.FontFillStyle;
                 currentRow.Properties.RowEdit = vg.RepositoryItems[indexEditorFontFill];
                 currentRow.Properties.Value = this.FontFillStyle;
-                int colorRow = category.ChildRows.Add(currentRow);
+                category.ChildRows.Add(currentRow);
 
                 currentRow = new EditorRow();
                 currentRow.Properties.Caption = SR.TextColor;
@@ -1187,7 +1187,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
                 currentRow.Properties.FieldName = SR.FontLinearGradientDirection;
                 currentRow.Properties.RowEdit = vg.RepositoryItems[indexEditorFontFill + 1];
                 currentRow.Properties.Value = this.FontLinearGradientDirection;
-                int sdsds = category.ChildRows.Add(currentRow);
+                category.ChildRows.Add(currentRow);
 
                 currentRow = new EditorRow();
                 currentRow.Properties.Caption = SR.TextQuickGradientRadialPosition;
@@ -1205,64 +1205,64 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 
                 currentRow = new EditorRow(SR.Alignment);
                 currentRow.Properties.Caption = SR.Alignment;
-                currentRow.Properties.RowEdit = vg.RepositoryItems[editorIndex1];
+                currentRow.Properties.RowEdit = vg.RepositoryItems[alignmentIndex];
                 currentRow.Properties.Value = this.Alignment;
                 category.ChildRows.Add(currentRow);
 
                 currentRow = new EditorRow(SR.LineAlignmentField);
                 currentRow.Properties.Caption = SR.LineAlignment;
-                currentRow.Properties.RowEdit = vg.RepositoryItems[editorIndex2];
+                currentRow.Properties.RowEdit = vg.RepositoryItems[lineAlignmentIndex];
                 currentRow.Properties.Value = this.LineAlignment;
                 category.ChildRows.Add(currentRow);
 
-                CategoryRow smoothing1 = new CategoryRow(SR.TextRenderingHints);
+                CategoryRow formatFlagsCategory = new CategoryRow(SR.TextRenderingHints);
 
                 currentRow = new EditorRow(SR.FormatFlags_DirectionRightToLeftField);
                 currentRow.Properties.Caption = SR.FormatFlags_DirectionRightToLeft;
                 currentRow.Properties.Value = FormatFlags_DirectionRightToLeft;
-                smoothing1.ChildRows.Add(currentRow);
+                formatFlagsCategory.ChildRows.Add(currentRow);
 
                 currentRow = new EditorRow(SR.FormatFlags_DirectionVerticalField);
                 currentRow.Properties.Caption = SR.FormatFlags_DirectionVertical;
                 currentRow.Properties.Value = FormatFlags_DirectionVertical;
-                smoothing1.ChildRows.Add(currentRow);
+                formatFlagsCategory.ChildRows.Add(currentRow);
 
                 currentRow = new EditorRow(SR.FormatFlags_FitBlackBoxField);
                 currentRow.Properties.Caption = SR.FormatFlags_FitBlackBox;
                 currentRow.Properties.Value = FormatFlags_FitBlackBox;
-                smoothing1.ChildRows.Add(currentRow);
+                formatFlagsCategory.ChildRows.Add(currentRow);
 
                 currentRow = new EditorRow(SR.FormatFlags_DisplayFormatControlField);
                 currentRow.Properties.Caption = SR.FormatFlags_DisplayFormatControl;
                 currentRow.Properties.Value = FormatFlags_DisplayFormatControl;
-                smoothing1.ChildRows.Add(currentRow);
+                formatFlagsCategory.ChildRows.Add(currentRow);
 
                 currentRow = new EditorRow(SR.FormatFlags_NoFontFallbackField);
                 currentRow.Properties.Caption = SR.FormatFlags_NoFontFallback;
                 currentRow.Properties.Value = FormatFlags_NoFontFallback;
-                smoothing1.ChildRows.Add(currentRow);
+                formatFlagsCategory.ChildRows.Add(currentRow);
 
                 currentRow = new EditorRow(SR.FormatFlags_MeasureTrailingSpacesField);
                 currentRow.Properties.Caption = SR.FormatFlags_MeasureTrailingSpaces;
                 currentRow.Properties.Value = FormatFlags_MeasureTrailingSpaces;
-                smoothing1.ChildRows.Add(currentRow);
+                formatFlagsCategory.ChildRows.Add(currentRow);
 
                 currentRow = new EditorRow(SR.FormatFlags_NoWrapField);
                 currentRow.Properties.Caption = SR.FormatFlags_NoWrap;
                 currentRow.Properties.Value = FormatFlags_NoWrap;
-                smoothing1.ChildRows.Add(currentRow);
+                formatFlagsCategory.ChildRows.Add(currentRow);
 
                 currentRow = new EditorRow(SR.FormatFlags_LineLimitField);
                 currentRow.Properties.Caption = SR.FormatFlags_LineLimit;
                 currentRow.Properties.Value = FormatFlags_LineLimit;
-                smoothing1.ChildRows.Add(currentRow);
+                formatFlagsCategory.ChildRows.Add(currentRow);
 
                 currentRow = new EditorRow(SR.FormatFlags_NoClipField);
                 currentRow.Properties.Caption = SR.FormatFlags_NoClip;
                 currentRow.Properties.Value = FormatFlags_NoClip;
-                smoothing1.ChildRows.Add(currentRow);
+                formatFlagsCategory.ChildRows.Add(currentRow);
 
-                category.ChildRows.Add(smoothing1);
+                category.ChildRows.Add(formatFlagsCategory);
 
                 // The text category becomes a child of insideTextParentRow, not a top-level row.
                 // The shadow and glow categories below are nested the same way.
@@ -1316,7 +1316,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
                 currentRow.Properties.FieldName = SR.InsideTextDropShadowColor;
                 currentRow.Properties.RowEdit = colorEditor;
                 currentRow.Properties.Value = this.InsideTextDropShadowColor;
-                colorRow1 = category.ChildRows.Add(currentRow);
+                IndexRowShadowColor = category.ChildRows.Add(currentRow);
 
                 currentRow = new EditorRow();
                 currentRow.Properties.Caption = SR.Transparency;
@@ -1332,7 +1332,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
                 currentRow.Properties.Caption = SR.ShowGlow; 
                 currentRow.Properties.FieldName = SR.InsideTextGlowVisible;
                 currentRow.Properties.Value = this.InsideTextGlowVisible;
-                IndexRowGlowOutline = category.ChildRows.Add(currentRow);
+                IndexRowGlowVisible = category.ChildRows.Add(currentRow);
 
                 currentRow = new EditorRow();
                 currentRow.Properties.Caption = SR.OutlineColor1;
