@@ -47,8 +47,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 		/// </summary>
 		public void OnChanged() {
 			if(changed != null) {
-				EventArgs args = new EventArgs();
-				changed(this, args);
+				changed(this, new EventArgs());
 			}
 		}
 		//----------------------------------------------------------------
