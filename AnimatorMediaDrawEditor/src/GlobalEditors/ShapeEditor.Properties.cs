@@ -11,10 +11,9 @@ using VideoTimeline.MediaDraw.Shapes;
 namespace Animator.MediaDrawEditor.GlobalEditors
 {
 	/// <summary>
-	/// The grid's rows that the other parts read without defining them: geometry, image and
-	/// video, text, font, line, brush and symbol properties, and the editors' button handlers. A
-	/// property of another kind of shape reads 0, false, empty or Transparent, and writes to it
-	/// return without raising Changed.
+	/// The grid's geometry, image and video, text, font, line, brush and symbol properties, and
+	/// the editors' button handlers. A property of another kind of shape reads 0, false, empty or
+	/// Transparent, and writes to it return without raising Changed.
 	/// </summary>
 	public partial class ShapeEditor
 	{
@@ -464,13 +463,13 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 		#region Text
 		public string Text {
 			get {
-				MediaTextExShape tld = getTextShape();
-				return tld != null ? tld.Text : string.Empty;
+				MediaTextExShape textShape = getTextShape();
+				return textShape != null ? textShape.Text : string.Empty;
 			}
 			set {
-				MediaTextExShape tld = getTextShape();
-				if(tld != null) {
-					tld.Text = value;
+				MediaTextExShape textShape = getTextShape();
+				if(textShape != null) {
+					textShape.Text = value;
 					OnChanged();
 				}
 			}
@@ -478,13 +477,13 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 
 		public string BindingText {
 			get {
-				MediaTextExShape tld = getTextShape();
-				return tld != null ? tld.BindingText : string.Empty;
+				MediaTextExShape textShape = getTextShape();
+				return textShape != null ? textShape.BindingText : string.Empty;
 			}
 			set {
-				MediaTextExShape tld = getTextShape();
-				if(tld != null) {
-					tld.BindingText = value;
+				MediaTextExShape textShape = getTextShape();
+				if(textShape != null) {
+					textShape.BindingText = value;
 					OnChanged();
 				}
 			}
@@ -496,13 +495,13 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 		/// </summary>
 		public double FontHeight {
 			get {
-				MediaTextExShape tld = getTextShape();
-				return tld != null ? tld.FontHeightInPoints : 0.0;
+				MediaTextExShape textShape = getTextShape();
+				return textShape != null ? textShape.FontHeightInPoints : 0.0;
 			}
 			set {
-				MediaTextExShape tld = getTextShape();
-				if(tld != null) {
-					tld.FontHeightInPoints = (float)value;
+				MediaTextExShape textShape = getTextShape();
+				if(textShape != null) {
+					textShape.FontHeightInPoints = (float)value;
 					OnChanged();
 				}
 			}
@@ -510,13 +509,13 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 
 		public double Angle {
 			get {
-				MediaTextExShape tld = getTextShape();
-				return tld != null ? tld.RotateAngle : 0.0;
+				MediaTextExShape textShape = getTextShape();
+				return textShape != null ? textShape.RotateAngle : 0.0;
 			}
 			set {
-				MediaTextExShape tld = getTextShape();
-				if(tld != null) {
-					tld.RotateAngle = value;
+				MediaTextExShape textShape = getTextShape();
+				if(textShape != null) {
+					textShape.RotateAngle = value;
 					OnChanged();
 				}
 			}
@@ -524,13 +523,13 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 
 		public string InsideTextOutlineEffect {
 			get {
-				MediaTextExShape tld = getTextShape();
-				return (tld != null ? tld.OutlineEffect : VideoTimeline.MediaDraw.Shapes.OutlineEffect.None).ToString();
+				MediaTextExShape textShape = getTextShape();
+				return (textShape != null ? textShape.OutlineEffect : VideoTimeline.MediaDraw.Shapes.OutlineEffect.None).ToString();
 			}
 			set {
-				MediaTextExShape tld = getTextShape();
-				if(tld != null) {
-					tld.OutlineEffect = (VideoTimeline.MediaDraw.Shapes.OutlineEffect)Enum.Parse(typeof(VideoTimeline.MediaDraw.Shapes.OutlineEffect), value, true);
+				MediaTextExShape textShape = getTextShape();
+				if(textShape != null) {
+					textShape.OutlineEffect = (VideoTimeline.MediaDraw.Shapes.OutlineEffect)Enum.Parse(typeof(VideoTimeline.MediaDraw.Shapes.OutlineEffect), value, true);
 					OnChanged();
 				}
 			}
@@ -538,13 +537,13 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 
 		public bool InsideTextDropShadowVisible {
 			get {
-				MediaTextExShape tld = getTextShape();
-				return tld != null && tld.DropShadow.Visible;
+				MediaTextExShape textShape = getTextShape();
+				return textShape != null && textShape.DropShadow.Visible;
 			}
 			set {
-				MediaTextExShape tld = getTextShape();
-				if(tld != null) {
-					tld.DropShadow.Visible = value;
+				MediaTextExShape textShape = getTextShape();
+				if(textShape != null) {
+					textShape.DropShadow.Visible = value;
 					OnChanged();
 				}
 			}
@@ -552,13 +551,13 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 
 		public int InsideTextDropShadowOffsetX {
 			get {
-				MediaTextExShape tld = getTextShape();
-				return tld != null ? tld.DropShadow.OffsetX : 0;
+				MediaTextExShape textShape = getTextShape();
+				return textShape != null ? textShape.DropShadow.OffsetX : 0;
 			}
 			set {
-				MediaTextExShape tld = getTextShape();
-				if(tld != null) {
-					tld.DropShadow.OffsetX = value;
+				MediaTextExShape textShape = getTextShape();
+				if(textShape != null) {
+					textShape.DropShadow.OffsetX = value;
 					OnChanged();
 				}
 			}
@@ -566,13 +565,13 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 
 		public int InsideTextDropShadowOffsetY {
 			get {
-				MediaTextExShape tld = getTextShape();
-				return tld != null ? tld.DropShadow.OffsetY : 0;
+				MediaTextExShape textShape = getTextShape();
+				return textShape != null ? textShape.DropShadow.OffsetY : 0;
 			}
 			set {
-				MediaTextExShape tld = getTextShape();
-				if(tld != null) {
-					tld.DropShadow.OffsetY = value;
+				MediaTextExShape textShape = getTextShape();
+				if(textShape != null) {
+					textShape.DropShadow.OffsetY = value;
 					OnChanged();
 				}
 			}
@@ -580,13 +579,13 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 
 		public int InsideTextDropShadowThickness {
 			get {
-				MediaTextExShape tld = getTextShape();
-				return tld != null ? tld.DropShadow.Thickness : 0;
+				MediaTextExShape textShape = getTextShape();
+				return textShape != null ? textShape.DropShadow.Thickness : 0;
 			}
 			set {
-				MediaTextExShape tld = getTextShape();
-				if(tld != null) {
-					tld.DropShadow.Thickness = value;
+				MediaTextExShape textShape = getTextShape();
+				if(textShape != null) {
+					textShape.DropShadow.Thickness = value;
 					OnChanged();
 				}
 			}
@@ -594,13 +593,13 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 
 		public bool InsideTextDropShadowExtruded {
 			get {
-				MediaTextExShape tld = getTextShape();
-				return tld != null && tld.DropShadow.Extruded;
+				MediaTextExShape textShape = getTextShape();
+				return textShape != null && textShape.DropShadow.Extruded;
 			}
 			set {
-				MediaTextExShape tld = getTextShape();
-				if(tld != null) {
-					tld.DropShadow.Extruded = value;
+				MediaTextExShape textShape = getTextShape();
+				if(textShape != null) {
+					textShape.DropShadow.Extruded = value;
 					OnChanged();
 				}
 			}
@@ -608,13 +607,13 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 
 		public bool InsideTextDropShadowDiffused {
 			get {
-				MediaTextExShape tld = getTextShape();
-				return tld != null && tld.DropShadow.Diffused;
+				MediaTextExShape textShape = getTextShape();
+				return textShape != null && textShape.DropShadow.Diffused;
 			}
 			set {
-				MediaTextExShape tld = getTextShape();
-				if(tld != null) {
-					tld.DropShadow.Diffused = value;
+				MediaTextExShape textShape = getTextShape();
+				if(textShape != null) {
+					textShape.DropShadow.Diffused = value;
 					OnChanged();
 				}
 			}
@@ -622,13 +621,13 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 
 		public System.Drawing.Color InsideTextDropShadowColor {
 			get {
-				MediaTextExShape tld = getTextShape();
-				return tld != null ? tld.DropShadow.Color : System.Drawing.Color.Transparent;
+				MediaTextExShape textShape = getTextShape();
+				return textShape != null ? textShape.DropShadow.Color : System.Drawing.Color.Transparent;
 			}
 			set {
-				MediaTextExShape tld = getTextShape();
-				if(tld != null) {
-					tld.DropShadow.Color = value;
+				MediaTextExShape textShape = getTextShape();
+				if(textShape != null) {
+					textShape.DropShadow.Color = value;
 					OnChanged();
 				}
 			}
@@ -639,13 +638,13 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 		/// </summary>
 		public byte InsideTextDropShadowTransparency {
 			get {
-				MediaTextExShape tld = getTextShape();
-				return tld != null ? tld.DropShadow.Color.A : (byte)0;
+				MediaTextExShape textShape = getTextShape();
+				return textShape != null ? textShape.DropShadow.Color.A : (byte)0;
 			}
 			set {
-				MediaTextExShape tld = getTextShape();
-				if(tld != null) {
-					tld.DropShadow.Color = System.Drawing.Color.FromArgb(value, tld.DropShadow.Color);
+				MediaTextExShape textShape = getTextShape();
+				if(textShape != null) {
+					textShape.DropShadow.Color = System.Drawing.Color.FromArgb(value, textShape.DropShadow.Color);
 					OnChanged();
 				}
 			}
@@ -653,13 +652,13 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 
 		public bool InsideTextGlowVisible {
 			get {
-				MediaTextExShape tld = getTextShape();
-				return tld != null && tld.Glow.Visible;
+				MediaTextExShape textShape = getTextShape();
+				return textShape != null && textShape.Glow.Visible;
 			}
 			set {
-				MediaTextExShape tld = getTextShape();
-				if(tld != null) {
-					tld.Glow.Visible = value;
+				MediaTextExShape textShape = getTextShape();
+				if(textShape != null) {
+					textShape.Glow.Visible = value;
 					OnChanged();
 				}
 			}
@@ -667,13 +666,13 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 
 		public System.Drawing.Color InsideTextGlowOutlineColor1 {
 			get {
-				MediaTextExShape tld = getTextShape();
-				return tld != null ? tld.Glow.OutlineColor1 : System.Drawing.Color.Transparent;
+				MediaTextExShape textShape = getTextShape();
+				return textShape != null ? textShape.Glow.OutlineColor1 : System.Drawing.Color.Transparent;
 			}
 			set {
-				MediaTextExShape tld = getTextShape();
-				if(tld != null) {
-					tld.Glow.OutlineColor1 = value;
+				MediaTextExShape textShape = getTextShape();
+				if(textShape != null) {
+					textShape.Glow.OutlineColor1 = value;
 					OnChanged();
 				}
 			}
@@ -681,13 +680,13 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 
 		public System.Drawing.Color InsideTextGlowOutlineColor2 {
 			get {
-				MediaTextExShape tld = getTextShape();
-				return tld != null ? tld.Glow.OutlineColor2 : System.Drawing.Color.Transparent;
+				MediaTextExShape textShape = getTextShape();
+				return textShape != null ? textShape.Glow.OutlineColor2 : System.Drawing.Color.Transparent;
 			}
 			set {
-				MediaTextExShape tld = getTextShape();
-				if(tld != null) {
-					tld.Glow.OutlineColor2 = value;
+				MediaTextExShape textShape = getTextShape();
+				if(textShape != null) {
+					textShape.Glow.OutlineColor2 = value;
 					OnChanged();
 				}
 			}
@@ -695,13 +694,13 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 
 		public int InsideTextGlowThickness1 {
 			get {
-				MediaTextExShape tld = getTextShape();
-				return tld != null ? tld.Glow.Thickness1 : 0;
+				MediaTextExShape textShape = getTextShape();
+				return textShape != null ? textShape.Glow.Thickness1 : 0;
 			}
 			set {
-				MediaTextExShape tld = getTextShape();
-				if(tld != null) {
-					tld.Glow.Thickness1 = value;
+				MediaTextExShape textShape = getTextShape();
+				if(textShape != null) {
+					textShape.Glow.Thickness1 = value;
 					OnChanged();
 				}
 			}
@@ -709,13 +708,13 @@ namespace Animator.MediaDrawEditor.GlobalEditors
 
 		public int InsideTextGlowThickness2 {
 			get {
-				MediaTextExShape tld = getTextShape();
-				return tld != null ? tld.Glow.Thickness2 : 0;
+				MediaTextExShape textShape = getTextShape();
+				return textShape != null ? textShape.Glow.Thickness2 : 0;
 			}
 			set {
-				MediaTextExShape tld = getTextShape();
-				if(tld != null) {
-					tld.Glow.Thickness2 = value;
+				MediaTextExShape textShape = getTextShape();
+				if(textShape != null) {
+					textShape.Glow.Thickness2 = value;
 					OnChanged();
 				}
 			}
