@@ -74,7 +74,7 @@ namespace Animator.Tests
                     var list = Get<ListBoxControl>(dialog, "listBoxControl1");
                     list.SelectedItem = list.Items.Cast<Frm_EventChangeProperty.ChangePropertyItem>().Single(i => i.Property == property);
                     set(Get<PanelControl>(dialog, "panelControl1").Controls.OfType<TEditor>().Single());
-                    Get<TextEdit>(dialog, "textEdit2").EditValue = 1.5;
+                    Get<TextEdit>(dialog, "textEditDelay").EditValue = 1.5;
                     Press(dialog, DialogResult.OK);
                 };
                 AddEvent(form, "Shape", "Change Property", pick<UserControl_Color>("GridColor", c => c.EnterControl(Color.Red)));

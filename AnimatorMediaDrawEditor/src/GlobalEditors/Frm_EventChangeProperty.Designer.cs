@@ -6,8 +6,8 @@ namespace Animator.MediaDrawEditor.GlobalEditors
     {
         private System.ComponentModel.IContainer components;
         private DevExpress.XtraLayout.LayoutControl layoutControl1;
-        private DevExpress.XtraEditors.TextEdit textEdit1;
-        private DevExpress.XtraEditors.TextEdit textEdit2;
+        private DevExpress.XtraEditors.TextEdit textEditDuration;
+        private DevExpress.XtraEditors.TextEdit textEditDelay;
         private DevExpress.XtraLayout.LayoutControlGroup layoutControlGroup1;
         private DevExpress.XtraLayout.LayoutControlItem layoutControlItem1;
         private DevExpress.XtraLayout.LayoutControlItem layoutControlItem2;
@@ -46,8 +46,8 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             this.simpleButtonCancel = new DevExpress.XtraEditors.SimpleButton();
             this.simpleButtonOk = new DevExpress.XtraEditors.SimpleButton();
             this.panelControl1 = new DevExpress.XtraEditors.PanelControl();
-            this.textEdit1 = new DevExpress.XtraEditors.TextEdit();
-            this.textEdit2 = new DevExpress.XtraEditors.TextEdit();
+            this.textEditDuration = new DevExpress.XtraEditors.TextEdit();
+            this.textEditDelay = new DevExpress.XtraEditors.TextEdit();
             this.listBoxControl1 = new DevExpress.XtraEditors.ListBoxControl();
             this.layoutControlGroup1 = new DevExpress.XtraLayout.LayoutControlGroup();
             this.layoutControlItem1 = new DevExpress.XtraLayout.LayoutControlItem();
@@ -63,8 +63,8 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             this.layoutControl1.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.checkEdit1.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.panelControl1)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.textEdit1.Properties)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.textEdit2.Properties)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.textEditDuration.Properties)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.textEditDelay.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.listBoxControl1)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.layoutControlGroup1)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.layoutControlItem1)).BeginInit();
@@ -85,8 +85,8 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             this.layoutControl1.Controls.Add(this.simpleButtonCancel);
             this.layoutControl1.Controls.Add(this.simpleButtonOk);
             this.layoutControl1.Controls.Add(this.panelControl1);
-            this.layoutControl1.Controls.Add(this.textEdit1);
-            this.layoutControl1.Controls.Add(this.textEdit2);
+            this.layoutControl1.Controls.Add(this.textEditDuration);
+            this.layoutControl1.Controls.Add(this.textEditDelay);
             this.layoutControl1.Controls.Add(this.listBoxControl1);
             this.layoutControl1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.layoutControl1.Location = new System.Drawing.Point(0, 0);
@@ -140,27 +140,27 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             this.panelControl1.Size = new System.Drawing.Size(376, 42);
             this.panelControl1.TabIndex = 7;
             // 
-            // textEdit1
+            // textEditDuration
             // 
-            this.textEdit1.Location = new System.Drawing.Point(296, 36);
-            this.textEdit1.Name = StringLookup.Get(34452);
-            this.textEdit1.Properties.Mask.EditMask = StringLookup.Get(34447);
-            this.textEdit1.Properties.Mask.MaskType = DevExpress.XtraEditors.Mask.MaskType.Numeric;
-            this.textEdit1.Properties.Mask.UseMaskAsDisplayFormat = true;
-            this.textEdit1.Size = new System.Drawing.Size(130, 20);
-            this.textEdit1.StyleController = this.layoutControl1;
-            this.textEdit1.TabIndex = 5;
+            this.textEditDuration.Location = new System.Drawing.Point(296, 36);
+            this.textEditDuration.Name = StringLookup.Get(34452);
+            this.textEditDuration.Properties.Mask.EditMask = StringLookup.Get(34447);
+            this.textEditDuration.Properties.Mask.MaskType = DevExpress.XtraEditors.Mask.MaskType.Numeric;
+            this.textEditDuration.Properties.Mask.UseMaskAsDisplayFormat = true;
+            this.textEditDuration.Size = new System.Drawing.Size(130, 20);
+            this.textEditDuration.StyleController = this.layoutControl1;
+            this.textEditDuration.TabIndex = 5;
             // 
-            // textEdit2
+            // textEditDelay
             // 
-            this.textEdit2.Location = new System.Drawing.Point(72, 36);
-            this.textEdit2.Name = StringLookup.Get(6294);
-            this.textEdit2.Properties.Mask.EditMask = StringLookup.Get(34447);
-            this.textEdit2.Properties.Mask.MaskType = DevExpress.XtraEditors.Mask.MaskType.Numeric;
-            this.textEdit2.Properties.Mask.UseMaskAsDisplayFormat = true;
-            this.textEdit2.Size = new System.Drawing.Size(144, 20);
-            this.textEdit2.StyleController = this.layoutControl1;
-            this.textEdit2.TabIndex = 4;
+            this.textEditDelay.Location = new System.Drawing.Point(72, 36);
+            this.textEditDelay.Name = StringLookup.Get(6294);
+            this.textEditDelay.Properties.Mask.EditMask = StringLookup.Get(34447);
+            this.textEditDelay.Properties.Mask.MaskType = DevExpress.XtraEditors.Mask.MaskType.Numeric;
+            this.textEditDelay.Properties.Mask.UseMaskAsDisplayFormat = true;
+            this.textEditDelay.Size = new System.Drawing.Size(144, 20);
+            this.textEditDelay.StyleController = this.layoutControl1;
+            this.textEditDelay.TabIndex = 4;
             // 
             // listBoxControl1
             // 
@@ -192,7 +192,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             // 
             // layoutControlItem1
             // 
-            this.layoutControlItem1.Control = this.textEdit2;
+            this.layoutControlItem1.Control = this.textEditDelay;
             this.layoutControlItem1.CustomizationFormText = StringLookup.Get(34516);
             this.layoutControlItem1.Location = new System.Drawing.Point(0, 23);
             this.layoutControlItem1.Name = StringLookup.Get(5784);
@@ -202,7 +202,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             // 
             // layoutControlItem2
             // 
-            this.layoutControlItem2.Control = this.textEdit1;
+            this.layoutControlItem2.Control = this.textEditDuration;
             this.layoutControlItem2.CustomizationFormText = StringLookup.Get(34543);
             this.layoutControlItem2.Location = new System.Drawing.Point(207, 23);
             this.layoutControlItem2.Name = StringLookup.Get(5589);
@@ -311,8 +311,8 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             this.layoutControl1.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.checkEdit1.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.panelControl1)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.textEdit1.Properties)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.textEdit2.Properties)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.textEditDuration.Properties)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.textEditDelay.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.listBoxControl1)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.layoutControlGroup1)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.layoutControlItem1)).EndInit();

@@ -182,10 +182,8 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             #endregion
 
             checkEdit1.Checked = chp.Enabled;
-            // Delay goes into textEdit2 and Duration into textEdit1, and the OK path reads them
-            // back from the same controls.
-            textEdit2.EditValue = chp.Delay;
-            textEdit1.EditValue = chp.Duration;
+            textEditDelay.EditValue = chp.Delay;
+            textEditDuration.EditValue = chp.Duration;
 
             // The global grid display is switched off for as long as the dialog is open. The saved
             // flag is what gets restored after ShowDialog returns.
@@ -232,8 +230,8 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             }
 
             _chp.Enabled = checkEdit1.Checked;
-            _chp.Delay = Convert.ToDouble(textEdit2.EditValue);
-            _chp.Duration = Convert.ToDouble(textEdit1.EditValue);
+            _chp.Delay = Convert.ToDouble(textEditDelay.EditValue);
+            _chp.Duration = Convert.ToDouble(textEditDuration.EditValue);
             _chp.EasingFunction = userControl_Easing1.SelectedEasing;
 
             ChangePropertyItem item1 = listBoxControl1.SelectedItem as ChangePropertyItem;
