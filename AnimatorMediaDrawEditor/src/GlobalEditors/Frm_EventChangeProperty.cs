@@ -56,129 +56,129 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             _isLoading = true;
             // Each row pairs the key stored in PropertyName with a localised caption. The keys are
             // compared without regard to case, both when searching and in the switches, so their
-            // spelling must match the case labels. The returned indexes are not used later.
-            int index1 = listBoxControl1.Items.Add(new ChangePropertyItem("IsVisible", Core.Globals.LangResource.GetString("mdEventCommonOptions_IsVisible")));
+            // spelling must match the case labels.
+            listBoxControl1.Items.Add(new ChangePropertyItem("IsVisible", Core.Globals.LangResource.GetString("mdEventCommonOptions_IsVisible")));
 
             #region Выключатель событий
-            int index2 = listBoxControl1.Items.Add(new ChangePropertyItem("EventSwitch", Core.Globals.LangResource.GetString("mdEventSwitch")));
+            listBoxControl1.Items.Add(new ChangePropertyItem("EventSwitch", Core.Globals.LangResource.GetString("mdEventSwitch")));
             #endregion
 
             #region Текст объекта
-            int index3 = listBoxControl1.Items.Add(new ChangePropertyItem("Text", Core.Globals.LangResource.GetString("mdText")));
+            listBoxControl1.Items.Add(new ChangePropertyItem("Text", Core.Globals.LangResource.GetString("mdText")));
             #endregion
 
             #region Цвет - контура
-            int index4 = listBoxControl1.Items.Add(new ChangePropertyItem("PenColor", Core.Globals.LangResource.GetString("mdPenColor")));
+            listBoxControl1.Items.Add(new ChangePropertyItem("PenColor", Core.Globals.LangResource.GetString("mdPenColor")));
             #endregion
 
             #region Тип отображения контура
-            int index5 = listBoxControl1.Items.Add(new ChangePropertyItem("PenLineStyle", Core.Globals.LangResource.GetString("mdPenLineStyle")));
+            listBoxControl1.Items.Add(new ChangePropertyItem("PenLineStyle", Core.Globals.LangResource.GetString("mdPenLineStyle")));
             #endregion
 
             #region Тип отрисовки объекта
-            int index6 = listBoxControl1.Items.Add(new ChangePropertyItem("FillStyle", Core.Globals.LangResource.GetString("mdBrushFillStyle")));
+            listBoxControl1.Items.Add(new ChangePropertyItem("FillStyle", Core.Globals.LangResource.GetString("mdBrushFillStyle")));
             #endregion
 
             #region Цвет заполнения - 1
-            int index7 = listBoxControl1.Items.Add(new ChangePropertyItem("BrushColor1", Core.Globals.LangResource.GetString("mdBrushColor1")));
+            listBoxControl1.Items.Add(new ChangePropertyItem("BrushColor1", Core.Globals.LangResource.GetString("mdBrushColor1")));
             #endregion
 
             #region Цвет заполнения - 2
-            int index8 = listBoxControl1.Items.Add(new ChangePropertyItem("BrushColor2", Core.Globals.LangResource.GetString("mdBrushColor2")));
+            listBoxControl1.Items.Add(new ChangePropertyItem("BrushColor2", Core.Globals.LangResource.GetString("mdBrushColor2")));
             #endregion
 
             #region Тип градиентного заполнения
-            int index9 = listBoxControl1.Items.Add(new ChangePropertyItem("GradientStyle", Core.Globals.LangResource.GetString("mdBrushGradientStyle")));
+            listBoxControl1.Items.Add(new ChangePropertyItem("GradientStyle", Core.Globals.LangResource.GetString("mdBrushGradientStyle")));
             #endregion
 
             #region Направление линейного градиента
-            int index10 = listBoxControl1.Items.Add(new ChangePropertyItem("LinearGradientDirection", Core.Globals.LangResource.GetString("mdBrushLinearGradientDirection")));
+            listBoxControl1.Items.Add(new ChangePropertyItem("LinearGradientDirection", Core.Globals.LangResource.GetString("mdBrushLinearGradientDirection")));
             #endregion
 
             #region Направление радиального градиента
-            int index11 = listBoxControl1.Items.Add(new ChangePropertyItem("RadialGradientOrigin", Core.Globals.LangResource.GetString("mdBrushRadialGradientOrigin")));
+            listBoxControl1.Items.Add(new ChangePropertyItem("RadialGradientOrigin", Core.Globals.LangResource.GetString("mdBrushRadialGradientOrigin")));
             #endregion
 
             #region = Положение курсора у шейдированного заполнения
-            int index12 = listBoxControl1.Items.Add(new ChangePropertyItem("ShadowPosition", Core.Globals.LangResource.GetString("mdBrushPosition")));
+            listBoxControl1.Items.Add(new ChangePropertyItem("ShadowPosition", Core.Globals.LangResource.GetString("mdBrushPosition")));
             #endregion
 
             #region Шейдированное заполнение (контур)
-            int index13 = listBoxControl1.Items.Add(new ChangePropertyItem("ShadowPen", Core.Globals.LangResource.GetString("mdBrushPen")));
+            listBoxControl1.Items.Add(new ChangePropertyItem("ShadowPen", Core.Globals.LangResource.GetString("mdBrushPen")));
             #endregion
 
             #region Шейдированное заполнение (объект)
-            int index14 = listBoxControl1.Items.Add(new ChangePropertyItem("ShadowBrush", Core.Globals.LangResource.GetString("mdBrushBrush")));
+            listBoxControl1.Items.Add(new ChangePropertyItem("ShadowBrush", Core.Globals.LangResource.GetString("mdBrushBrush")));
             #endregion
 
             #region Цвет текста
-            int index15 = listBoxControl1.Items.Add(new ChangePropertyItem("TextColor", Core.Globals.LangResource.GetString("mdTextColor")));
+            listBoxControl1.Items.Add(new ChangePropertyItem("TextColor", Core.Globals.LangResource.GetString("mdTextColor")));
             #endregion
 
             #region Тип шрифта
-            int index16 = listBoxControl1.Items.Add(new ChangePropertyItem("Font", Core.Globals.LangResource.GetString("mdSettingsDictionaryFontCaption")));
+            listBoxControl1.Items.Add(new ChangePropertyItem("Font", Core.Globals.LangResource.GetString("mdSettingsDictionaryFontCaption")));
             #endregion
 
             #region Видимость сетки
-            int index17 = listBoxControl1.Items.Add(new ChangePropertyItem("IsGridVisible", Core.Globals.LangResource.GetString("mdGridOptions_IsVisible")));
+            listBoxControl1.Items.Add(new ChangePropertyItem("IsGridVisible", Core.Globals.LangResource.GetString("mdGridOptions_IsVisible")));
             #endregion
 
             #region Цвет штриха сетки
-            int index18 = listBoxControl1.Items.Add(new ChangePropertyItem("GridColor", Core.Globals.LangResource.GetString("mdGridOptions_Color")));
+            listBoxControl1.Items.Add(new ChangePropertyItem("GridColor", Core.Globals.LangResource.GetString("mdGridOptions_Color")));
             #endregion
 
             #region Габарит ячейки сетки по ширине
-            int index19 = listBoxControl1.Items.Add(new ChangePropertyItem("GridCellWidth", Core.Globals.LangResource.GetString("mdGridOptions_CellWidth")));
+            listBoxControl1.Items.Add(new ChangePropertyItem("GridCellWidth", Core.Globals.LangResource.GetString("mdGridOptions_CellWidth")));
             #endregion
 
             #region Габарит ячейки сетки по высоте
-            int index20 = listBoxControl1.Items.Add(new ChangePropertyItem("GridCellHeight", Core.Globals.LangResource.GetString("mdGridOptions_CellHeight")));
+            listBoxControl1.Items.Add(new ChangePropertyItem("GridCellHeight", Core.Globals.LangResource.GetString("mdGridOptions_CellHeight")));
             #endregion
 
             #region Прозрачность изображения
-            int index21 = listBoxControl1.Items.Add(new ChangePropertyItem("Luminance", Core.Globals.LangResource.GetString("mdImageLuminance")));
+            listBoxControl1.Items.Add(new ChangePropertyItem("Luminance", Core.Globals.LangResource.GetString("mdImageLuminance")));
             #endregion
 
             #region Вызов события Запуск программы
-            int index22 = listBoxControl1.Items.Add(new ChangePropertyItem("StartApp", Core.Globals.LangResource.GetString("mdStartAppEvent")));
+            listBoxControl1.Items.Add(new ChangePropertyItem("StartApp", Core.Globals.LangResource.GetString("mdStartAppEvent")));
             #endregion
 
             #region Вызов события Изменение текста
-            int index23 = listBoxControl1.Items.Add(new ChangePropertyItem("ChangeText", Core.Globals.LangResource.GetString("mdEventChangeText")));
+            listBoxControl1.Items.Add(new ChangePropertyItem("ChangeText", Core.Globals.LangResource.GetString("mdEventChangeText")));
             #endregion
 
             #region Широта для объекта GPS-ИА
-            int index24 = listBoxControl1.Items.Add(new ChangePropertyItem("Latitude", Core.Globals.LangResource.GetString("mdGpsIAObject_Latitude")));
+            listBoxControl1.Items.Add(new ChangePropertyItem("Latitude", Core.Globals.LangResource.GetString("mdGpsIAObject_Latitude")));
             #endregion
 
             #region Долгота для объекта GPS-ИА
-            int index25 = listBoxControl1.Items.Add(new ChangePropertyItem("Longitude", Core.Globals.LangResource.GetString("mdGpsIAObject_Longitude")));
+            listBoxControl1.Items.Add(new ChangePropertyItem("Longitude", Core.Globals.LangResource.GetString("mdGpsIAObject_Longitude")));
             #endregion
 
             #region Положение открытой формы поиска объекта на видеоряд по одному из параметров
-            int index26 = listBoxControl1.Items.Add(new ChangePropertyItem("InvokeDialog", Core.Globals.LangResource.GetString("mdInvokeDialog")));
+            listBoxControl1.Items.Add(new ChangePropertyItem("InvokeDialog", Core.Globals.LangResource.GetString("mdInvokeDialog")));
             #endregion
 
             #region Режим демонстрации изображения
-            int index27 = listBoxControl1.Items.Add(new ChangePropertyItem("ViewStyle", Core.Globals.LangResource.GetString("mdImagePropViewStyle")));
+            listBoxControl1.Items.Add(new ChangePropertyItem("ViewStyle", Core.Globals.LangResource.GetString("mdImagePropViewStyle")));
             #endregion
 
             #region Широта для объекта-точки
-            int index28 = listBoxControl1.Items.Add(new ChangePropertyItem("VectorLatitude", Core.Globals.LangResource.GetString("mdVCPointLatitude")));
+            listBoxControl1.Items.Add(new ChangePropertyItem("VectorLatitude", Core.Globals.LangResource.GetString("mdVCPointLatitude")));
             #endregion
 
             #region Долгота для объекта-точки
-            int index29 = listBoxControl1.Items.Add(new ChangePropertyItem("VectorLongitude", Core.Globals.LangResource.GetString("mdVCPointLongitude")));
+            listBoxControl1.Items.Add(new ChangePropertyItem("VectorLongitude", Core.Globals.LangResource.GetString("mdVCPointLongitude")));
             #endregion
 
             #region Ширина объекта RectangleObject
             // These two captions are literal Russian text rather than resource strings, so they
             // are not localised.
-            int index30 = listBoxControl1.Items.Add(new ChangePropertyItem("RWidth", "Ширина объекта"));
+            listBoxControl1.Items.Add(new ChangePropertyItem("RWidth", "Ширина объекта"));
             #endregion
 
             #region Высота объекта RectangleObject
-            int index31 = listBoxControl1.Items.Add(new ChangePropertyItem("RHeight", "Высота объекта"));
+            listBoxControl1.Items.Add(new ChangePropertyItem("RHeight", "Высота объекта"));
             #endregion
 
             checkEdit1.Checked = chp.Enabled;
@@ -197,19 +197,19 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             // Finds the list row whose Property matches the stored PropertyName, ignoring case.
             // With no match the index stays -1, which clears the selection, and UpdateEditor then
             // shows no editor.
-            int ind = -1;
+            int selectedIndex = -1;
             for (int i = 0; i < listBoxControl1.Items.Count; i++)
             {
                 ChangePropertyItem item = listBoxControl1.Items[i] as ChangePropertyItem;
                 if (String.Compare(item.Property, chp.PropertyName, true) == 0)
                 {
-                    ind = i;
+                    selectedIndex = i;
                     break;
                 }
             }
             // Setting the index raises SelectedIndexChanged, which _isLoading makes a no-op. That
             // is why UpdateEditor is called by hand on the next line.
-            listBoxControl1.SelectedIndex = ind;
+            listBoxControl1.SelectedIndex = selectedIndex;
             UpdateEditor();
 
             _isLoading = false;
@@ -234,8 +234,8 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             _chp.Duration = Convert.ToDouble(textEditDuration.EditValue);
             _chp.EasingFunction = userControl_Easing1.SelectedEasing;
 
-            ChangePropertyItem item1 = listBoxControl1.SelectedItem as ChangePropertyItem;
-            _chp.PropertyName = item1.Property;
+            ChangePropertyItem selectedItem = listBoxControl1.SelectedItem as ChangePropertyItem;
+            _chp.PropertyName = selectedItem.Property;
 
             // Both switches below key on the lower-cased property name, and each case list must
             // match the editor type that UpdateEditor creates for it. The cast fails if they
@@ -448,21 +448,19 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             // its handles are not kept alive each time the selection changes.
             if (_editor != null)
             {
-                System.Windows.Forms.Control.ControlCollection cc = panelControl1.Controls;
-                cc.Clear();
+                panelControl1.Controls.Clear();
                 _editor.Dispose();
                 _editor = null;
             }
 
-            object o = listBoxControl1.SelectedItem;
-            string property = ((ChangePropertyItem)o).Property.ToLower();
+            string property = ((ChangePropertyItem)listBoxControl1.SelectedItem).Property.ToLower();
 
             string val;
             Color color;
-            double vald;
+            double parsedNumber;
             byte luminancevalue;
-            bool flag;
-            Icm.MediaGis.Core.LineStyle ls;
+            bool parsedFlag;
+            Icm.MediaGis.Core.LineStyle lineStyle;
             Icm.MediaGis.Core.FillStyle fillstyle;
             Icm.MediaGis.Core.GradientStyle gradientstyle;
             Icm.MediaGis.Core.QuickGradientLinearDirection direction;
@@ -511,8 +509,8 @@ namespace Animator.MediaDrawEditor.GlobalEditors
                 case "penlinestyle":
                 #endregion
                     _editor = new UserControl_LineStyle();
-                    ls = _chp.PropertyValue.IsNotEmpty() ? (Icm.MediaGis.Core.LineStyle)Convert.ToInt32(_chp.PropertyValue) : Icm.MediaGis.Core.LineStyle.Solid;
-                    ((UserControl_LineStyle)_editor).EnterControl(ls);
+                    lineStyle = _chp.PropertyValue.IsNotEmpty() ? (Icm.MediaGis.Core.LineStyle)Convert.ToInt32(_chp.PropertyValue) : Icm.MediaGis.Core.LineStyle.Solid;
+                    ((UserControl_LineStyle)_editor).EnterControl(lineStyle);
                     break;
 
                 #region Набор PanelObject
@@ -619,8 +617,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
                     // or one Double.TryParse rejects is shown as "0". For example, "1.5" is kept
                     // and "abc" becomes "0".
                     val = _chp.PropertyValue.IsNotEmpty() ? _chp.PropertyValue : "0";
-                    bool b = Double.TryParse(val, out vald);
-                    if (!b)
+                    if (!Double.TryParse(val, out parsedNumber))
                         val = "0";
                     ((UserControl_Text)_editor).EnterControl(val);
                     break;
@@ -663,8 +660,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
                     // A missing or unparsable value is shown as unchecked, so Convert.ToBoolean
                     // never sees bad text.
                     val = _chp.PropertyValue.IsNotEmpty() ? _chp.PropertyValue : false.ToString();
-                    bool conv = Boolean.TryParse(val, out flag);
-                    if (!conv)
+                    if (!Boolean.TryParse(val, out parsedFlag))
                         val = false.ToString();
                     ((UserControl_BooleanEditor)_editor).EnterControl("", Convert.ToBoolean(val));
                     break;
