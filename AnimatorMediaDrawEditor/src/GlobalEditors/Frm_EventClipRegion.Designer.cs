@@ -8,13 +8,13 @@ namespace Animator.MediaDrawEditor.GlobalEditors
         private DevExpress.XtraLayout.LayoutControlGroup Root;
         private DevExpress.XtraEditors.SimpleButton btnCancel;
         private DevExpress.XtraEditors.TextEdit txtBeginTime;
-        private DevExpress.XtraEditors.SimpleButton btnZoomIn;
+        private DevExpress.XtraEditors.SimpleButton btnOk;
         private UserControls.UserControl_Easing UserControl_Easing1;
         private DevExpress.XtraEditors.TextEdit txtEndTime;
         private DevExpress.XtraLayout.LayoutControlItem beginTimeLayoutControlItem;
         private DevExpress.XtraLayout.LayoutControlItem endTimeLayoutControlItem;
         private DevExpress.XtraLayout.LayoutControlItem UserControl_EasingLayout;
-        private DevExpress.XtraLayout.LayoutControlItem zoomInButtonLayOutItem;
+        private DevExpress.XtraLayout.LayoutControlItem okButtonLayOutItem;
         private DevExpress.XtraLayout.LayoutControlItem cancelButtonLayOutItem;
         private DevExpress.XtraLayout.EmptySpaceItem spaceLayoutControlItem;
         private DevExpress.XtraEditors.CheckEdit chkEnabled;
@@ -44,14 +44,14 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             this.chkEnabled = new DevExpress.XtraEditors.CheckEdit();
             this.btnCancel = new DevExpress.XtraEditors.SimpleButton();
             this.txtBeginTime = new DevExpress.XtraEditors.TextEdit();
-            this.btnZoomIn = new DevExpress.XtraEditors.SimpleButton();
+            this.btnOk = new DevExpress.XtraEditors.SimpleButton();
             this.UserControl_Easing1 = new Animator.MediaDrawEditor.GlobalEditors.UserControls.UserControl_Easing();
             this.txtEndTime = new DevExpress.XtraEditors.TextEdit();
             this.Root = new DevExpress.XtraLayout.LayoutControlGroup();
             this.beginTimeLayoutControlItem = new DevExpress.XtraLayout.LayoutControlItem();
             this.endTimeLayoutControlItem = new DevExpress.XtraLayout.LayoutControlItem();
             this.UserControl_EasingLayout = new DevExpress.XtraLayout.LayoutControlItem();
-            this.zoomInButtonLayOutItem = new DevExpress.XtraLayout.LayoutControlItem();
+            this.okButtonLayOutItem = new DevExpress.XtraLayout.LayoutControlItem();
             this.cancelButtonLayOutItem = new DevExpress.XtraLayout.LayoutControlItem();
             this.spaceLayoutControlItem = new DevExpress.XtraLayout.EmptySpaceItem();
             this.enabledLayoutControlItem = new DevExpress.XtraLayout.LayoutControlItem();
@@ -66,7 +66,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             ((System.ComponentModel.ISupportInitialize)(this.beginTimeLayoutControlItem)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.endTimeLayoutControlItem)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.UserControl_EasingLayout)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.zoomInButtonLayOutItem)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.okButtonLayOutItem)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.cancelButtonLayOutItem)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.spaceLayoutControlItem)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.enabledLayoutControlItem)).BeginInit();
@@ -79,7 +79,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             this.layoutControl1.Controls.Add(this.chkEnabled);
             this.layoutControl1.Controls.Add(this.btnCancel);
             this.layoutControl1.Controls.Add(this.txtBeginTime);
-            this.layoutControl1.Controls.Add(this.btnZoomIn);
+            this.layoutControl1.Controls.Add(this.btnOk);
             this.layoutControl1.Controls.Add(this.UserControl_Easing1);
             this.layoutControl1.Controls.Add(this.txtEndTime);
             this.layoutControl1.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -132,15 +132,15 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             this.txtBeginTime.StyleController = this.layoutControl1;
             this.txtBeginTime.TabIndex = 24;
             // 
-            // btnZoomIn
+            // btnOk
             // 
-            this.btnZoomIn.DialogResult = System.Windows.Forms.DialogResult.OK;
-            this.btnZoomIn.Location = new System.Drawing.Point(345, 320);
-            this.btnZoomIn.Name = "btnZoomIn";
-            this.btnZoomIn.Size = new System.Drawing.Size(74, 22);
-            this.btnZoomIn.StyleController = this.layoutControl1;
-            this.btnZoomIn.TabIndex = 22;
-            this.btnZoomIn.Text = "Ok";
+            this.btnOk.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.btnOk.Location = new System.Drawing.Point(345, 320);
+            this.btnOk.Name = "btnOk";
+            this.btnOk.Size = new System.Drawing.Size(74, 22);
+            this.btnOk.StyleController = this.layoutControl1;
+            this.btnOk.TabIndex = 22;
+            this.btnOk.Text = "Ok";
             // 
             // UserControl_Easing1
             // 
@@ -167,7 +167,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             this.Root.GroupBordersVisible = false;
             this.Root.Items.AddRange(new DevExpress.XtraLayout.BaseLayoutItem[] {
             this.UserControl_EasingLayout,
-            this.zoomInButtonLayOutItem,
+            this.okButtonLayOutItem,
             this.cancelButtonLayOutItem,
             this.spaceLayoutControlItem,
             this.beginTimeLayoutControlItem,
@@ -218,20 +218,20 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             this.UserControl_EasingLayout.TextToControlDistance = 0;
             this.UserControl_EasingLayout.TextVisible = false;
             // 
-            // zoomInButtonLayOutItem
+            // okButtonLayOutItem
             // 
-            this.zoomInButtonLayOutItem.Control = this.btnZoomIn;
-            this.zoomInButtonLayOutItem.CustomizationFormText = "zoomInButtonLayOutItem";
-            this.zoomInButtonLayOutItem.Location = new System.Drawing.Point(333, 308);
-            this.zoomInButtonLayOutItem.MaxSize = new System.Drawing.Size(78, 26);
-            this.zoomInButtonLayOutItem.MinSize = new System.Drawing.Size(78, 26);
-            this.zoomInButtonLayOutItem.Name = "zoomInButtonLayOutItem";
-            this.zoomInButtonLayOutItem.Size = new System.Drawing.Size(78, 26);
-            this.zoomInButtonLayOutItem.SizeConstraintsType = DevExpress.XtraLayout.SizeConstraintsType.Custom;
-            this.zoomInButtonLayOutItem.Text = "zoomInButtonLayOutItem";
-            this.zoomInButtonLayOutItem.TextSize = new System.Drawing.Size(0, 0);
-            this.zoomInButtonLayOutItem.TextToControlDistance = 0;
-            this.zoomInButtonLayOutItem.TextVisible = false;
+            this.okButtonLayOutItem.Control = this.btnOk;
+            this.okButtonLayOutItem.CustomizationFormText = "zoomInButtonLayOutItem";
+            this.okButtonLayOutItem.Location = new System.Drawing.Point(333, 308);
+            this.okButtonLayOutItem.MaxSize = new System.Drawing.Size(78, 26);
+            this.okButtonLayOutItem.MinSize = new System.Drawing.Size(78, 26);
+            this.okButtonLayOutItem.Name = "okButtonLayOutItem";
+            this.okButtonLayOutItem.Size = new System.Drawing.Size(78, 26);
+            this.okButtonLayOutItem.SizeConstraintsType = DevExpress.XtraLayout.SizeConstraintsType.Custom;
+            this.okButtonLayOutItem.Text = "zoomInButtonLayOutItem";
+            this.okButtonLayOutItem.TextSize = new System.Drawing.Size(0, 0);
+            this.okButtonLayOutItem.TextToControlDistance = 0;
+            this.okButtonLayOutItem.TextVisible = false;
             // 
             // cancelButtonLayOutItem
             // 
@@ -300,7 +300,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             ((System.ComponentModel.ISupportInitialize)(this.beginTimeLayoutControlItem)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.endTimeLayoutControlItem)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.UserControl_EasingLayout)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.zoomInButtonLayOutItem)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.okButtonLayOutItem)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.cancelButtonLayOutItem)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.spaceLayoutControlItem)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.enabledLayoutControlItem)).EndInit();
