@@ -157,15 +157,11 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             this.layoutControl1.Text = "layoutControl1";
             this.cbBackgroundCompositeOperation.Location = new System.Drawing.Point(164, 207);
             this.cbBackgroundCompositeOperation.Name = "cbBackgroundCompositeOperation";
-            EditorButtonCollection buttons1 = this.cbBackgroundCompositeOperation.Properties.Buttons;
-            EditorButton[] buttons2 = new EditorButton[2];
-            int index1 = 0;
-            EditorButton editorButton1 = new EditorButton(ButtonPredefines.Delete);
-            buttons2[index1] = editorButton1;
-            int index2 = 1;
-            EditorButton editorButton2 = new EditorButton(ButtonPredefines.Plus, "", -1, true, true, false, ImageLocation.MiddleCenter, (Image)null, new KeyShortcut(Keys.None), (AppearanceObject)appearance1, "View all options", (object)null, (SuperToolTip)null, true);
-            buttons2[index2] = editorButton2;
-            buttons1.AddRange(buttons2);
+            this.cbBackgroundCompositeOperation.Properties.Buttons.AddRange(new EditorButton[2]
+      {
+        new EditorButton(ButtonPredefines.Delete),
+        new EditorButton(ButtonPredefines.Plus, "", -1, true, true, false, ImageLocation.MiddleCenter, (Image)null, new KeyShortcut(Keys.None), (AppearanceObject)appearance1, "View all options", (object)null, (SuperToolTip)null, true)
+      });
             this.cbBackgroundCompositeOperation.Properties.TextEditStyle = TextEditStyles.DisableTextEditor;
             this.cbBackgroundCompositeOperation.Size = new System.Drawing.Size(288, 20);
             this.cbBackgroundCompositeOperation.StyleController = (IStyleController)this.layoutControl1;
@@ -503,26 +499,26 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             ComboBoxHelper2.PrepareMRUListComboEdit(this.cbBackgroundCompositeOperation.Properties);
             // Stored blend modes that are not in the list give -1, so the first entry is selected
             // instead.
-            this.cbBackgroundCompositeOperation.SelectedIndex = this.cbBackgroundCompositeOperation.Properties.Items.IndexOf((object)es.CompositeOperation);
+            this.cbBackgroundCompositeOperation.SelectedIndex = this.cbBackgroundCompositeOperation.Properties.Items.IndexOf(es.CompositeOperation);
             if (this.cbBackgroundCompositeOperation.SelectedIndex < 0)
                 this.cbBackgroundCompositeOperation.SelectedIndex = 0;
             this.edEnabled.Checked = es.Enabled;
-            this.edDelayMilliseconds.EditValue = (object)es.Delay;
-            this.edDurationMilliseconds.EditValue = (object)es.Duration;
+            this.edDelayMilliseconds.EditValue = es.Delay;
+            this.edDurationMilliseconds.EditValue = es.Duration;
             // Save the grid preference before the easing control loads. It is switched off while
-            // the dialog is open and restored at 546 whatever the dialog result is.
+            // the dialog is open and restored after it closes whatever the dialog result is.
             bool showGrid = Globals.Preferences.GridInfo.ShowGrid;
             Globals.Preferences.GridInfo.ShowGrid = false;
             this.ucEasing.EnterControl(es);
             this.edInitColor1.Color = es.ColorInit1;
             this.edInitColor2.Color = es.ColorInit2;
-            this.edLimitXmax.EditValue = (object)es.VelocityX;
-            this.edLimitXmin.EditValue = (object)es.VelocityY;
-            this.sedRunAheadMilliseconds.Value = (decimal)es.RunAhead;
+            this.edLimitXmax.EditValue = es.VelocityX;
+            this.edLimitXmin.EditValue = es.VelocityY;
+            this.sedRunAheadMilliseconds.Value = es.RunAhead;
             Icm.MediaGis.Core.DataSource dataSource = es.Layer.Layers.DataSource;
-            int num = -1;
+            int zoneIndex = -1;
             // Collects every area-guide shape in all layers of the data source as "layer\shape".
-            // Only the shapes added here can be selected at 542.
+            // Only the shapes added here can be selected.
             foreach (Layer layer in dataSource.Layers)
             {
                 IShapeEnumerator shapeEnumerator = layer.GetEnumerator();
@@ -537,13 +533,13 @@ namespace Animator.MediaDrawEditor.GlobalEditors
                             BaseShape shape = shapeEnumerator.LoadShape();
                             if (shape != null && shape is MediaAreaGuideShape)
                             {
-                                string str = string.Format("{0}\\{1}", (object)layer.Name, (object)shape.Name);
-                                int index = this.cbZoneArea.Properties.Items.Add((object)str);
+                                string zoneName = string.Format("{0}\\{1}", layer.Name, shape.Name);
+                                this.cbZoneArea.Properties.Items.Add(zoneName);
                                 // The match ignores case, and a later duplicate overrides an
-                                // earlier one. If nothing matches, num stays -1 and no area is
+                                // earlier one. If nothing matches, zoneIndex stays -1 and no area is
                                 // selected.
-                                if (string.Compare(str, es.ZoneAreaGuide, true) == 0)
-                                    num = this.cbZoneArea.Properties.Items.Count - 1;
+                                if (string.Compare(zoneName, es.ZoneAreaGuide, true) == 0)
+                                    zoneIndex = this.cbZoneArea.Properties.Items.Count - 1;
                             }
                         }
                     }
@@ -555,10 +551,10 @@ namespace Animator.MediaDrawEditor.GlobalEditors
                     shapeEnumerator.CancelFilter();
                 }
             }
-            this.cbZoneArea.SelectedIndex = num;
-            this.cbParticleType.Properties.Items.AddRange((object[])Enum.GetNames(typeof(ParticleType)));
+            this.cbZoneArea.SelectedIndex = zoneIndex;
+            this.cbParticleType.Properties.Items.AddRange(Enum.GetNames(typeof(ParticleType)));
             // The combo position is the enum's underlying value. This relies on GetNames order
-            // matching values 0, 1, 2 and so on, and the same cast is used back at 558.
+            // matching values 0, 1, 2 and so on, and the same cast stores the choice on OK.
             this.cbParticleType.SelectedIndex = (int)es.ParticleType;
             DialogResult dialogResult = this.ShowDialog();
             Globals.Preferences.GridInfo.ShowGrid = showGrid;
@@ -572,7 +568,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
                 es.ColorInit1 = this.edInitColor1.Color;
                 es.ColorInit2 = this.edInitColor2.Color;
                 // edLimitXmax supplies VelocityX and edLimitXmin supplies VelocityY, matching the
-                // loading at 511-512.
+                // loading above.
                 es.VelocityX = Convert.ToInt32(this.edLimitXmax.EditValue);
                 es.VelocityY = Convert.ToInt32(this.edLimitXmin.EditValue);
                 es.ZoneAreaGuide = Convert.ToString(this.cbZoneArea.SelectedItem);
@@ -595,7 +591,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             // value is kept.
             if (color == Color.Empty)
                 return;
-            colorEdit.EditValue = (object)color;
+            colorEdit.EditValue = color;
         }
 
         private void cbCompositeOperation_ButtonClick(object sender, ButtonPressedEventArgs e)
