@@ -57,7 +57,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             // The grid setting is global, so it is saved here and put back right after ShowDialog
             // whichever button closed the form. An exception thrown before that point leaves the
             // grid hidden.
-            bool prevShowGri = Globals.Preferences.GridInfo.ShowGrid;
+            bool prevShowGrid = Globals.Preferences.GridInfo.ShowGrid;
             Globals.Preferences.GridInfo.ShowGrid = false;
             ucEasing.EnterControl(ev);
 
@@ -77,7 +77,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
                         if (null != bs && bs is MediaAreaGuideShape)
                         {
                             string areaName = string.Format("{0}.{1}", l.Name, bs.Name);
-                            int selectedIndex = cmbAreaGuide.Properties.Items.Add(areaName);
+                            cmbAreaGuide.Properties.Items.Add(areaName);
                             // Matching ignores case. When several entries match, the last one is
                             // selected; with no match, index stays -1 and nothing is selected.
                             if (string.Compare(areaName, ev.AreaGuide, true) == 0)
@@ -108,7 +108,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
                     var bs = geos.LoadShape();
                     if (bs is MediaAnimationPathShape)
                     {
-                        var selectedIndex = cmbAnimationPath.Properties.Items.Add(string.Format("{0}.{1}", l.Name, bs.Name));
+                        cmbAnimationPath.Properties.Items.Add(string.Format("{0}.{1}", l.Name, bs.Name));
                     }
                 }
                 l.CancelFilter();                            
@@ -126,7 +126,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             cmbAnimationType.SelectedIndex = (int)ev.AnimationType;
 
             DialogResult result = ShowDialog();
-            Globals.Preferences.GridInfo.ShowGrid = prevShowGri;
+            Globals.Preferences.GridInfo.ShowGrid = prevShowGrid;
             // On Cancel the event is left exactly as it was passed in.
             if (result != DialogResult.OK) return result;
 
