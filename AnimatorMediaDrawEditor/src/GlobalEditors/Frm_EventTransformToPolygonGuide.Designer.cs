@@ -34,13 +34,13 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             this.simpleButton_Cancel = new DevExpress.XtraEditors.SimpleButton();
             this.simpleButton_OK = new DevExpress.XtraEditors.SimpleButton();
             this.comboBoxEdit_Guide = new DevExpress.XtraEditors.ComboBoxEdit();
-            this.userControl_Easing_NonLinear_Basic_CubicBezier = new Animator.MediaDrawEditor.GlobalEditors.UserControls.UserControl_Easing();
+            this.userControl_Easing = new Animator.MediaDrawEditor.GlobalEditors.UserControls.UserControl_Easing();
             this.textEdit_End = new DevExpress.XtraEditors.TextEdit();
             this.textEdit_Start = new DevExpress.XtraEditors.TextEdit();
             this.layoutControlGroup_Root = new DevExpress.XtraLayout.LayoutControlGroup();
             this.layoutControlItem_Start = new DevExpress.XtraLayout.LayoutControlItem();
             this.layoutControlItem_End = new DevExpress.XtraLayout.LayoutControlItem();
-            this.layoutControlItem_Easing_NonLinear_Basic_CubicBezier = new DevExpress.XtraLayout.LayoutControlItem();
+            this.layoutControlItem_Easing = new DevExpress.XtraLayout.LayoutControlItem();
             this.layoutControlItem_Guide = new DevExpress.XtraLayout.LayoutControlItem();
             this.layoutControlItem_OK = new DevExpress.XtraLayout.LayoutControlItem();
             this.layoutControlItem_Cancel = new DevExpress.XtraLayout.LayoutControlItem();
@@ -55,7 +55,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             ((System.ComponentModel.ISupportInitialize)(this.layoutControlGroup_Root)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.layoutControlItem_Start)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.layoutControlItem_End)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.layoutControlItem_Easing_NonLinear_Basic_CubicBezier)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.layoutControlItem_Easing)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.layoutControlItem_Guide)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.layoutControlItem_OK)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.layoutControlItem_Cancel)).BeginInit();
@@ -69,7 +69,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             this.layoutControl_Main.Controls.Add(this.simpleButton_Cancel);
             this.layoutControl_Main.Controls.Add(this.simpleButton_OK);
             this.layoutControl_Main.Controls.Add(this.comboBoxEdit_Guide);
-            this.layoutControl_Main.Controls.Add(this.userControl_Easing_NonLinear_Basic_CubicBezier);
+            this.layoutControl_Main.Controls.Add(this.userControl_Easing);
             this.layoutControl_Main.Controls.Add(this.textEdit_End);
             this.layoutControl_Main.Controls.Add(this.textEdit_Start);
             this.layoutControl_Main.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -123,10 +123,10 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             // 
             // userControl_NonLinearTimeline_Easing
             // 
-            this.userControl_Easing_NonLinear_Basic_CubicBezier.Location = new System.Drawing.Point(12, 59);
-            this.userControl_Easing_NonLinear_Basic_CubicBezier.Name = "userControl_NonLinearTimeline_Easing";
-            this.userControl_Easing_NonLinear_Basic_CubicBezier.Size = new System.Drawing.Size(423, 183);
-            this.userControl_Easing_NonLinear_Basic_CubicBezier.TabIndex = 23;
+            this.userControl_Easing.Location = new System.Drawing.Point(12, 59);
+            this.userControl_Easing.Name = "userControl_NonLinearTimeline_Easing";
+            this.userControl_Easing.Size = new System.Drawing.Size(423, 183);
+            this.userControl_Easing.TabIndex = 23;
             // 
             // maskedTextBox_Duration
             // 
@@ -158,7 +158,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             this.layoutControlGroup_Root.Items.AddRange(new DevExpress.XtraLayout.BaseLayoutItem[] {
             this.layoutControlItem_Start,
             this.layoutControlItem_End,
-            this.layoutControlItem_Easing_NonLinear_Basic_CubicBezier,
+            this.layoutControlItem_Easing,
             this.layoutControlItem_Guide,
             this.layoutControlItem_OK,
             this.layoutControlItem_Cancel,
@@ -192,15 +192,15 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             // 
             // layoutControlItem_NonLinearTimeline_Easing
             // 
-            this.layoutControlItem_Easing_NonLinear_Basic_CubicBezier.Control = this.userControl_Easing_NonLinear_Basic_CubicBezier;
-            this.layoutControlItem_Easing_NonLinear_Basic_CubicBezier.CustomizationFormText = "layoutControlItem_NonLinearTimeline_Easing";
-            this.layoutControlItem_Easing_NonLinear_Basic_CubicBezier.Location = new System.Drawing.Point(0, 47);
-            this.layoutControlItem_Easing_NonLinear_Basic_CubicBezier.Name = "layoutControlItem_NonLinearTimeline_Easing";
-            this.layoutControlItem_Easing_NonLinear_Basic_CubicBezier.Size = new System.Drawing.Size(427, 187);
-            this.layoutControlItem_Easing_NonLinear_Basic_CubicBezier.Text = "layoutControlItem_NonLinearTimeline_Easing";
-            this.layoutControlItem_Easing_NonLinear_Basic_CubicBezier.TextSize = new System.Drawing.Size(0, 0);
-            this.layoutControlItem_Easing_NonLinear_Basic_CubicBezier.TextToControlDistance = 0;
-            this.layoutControlItem_Easing_NonLinear_Basic_CubicBezier.TextVisible = false;
+            this.layoutControlItem_Easing.Control = this.userControl_Easing;
+            this.layoutControlItem_Easing.CustomizationFormText = "layoutControlItem_NonLinearTimeline_Easing";
+            this.layoutControlItem_Easing.Location = new System.Drawing.Point(0, 47);
+            this.layoutControlItem_Easing.Name = "layoutControlItem_NonLinearTimeline_Easing";
+            this.layoutControlItem_Easing.Size = new System.Drawing.Size(427, 187);
+            this.layoutControlItem_Easing.Text = "layoutControlItem_NonLinearTimeline_Easing";
+            this.layoutControlItem_Easing.TextSize = new System.Drawing.Size(0, 0);
+            this.layoutControlItem_Easing.TextToControlDistance = 0;
+            this.layoutControlItem_Easing.TextVisible = false;
             // 
             // layoutControlItem_TransitionProperties
             // 
@@ -283,7 +283,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             ((System.ComponentModel.ISupportInitialize)(this.layoutControlGroup_Root)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.layoutControlItem_Start)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.layoutControlItem_End)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.layoutControlItem_Easing_NonLinear_Basic_CubicBezier)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.layoutControlItem_Easing)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.layoutControlItem_Guide)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.layoutControlItem_OK)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.layoutControlItem_Cancel)).EndInit();
@@ -301,8 +301,8 @@ namespace Animator.MediaDrawEditor.GlobalEditors
         private DevExpress.XtraLayout.LayoutControlItem layoutControlItem_Start;
         private DevExpress.XtraEditors.TextEdit textEdit_End;
         private DevExpress.XtraLayout.LayoutControlItem layoutControlItem_End;
-        private UserControls.UserControl_Easing userControl_Easing_NonLinear_Basic_CubicBezier;
-        private DevExpress.XtraLayout.LayoutControlItem layoutControlItem_Easing_NonLinear_Basic_CubicBezier;
+        private UserControls.UserControl_Easing userControl_Easing;
+        private DevExpress.XtraLayout.LayoutControlItem layoutControlItem_Easing;
         private DevExpress.XtraEditors.ComboBoxEdit comboBoxEdit_Guide;
         private DevExpress.XtraLayout.LayoutControlItem layoutControlItem_Guide;
         private DevExpress.XtraEditors.SimpleButton simpleButton_OK;

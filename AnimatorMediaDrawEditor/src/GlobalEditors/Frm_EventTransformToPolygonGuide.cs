@@ -24,7 +24,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             textEdit_Start.EditValue = ev.Delay;
             textEdit_End.EditValue = ev.Duration;
 
-            userControl_Easing_NonLinear_Basic_CubicBezier.EnterControl(ev);
+            userControl_Easing.EnterControl(ev);
 
             Icm.MediaGis.Core.DataSource dataSource = ev.Layer.Layers.DataSource;
             int selectedIndex = -1;
@@ -72,7 +72,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
             ev.Enabled = checkEdit_Enable.Checked;
             ev.Delay = Convert.ToDouble(textEdit_Start.EditValue);
             ev.Duration = Convert.ToDouble(textEdit_End.EditValue);
-            ev.EasingFunction = userControl_Easing_NonLinear_Basic_CubicBezier.SelectedEasing;
+            ev.EasingFunction = userControl_Easing.SelectedEasing;
             // With no selection this stores an empty string, since Convert.ToString(null) returns
             // it.
             ev.PolygonGuide = Convert.ToString(comboBoxEdit_Guide.SelectedItem);
