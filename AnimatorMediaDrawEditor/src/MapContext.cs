@@ -33,11 +33,6 @@ namespace Animator.MediaDrawEditor
             internal set { _Current = value; }
         }
 
-        public static MapContext Instance
-        {
-            get { return _Current; }
-        }
-
         /// <summary>
         /// The animator clip being edited; null when there is none.
         /// </summary>
@@ -74,11 +69,6 @@ namespace Animator.MediaDrawEditor
         }
 
         public DrawEditorControl DrawEditorControl
-        {
-            get { return _DrawEditorControl; }
-        }
-
-        public DrawEditorControl MapControl
         {
             get { return _DrawEditorControl; }
         }

@@ -109,9 +109,9 @@ namespace Animator.MediaDrawEditor.Support
 
             // If the current action is not MediaDrawDefaultAction the map is cleared; otherwise
             // its sizer is hidden and moved after the shapes move.
-            MediaDrawDefaultAction map = MapContext.Instance.MapControl.CurrentAction as MediaDrawDefaultAction;
+            MediaDrawDefaultAction map = MapContext.Current.DrawEditorControl.CurrentAction as MediaDrawDefaultAction;
             if (map==null)
-                MapContext.Instance.MapControl.Clear();
+                MapContext.Current.DrawEditorControl.Clear();
 
             List<Layer> layers = new List<Layer>();
             ShapeList Shp = new ShapeList();
@@ -130,13 +130,13 @@ namespace Animator.MediaDrawEditor.Support
 
             // Repaint comes after the shapes and layers are updated.
             AlignShapes(drawEditorControl, layers, Shp, Oids, alignHoriz, alignVert);
-            MapContext.Instance.MapControl.RepaintAll();
+            MapContext.Current.DrawEditorControl.RepaintAll();
             if (map != null)
             {
                 map.ShowingSizer = false;
                 map.UpdateSizerPos();
             }
-            MapContext.Instance.MapControl.RefreshAll();
+            MapContext.Current.DrawEditorControl.RefreshAll();
         }
 
         /// <summary>
@@ -154,12 +154,12 @@ namespace Animator.MediaDrawEditor.Support
                 drawEditorControl.Undo.AddUndo(layers[i], Oids[i], UndoAction.Move);
             drawEditorControl.Undo.EndUndo();
 
-            TracksSource tr = MapContext.Instance.DrawEditorControl.TimelineRuler.TrackControl.TracksSource;
+            TracksSource tr = MapContext.Current.DrawEditorControl.TimelineRuler.TrackControl.TracksSource;
             BaseShape baseShape;
             
             // EditingMode 0 uses a frame from (0,0) to (Width,Height); other modes centre it on
             // the origin, e.g. 640x480 gives -320..320 by -240..240.
-            if ((int)MapContext.Instance.DrawEditorControl.EditingMode == 0)
+            if ((int)MapContext.Current.DrawEditorControl.EditingMode == 0)
             {
                 baseShape = new RectangleShape(new PointReal( 0, 0), new PointReal(tr.Width, tr.Height));
             }
@@ -328,7 +328,7 @@ namespace Animator.MediaDrawEditor.Support
             // Bounds are refreshed before saving, since points were changed in place.
             for (int i = 0; i < Shp.Count; i++)
             {
-                Shp[i].UpdateBounds(MapContext.Instance.DrawEditorControl.Grapher);
+                Shp[i].UpdateBounds(MapContext.Current.DrawEditorControl.Grapher);
                 layers[i].UpdateShape(Oids[i], Shp[i]);
             }
         }
