@@ -109,8 +109,8 @@ namespace Animator.MediaDrawEditor.Support
 
             // If the current action is not MediaDrawDefaultAction the map is cleared; otherwise
             // its sizer is hidden and moved after the shapes move.
-            MediaDrawDefaultAction map = MapContext.Current.DrawEditorControl.CurrentAction as MediaDrawDefaultAction;
-            if (map==null)
+            MediaDrawDefaultAction defaultAction = MapContext.Current.DrawEditorControl.CurrentAction as MediaDrawDefaultAction;
+            if (defaultAction==null)
                 MapContext.Current.DrawEditorControl.Clear();
 
             List<Layer> layers = new List<Layer>();
@@ -131,10 +131,10 @@ namespace Animator.MediaDrawEditor.Support
             // Repaint comes after the shapes and layers are updated.
             AlignShapes(drawEditorControl, layers, Shp, Oids, alignHoriz, alignVert);
             MapContext.Current.DrawEditorControl.RepaintAll();
-            if (map != null)
+            if (defaultAction != null)
             {
-                map.ShowingSizer = false;
-                map.UpdateSizerPos();
+                defaultAction.ShowingSizer = false;
+                defaultAction.UpdateSizerPos();
             }
             MapContext.Current.DrawEditorControl.RefreshAll();
         }
@@ -154,18 +154,18 @@ namespace Animator.MediaDrawEditor.Support
                 drawEditorControl.Undo.AddUndo(layers[i], Oids[i], UndoAction.Move);
             drawEditorControl.Undo.EndUndo();
 
-            TracksSource tr = MapContext.Current.DrawEditorControl.TimelineRuler.TrackControl.TracksSource;
+            TracksSource tracks = MapContext.Current.DrawEditorControl.TimelineRuler.TrackControl.TracksSource;
             BaseShape baseShape;
             
             // EditingMode 0 uses a frame from (0,0) to (Width,Height); other modes centre it on
             // the origin, e.g. 640x480 gives -320..320 by -240..240.
             if ((int)MapContext.Current.DrawEditorControl.EditingMode == 0)
             {
-                baseShape = new RectangleShape(new PointReal( 0, 0), new PointReal(tr.Width, tr.Height));
+                baseShape = new RectangleShape(new PointReal( 0, 0), new PointReal(tracks.Width, tracks.Height));
             }
             else
             {
-                baseShape = new RectangleShape(new PointReal(-tr.Width / 2.0, -tr.Height / 2.0), new PointReal(tr.Width / 2.0, tr.Height / 2.0));
+                baseShape = new RectangleShape(new PointReal(-tracks.Width / 2.0, -tracks.Height / 2.0), new PointReal(tracks.Width / 2.0, tracks.Height / 2.0));
             }
 
             double spaceHoriz = 0, spaceVert = 0, centrXShapes = 0, centrYShapes = 0, xBasic = 0, yBasic = 0;
@@ -176,18 +176,18 @@ namespace Animator.MediaDrawEditor.Support
             {
                 for (int i = 0; i < Shp.Count; i++)
                 {
-                    RectReal xInit = Shp[i].Points.Bounds;
-                    centrXShapes += xInit.Xmin + xInit.Width / 2;
-                    centrYShapes += xInit.Ymax - xInit.Height / 2;
-                    spaceHoriz += xInit.Width;
-                    spaceVert += xInit.Height;
+                    RectReal bounds = Shp[i].Points.Bounds;
+                    centrXShapes += bounds.Xmin + bounds.Width / 2;
+                    centrYShapes += bounds.Ymax - bounds.Height / 2;
+                    spaceHoriz += bounds.Width;
+                    spaceVert += bounds.Height;
                 }
                 // Count is non-zero here since the empty case returned earlier.
                 centrXShapes /= Shp.Count;
                 centrYShapes /= Shp.Count;
-                RectReal rInit = baseShape.Points.Bounds;
-                xBasic = rInit.Xmin + rInit.Width / 2 - centrXShapes;
-                yBasic = centrYShapes - rInit.Ymax + rInit.Height / 2;
+                RectReal frameBounds = baseShape.Points.Bounds;
+                xBasic = frameBounds.Xmin + frameBounds.Width / 2 - centrXShapes;
+                yBasic = centrYShapes - frameBounds.Ymax + frameBounds.Height / 2;
             }
             if (alignHoriz == AlignMode.SpaceEqual || alignVert == AlignMode.SpaceEqual)
             {
@@ -216,21 +216,21 @@ namespace Animator.MediaDrawEditor.Support
                         // Gap = (span between first right edge and last left edge minus widths of
                         // the inner shapes) / (Count - 1). E.g. shapes at 0 (w10), 15 (w5), 40
                         // (w10): (40-0-10-5)/2 = 12.5.
-                        double subXmin = Xmin(fLast.Shape.Points) - Xmin(fFirst.Shape.Points) - Width(fFirst.Shape.Points);
-                        subXmin = (subXmin - spaceHoriz) / (x.Count - 1);
+                        double gap = Xmin(fLast.Shape.Points) - Xmin(fFirst.Shape.Points) - Width(fFirst.Shape.Points);
+                        gap = (gap - spaceHoriz) / (x.Count - 1);
 
-                        double maxX1 = Xmin(fFirst.Shape.Points);
+                        double nextXmin = Xmin(fFirst.Shape.Points);
 
                         // Each shape is placed at the running edge, then the edge advances by its
                         // width plus the gap; the first and last keep their positions.
                         for (int i = 0; i < x.Count; i++)
                         {
                             FormatShape f = x[i];
-                            double deltaXMin = Xmin(f.Shape.Points) - maxX1;
+                            double deltaXMin = Xmin(f.Shape.Points) - nextXmin;
                             for (int j = 0; j < f.Shape.Points.Count; j++)
                                 f.Shape.Points[j] = Globals.Point2D(f.Shape.Points[j].X - deltaXMin, f.Shape.Points[j].Y);
 
-                            maxX1 = maxX1 + Width(f.Shape.Points) + subXmin;
+                            nextXmin = nextXmin + Width(f.Shape.Points) + gap;
                         }
                         x = null;
                     }
@@ -243,18 +243,18 @@ namespace Animator.MediaDrawEditor.Support
 
                         // Same spacing vertically, measured from Ymin and heights of the shapes
                         // sorted by Ymin.
-                        double subYmax = Ymin(fLast.Shape.Points) - Ymin(fFirst.Shape.Points) - Height(fFirst.Shape.Points);
-                        subYmax = (subYmax - spaceVert) / (y.Count - 1);
+                        double gap = Ymin(fLast.Shape.Points) - Ymin(fFirst.Shape.Points) - Height(fFirst.Shape.Points);
+                        gap = (gap - spaceVert) / (y.Count - 1);
 
-                        double maxY1 = Ymin(fFirst.Shape.Points);
+                        double nextYmin = Ymin(fFirst.Shape.Points);
 
                         for (int i = 0; i < y.Count; i++)
                         {
                             FormatShape f = y[i];
-                            double deltaYMin = Ymin(f.Shape.Points) - maxY1;
+                            double deltaYMin = Ymin(f.Shape.Points) - nextYmin;
                             for (int j = 0; j < f.Shape.Points.Count; j++)
                                 f.Shape.Points[j] = new PointReal(f.Shape.Points[j].X, f.Shape.Points[j].Y - deltaYMin);
-                            maxY1 = maxY1 + Height(f.Shape.Points) + subYmax;
+                            nextYmin = nextYmin + Height(f.Shape.Points) + gap;
                         }
                         y = null;
                     }
