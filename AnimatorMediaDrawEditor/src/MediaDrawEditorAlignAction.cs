@@ -157,9 +157,9 @@ namespace Animator.MediaDrawEditor.Support
             TracksSource tracks = MapContext.Current.DrawEditorControl.TimelineRuler.TrackControl.TracksSource;
             BaseShape baseShape;
             
-            // EditingMode 0 uses a frame from (0,0) to (Width,Height); other modes centre it on
+            // EditingMode.Frame uses a frame from (0,0) to (Width,Height); other modes centre it on
             // the origin, e.g. 640x480 gives -320..320 by -240..240.
-            if ((int)MapContext.Current.DrawEditorControl.EditingMode == 0)
+            if (MapContext.Current.DrawEditorControl.EditingMode == EditingMode.Frame)
             {
                 baseShape = new RectangleShape(new PointReal( 0, 0), new PointReal(tracks.Width, tracks.Height));
             }
