@@ -41,7 +41,7 @@ namespace Animator.MediaDrawEditor.Support
         public const int WsChild = 0x40000000;
         public const int WsNone = 0;
         [DllImport("user32.dll", EntryPoint = "SetParent")]
-        public static extern int SetParent(IntPtr wc, IntPtr wp);
+        public static extern int SetParent(IntPtr child, IntPtr newParent);
         [DllImport("gdi32.dll", CallingConvention = CallingConvention.StdCall)]
         private static extern IntPtr CreateDIBSection(IntPtr hdc,
             [In] ref BitmapInfoHeader bmi, uint usage,
@@ -276,12 +276,12 @@ namespace Animator.MediaDrawEditor.Support
                             // The min and max start at opposite extremes so the first point sets
                             // both. An empty path leaves them unchanged, and then no points are
                             // added anyway.
-                            int idxMin = int.MaxValue;
-                            int idxMax = -int.MaxValue;
+                            int minY = int.MaxValue;
+                            int maxY = -int.MaxValue;
                             for (int idx = 0; idx < path.PathPoints.Length; idx++)
                             {
-                                idxMin = Math.Min(idxMin, (int)path.PathPoints[idx].Y);
-                                idxMax = Math.Max(idxMax, (int)path.PathPoints[idx].Y);
+                                minY = Math.Min(minY, (int)path.PathPoints[idx].Y);
+                                maxY = Math.Max(maxY, (int)path.PathPoints[idx].Y);
                             }
 
                             for (int idx = 0; idx < path.PathPoints.Length; idx++)
@@ -303,14 +303,14 @@ namespace Animator.MediaDrawEditor.Support
                                             shapeList.Add(baseShape);
                                         }
                                         pointRealCollection.Clear();
-                                        // The expression reduces to idxMax - Y, which mirrors the
+                                        // The expression reduces to maxY - Y, which mirrors the
                                         // outline vertically inside its own height. For example,
-                                        // with idxMax = 140, a point at Y = 20 becomes 120.
-                                        pointRealCollection.Add(path.PathPoints[idx].X, idxMin + (idxMax - idxMin) - path.PathPoints[idx].Y);
+                                        // with maxY = 140, a point at Y = 20 becomes 120.
+                                        pointRealCollection.Add(path.PathPoints[idx].X, minY + (maxY - minY) - path.PathPoints[idx].Y);
                                         break;
 
                                     case 1:  // LineTo
-                                        pointRealCollection.Add(path.PathPoints[idx].X, idxMin + (idxMax - idxMin) - path.PathPoints[idx].Y);
+                                        pointRealCollection.Add(path.PathPoints[idx].X, minY + (maxY - minY) - path.PathPoints[idx].Y);
                                         break;
                                     case 2:
                                         break;
@@ -498,15 +498,15 @@ namespace Animator.MediaDrawEditor.Support
                 for (int layerIndex = 0; layerIndex < dataSource.Layers.Count; layerIndex++)
                 {
                     Layer currentLayer = dataSource.Layers[layerIndex];
-                    int idx = baseMapControl.Selection.IndexOf(currentLayer);
+                    int selectionIndex = baseMapControl.Selection.IndexOf(currentLayer);
                     // Layers with nothing selected and the destination layer itself are skipped.
-                    if (idx >= 0 && currentLayer != destLayer)
+                    if (selectionIndex >= 0 && currentLayer != destLayer)
                     {
-                        int sum = currentLayer.GetRowCount();
-                        if (currentLayer.Visible && sum != 0)
+                        int rowCount = currentLayer.GetRowCount();
+                        if (currentLayer.Visible && rowCount != 0)
                         {
                             dataSource.StartProgress(string.Format(Strings.Moving_from_Layer__0, currentLayer.Name),
-                                1, sum);
+                                1, rowCount);
 
                             int current = 0;
                             IShapeEnumerator iShapeEnumerator = currentLayer.GetEnumerator();
@@ -525,7 +525,7 @@ namespace Animator.MediaDrawEditor.Support
                                     BaseShape baseShape = cloneShapes[shapeIndex];
                                     iShapeEnumerator.LoadShape(baseShape);
                                    
-                                    if (baseMapControl.Selection[idx].IsSelected(oid))
+                                    if (baseMapControl.Selection[selectionIndex].IsSelected(oid))
                                     {
                                         int newOid = destLayer.AddShape(baseShape);
                                         destLayer.Go(newOid);
@@ -534,10 +534,10 @@ namespace Animator.MediaDrawEditor.Support
                                         for (int colIdx = 0; colIdx < destLayer.Columns.Count; colIdx++)
                                         {
                                             String columnName = destLayer.Columns[colIdx].ColumnName;
-                                            DBColumn iterCol = currentLayer.Columns[columnName];
-                                            DBColumn ownCol = destLayer.Columns[columnName];
+                                            DBColumn sourceColumn = currentLayer.Columns[columnName];
+                                            DBColumn destColumn = destLayer.Columns[columnName];
 
-                                            if (iterCol != null && ownCol != null)
+                                            if (sourceColumn != null && destColumn != null)
                                             {
                                                 destLayer.CurrentRow[columnName] = iShapeEnumerator[columnName];
                                             }
@@ -754,11 +754,11 @@ namespace Animator.MediaDrawEditor.Support
             int oid = frm_ChoosePolygonClipEdge.Oid;
             BaseShape maskShape = maskLayer.LoadShape(oid);
 
-            bool keepOrgValue = frm_ChoosePolygonClipEdge.KeepOriginal;
-            ShapeList shapeList1 = new ShapeList();
-            ShapeList shapeList2 = new ShapeList();
-            ShapeList shapeList3 = new ShapeList();
-            ArrayList arrayList = new ArrayList();
+            bool keepOriginal = frm_ChoosePolygonClipEdge.KeepOriginal;
+            ShapeList selectedShapes = new ShapeList();
+            ShapeList maskShapes = new ShapeList();
+            ShapeList clippedShapes = new ShapeList();
+            ArrayList shapeLayers = new ArrayList();
             BaseShape baseShape;
             Layer firstLayer = null;
             int firstOid = 0;
@@ -777,10 +777,10 @@ namespace Animator.MediaDrawEditor.Support
                         polygon.UpdateBounds();
                         baseShape = polygon;
                     }
-                    shapeList1.Add(baseShape);
-                    // This records each shape's source layer in the same order as shapeList1. It
+                    selectedShapes.Add(baseShape);
+                    // This records each shape's source layer in the same order as selectedShapes. It
                     // is only used to test whether all shapes share one layer.
-                    arrayList.Add(selectionLayer.Layer);
+                    shapeLayers.Add(selectionLayer.Layer);
                     if (firstLayer == null)
                     {
                         firstLayer = selectionLayer.Layer;
@@ -793,27 +793,27 @@ namespace Animator.MediaDrawEditor.Support
             // Column values are copied to the results only when every selected shape is on one
             // layer, the current one where the results go. They are always taken from the first
             // selected shape.
-            for (int i = 1; i < arrayList.Count; i++)
+            for (int i = 1; i < shapeLayers.Count; i++)
             {
-                if ((Layer)arrayList[i] != (Layer)arrayList[0])
+                if ((Layer)shapeLayers[i] != (Layer)shapeLayers[0])
                 {
                     sameLayer = false;
                     break;
                 }
             }
 
-            shapeList2.Add(maskShape);
+            maskShapes.Add(maskShape);
             PolygonClipOperation op = polygonClipOperation;
             // Xor runs as two passes: first the selection excluding the mask, then the mask
             // excluding the selection in the block below.
             if (polygonClipOperation == PolygonClipOperation.Xor)
                 op = PolygonClipOperation.Exclude;
-            Icm.MediaGis.Core.ClipPolygon.PolygonClip(op, shapeList1, shapeList2, shapeList3, null);
+            Icm.MediaGis.Core.ClipPolygon.PolygonClip(op, selectedShapes, maskShapes, clippedShapes, null);
 
             int newOid;
-            for (int i = 0; i < shapeList3.Count; i++)
+            for (int i = 0; i < clippedShapes.Count; i++)
             {
-                baseShape = shapeList3[i];
+                baseShape = clippedShapes[i];
                 // The results always go to the current layer, whatever layer the sources were on.
                 newOid = MapContext.Current.DrawEditorControl.AddShape(MapContext.Current.DrawEditorControl.DataSource.CurrentLayerName, baseShape);
 
@@ -830,11 +830,11 @@ namespace Animator.MediaDrawEditor.Support
 
             if (polygonClipOperation == PolygonClipOperation.Xor)
             {
-                shapeList3 = new ShapeList();
-                Icm.MediaGis.Core.ClipPolygon.PolygonClip(PolygonClipOperation.Exclude, shapeList2, shapeList1, shapeList3, null);
-                for (int i = 0; i < shapeList3.Count; i++)
+                clippedShapes = new ShapeList();
+                Icm.MediaGis.Core.ClipPolygon.PolygonClip(PolygonClipOperation.Exclude, maskShapes, selectedShapes, clippedShapes, null);
+                for (int i = 0; i < clippedShapes.Count; i++)
                 {
-                    baseShape = shapeList3[i];
+                    baseShape = clippedShapes[i];
                     newOid = MapContext.Current.DrawEditorControl.AddShape(MapContext.Current.DrawEditorControl.DataSource.CurrentLayerName, baseShape);
 
                     if (newOid > 0)
@@ -849,7 +849,7 @@ namespace Animator.MediaDrawEditor.Support
             }
             // The originals are deleted only after all results have been added, unless the dialog
             // asked to keep them.
-            if (!keepOrgValue)
+            if (!keepOriginal)
             {
                 MapContext.Current.DrawEditorControl.DeleteSelection();
             }
@@ -932,21 +932,21 @@ namespace Animator.MediaDrawEditor.Support
             }
         }
 
-        internal static void ValidateZoomRange(BeforeCommandEventArgs cae)
+        internal static void ValidateZoomRange(BeforeCommandEventArgs e)
         {
             Layer layer = MapContext.Current.Cad.CurrentLayer();
-            Grapher g = MapContext.Current.DrawEditorControl.Grapher;
+            Grapher grapher = MapContext.Current.DrawEditorControl.Grapher;
 
-            if (layer == null || !layer.IsInZoomRange(g) || !layer.Thematics.IsInZoomRange(g))
+            if (layer == null || !layer.IsInZoomRange(grapher) || !layer.Thematics.IsInZoomRange(grapher))
             {
                 DialogResult dialogResult = DevExpress.XtraEditors.XtraMessageBox.Show(Strings.No_current_layer_in_zoom_range);
                 // Refuses the command without supplying an error message of its own.
-                cae.Accept = false;
-                cae.ErrorMessage = null;
+                e.Accept = false;
+                e.ErrorMessage = null;
             }
             else
             {
-                cae.Accept = true;
+                e.Accept = true;
             }
         }
 
@@ -1037,8 +1037,8 @@ namespace Animator.MediaDrawEditor.Support
                             {
                                 // Unlike the guide conversion, the path is added without
                                 // normalising.
-                                Icm.MediaGis.Core.BaseShape guideShape = new MediaAnimationPathShape(baseShape.DrawPoints);
-                                int guideOid = layer.AddShape(guideShape);
+                                Icm.MediaGis.Core.BaseShape pathShape = new MediaAnimationPathShape(baseShape.DrawPoints);
+                                int pathOid = layer.AddShape(pathShape);
                                 oids.Add(oid);
                             }
                         }
@@ -1101,18 +1101,18 @@ namespace Animator.MediaDrawEditor.Support
         internal static void CopyFilesByExtension(String sourceFilePath, String destFilePath, string[] extensions)
         {
             // Only the top level of the source folder is scanned.
-            String[] foundedImages = Directory.GetFiles(Globals.RemoveSlash(sourceFilePath), "*.*");
+            String[] sourceFiles = Directory.GetFiles(Globals.RemoveSlash(sourceFilePath), "*.*");
             StringBuilder stringBuilder = new StringBuilder();
-            foreach (String imageName in foundedImages)
+            foreach (String sourceFile in sourceFiles)
             {
-                String newFileName = Path.GetFileName(imageName);
+                String newFileName = Path.GetFileName(sourceFile);
                 String ext = Path.GetExtension(newFileName);
                 bool isRightExt = false;
-                foreach (String curimageExt in extensions)
+                foreach (String extension in extensions)
                 {
                     // Extensions compare ignoring case and must include the leading dot, as
                     // Path.GetExtension returns it.
-                    if (String.Compare(ext, curimageExt, true) == 0)
+                    if (String.Compare(ext, extension, true) == 0)
                     {
                         isRightExt = true;
                         break;
@@ -1125,21 +1125,21 @@ namespace Animator.MediaDrawEditor.Support
                     // destination are copied and listed.
                     if (!File.Exists(newFile))
                     {
-                        File.Copy(imageName, newFile);
+                        File.Copy(sourceFile, newFile);
                         stringBuilder.Append(String.Format(Strings.Copy_from_1, newFileName) + "\r\n");
                     }
                 }
             }
-            string str = stringBuilder.ToString();
+            string copiedFiles = stringBuilder.ToString();
             // Nothing copied produces the "nothing missing" message. Otherwise the list of copied
             // files is shown.
-            if (str.Length == 0)
+            if (copiedFiles.Length == 0)
             {
                 DialogResult dlgResult = DevExpress.XtraEditors.XtraMessageBox.Show(Strings.Nothing_Missing);
             }
             else
             {
-                DialogResult dlgResult = DevExpress.XtraEditors.XtraMessageBox.Show(str);
+                DialogResult dlgResult = DevExpress.XtraEditors.XtraMessageBox.Show(copiedFiles);
             }
         }
 
