@@ -261,10 +261,9 @@ namespace Animator.MediaDrawEditor.Support
                     {
                         using (GraphicsPath path = new GraphicsPath())
                         {
-                            string str = mediaTextShape.Text;
                             // Only the family and style come from the 100-unit font. The outline
                             // itself is built at an em size of 120.
-                            path.AddString(str, font.FontFamily, (int)font.Style, 120f, new Point(1, 1), null);
+                            path.AddString(mediaTextShape.Text, font.FontFamily, (int)font.Style, 120f, new Point(1, 1), null);
 
 
                             g.DrawPath(Pens.Black, path);
