@@ -289,10 +289,10 @@ namespace Animator.MediaDrawEditor.Support
                                 // kind: 0 starts a figure, 1 is a line and 3 is a Bezier point.
                                 // The mask drops the close-subpath and marker flags. After Flatten
                                 // the curves are already lines, so only 0 and 1 add points.
-                                int pathType = path.PathTypes[idx] & 7;
+                                int pathType = path.PathTypes[idx] & (int)PathPointType.PathTypeMask;
                                 switch (pathType)
                                 {
-                                    case 0:  // MoveTo
+                                    case (int)PathPointType.Start:  // MoveTo
                                         // A figure with fewer than three points cannot form a
                                         // polygon and is discarded when the next figure starts.
                                         if (pointRealCollection.Count > 2)
@@ -308,12 +308,12 @@ namespace Animator.MediaDrawEditor.Support
                                         pointRealCollection.Add(path.PathPoints[idx].X, minY + (maxY - minY) - path.PathPoints[idx].Y);
                                         break;
 
-                                    case 1:  // LineTo
+                                    case (int)PathPointType.Line:  // LineTo
                                         pointRealCollection.Add(path.PathPoints[idx].X, minY + (maxY - minY) - path.PathPoints[idx].Y);
                                         break;
                                     case 2:
                                         break;
-                                    case 3:  // Bezier
+                                    case (int)PathPointType.Bezier:  // Bezier
                                         break;
                                 }
                             }
