@@ -500,7 +500,7 @@ namespace Animator.MediaDrawEditor.GlobalEditors
         /// </summary>
         public DialogResult EnterDialog(EventParticleStarField es)
         {
-            ComboBoxHelper2.PrepareMRUListComboEdit(this.cbBackgroundCompositeOperation.Properties);
+            ComboBoxHelper2.FillCompositeOperations(this.cbBackgroundCompositeOperation.Properties);
             // Stored blend modes that are not in the list give -1, so the first entry is selected
             // instead.
             this.cbBackgroundCompositeOperation.SelectedIndex = this.cbBackgroundCompositeOperation.Properties.Items.IndexOf((object)es.CompositeOperation);

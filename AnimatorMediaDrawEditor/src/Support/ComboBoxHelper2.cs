@@ -19,11 +19,5 @@ namespace Animator.MediaDrawEditor.Support
         {
             combo.Items.AddRange(_CompositeOperations);
         }
-
-        /// <summary>The same as FillCompositeOperations.</summary>
-        public static void PrepareMRUListComboEdit(RepositoryItemComboBox combo)
-        {
-            FillCompositeOperations(combo);
-        }
     }
 }
