@@ -4,8 +4,8 @@ namespace Animator.MediaDrawEditor
 {
     /// <summary>
     /// The hidden string table: the forms keep their names, captions and format strings under
-    /// numeric ids, not as plain text. This stand-in decodes nothing; it returns the id's decimal
-    /// digits.
+    /// numeric ids, not as plain text. Nothing is decoded here: GetString returns the id's
+    /// decimal digits.
     /// </summary>
     public static class StringLookup
     {
