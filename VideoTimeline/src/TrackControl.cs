@@ -271,13 +271,13 @@ namespace VideoTimeline
       }
 
       Size csize = Size;
-      int backBufferWitdh = 0;
+      int backBufferWidth = 0;
       int backBufferHeight = 0;
       // Width and Height throw on a disposed Image. In that case the sizes stay 0, which forces a
       // rebuild.
       try
       {
-        backBufferWitdh  = _BackBuffer != null ? _BackBuffer.Width : 0;
+        backBufferWidth  = _BackBuffer != null ? _BackBuffer.Width : 0;
         backBufferHeight = _BackBuffer != null ? _BackBuffer.Height : 0;
       }
       catch
@@ -288,7 +288,7 @@ namespace VideoTimeline
       if (_gxOff != null)
       {
         if (csize.Width < 2 || csize.Height < 2 ||
-          (backBufferWitdh == csize.Width &&
+          (backBufferWidth == csize.Width &&
           backBufferHeight == csize.Height))
         {
           return false;
@@ -704,9 +704,9 @@ namespace VideoTimeline
           {
             if (pt0.X <= ClientSize.Width)
             {
-              using (Pen penMousse = new Pen(_TimelineRuler.MouseOverFrameColor, 2))
+              using (Pen penMouseOver = new Pen(_TimelineRuler.MouseOverFrameColor, 2))
               {
-                pe.Graphics.DrawLine(penMousse, pt0.X, 0, pt0.X, ClientSize.Height);
+                pe.Graphics.DrawLine(penMouseOver, pt0.X, 0, pt0.X, ClientSize.Height);
               }
             }
           }
@@ -814,8 +814,7 @@ namespace VideoTimeline
 
     public void RefreshRect(RectReal viewArea)
     {
-      Rectangle temp = Grapher.RealToRect(viewArea);
-      this.Invalidate(temp);
+      this.Invalidate(Grapher.RealToRect(viewArea));
     }
 
     public void BeginUpdate()
@@ -1212,11 +1211,11 @@ namespace VideoTimeline
 
     /// <summary>
     /// The FindTrackItem overloads all delegate to Utils.FindTrackItem with this control for world
-    /// coordinates. The ones without nPoint discard the point index.
+    /// coordinates. The ones without foundNumPointIndex discard the point index.
     /// </summary>
-    public bool FindTrackItem(double x, double y, out Track nTrack, out int oid, out int nPoint, List<string> selectedLayers)
+    public bool FindTrackItem(double x, double y, out Track foundTrack, out int foundOid, out int foundNumPointIndex, List<string> selectedLayers)
     {
-      return Utils.FindTrackItem(this, x, y, out nTrack, out oid, out nPoint, selectedLayers);
+      return Utils.FindTrackItem(this, x, y, out foundTrack, out foundOid, out foundNumPointIndex, selectedLayers);
     }
 
 		public bool FindTrackItem(double x, double y, out Track foundTrack, out int foundOid)
@@ -1309,7 +1308,7 @@ namespace VideoTimeline
 		public void Add2RubberList(TrackItem trackItem)
 		{
 			// add only not contained in list
-			bool hasPlayer = false;
+			bool alreadyListed = false;
 			for (int i = 0; i < _RubberList.Count; i++)
 			{
 				if (false == _RubberList.TryGet(i, out IRubberDraw rd))
@@ -1318,12 +1317,12 @@ namespace VideoTimeline
 				}
 				if (rd.TrackItemEquals(trackItem))
 				{
-					hasPlayer = true;
+					alreadyListed = true;
 					break;
 				}
 			}
 
-			if (hasPlayer)
+			if (alreadyListed)
 				return;
 
 			_RubberList.Add(new RubberTrackItem(trackItem));
@@ -1346,13 +1345,12 @@ namespace VideoTimeline
 
 		public void Add2RubberList(TrackOidPair item)
 		{
-			_RubberList.Add((IRubberDraw)item);
+			_RubberList.Add(item);
 		}
 
 		public void Add2RubberList(List<TrackItem> list)
 		{
-			RubberTrackItemList item = new RubberTrackItemList(list);
-			_RubberList.Add(item);
+			_RubberList.Add(new RubberTrackItemList(list));
 		}
 
 		bool _HideVertexNumber = false;
@@ -1570,14 +1568,14 @@ namespace VideoTimeline
 
       if (view.HasValue)
       {
-        RectReal visualWindor = grapher.CurrentParams.VisualWindow;
+        RectReal visualWindow = grapher.CurrentParams.VisualWindow;
 
-        if (view.Value.Emin.X < visualWindor.Emin.X ||
-          view.Value.Emin.Y < visualWindor.Emin.Y ||
-          view.Value.Emax.X > visualWindor.Emax.X ||
-          view.Value.Emax.Y > visualWindor.Emax.Y)
+        if (view.Value.Emin.X < visualWindow.Emin.X ||
+          view.Value.Emin.Y < visualWindow.Emin.Y ||
+          view.Value.Emax.X > visualWindow.Emax.X ||
+          view.Value.Emax.Y > visualWindow.Emax.Y)
         {
-          view = view.Value.IntersectRect(visualWindor);
+          view = view.Value.IntersectRect(visualWindow);
           if (view.Value.IsEmpty())
           {
             return false;
@@ -1630,9 +1628,7 @@ namespace VideoTimeline
 
       PointReal pMin = new PointReal(_Grapher.CurrentParams.VisualWindow.Xmin, yBottom);
       PointReal pMax = new PointReal(_Grapher.CurrentParams.VisualWindow.Xmax, yTop);
-      BackgroundTrack trackInfo = new BackgroundTrack(pMin, pMax);
-
-      return trackInfo;
+      return new BackgroundTrack(pMin, pMax);
     }
 
     // Return if any modification was made.
@@ -1662,23 +1658,22 @@ namespace VideoTimeline
         {
           if (tiStorage.IsDeleted) continue;
 
-          long oid = tiStorage.Oid;
-          int tpItemID = tiStorage.TrackItemID;
-          if (!trackItems.TryGetValue(tpItemID, out item))
+          int trackItemID = tiStorage.TrackItemID;
+          if (!trackItems.TryGetValue(trackItemID, out item))
           {
-            item = TimelineGlobals.CreateTrackItem(tpItemID, tiStorage.NumPoints);
-            trackItems.Add(tpItemID, item);
+            item = TimelineGlobals.CreateTrackItem(trackItemID, tiStorage.NumPoints);
+            trackItems.Add(trackItemID, item);
           }
           tiStorage.LoadTrackItem(item);
 
           if (item is GroupTrackItem)
           {
-            for (int nSuTItem = 0; nSuTItem < ((GroupTrackItem)item).TrackItems.Count; nSuTItem++)
+            for (int nSubItem = 0; nSubItem < ((GroupTrackItem)item).TrackItems.Count; nSubItem++)
             {
-              TrackItem subItem = ((GroupTrackItem)item).TrackItems[nSuTItem];
+              TrackItem subItem = ((GroupTrackItem)item).TrackItems[nSubItem];
               double bottomSub;
               double topSub;
-              this.TracksSource.GetTrackItemYPos(nTrack + nSuTItem, out topSub, out bottomSub);
+              this.TracksSource.GetTrackItemYPos(nTrack + nSubItem, out topSub, out bottomSub);
 
               if (subItem.Bounds.Ymin == topSub && subItem.Bounds.Ymax == bottomSub)
               {
@@ -1741,8 +1736,7 @@ namespace VideoTimeline
       {
         track = pr.Key;
         oid = pr.Value[0];
-        var t = pr.Key.LoadTrackItem(oid);
-        return t;
+        return pr.Key.LoadTrackItem(oid);
       }
       return null;
     }
