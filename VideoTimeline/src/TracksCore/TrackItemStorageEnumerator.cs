@@ -18,9 +18,9 @@ namespace VideoTimeline.TracksCore
         /// When set, MoveNext loads each stored item and keeps only those that meet _Relation
         /// against this shape. When null, every item the storage enumerator yields is returned.
         /// </summary>
-        private TrackItem _Item = null;
+        private TrackItem _FilterShape = null;
         /// <summary>
-        /// Read only when _Item is set. The polyline constructor leaves it at the enum's default
+        /// Read only when _FilterShape is set. The polyline constructor leaves it at the enum's default
         /// value.
         /// </summary>
         private SpatialRelation _Relation;
@@ -97,20 +97,20 @@ namespace VideoTimeline.TracksCore
         public TrackItemStorageEnumerator(Track track, RectReal area)
         {
             _Track = track;
-            RectReal rt = _Track.RTree.RootExtent();
+            RectReal treeExtent = _Track.RTree.RootExtent();
             // If the query area covers the whole tree extent, every item qualifies, so a plain
             // full scan replaces the tree search.
-            if (TrackRTree.Contains_rect(area, rt))
+            if (TrackRTree.Contains_rect(area, treeExtent))
            {
                _Enumerator = _Track.Storage.GetStorageEnumerator();
            }
             else
             {
-                List<int> lst = new List<int>();
-                _Track.RTree.Search(area, lst);
+                List<int> foundOids = new List<int>();
+                _Track.RTree.Search(area, foundOids);
                 // An empty search result leaves _Enumerator null. MoveNext then returns false,
                 // Current returns null and the non-generic GetEnumerator yields nothing.
-                _Enumerator = lst.Count>0 ?_Track.Storage.GetStorageEnumerator(lst):null;
+                _Enumerator = foundOids.Count>0 ?_Track.Storage.GetStorageEnumerator(foundOids):null;
             }
         }
 
@@ -123,17 +123,17 @@ namespace VideoTimeline.TracksCore
         public TrackItemStorageEnumerator(Track track, RectReal area,bool useMinDrawLimit)
         {
             _Track = track;
-            RectReal rt = _Track.RTree.RootExtent();
-            if (TrackRTree.Contains_rect(area, rt))
+            RectReal treeExtent = _Track.RTree.RootExtent();
+            if (TrackRTree.Contains_rect(area, treeExtent))
             {
                 _Enumerator = _Track.Storage.GetStorageEnumerator();
             }
             else
             {
-                List<int> lst = new List<int>();
-                _Track.RTree.Search(area, lst,useMinDrawLimit);
+                List<int> foundOids = new List<int>();
+                _Track.RTree.Search(area, foundOids,useMinDrawLimit);
                 // This overload passes the id list to storage even when the search found nothing.
-                _Enumerator = _Track.Storage.GetStorageEnumerator(lst);
+                _Enumerator = _Track.Storage.GetStorageEnumerator(foundOids);
             }
         }
 
@@ -156,7 +156,7 @@ namespace VideoTimeline.TracksCore
         public TrackItemStorageEnumerator(Track track, PolygonTrackItem polygon,SpatialRelation relation)
         {
             _Track = track;
-            _Item = polygon;
+            _FilterShape = polygon;
             _Relation = relation;
             // This is a full scan. The polygon test is applied per item in MoveNext, not through
             // the tree.
@@ -171,7 +171,7 @@ namespace VideoTimeline.TracksCore
         {
             _Track = track;
             // _Relation is not assigned, so filtering uses its default value.
-            _Item = polyline;
+            _FilterShape = polyline;
             _Enumerator = _Track.Storage.GetStorageEnumerator();
         }
 
@@ -188,7 +188,7 @@ namespace VideoTimeline.TracksCore
             _Track = track;
             // A closed ring of five points whose last point repeats the first. For example,
             // xmin=0, ymin=0, xmax=10, ymax=5 gives (0,0),(10,0),(10,5),(0,5),(0,0).
-            _Item=new PolygonTrackItem(new PointReal[] 
+            _FilterShape=new PolygonTrackItem(new PointReal[] 
             { 
                 new PointReal ( xmin ,ymin ),
                 new PointReal ( xmax, ymin  ),
@@ -278,52 +278,52 @@ namespace VideoTimeline.TracksCore
                 res = _Enumerator.MoveNext();
                 if (res)
                 {
-                    if (_Item != null)
+                    if (_FilterShape != null)
                     {
                         do
                         {
                             // The full item must be loaded for the geometric tests. A null load
                             // ends enumeration with false.
-                            TrackItem ti = ((TrackItemStorage)Current).LoadTrackItem();
+                            TrackItem item = ((TrackItemStorage)Current).LoadTrackItem();
                             // check for the next satisfying track item
-                            if (ti == null)
+                            if (item == null)
                             {
                                 res = false;
                                 Dispose();
                                 return res;
                             }
-                            bool sat = false;
+                            bool satisfies = false;
                             // The Contains cases test the stored item as container. The Within
                             // cases swap roles so the filter shape is the container. A relation
-                            // not listed leaves sat false, so the item is skipped.
+                            // not listed leaves satisfies false, so the item is skipped.
                             switch (_Relation)
                             {
                                 case SpatialRelation.C_FullyContains:
-                                    sat = ti.FullyContains(_Item);
+                                    satisfies = item.FullyContains(_FilterShape);
                                     break;
                                 case SpatialRelation.C_Contains:
-                                    sat = ti.Contains(_Item);
+                                    satisfies = item.Contains(_FilterShape);
                                     break;
                                 case SpatialRelation.C_FullyWithin:
-                                    sat = _Item.FullyContains(ti);
+                                    satisfies = _FilterShape.FullyContains(item);
                                     break;
                                 case SpatialRelation.C_Within:
-                                    sat = _Item.Contains(ti);
+                                    satisfies = _FilterShape.Contains(item);
                                     break;
                                 case SpatialRelation.C_Intersects:
-                                    sat = ti.Intersects(_Item);
+                                    satisfies = item.Intersects(_FilterShape);
                                     break;
                                 case SpatialRelation.C_IsCentroidInPolygon:
-                                    sat = _Item.ContainsCentroid(ti);
+                                    satisfies = _FilterShape.ContainsCentroid(item);
                                     break;
                                 case SpatialRelation.C_Outside:
-                                    sat = ti.Outside(_Item);
+                                    satisfies = item.Outside(_FilterShape);
                                     break;
                                 case SpatialRelation.C_FullyOutside:
-                                    sat = ti.FullyOutside(_Item);
+                                    satisfies = item.FullyOutside(_FilterShape);
                                     break;
                             }
-                            if (sat)
+                            if (satisfies)
                                 return res;
                             // Items that fail are passed over until one satisfies the test or
                             // storage runs out. Running out falls through to Dispose.
