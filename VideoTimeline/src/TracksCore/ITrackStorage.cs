@@ -18,7 +18,7 @@ namespace VideoTimeline.TracksCore
 
         // Track CRUD methods 
 
-        int GetObjectID(object xshape);
+        int GetObjectID(object trackItemStorageObject);
         /// <summary>
         /// Sets up the custom field definitions that items store beyond their core data.
         /// </summary>
@@ -44,7 +44,7 @@ namespace VideoTimeline.TracksCore
         /// Enumerates the single item with this ID, or only the listed IDs in the overload below.
         /// </summary>
         ITrackItemStorageEnumerator GetStorageEnumerator(int oid);
-        ITrackItemStorageEnumerator GetStorageEnumerator(List<int> ol);
+        ITrackItemStorageEnumerator GetStorageEnumerator(List<int> oids);
 
         /// <summary>
         /// Creates an empty storage record to be filled and then added.
@@ -52,21 +52,21 @@ namespace VideoTimeline.TracksCore
         object InstantiateTrackItemStorageObject();
 
         void SetCustomFieldValue(object trackItemStorageObject, string fieldName, Object value);
-        object GetCustomFieldValue(object shapeStorageObject, string fieldName);
+        object GetCustomFieldValue(object trackItemStorageObject, string fieldName);
 
         // writers
-        int AddTrackItemStorageObject(object xshape);
+        int AddTrackItemStorageObject(object trackItemStorageObject);
 
         /// <summary>
         /// Loads one item by its storage ID, as returned by AddTrackItemStorageObject.
         /// </summary>
         object LoadTrackItemStorageObject(int oid);
-        bool UpdateTrackItemStorageObject(object xshape);
+        bool UpdateTrackItemStorageObject(object trackItemStorageObject);
 
         /// <summary>
         /// Copies custom field values from one stored item to another, keyed by storage ID.
         /// </summary>
-        void CopyCustomFields(int sourceShapeStorageID, int destShapeStorageID);
+        void CopyCustomFields(int sourceOid, int destOid);
 
         // optimization methods 
 
@@ -82,7 +82,7 @@ namespace VideoTimeline.TracksCore
         /// <summary>
         /// Exchanges custom field values between two stored items.
         /// </summary>
-        void SwapCustomFields(object obj1, object obj2);
+        void SwapCustomFields(object first, object second);
 
         List<int> GetAllTrackItemStorageObjectsIDs();
 

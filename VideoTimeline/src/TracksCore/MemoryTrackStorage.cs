@@ -110,9 +110,9 @@ namespace VideoTimeline.TracksCore
             }
         }
 
-        public int GetObjectID(object xshape)
+        public int GetObjectID(object trackItemStorageObject)
         {
-            return ((TrackItemRecord)xshape).Oid;
+            return ((TrackItemRecord)trackItemStorageObject).Oid;
         }
 
         /// <summary>
@@ -180,9 +180,9 @@ namespace VideoTimeline.TracksCore
         /// <summary>
         /// The live records among the listed oids, in list order; unknown oids are passed over.
         /// </summary>
-        public ITrackItemStorageEnumerator GetStorageEnumerator(List<int> ol)
+        public ITrackItemStorageEnumerator GetStorageEnumerator(List<int> oids)
         {
-            return new MemoryTrackStorageEnumerator(this, LoadTrackItemStorageObjects(ol).ConvertAll(r => (TrackItemRecord)r), false);
+            return new MemoryTrackStorageEnumerator(this, LoadTrackItemStorageObjects(oids).ConvertAll(r => (TrackItemRecord)r), false);
         }
 
         #endregion
@@ -202,18 +202,18 @@ namespace VideoTimeline.TracksCore
         /// <summary>
         /// Null for a field the record has no value for.
         /// </summary>
-        public object GetCustomFieldValue(object shapeStorageObject, string fieldName)
+        public object GetCustomFieldValue(object trackItemStorageObject, string fieldName)
         {
             object value;
-            return ((TrackItemRecord)shapeStorageObject).CustomFields.TryGetValue(fieldName, out value) ? value : null;
+            return ((TrackItemRecord)trackItemStorageObject).CustomFields.TryGetValue(fieldName, out value) ? value : null;
         }
 
         /// <summary>
         /// Stores the record under the next oid, which it gets and returns.
         /// </summary>
-        public int AddTrackItemStorageObject(object xshape)
+        public int AddTrackItemStorageObject(object trackItemStorageObject)
         {
-            TrackItemRecord record = (TrackItemRecord)xshape;
+            TrackItemRecord record = (TrackItemRecord)trackItemStorageObject;
             record.Oid = ++_LastOid;
             _Records.Add(record.Oid, record);
             return record.Oid;
@@ -228,9 +228,9 @@ namespace VideoTimeline.TracksCore
         /// <summary>
         /// False when no record has this one's oid.
         /// </summary>
-        public bool UpdateTrackItemStorageObject(object xshape)
+        public bool UpdateTrackItemStorageObject(object trackItemStorageObject)
         {
-            TrackItemRecord record = (TrackItemRecord)xshape;
+            TrackItemRecord record = (TrackItemRecord)trackItemStorageObject;
             if (!_Records.ContainsKey(record.Oid))
             {
                 return false;
@@ -239,14 +239,14 @@ namespace VideoTimeline.TracksCore
             return true;
         }
 
-        public void CopyCustomFields(int sourceShapeStorageID, int destShapeStorageID)
+        public void CopyCustomFields(int sourceOid, int destOid)
         {
-            _Records[destShapeStorageID].CustomFields = new Dictionary<string, object>(_Records[sourceShapeStorageID].CustomFields);
+            _Records[destOid].CustomFields = new Dictionary<string, object>(_Records[sourceOid].CustomFields);
         }
 
-        public void SwapCustomFields(object obj1, object obj2)
+        public void SwapCustomFields(object first, object second)
         {
-            TrackItemRecord r1 = (TrackItemRecord)obj1, r2 = (TrackItemRecord)obj2;
+            TrackItemRecord r1 = (TrackItemRecord)first, r2 = (TrackItemRecord)second;
             Dictionary<string, object> fields = r1.CustomFields;
             r1.CustomFields = r2.CustomFields;
             r2.CustomFields = fields;
