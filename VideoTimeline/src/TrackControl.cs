@@ -1647,10 +1647,10 @@ namespace VideoTimeline
       for (int nTrack = 0; nTrack < _TracksSource.Tracks.Count; nTrack++)
       {
         TrackItem item;
-        double bottom;
-        double top;
+        double upper;
+        double lower;
 
-        this.TracksSource.GetTrackItemYPos(nTrack, out top, out bottom);
+        this.TracksSource.GetTrackItemYPos(nTrack, out lower, out upper);
 
         Track track = _TracksSource.Tracks[nTrack];
         var storageEnumerator = track.GetTrackItemStorageEnumerator();
@@ -1671,11 +1671,11 @@ namespace VideoTimeline
             for (int nSubItem = 0; nSubItem < ((GroupTrackItem)item).TrackItems.Count; nSubItem++)
             {
               TrackItem subItem = ((GroupTrackItem)item).TrackItems[nSubItem];
-              double bottomSub;
-              double topSub;
-              this.TracksSource.GetTrackItemYPos(nTrack + nSubItem, out topSub, out bottomSub);
+              double upperSub;
+              double lowerSub;
+              this.TracksSource.GetTrackItemYPos(nTrack + nSubItem, out lowerSub, out upperSub);
 
-              if (subItem.Bounds.Ymin == topSub && subItem.Bounds.Ymax == bottomSub)
+              if (subItem.Bounds.Ymin == lowerSub && subItem.Bounds.Ymax == upperSub)
               {
                 continue;
               }
@@ -1685,8 +1685,8 @@ namespace VideoTimeline
               if (subItem.Points.Count == 2)
               {
                 subItem.BeginUpdate();
-                subItem.Points[0] = new PointReal(subItem.Points[0].X, topSub);
-                subItem.Points[1] = new PointReal(subItem.Points[1].X, bottomSub);
+                subItem.Points[0] = new PointReal(subItem.Points[0].X, lowerSub);
+                subItem.Points[1] = new PointReal(subItem.Points[1].X, upperSub);
                 subItem.EndUpdate();
                 modified = true;
               }
@@ -1699,7 +1699,7 @@ namespace VideoTimeline
           }
           else
           {
-            if (item.Bounds.Ymin == top && item.Bounds.Ymax == bottom)
+            if (item.Bounds.Ymin == lower && item.Bounds.Ymax == upper)
             {
               continue;
             }
@@ -1707,8 +1707,8 @@ namespace VideoTimeline
             if (item.Points.Count == 2)
             {
               item.BeginUpdate();
-              item.Points[0] = new PointReal(item.Points[0].X, top);
-              item.Points[1] = new PointReal(item.Points[1].X, bottom);
+              item.Points[0] = new PointReal(item.Points[0].X, lower);
+              item.Points[1] = new PointReal(item.Points[1].X, upper);
               item.EndUpdate();
               tiStorage.UpdateTrackItem(item);
               modified = true;
