@@ -35,9 +35,9 @@ namespace VideoTimeline.ThreadSafeCollections
     {
         private readonly ReaderWriterLockAlt _Lock;
 
-        public ReadLock(ReaderWriterLockAlt l)
+        public ReadLock(ReaderWriterLockAlt readerWriterLock)
         {
-            _Lock = l;
+            _Lock = readerWriterLock;
             _Lock.EnterReadLock();
         }
 
@@ -54,9 +54,9 @@ namespace VideoTimeline.ThreadSafeCollections
     {
         private readonly ReaderWriterLockAlt _Lock;
 
-        public WriteLock(ReaderWriterLockAlt l)
+        public WriteLock(ReaderWriterLockAlt readerWriterLock)
         {
-            _Lock = l;
+            _Lock = readerWriterLock;
             _Lock.EnterWriteLock();
         }
 
