@@ -100,8 +100,8 @@ namespace VideoTimeline.TrackItems
                     {
                         using (Font font = new Font("Tahoma", 8f, GraphicsUnit.Point))
                         {
-                            SizeF ef = graphics.MeasureString(text, font);
-                            if ((rectangle2.Left + ef.Width) > destRect.Right)
+                            SizeF textSize = graphics.MeasureString(text, font);
+                            if ((rectangle2.Left + textSize.Width) > destRect.Right)
                             {
                                 // Text that would overflow the item is clipped to its right edge
                                 // and trimmed with an ellipsis.
@@ -188,11 +188,11 @@ namespace VideoTimeline.TrackItems
                 BinaryReader reader = new BinaryReader(input);
                 // The buffer holds an event count followed by, for each event, its type index and
                 // its own serialized data.
-                int num2 = reader.ReadInt32();
-                for (int i = 0; i < num2; i++)
+                int count = reader.ReadInt32();
+                for (int i = 0; i < count; i++)
                 {
-                    int num4 = reader.ReadInt32();
-                    EventBase item = MediaGlobals.CreateShapeEventInstance(num4, layer, oid);
+                    int eventIndex = reader.ReadInt32();
+                    EventBase item = MediaGlobals.CreateShapeEventInstance(eventIndex, layer, oid);
                     if (item == null)
                     {
                         // An unknown type index ends the list, as its data cannot be skipped.
@@ -262,8 +262,8 @@ namespace VideoTimeline.TrackItems
                         }
                     }
                 }
-                Layer layer2 = null;
-                int num = -1;
+                Layer foundLayer = null;
+                int foundOid = -1;
                 foreach (Layer layer3 in cad.Layers)
                 {
                     layer3.First();
@@ -280,18 +280,18 @@ namespace VideoTimeline.TrackItems
                             {
                                 // If several shapes match the current name, the last one found
                                 // across all layers is renamed.
-                                layer2 = layer3;
-                                num = layer3.CurrentRow.Oid;
+                                foundLayer = layer3;
+                                foundOid = layer3.CurrentRow.Oid;
                             }
                             layer3.Next();
                         }
                     }
                 }
-                if (layer2 != null)
+                if (foundLayer != null)
                 {
-                    BaseShape shape3 = layer2.LoadShape(num);
+                    BaseShape shape3 = foundLayer.LoadShape(foundOid);
                     shape3.Name = newName;
-                    layer2.UpdateShape(num, shape3);
+                    foundLayer.UpdateShape(foundOid, shape3);
                 }
             }
         }
@@ -308,11 +308,11 @@ namespace VideoTimeline.TrackItems
                 BinaryWriter writer = new BinaryWriter(output);
                 int count = events.Count;
                 writer.Write(count);
-                foreach (EventBase base2 in events)
+                foreach (EventBase ev in events)
                 {
-                    int eventIndex = base2.EventIndex;
+                    int eventIndex = ev.EventIndex;
                     writer.Write(eventIndex);
-                    base2.SaveToStream(writer);
+                    ev.SaveToStream(writer);
                 }
                 layer.CurrentRow["Events"] = output.ToArray();
                 layer.CurrentRow.SaveDBColumnsChanges();
@@ -337,11 +337,11 @@ namespace VideoTimeline.TrackItems
                     BinaryWriter writer = new BinaryWriter(output);
                     int count = events.Count;
                     writer.Write(count);
-                    foreach (EventBase base2 in events)
+                    foreach (EventBase ev in events)
                     {
-                        int eventIndex = base2.EventIndex;
+                        int eventIndex = ev.EventIndex;
                         writer.Write(eventIndex);
-                        base2.SaveToStream(writer);
+                        ev.SaveToStream(writer);
                     }
                     enumerator["Events"] = output.ToArray();
                     enumerator.SaveDBColumnsChanges();
@@ -361,32 +361,32 @@ namespace VideoTimeline.TrackItems
             BaseShape shape = e.Layer.LoadShape(e.Oid);
             if (shape != null)
             {
-                string str = MediaDrawUtils.GetShapePublicName(shape.GetType());
-                string str2 = MediaDrawUtils.NewShapePrefix + str;
+                string publicName = MediaDrawUtils.GetShapePublicName(shape.GetType());
+                string namePrefix = MediaDrawUtils.NewShapePrefix + publicName;
                 // The filter is cleared so the scan sees every row of the layer, not just a
                 // filtered subset.
                 e.Layer.CancelFilter();
                 e.Layer.First();
-                int num2 = 0;
+                int highestNumber = 0;
                 while (!e.Layer.Eof())
                 {
-                    int num5;
+                    int number;
                     if ((e.Layer.CurrentRow.Oid == e.Oid) || e.Layer.CurrentRow.IsDeleted)
                     {
                         e.Layer.Next();
                         continue;
                     }
-                    BaseShape shape2 = e.Layer.CurrentRow.LoadShape();
+                    BaseShape other = e.Layer.CurrentRow.LoadShape();
                     // Only names of exactly prefix plus public name followed by an integer count;
                     // other names are ignored.
-                    if (shape2.GetType().Equals(shape.GetType()) && (shape2.Name.StartsWith(str2, StringComparison.CurrentCultureIgnoreCase) && ((shape2.Name.Length > str2.Length) && int.TryParse(shape2.Name.Substring(str2.Length), out num5))))
+                    if (other.GetType().Equals(shape.GetType()) && (other.Name.StartsWith(namePrefix, StringComparison.CurrentCultureIgnoreCase) && ((other.Name.Length > namePrefix.Length) && int.TryParse(other.Name.Substring(namePrefix.Length), out number))))
                     {
-                        num2 = Math.Max(num2, num5);
+                        highestNumber = Math.Max(highestNumber, number);
                     }
                     e.Layer.Next();
                 }
                 e.Layer.CancelFilter();
-                shape.Name = MediaDrawUtils.NewShapePrefix + string.Format("{0}{1}", str, ++num2);
+                shape.Name = MediaDrawUtils.NewShapePrefix + string.Format("{0}{1}", publicName, ++highestNumber);
                 List<EventBase> events = new List<EventBase>();
                 e.Layer.UpdateShape(e.Oid, shape);
                 // An empty event list is stored only on layers that have an Events column.
@@ -408,7 +408,7 @@ namespace VideoTimeline.TrackItems
             base.LoadFromStream(reader);
             // The format version is read here; only version 101 carries the clipping shape name at
             // the end.
-            short num = reader.ReadInt16();
+            short version = reader.ReadInt16();
             if (this._Cad != null)
             {
                 // The old canvas is closed, unhooked and disposed before being replaced so its
@@ -420,8 +420,8 @@ namespace VideoTimeline.TrackItems
             }
             this._Cad = new MemoryCad();
             this._Cad.MapData.LoadFromStream(reader);
-            int num2 = reader.ReadInt32();
-            for (int i = 0; i < num2; i++)
+            int layerCount = reader.ReadInt32();
+            for (int i = 0; i < layerCount; i++)
             {
                 // Layers saved without a name are read and dropped.
                 string lname = (reader.ReadByte() == 0) ? string.Empty : reader.ReadString();
@@ -436,7 +436,7 @@ namespace VideoTimeline.TrackItems
             // The insert handler is attached only after loading so shapes restored from the stream
             // are not renamed.
             this._Cad.AfterInsertShape += new ShapeEventHandler(Cad_AfterInsertShape);
-            if (num == 101)
+            if (version == 101)
             {
                 this._Cad.ClippingShape = (reader.ReadByte() == 0) ? string.Empty : reader.ReadString();
             }
@@ -447,8 +447,8 @@ namespace VideoTimeline.TrackItems
             base.SaveToStream(writer);
             // This writes version 101, which LoadFromStream needs to read the trailing clipping
             // shape name.
-            short num = 101;
-            writer.Write(num);
+            short version = 101;
+            writer.Write(version);
             // Pending table changes are flushed before the map data is written.
             this._Cad.UpdateDataTables();
             this._Cad.MapData.SaveToStream(writer);
@@ -456,24 +456,24 @@ namespace VideoTimeline.TrackItems
             // The count is of memory layers, but only layers also found by name in Layers are
             // written, so the two sets must match for the count to agree with what follows.
             writer.Write(count);
-            byte num3;
+            byte hasName;
             foreach (Layer layer in this._Cad.Layers)
             {
-                MemoryLayer layer2;
-                if (this._Cad.MemoryLayers.TryGetValue(layer.Name, out layer2))
+                MemoryLayer memoryLayer;
+                if (this._Cad.MemoryLayers.TryGetValue(layer.Name, out memoryLayer))
                 {
-                    num3 = !string.IsNullOrEmpty(layer2.Header.Name) ? ((byte) 1) : ((byte) 0);
-                    writer.Write(num3);
-                    if (num3 != 0)
+                    hasName = !string.IsNullOrEmpty(memoryLayer.Header.Name) ? ((byte) 1) : ((byte) 0);
+                    writer.Write(hasName);
+                    if (hasName != 0)
                     {
-                        writer.Write(layer2.Header.Name);
+                        writer.Write(memoryLayer.Header.Name);
                     }
-                    layer2.SaveToStream(writer);
+                    memoryLayer.SaveToStream(writer);
                 }
             }
-            num3 = !string.IsNullOrEmpty(this._Cad.ClippingShape) ? ((byte) 1) : ((byte) 0);
-            writer.Write(num3);
-            if (num3 != 0)
+            hasName = !string.IsNullOrEmpty(this._Cad.ClippingShape) ? ((byte) 1) : ((byte) 0);
+            writer.Write(hasName);
+            if (hasName != 0)
             {
                 writer.Write(this._Cad.ClippingShape);
             }
@@ -493,40 +493,40 @@ namespace VideoTimeline.TrackItems
 
         private void AnimateCad(int trackno, TracksSource source, MemoryCad cad, Grapher grapher, TimeSpan trackts, Graphics graphics, bool embedded, ref Bitmap bitmap)
         {
-            bool flag3;
+            bool draw;
             bool animationImageFailed = false;
             Image image;
-            int shapeIndex = Globals.GetShapeIndex(typeof(MediaAnimatedGifShape));
+            int gifShapeIndex = Globals.GetShapeIndex(typeof(MediaAnimatedGifShape));
             Globals.GetShapeIndex(typeof(MediaTextExShape));
             Globals.GetShapeIndex(typeof(MediaImageShape));
-            int num4 = Globals.GetShapeIndex(typeof(MediaAnimatorShape));
+            int animatorShapeIndex = Globals.GetShapeIndex(typeof(MediaAnimatorShape));
             RectReal wnd = grapher.CurrentParams.VisualWindow;
             // Nothing is rendered for a closed canvas or an empty visual window.
             if (cad.IsOpened && !wnd.IsEmpty())
             {
-                bool flag = cad.OnIsBeforePaintShape();
-                bool flag2 = cad.OnIsAfterPaintShape();
+                bool cadBeforePaintShape = cad.OnIsBeforePaintShape();
+                bool cadAfterPaintShape = cad.OnIsAfterPaintShape();
                 cad.OnBeforePaintLayers(wnd, graphics, grapher);
                 BaseShape[] shapeArray = new BaseShape[Globals.RegisteredShapes.Count];
                 for (int i = 0; i < cad.Layers.Count; i++)
                 {
-                    int num6;
+                    int shapeIndex;
                     Layer layer = cad.Layers[i];
                     if (layer.IsOpened && layer.Visible)
                     {
                         if (layer.OnIsBeforePaintLayer())
                         {
-                            flag3 = true;
-                            layer.OnBeforePaintLayer(grapher, graphics, wnd, ref flag3);
-                            if (!flag3)
+                            draw = true;
+                            layer.OnBeforePaintLayer(grapher, graphics, wnd, ref draw);
+                            if (!draw)
                             {
                                 // A layer whose before-paint handler cancels drawing is skipped
                                 // along with its after-layer hook.
                                 continue;
                             }
                         }
-                        bool flag4 = layer.OnIsBeforePaintShape();
-                        bool flag5 = layer.OnIsAfterPaintShape();
+                        bool layerBeforePaintShape = layer.OnIsBeforePaintShape();
+                        bool layerAfterPaintShape = layer.OnIsAfterPaintShape();
                         IShapeEnumerator enumerator = layer.GetEnumerator();
                         enumerator.Reset();
                         while (enumerator.MoveNext())
@@ -534,78 +534,78 @@ namespace VideoTimeline.TrackItems
                             if (!enumerator.IsDeleted)
                             {
                                 int oid = enumerator.Oid;
-                                num6 = enumerator.ShapeIndex;
+                                shapeIndex = enumerator.ShapeIndex;
                                 // One shape instance per registered type is created lazily and
                                 // reused for every row of that type, so each row must be fully
                                 // reloaded into it before use.
-                                if (shapeArray[num6] == null)
+                                if (shapeArray[shapeIndex] == null)
                                 {
-                                    shapeArray[num6] = Globals.CreateShape(num6, enumerator.NumPoints);
+                                    shapeArray[shapeIndex] = Globals.CreateShape(shapeIndex, enumerator.NumPoints);
                                 }
-                                BaseShape shape = shapeArray[num6];
+                                BaseShape shape = shapeArray[shapeIndex];
                                 enumerator.LoadShape(shape);
-                                MediaAnimatedGifShape shape2 = null;
+                                MediaAnimatedGifShape gif = null;
                                 Guid[] frameDimensionsList;
-                                if (num6 == shapeIndex)
+                                if (shapeIndex == gifShapeIndex)
                                 {
-                                    shape2 = (MediaAnimatedGifShape) shape;
-                                    shape2.Image = Globals.Preferences.GetImage(shape2.ImageName, out animationImageFailed);
-                                    if (shape2.Image == null)
+                                    gif = (MediaAnimatedGifShape) shape;
+                                    gif.Image = Globals.Preferences.GetImage(gif.ImageName, out animationImageFailed);
+                                    if (gif.Image == null)
                                     {
                                         // A GIF whose image cannot be loaded is skipped entirely,
                                         // including its events.
                                         continue;
                                     }
-                                    frameDimensionsList = shape2.Image.FrameDimensionsList;
-                                    int num8 = frameDimensionsList.Length;
+                                    frameDimensionsList = gif.Image.FrameDimensionsList;
+                                    int dimensionCount = frameDimensionsList.Length;
                                     int frameCount = 0;
-                                    bool flag6 = false;
-                                    for (int j = 0; j < num8; j++)
+                                    bool animated = false;
+                                    for (int j = 0; j < dimensionCount; j++)
                                     {
                                         if (frameDimensionsList[j].Equals(System.Drawing.Imaging.FrameDimension.Time.Guid))
                                         {
-                                            frameCount = shape2.Image.GetFrameCount(System.Drawing.Imaging.FrameDimension.Time);
+                                            frameCount = gif.Image.GetFrameCount(System.Drawing.Imaging.FrameDimension.Time);
                                             // Only images with more than one time frame are
                                             // treated as animated; single-frame GIFs draw as still
                                             // images.
                                             if (frameCount > 1)
                                             {
-                                                flag6 = true;
+                                                animated = true;
                                             }
                                         }
                                     }
-                                    if (flag6)
+                                    if (animated)
                                     {
-                                        int num10;
+                                        int delay;
                                         try
                                         {
-                                            PropertyItem propertyItem = shape2.Image.GetPropertyItem(0x5100);
+                                            PropertyItem propertyItem = gif.Image.GetPropertyItem(0x5100);
                                             // The GIF frame-delay property stores each delay as a
                                             // little-endian 16-bit count of hundredths of a
                                             // second; the first entry is read and scaled to
                                             // milliseconds, so bytes 0x0A,0x00 give 10 * 10 = 100
                                             // ms.
-                                            num10 = (propertyItem.Value[0] + (propertyItem.Value[1] * 0x100)) * 10;
-                                            if (num10 == 0)
+                                            delay = (propertyItem.Value[0] + (propertyItem.Value[1] * 0x100)) * 10;
+                                            if (delay == 0)
                                             {
                                                 // A zero delay would make the frame division below
                                                 // divide by zero, so 200 ms per frame is used
                                                 // instead.
-                                                num10 = 200;
+                                                delay = 200;
                                             }
-                                            TimeSpan ts = TimeSpan.FromMilliseconds((double) num10);
+                                            TimeSpan ts = TimeSpan.FromMilliseconds((double) delay);
                                             // The frame is chosen from elapsed track time and
                                             // wraps with the frame count; with 100 ms frames, 8
                                             // frames and 1250 ms elapsed, Round(12.5) is 12 and 12
                                             // % 8 selects frame 4.
-                                            int num12 = ((int) Math.Round((double) (trackts.TotalMilliseconds / ts.TotalMilliseconds))) % frameCount;
-                                            shape2.Image.SelectActiveFrame(FrameDimension.Time, num12);
+                                            int frame = ((int) Math.Round((double) (trackts.TotalMilliseconds / ts.TotalMilliseconds))) % frameCount;
+                                            gif.Image.SelectActiveFrame(FrameDimension.Time, frame);
                                             // The image is registered once per name so later
                                             // shapes reuse the same frame-selected image during
                                             // this render.
-                                            if (!Globals.Preferences.Images.TryGetValue(shape2.ImageName, out image))
+                                            if (!Globals.Preferences.Images.TryGetValue(gif.ImageName, out image))
                                             {
-                                                Globals.Preferences.Images.Add(shape2.ImageName, shape2.Image);
+                                                Globals.Preferences.Images.Add(gif.ImageName, gif.Image);
                                             }
                                         }
                                         catch
@@ -613,14 +613,14 @@ namespace VideoTimeline.TrackItems
                                             // Any failure reading the delay or selecting a frame
                                             // leaves the image on whatever frame it already had;
                                             // the shape is still drawn.
-                                            num10 = 200;
+                                            delay = 200;
                                         }
                                     }
                                 }
                                 List<EventBase> events = LoadShapeEvents(layer, enumerator);
                                 if (TimelineGlobals.PlayingSequentially)
                                 {
-                                    List<EventBase> list2;
+                                    List<EventBase> cachedEvents;
                                     Dictionary<string, List<EventBase>> cachedParticleEvents = TimelineGlobals.CachedParticleEvents;
                                     // The cache key joins layer name, object id, track number and
                                     // the item's start and end milliseconds, so the same shape on
@@ -629,25 +629,25 @@ namespace VideoTimeline.TrackItems
                                     // Cached particle events are only reused when the event count
                                     // still matches, so edits that add or remove events discard
                                     // the cached list.
-                                    if (cachedParticleEvents.TryGetValue(key, out list2) && (list2.Count == events.Count))
+                                    if (cachedParticleEvents.TryGetValue(key, out cachedEvents) && (cachedEvents.Count == events.Count))
                                     {
                                         for (int k = 0; k < events.Count; k++)
                                         {
-                                            if ((events[k] is EventBaseParticles) && (list2[k] is EventBaseParticles))
+                                            if ((events[k] is EventBaseParticles) && (cachedEvents[k] is EventBaseParticles))
                                             {
                                                 // Only particle events are swapped for their cached
                                                 // instances, keeping particle state running across
                                                 // sequential frames while other events are freshly
                                                 // loaded each time.
-                                                events[k] = list2[k];
+                                                events[k] = cachedEvents[k];
                                             }
                                         }
                                     }
                                     else
                                     {
-                                        foreach (EventBase base3 in events)
+                                        foreach (EventBase ev in events)
                                         {
-                                            if (base3 is EventBaseParticles)
+                                            if (ev is EventBaseParticles)
                                             {
                                                 key = $"{layer.Name}|{oid}|{trackno}|{base.TrackStart.TotalMilliseconds}|{base.TrackEnd.TotalMilliseconds}";
                                                 // The whole event list is cached on the first
@@ -663,14 +663,14 @@ namespace VideoTimeline.TrackItems
                                 // The clip set for this shape, by its Clip Region events and
                                 // by the canvas's clipping guide, ends with the shape.
                                 GraphicsState state = graphics.Save();
-                                foreach (EventBase base4 in events)
+                                foreach (EventBase ev in events)
                                 {
                                     // Once an event has moved the shape to another layer, the
                                     // rest of them run there.
-                                    if (base4.Enabled && layer.LoadShape(oid) != null)
+                                    if (ev.Enabled && layer.LoadShape(oid) != null)
                                     {
-                                        base4.Start(source, this, grapher, bitmap);
-                                        base4.AnimateAt(trackts, graphics);
+                                        ev.Start(source, this, grapher, bitmap);
+                                        ev.AnimateAt(trackts, graphics);
                                     }
                                 }
                                 // The shape is reloaded after events run because animating can
@@ -689,16 +689,16 @@ namespace VideoTimeline.TrackItems
                                 }
                                 // A shape its events hid, or moved to another layer, is not drawn.
                                 BaseShape live = layer.LoadShape(oid);
-                                flag3 = live != null && (!(live is IMediaShape) || ((IMediaShape)live).Visible);
-                                if (flag)
+                                draw = live != null && (!(live is IMediaShape) || ((IMediaShape)live).Visible);
+                                if (cadBeforePaintShape)
                                 {
-                                    cad.OnBeforePaintShape(layer, oid, shape, grapher, graphics, wnd, ShapeDrawMode.Normal, ref flag3);
+                                    cad.OnBeforePaintShape(layer, oid, shape, grapher, graphics, wnd, ShapeDrawMode.Normal, ref draw);
                                 }
-                                if (flag4)
+                                if (layerBeforePaintShape)
                                 {
-                                    layer.OnBeforePaintShape(layer, oid, shape, grapher, graphics, wnd, ShapeDrawMode.Normal, ref flag3);
+                                    layer.OnBeforePaintShape(layer, oid, shape, grapher, graphics, wnd, ShapeDrawMode.Normal, ref draw);
                                 }
-                                if (!flag3)
+                                if (!draw)
                                 {
                                     graphics.Restore(state);
                                     continue;
@@ -707,19 +707,19 @@ namespace VideoTimeline.TrackItems
                                 GraphicsPath path = null;
                                 if (!string.IsNullOrEmpty(cad.ClippingShape))
                                 {
-                                    Layer layer2;
-                                    int num15;
-                                    BaseShape shape3 = cad.FindShapeByName(cad.ClippingShape, out layer2, out num15);
-                                    if (shape3 != null)
+                                    Layer clipLayer;
+                                    int clipOid;
+                                    BaseShape clipShape = cad.FindShapeByName(cad.ClippingShape, out clipLayer, out clipOid);
+                                    if (clipShape != null)
                                     {
                                         // Only polygon and ellipse guide shapes produce a clip;
                                         // any other named shape leaves the drawing unclipped.
-                                        if (!(shape3 is MediaPolygonGuideShape))
+                                        if (!(clipShape is MediaPolygonGuideShape))
                                         {
-                                            if (shape3 is MediaEllipseGuideShape)
+                                            if (clipShape is MediaEllipseGuideShape)
                                             {
                                                 path = new GraphicsPath();
-                                                Rectangle ellipseRectangle = grapher.RealToRect(shape3.Bounds);
+                                                Rectangle ellipseRectangle = grapher.RealToRect(clipShape.Bounds);
                                                 path.AddEllipse(ellipseRectangle);
                                                 clip = new Region(path);
                                             }
@@ -727,12 +727,12 @@ namespace VideoTimeline.TrackItems
                                         else
                                         {
                                             path = new GraphicsPath();
-                                            List<PointF> list4 = new List<PointF>();
-                                            foreach (PointReal real in shape3.Points)
+                                            List<PointF> points = new List<PointF>();
+                                            foreach (PointReal point in clipShape.Points)
                                             {
-                                                list4.Add(grapher.RealToPointF(real));
+                                                points.Add(grapher.RealToPointF(point));
                                             }
-                                            path.AddPolygon(list4.ToArray());
+                                            path.AddPolygon(points.ToArray());
                                             clip = new Region(path);
                                         }
                                     }
@@ -743,10 +743,10 @@ namespace VideoTimeline.TrackItems
                                     // events.
                                     graphics.SetClip(clip, CombineMode.Intersect);
                                 }
-                                if (num6 == num4)
+                                if (shapeIndex == animatorShapeIndex)
                                 {
-                                    MediaAnimatorShape shape4 = (MediaAnimatorShape) shape;
-                                    if (shape4.Bounds.IsEmpty())
+                                    MediaAnimatorShape animator = (MediaAnimatorShape) shape;
+                                    if (animator.Bounds.IsEmpty())
                                     {
                                         // An animator shape with empty bounds has no viewport to
                                         // map into, so it is skipped along with its after-paint
@@ -759,63 +759,63 @@ namespace VideoTimeline.TrackItems
                                         }
                                         continue;
                                     }
-                                    Rectangle rect = grapher.RealToRect(shape4.Bounds);
+                                    Rectangle rect = grapher.RealToRect(animator.Bounds);
                                     // The nested animator gets its own grapher mapping its movie
                                     // width and height onto the shape's on-screen rectangle.
                                     Grapher g = new Grapher(graphics.DpiX, graphics.DpiY);
                                     g.SetViewPort(rect);
-                                    g.PreserveAspectRatio = shape4.PreserveAspectRatio;
-                                    g.SetWindow(0.0, (double) shape4.MovieWidth, 0.0, (double) shape4.MovieHeight);
+                                    g.PreserveAspectRatio = animator.PreserveAspectRatio;
+                                    g.SetWindow(0.0, (double) animator.MovieWidth, 0.0, (double) animator.MovieHeight);
                                     // The paint hook is attached only for the nested render and
                                     // detached afterwards, so it never stays on the inner canvas.
                                     BeforePaintShapeEventHandler method = TracksSource.GetBeforePaintShapeDelegate(trackts);
-                                    shape4.Cad.BeforePaintShape += method;
-                                    Region region3 = null;
-                                    GraphicsPath path2 = null;
-                                    if (!string.IsNullOrEmpty(shape4.Cad.ClippingShape))
+                                    animator.Cad.BeforePaintShape += method;
+                                    Region innerClip = null;
+                                    GraphicsPath innerPath = null;
+                                    if (!string.IsNullOrEmpty(animator.Cad.ClippingShape))
                                     {
-                                        Layer layer3;
-                                        int num18;
-                                        BaseShape shape5 = shape4.Cad.Layers.DataSource.FindShapeByName(shape4.Cad.ClippingShape, out layer3, out num18);
-                                        if ((shape5 != null) && (shape5 is MediaPolygonGuideShape))
+                                        Layer innerClipLayer;
+                                        int innerClipOid;
+                                        BaseShape innerClipShape = animator.Cad.Layers.DataSource.FindShapeByName(animator.Cad.ClippingShape, out innerClipLayer, out innerClipOid);
+                                        if ((innerClipShape != null) && (innerClipShape is MediaPolygonGuideShape))
                                         {
-                                            path2 = new GraphicsPath();
-                                            List<PointF> list5 = new List<PointF>();
-                                            foreach (PointReal real2 in shape5.Points)
+                                            innerPath = new GraphicsPath();
+                                            List<PointF> innerPoints = new List<PointF>();
+                                            foreach (PointReal point in innerClipShape.Points)
                                             {
-                                                list5.Add(g.RealToPointF(real2));
+                                                innerPoints.Add(g.RealToPointF(point));
                                             }
-                                            path2.AddPolygon(list5.ToArray());
-                                            region3 = new Region(path2);
+                                            innerPath.AddPolygon(innerPoints.ToArray());
+                                            innerClip = new Region(innerPath);
                                         }
                                     }
                                     // The inner canvas clip replaces the outer clip during the
                                     // nested render; the outer clip is restored afterwards.
-                                    if (region3 != null)
+                                    if (innerClip != null)
                                     {
                                         if (clip != null)
                                         {
                                             graphics.ResetClip();
                                         }
-                                        graphics.SetClip(region3, CombineMode.Replace);
+                                        graphics.SetClip(innerClip, CombineMode.Replace);
                                     }
                                     // The nested canvas is animated recursively with embedded set,
                                     // so its plain shapes only run their events and are not drawn
                                     // by this call.
-                                    this.AnimateCad(trackno, source, shape4.Cad, g, trackts, graphics, true, ref bitmap);
-                                    shape4.MyGrapher = g;
-                                    shape4.Draw(grapher, ref bitmap, graphics, wnd, region3, ShapeDrawMode.Normal);
-                                    if (region3 != null)
+                                    this.AnimateCad(trackno, source, animator.Cad, g, trackts, graphics, true, ref bitmap);
+                                    animator.MyGrapher = g;
+                                    animator.Draw(grapher, ref bitmap, graphics, wnd, innerClip, ShapeDrawMode.Normal);
+                                    if (innerClip != null)
                                     {
                                         graphics.ResetClip();
                                         if (clip != null)
                                         {
                                             graphics.SetClip(clip, CombineMode.Replace);
                                         }
-                                        region3.Dispose();
-                                        path2.Dispose();
+                                        innerClip.Dispose();
+                                        innerPath.Dispose();
                                     }
-                                    shape4.Cad.BeforePaintShape -= method;
+                                    animator.Cad.BeforePaintShape -= method;
                                 }
                                 else if (!embedded)
                                 {
@@ -827,11 +827,11 @@ namespace VideoTimeline.TrackItems
                                     clip.Dispose();
                                     path.Dispose();
                                 }
-                                if (flag2)
+                                if (cadAfterPaintShape)
                                 {
                                     cad.OnAfterPaintShape(layer, oid, shape, grapher, graphics, wnd, ShapeDrawMode.Normal);
                                 }
-                                if (flag5)
+                                if (layerAfterPaintShape)
                                 {
                                     layer.OnAfterPaintShape(layer, oid, shape, grapher, graphics, wnd, ShapeDrawMode.Normal);
                                 }
