@@ -593,12 +593,12 @@ namespace VideoTimeline.TrackItems
                                                 // instead.
                                                 delay = 200;
                                             }
-                                            TimeSpan ts = TimeSpan.FromMilliseconds((double) delay);
+                                            TimeSpan ts = TimeSpan.FromMilliseconds(delay);
                                             // The frame is chosen from elapsed track time and
                                             // wraps with the frame count; with 100 ms frames, 8
                                             // frames and 1250 ms elapsed, Round(12.5) is 12 and 12
                                             // % 8 selects frame 4.
-                                            int frame = ((int) Math.Round((double) (trackts.TotalMilliseconds / ts.TotalMilliseconds))) % frameCount;
+                                            int frame = ((int) Math.Round(trackts.TotalMilliseconds / ts.TotalMilliseconds)) % frameCount;
                                             gif.Image.SelectActiveFrame(FrameDimension.Time, frame);
                                             // The image is registered once per name so later
                                             // shapes reuse the same frame-selected image during
@@ -765,7 +765,7 @@ namespace VideoTimeline.TrackItems
                                     Grapher g = new Grapher(graphics.DpiX, graphics.DpiY);
                                     g.SetViewPort(rect);
                                     g.PreserveAspectRatio = animator.PreserveAspectRatio;
-                                    g.SetWindow(0.0, (double) animator.MovieWidth, 0.0, (double) animator.MovieHeight);
+                                    g.SetWindow(0.0, animator.MovieWidth, 0.0, animator.MovieHeight);
                                     // The paint hook is attached only for the nested render and
                                     // detached afterwards, so it never stays on the inner canvas.
                                     BeforePaintShapeEventHandler method = TracksSource.GetBeforePaintShapeDelegate(trackts);
