@@ -494,7 +494,7 @@ namespace VideoTimeline.TrackItems
         private void AnimateCad(int trackno, TracksSource source, MemoryCad cad, Grapher grapher, TimeSpan trackts, Graphics graphics, bool embedded, ref Bitmap bitmap)
         {
             bool draw;
-            bool animationImageFailed = false;
+            bool imageOwned = false;
             Image image;
             int gifShapeIndex = Globals.GetShapeIndex(typeof(MediaAnimatedGifShape));
             Globals.GetShapeIndex(typeof(MediaTextExShape));
@@ -549,7 +549,7 @@ namespace VideoTimeline.TrackItems
                                 if (shapeIndex == gifShapeIndex)
                                 {
                                     gif = (MediaAnimatedGifShape) shape;
-                                    gif.Image = Globals.Preferences.GetImage(gif.ImageName, out animationImageFailed);
+                                    gif.Image = Globals.Preferences.GetImage(gif.ImageName, out imageOwned);
                                     if (gif.Image == null)
                                     {
                                         // A GIF whose image cannot be loaded is skipped entirely,
