@@ -488,10 +488,9 @@ public abstract class DrawTrackItem : ICloneable
 
     internal void DrawControlPoints(bool showDisabled, Grapher grapher, Graphics graphics, RectReal visualWindow, bool transfPts, bool hideVertexNumber, Color penColor, Color fillColor)
     {
-        bool bdisab = showDisabled;
-        Color pcol = bdisab ? TimelineGlobals.Preferences.ControlPointsDisabledColor : TimelineGlobals.Preferences.ControlPointsPenColor;
-        Color stcol = bdisab ? TimelineGlobals.Preferences.ControlPointsDisabledFillColor : TimelineGlobals.Preferences.ControlPointNodeStartFillColor;
-        Color ecol = bdisab ? TimelineGlobals.Preferences.ControlPointsDisabledFillColor : TimelineGlobals.Preferences.ControlPointNodeEndFillColor;
+        Color pcol = showDisabled ? TimelineGlobals.Preferences.ControlPointsDisabledColor : TimelineGlobals.Preferences.ControlPointsPenColor;
+        Color stcol = showDisabled ? TimelineGlobals.Preferences.ControlPointsDisabledFillColor : TimelineGlobals.Preferences.ControlPointNodeStartFillColor;
+        Color ecol = showDisabled ? TimelineGlobals.Preferences.ControlPointsDisabledFillColor : TimelineGlobals.Preferences.ControlPointNodeEndFillColor;
         Vector cpts = GetControlPoints();
         if (cpts == null)
         {
@@ -508,7 +507,7 @@ public abstract class DrawTrackItem : ICloneable
             int w = TimelineGlobals.Preferences.ControlPointsWidth / 2;
             // A selected node is drawn larger by a factor of 20/12; for example, a half-width of 6
             // becomes 10.
-            int v = (int)((double)w * 20.0 / 12.0);
+            int v = (int)(w * 20.0 / 12.0);
             PointReal p;
             Point c, l = new Point(0, 0);
             for (int i = 0; i < cpts.Count; i++)
@@ -577,7 +576,7 @@ public abstract class DrawTrackItem : ICloneable
         }
         finally
         {
-            if (pen != null) ((IDisposable)pen).Dispose();
+            if (pen != null) pen.Dispose();
         }
     }
 
@@ -642,8 +641,7 @@ public abstract class DrawTrackItem : ICloneable
     public virtual Boolean Intersects(DrawTrackItem item)
     {
         RectReal rd = TrackRTree.Intersect_rect(Bounds, item.Bounds);
-        bool isvalid = ((rd) != RectReal.Invalid);
-        return isvalid;
+        return rd != RectReal.Invalid;
     }
 
     public virtual Boolean ContainsCentroid(DrawTrackItem item)
