@@ -445,13 +445,13 @@ public abstract class DrawTrackItem : ICloneable
     bool HasCommonPoint(DrawTrackItem item)
     {
         int i, j;
-        Vector m_P = DrawPoints, t_P = item.DrawPoints;
+        Vector points = DrawPoints, itemPoints = item.DrawPoints;
 
-        for (i = 0; i < m_P.Count; i++)
+        for (i = 0; i < points.Count; i++)
         {
-            for (j = 0; j < t_P.Count; j++)
+            for (j = 0; j < itemPoints.Count; j++)
             {
-                if (m_P[i] == t_P[j])
+                if (points[i] == itemPoints[j])
                 {
                     return true;
                 }
@@ -470,13 +470,13 @@ public abstract class DrawTrackItem : ICloneable
         }
         if (!HasCommonPoint(item))
         {
-            double dmin = 0;
-            PointReal ptm = new PointReal(0, 0), pti = new PointReal(0, 0);
+            double distance = 0;
+            PointReal nearestPoint = new PointReal(0, 0), nearestItemPoint = new PointReal(0, 0);
 
-            Globals.GetMinimumDistance2D(DrawPoints, item.DrawPoints, out dmin, out ptm, out pti);
+            Globals.GetMinimumDistance2D(DrawPoints, item.DrawPoints, out distance, out nearestPoint, out nearestItemPoint);
             // The distance is compared against a tolerance of 1e-6 rather than zero, to absorb
             // floating-point error.
-            return (dmin <= 0.000001);
+            return (distance <= 0.000001);
         }
         return false;
     }
@@ -486,89 +486,89 @@ public abstract class DrawTrackItem : ICloneable
         return true;
     }
 
-    internal void DrawControlPoints(bool showDisabled, Grapher grapher, Graphics graphics, RectReal visualWindow, bool transfPts, bool hideVertexNumber, Color penColor, Color fillColor)
+    internal void DrawControlPoints(bool showDisabled, Grapher grapher, Graphics graphics, RectReal visualWindow, bool showTransformPoints, bool hideVertexNumber, Color penColor, Color fillColor)
     {
-        Color pcol = showDisabled ? TimelineGlobals.Preferences.ControlPointsDisabledColor : TimelineGlobals.Preferences.ControlPointsPenColor;
-        Color stcol = showDisabled ? TimelineGlobals.Preferences.ControlPointsDisabledFillColor : TimelineGlobals.Preferences.ControlPointNodeStartFillColor;
-        Color ecol = showDisabled ? TimelineGlobals.Preferences.ControlPointsDisabledFillColor : TimelineGlobals.Preferences.ControlPointNodeEndFillColor;
-        Vector cpts = GetControlPoints();
-        if (cpts == null)
+        Color outlineColor = showDisabled ? TimelineGlobals.Preferences.ControlPointsDisabledColor : TimelineGlobals.Preferences.ControlPointsPenColor;
+        Color startFillColor = showDisabled ? TimelineGlobals.Preferences.ControlPointsDisabledFillColor : TimelineGlobals.Preferences.ControlPointNodeStartFillColor;
+        Color endFillColor = showDisabled ? TimelineGlobals.Preferences.ControlPointsDisabledFillColor : TimelineGlobals.Preferences.ControlPointNodeEndFillColor;
+        Vector controlPoints = GetControlPoints();
+        if (controlPoints == null)
         {
             return;
         }
 
         // A closed outline repeats its first point at the end; the duplicate is skipped so that
         // vertex is not drawn twice.
-        bool omit_last = cpts.Count > 1 && cpts[0].FuzzEquals(cpts[cpts.Count - 1]);
-        Pen pen = new Pen(pcol, grapher.InchesToDistY(TimelineGlobals.Preferences.RubberPenWeight));
+        bool skipLast = controlPoints.Count > 1 && controlPoints[0].FuzzEquals(controlPoints[controlPoints.Count - 1]);
+        Pen pen = new Pen(outlineColor, grapher.InchesToDistY(TimelineGlobals.Preferences.RubberPenWeight));
 
         try
         {
-            int w = TimelineGlobals.Preferences.ControlPointsWidth / 2;
+            int halfWidth = TimelineGlobals.Preferences.ControlPointsWidth / 2;
             // A selected node is drawn larger by a factor of 20/12; for example, a half-width of 6
             // becomes 10.
-            int v = (int)(w * 20.0 / 12.0);
+            int selectedHalfWidth = (int)(halfWidth * 20.0 / 12.0);
             PointReal p;
-            Point c, l = new Point(0, 0);
-            for (int i = 0; i < cpts.Count; i++)
+            Point center, location = new Point(0, 0);
+            for (int i = 0; i < controlPoints.Count; i++)
             {
-                if ((omit_last) && (i == cpts.Count - 1))
+                if ((skipLast) && (i == controlPoints.Count - 1))
                 {
                     continue;
                 }
-                p = MatrixReal.TransformPoint2D(cpts[i], TransformMatrix);
+                p = MatrixReal.TransformPoint2D(controlPoints[i], TransformMatrix);
                 if (Globals.IsPointInBox2D(p, visualWindow))
                 {
-                    c = grapher.RealToPoint(p);
-                    int ws;
-                    ControlPointType pct_p = GetControlPointType(i);
-                    // External control points are drawn only when transfPts is set.
-                    if (((pct_p & ControlPointType.External) != 0) && !(transfPts))
+                    center = grapher.RealToPoint(p);
+                    int halfSize;
+                    ControlPointType pointType = GetControlPointType(i);
+                    // External control points are drawn only when showTransformPoints is set.
+                    if (((pointType & ControlPointType.External) != 0) && !(showTransformPoints))
                     {
                         continue;
                     }
                     // A ControlPointsToShow value of zero means no filter: every type is shown.
-                    if (ControlPointsToShow != 0 && (pct_p & ControlPointsToShow) == 0)
+                    if (ControlPointsToShow != 0 && (pointType & ControlPointsToShow) == 0)
                     {
                         continue;
                     }
 
                     // The larger size applies only to a pure Node that is in SelectedVertices.
-                    if ((pct_p == ControlPointType.Node) && (SelectedVertices != null) && (SelectedVertices.IndexOfValue(i) >= 0))
+                    if ((pointType == ControlPointType.Node) && (SelectedVertices != null) && (SelectedVertices.IndexOfValue(i) >= 0))
                     {
-                        ws = v;
+                        halfSize = selectedHalfWidth;
                     }
                     else
                     {
-                        ws = w;
+                        halfSize = halfWidth;
                     }
 
-                    if ((pct_p & ControlPointType.Node) != 0)
+                    if ((pointType & ControlPointType.Node) != 0)
                     {
-                        l = new Point(c.X - ws, c.Y - ws);
-                        // ws << 1 doubles the half-width, giving a square of side 2*ws centred on
+                        location = new Point(center.X - halfSize, center.Y - halfSize);
+                        // halfSize << 1 doubles the half-width, giving a square of side 2*halfSize centred on
                         // the point.
-                        Rectangle crect = new Rectangle(l.X, l.Y, ws << 1, ws << 1);
-                        using (LinearGradientBrush l_brushdia = new LinearGradientBrush(crect, stcol, ecol, LinearGradientMode.Vertical))
+                        Rectangle nodeRect = new Rectangle(location.X, location.Y, halfSize << 1, halfSize << 1);
+                        using (LinearGradientBrush nodeBrush = new LinearGradientBrush(nodeRect, startFillColor, endFillColor, LinearGradientMode.Vertical))
                         {
-                            graphics.FillRectangle(l_brushdia, crect);
+                            graphics.FillRectangle(nodeBrush, nodeRect);
                         }
                     }
                     else
                     {
-                        if (pct_p == ControlPointType.External)
+                        if (pointType == ControlPointType.External)
                         {
-                            l = c;
+                            location = center;
                             // The External marker is drawn one pixel larger on each side than a
                             // node of the same size, then crossed with two diagonals.
-                            Rectangle crect1 = new Rectangle(l.X - ws - 1, l.Y - ws - 1, (ws << 1) + 2, (ws << 1) + 2);
-                            using (LinearGradientBrush brushdia = new LinearGradientBrush(crect1, stcol, ecol, LinearGradientMode.Vertical))
+                            Rectangle markerRect = new Rectangle(location.X - halfSize - 1, location.Y - halfSize - 1, (halfSize << 1) + 2, (halfSize << 1) + 2);
+                            using (LinearGradientBrush markerBrush = new LinearGradientBrush(markerRect, startFillColor, endFillColor, LinearGradientMode.Vertical))
                             {
-                                graphics.FillRectangle(brushdia, crect1);
+                                graphics.FillRectangle(markerBrush, markerRect);
                             }
-                            graphics.DrawLine(pen, new Point(l.X - ws, l.Y - ws), new Point(l.X + ws, l.Y + ws));
-                            graphics.DrawLine(pen, new Point(l.X - ws, l.Y + ws), new Point(l.X + ws, l.Y - ws));
-                            graphics.DrawRectangle(pen, crect1);
+                            graphics.DrawLine(pen, new Point(location.X - halfSize, location.Y - halfSize), new Point(location.X + halfSize, location.Y + halfSize));
+                            graphics.DrawLine(pen, new Point(location.X - halfSize, location.Y + halfSize), new Point(location.X + halfSize, location.Y - halfSize));
+                            graphics.DrawRectangle(pen, markerRect);
                         }
                     }
                 }
@@ -618,9 +618,9 @@ public abstract class DrawTrackItem : ICloneable
 
     public Boolean IntersectShape(DrawTrackItem item)
     {
-        Vector vt1 = GetDrawPoints();
-        Vector vt2 = item.DrawPoints;
-        return Globals.VectIntersect(vt2, vt1, null, true, true);
+        Vector points = GetDrawPoints();
+        Vector itemPoints = item.DrawPoints;
+        return Globals.VectIntersect(itemPoints, points, null, true, true);
     }
 
     public virtual Boolean IsClosed()
@@ -640,8 +640,8 @@ public abstract class DrawTrackItem : ICloneable
 
     public virtual Boolean Intersects(DrawTrackItem item)
     {
-        RectReal rd = TrackRTree.Intersect_rect(Bounds, item.Bounds);
-        return rd != RectReal.Invalid;
+        RectReal overlap = TrackRTree.Intersect_rect(Bounds, item.Bounds);
+        return overlap != RectReal.Invalid;
     }
 
     public virtual Boolean ContainsCentroid(DrawTrackItem item)
@@ -665,8 +665,8 @@ public abstract class DrawTrackItem : ICloneable
 
     public Boolean IsInsideShape(DrawTrackItem item, Boolean fullInside)
     {
-        double dist, dmin = 0.00000001;
-        Vector vt1, vt2, vM, vI, pt;
+        double dist, tolerance = 0.00000001;
+        Vector ownVertices, itemVertices, ownPoints, itemPoints, pt;
         Boolean all_inside = false, points_inside, has_intersection;
 
         // A single point is tested by fuzzy equality against another single point, or for lying
@@ -684,69 +684,69 @@ public abstract class DrawTrackItem : ICloneable
         }
 
         // Multi-part vectors use the raw Points; single-part ones use DrawPoints.
-        vM = (Points.Parts.Count < 2) ? DrawPoints : Points;
-        vI = (item.Points.Parts.Count < 2) ? item.DrawPoints : item.Points;
-        if ((this is DrawClosedTrackItem) && (item is DrawClosedTrackItem) && (vM.Count > 2) && (vI.Count > 2))
+        ownPoints = (Points.Parts.Count < 2) ? DrawPoints : Points;
+        itemPoints = (item.Points.Parts.Count < 2) ? item.DrawPoints : item.Points;
+        if ((this is DrawClosedTrackItem) && (item is DrawClosedTrackItem) && (ownPoints.Count > 2) && (itemPoints.Count > 2))
         {
-            int vMnop = vM.Parts.Count;
-            int vMs = 0;
-            int j, i, np = 0;
-            int vMip, vMfp;
+            int ownPartCount = ownPoints.Parts.Count;
+            int ownPart = 0;
+            int j, i, containedParts = 0;
+            int ownFirst, ownLast;
 
-            if (vMnop < 2)
+            if (ownPartCount < 2)
             {
-                vMip = 0;
-                vMfp = vM.Count - 1;
+                ownFirst = 0;
+                ownLast = ownPoints.Count - 1;
             }
             else
             {
                 // Parts holds the start index of each part, so a part ends one before the next
                 // part's start and the last part runs to Count - 1.
-                vMip = (int)vM.Parts[0]; vMfp = (int)(vM.Parts[1] - 1);
+                ownFirst = (int)ownPoints.Parts[0]; ownLast = (int)(ownPoints.Parts[1] - 1);
             }
 
-            int vIs;
-            int vIip, vIfp;
-            int vInop;
+            int itemPart;
+            int itemFirst, itemLast;
+            int itemPartCount;
             bool any_intersection;
-            vt1 = new Vector(vM.Count);
-            vt2 = new Vector(vI.Count);
+            ownVertices = new Vector(ownPoints.Count);
+            itemVertices = new Vector(itemPoints.Count);
             pt = new Vector(2);
             pt.Add(PointReal.Empty);
             pt.Add(PointReal.Empty);
             while (true)
             {
-                vt1.Clear();
-                for (j = vMip; j <= vMfp; j++)
+                ownVertices.Clear();
+                for (j = ownFirst; j <= ownLast; j++)
                 {
-                    vt1.Add(vM[j]);
+                    ownVertices.Add(ownPoints[j]);
                 }
-                vInop = vI.Parts.Count;
-                vIs = 0;
-                if (vInop < 2)
+                itemPartCount = itemPoints.Parts.Count;
+                itemPart = 0;
+                if (itemPartCount < 2)
                 {
-                    vIip = 0;
-                    vIfp = vI.Count - 1;
+                    itemFirst = 0;
+                    itemLast = itemPoints.Count - 1;
                 }
                 else
                 {
-                    vIip = (int)vI.Parts[0];
-                    vIfp = (int)(vI.Parts[1] - 1);
+                    itemFirst = (int)itemPoints.Parts[0];
+                    itemLast = (int)(itemPoints.Parts[1] - 1);
                 }
 
                 while (true)
                 {
-                    vt2.Clear();
-                    for (i = vIip; i <= vIfp; i++)
+                    itemVertices.Clear();
+                    for (i = itemFirst; i <= itemLast; i++)
                     {
-                        vt2.Add(vI[i]);
+                        itemVertices.Add(itemPoints[i]);
                     }
                     points_inside = true;
-                    for (j = 0; j < vt1.Count; j++)
+                    for (j = 0; j < ownVertices.Count; j++)
                     {
                         // A code below -2 means this vertex lies outside the other part, so this
                         // pair of parts cannot count as contained.
-                        if (vt2.VertLineMethodPointInPolygon2D(vt1[j], out dist, dmin) < -2)
+                        if (itemVertices.VertLineMethodPointInPolygon2D(ownVertices[j], out dist, tolerance) < -2)
                         {
                             points_inside = false;
                             break;
@@ -758,11 +758,11 @@ public abstract class DrawTrackItem : ICloneable
                         // Each edge of this part is checked against the other part's outline; a
                         // part counts as contained only if all its vertices are inside and no edge
                         // crosses.
-                        for (j = 0; j < vt1.Count - 1; j++)
+                        for (j = 0; j < ownVertices.Count - 1; j++)
                         {
-                            pt[0] = vt1[j];
-                            pt[1] = vt1[j + 1];
-                            if (Globals.VectIntersect(vt2, pt, null, true, false))
+                            pt[0] = ownVertices[j];
+                            pt[1] = ownVertices[j + 1];
+                            if (Globals.VectIntersect(itemVertices, pt, null, true, false))
                             {
                                 any_intersection = true;
                                 break;
@@ -770,117 +770,117 @@ public abstract class DrawTrackItem : ICloneable
                         }
                         if (!any_intersection)
                         {
-                            np++;
+                            containedParts++;
                         }
                     }
-                    if (vInop < 2)
+                    if (itemPartCount < 2)
                         break;
-                    vIs++;
-                    if (vIs >= vInop)
+                    itemPart++;
+                    if (itemPart >= itemPartCount)
                         break;
-                    vIip = (int)vI.Parts[vIs];
-                    vIfp = ((vIs < vInop - 1) ? (int)(vI.Parts[vIs + 1] - 1) : vI.Count - 1);
+                    itemFirst = (int)itemPoints.Parts[itemPart];
+                    itemLast = ((itemPart < itemPartCount - 1) ? (int)(itemPoints.Parts[itemPart + 1] - 1) : itemPoints.Count - 1);
                 }
 
-                if (vMnop < 2)
+                if (ownPartCount < 2)
                     break;
-                vMs++;
-                if (vMs >= vMnop)
+                ownPart++;
+                if (ownPart >= ownPartCount)
                     break;
-                vMip = (int)vM.Parts[vMs];
-                vMfp = ((vMs < vMnop - 1) ? (int)(vM.Parts[vMs + 1] - 1) : vM.Count - 1);
+                ownFirst = (int)ownPoints.Parts[ownPart];
+                ownLast = ((ownPart < ownPartCount - 1) ? (int)(ownPoints.Parts[ownPart + 1] - 1) : ownPoints.Count - 1);
             }
 
-            if (vMnop < 2)
+            if (ownPartCount < 2)
             {
                 // For a single-part item, it must be contained exactly once; for multi-part items,
-                // each part must be contained exactly once, so np must equal the part count.
+                // each part must be contained exactly once, so containedParts must equal the part count.
                 if (fullInside)
-                    all_inside = (np == 1);
+                    all_inside = (containedParts == 1);
             }
             else
             {
                 if (fullInside)
-                    all_inside = vMnop == np;
+                    all_inside = ownPartCount == containedParts;
             }
         }
         else if (item is DrawClosedTrackItem)
         {
-            int vMnop = vM.Parts.Count;
-            int vMs = 0;
-            int j, i, p1;
-            int nop_t;
-            int vMip, vMfp;
-            if (vMnop < 2)
+            int ownPartCount = ownPoints.Parts.Count;
+            int ownPart = 0;
+            int j, i, code;
+            int itemPartCount;
+            int ownFirst, ownLast;
+            if (ownPartCount < 2)
             {
-                vMip = 0;
-                vMfp = vM.Count - 1;
+                ownFirst = 0;
+                ownLast = ownPoints.Count - 1;
             }
             else
             {
-                vMip = (int)vM.Parts[0]; vMfp = (int)(vM.Parts[1] - 1);
+                ownFirst = (int)ownPoints.Parts[0]; ownLast = (int)(ownPoints.Parts[1] - 1);
             }
             while (true)
             {
                 has_intersection = false;
                 dist = 0;
-                for (j = vMip; j <= vMfp; j++)
+                for (j = ownFirst; j <= ownLast; j++)
                 {
                     // has_intersection records whether any vertex of this part lies inside or on
                     // the closed item, where a code of -2 or more means inside or on it.
-                    p1 = item.PointCode(vM[j], 0, ref dist, true, true);
-                    if (p1 >= -2)
+                    code = item.PointCode(ownPoints[j], 0, ref dist, true, true);
+                    if (code >= -2)
                     {
                         has_intersection = true;
                         break;
                     }
                 }
                 all_inside = true;
-                vt1 = new Vector(2);
-                vt2 = new Vector(4);
-                int vIs;
+                ownVertices = new Vector(2);
+                itemVertices = new Vector(4);
+                int itemPart;
 
-                for (j = vMip; j < vMfp; j++)
+                for (j = ownFirst; j < ownLast; j++)
                 {
-                    vt1.Clear();
-                    vt1.Add(vM[j]);
-                    vt1.Add(vM[j + 1]);
-                    nop_t = vI.Parts.Count;
-                    vIs = 0;
-                    int vInp;
-                    int vIip, vIfp;
-                    if (nop_t < 2)
+                    ownVertices.Clear();
+                    ownVertices.Add(ownPoints[j]);
+                    ownVertices.Add(ownPoints[j + 1]);
+                    itemPartCount = itemPoints.Parts.Count;
+                    itemPart = 0;
+                    int itemPartLimit;
+                    int itemFirst, itemLast;
+                    if (itemPartCount < 2)
                     {
-                        vInp = 0;
-                        vIip = 0;
-                        vIfp = vI.Count - 1;
+                        itemPartLimit = 0;
+                        itemFirst = 0;
+                        itemLast = itemPoints.Count - 1;
                     }
                     else
                     {
-                        vInp = vI.Parts.Count;
-                        vIip = (int)vI.Parts[0];
-                        vIfp = (int)(vI.Parts[1] - 1);
+                        itemPartLimit = itemPoints.Parts.Count;
+                        itemFirst = (int)itemPoints.Parts[0];
+                        itemLast = (int)(itemPoints.Parts[1] - 1);
                     }
                     while (true)
                     {
-                        vt2.Clear();
-                        for (i = vIip; i <= vIfp; i++)
+                        itemVertices.Clear();
+                        for (i = itemFirst; i <= itemLast; i++)
                         {
-                            vt2.Add(vI[i]);
+                            itemVertices.Add(itemPoints[i]);
                         }
-                        if (Globals.VectIntersect(vt1, vt2, null, true, true))
+                        if (Globals.VectIntersect(ownVertices, itemVertices, null, true, true))
                         {
                             all_inside = false;
                             break;
                         }
 
-                        if (nop_t < 2)
+                        if (itemPartCount < 2)
                             break;
-                        vIs++;
-                        if (vIs >= vInp)
+                        itemPart++;
+                        if (itemPart >= itemPartLimit)
                             break;
-                        vIip = (int)vI.Parts[vIs];
-                        vIfp = ((vIs < vInp - 1) ? (int)(vI.Parts[vIs + 1] - 1) : vI.Count - 1);
+                        itemFirst = (int)itemPoints.Parts[itemPart];
+                        itemLast = ((itemPart < itemPartLimit - 1) ? (int)(itemPoints.Parts[itemPart + 1] - 1) : itemPoints.Count - 1);
                     }
                 }
 
@@ -893,13 +893,13 @@ public abstract class DrawTrackItem : ICloneable
                 if (all_inside)
                     break;
 
-                if (vMnop < 2)
+                if (ownPartCount < 2)
                     break;
-                vMs++;
-                if (vMs >= vMnop)
+                ownPart++;
+                if (ownPart >= ownPartCount)
                     break;
-                vMip = (int)vM.Parts[vMs];
-                vMfp = ((vMs < vMnop - 1) ? (int)(vM.Parts[vMs + 1] - 1) : vM.Count - 1);
+                ownFirst = (int)ownPoints.Parts[ownPart];
+                ownLast = ((ownPart < ownPartCount - 1) ? (int)(ownPoints.Parts[ownPart + 1] - 1) : ownPoints.Count - 1);
             }
         }
         return all_inside;
@@ -992,15 +992,15 @@ public abstract class DrawTrackItem : ICloneable
         System.Int16 itemVersion = 100;
         writer.Write(itemVersion);
         writer.Write(_Oid);
-        Byte empty = (!string.IsNullOrEmpty(Name)) ? (Byte)1 : (Byte)0;
+        Byte flag = (!string.IsNullOrEmpty(Name)) ? (Byte)1 : (Byte)0;
 
-        writer.Write(empty);
-        if (empty != 0)
+        writer.Write(flag);
+        if (flag != 0)
         {
             writer.Write(Name);
         }
-        empty = (_Enabled) ? (Byte)1 : (Byte)0;
-        writer.Write(empty);
+        flag = (_Enabled) ? (Byte)1 : (Byte)0;
+        writer.Write(flag);
         _Points.SaveToStream(writer);
     }
 
@@ -1019,20 +1019,20 @@ public abstract class DrawTrackItem : ICloneable
 
     public virtual int PointCode(PointReal point, double aperture, ref double distance, bool selectPickingInside, bool useDrawPoints)
     {
-        // -3 means no point was hit. dst starts above the aperture so that the first point within
+        // -3 means no point was hit. closest starts above the aperture so that the first point within
         // the aperture is always taken, and later points replace it only if they are strictly
         // closer.
         int pos = -3;
-        double dst = aperture + 1;
-        Vector l_pts = (useDrawPoints ? DrawPoints : _Points);
-        for (Int32 i = 0; i < l_pts.Count; i++)
+        double closest = aperture + 1;
+        Vector points = (useDrawPoints ? DrawPoints : _Points);
+        for (Int32 i = 0; i < points.Count; i++)
         {
-            if (Globals.IsNearPoint2D(point, MatrixReal.TransformPoint2D(l_pts[i], TransformMatrix), aperture, ref distance))
+            if (Globals.IsNearPoint2D(point, MatrixReal.TransformPoint2D(points[i], TransformMatrix), aperture, ref distance))
             {
-                if (distance < dst)
+                if (distance < closest)
                 {
                     pos = i;
-                    dst = distance;
+                    closest = distance;
                     // Besides returning the index, this records the hit in the shared preferences
                     // object as a side effect.
                     TimelineGlobals.Preferences.GNumPoint = i;
