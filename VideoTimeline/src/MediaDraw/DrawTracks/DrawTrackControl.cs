@@ -856,8 +856,8 @@ namespace VideoTimeline.MediaDraw.DrawTracks
             double y0 = trackIndex >= 0 ? Math.Min(0, -_TrackHeight * trackIndex) : v.Ymax;
             double y1 = y0 - ClientSize.Height;
 
-            RectReal v1 = new RectReal(x0, y1, x1, y0);
-            Grapher.Window(v1);
+            RectReal newView = new RectReal(x0, y1, x1, y0);
+            Grapher.Window(newView);
             Repaint();
         }
 
@@ -873,29 +873,29 @@ namespace VideoTimeline.MediaDraw.DrawTracks
         {
             RectReal v = Grapher.CurrentParams.VisualWindow;
             double x0 = v.Emin.X + deltaX;
-            double m0 = 0;
-            // When the left edge would fall below 0, the overshoot m0 is removed from both edges.
+            double overshootX = 0;
+            // When the left edge would fall below 0, overshootX is removed from both edges.
             // Example: Xmin 100, Xmax 600, deltaX -150 gives x0 = 0 and x1 = 500.
             if (x0 < 0)
             {
-                m0 = x0;
-                x0 = x0 - m0;
+                overshootX = x0;
+                x0 = x0 - overshootX;
             }
-            double x1 = v.Emax.X + deltaX - m0;
+            double x1 = v.Emax.X + deltaX - overshootX;
             double y1 = v.Emax.Y + deltaY;
-            double n0 = 0;
-            // Same clamp on the top edge. The overshoot n0 is subtracted from both Y edges so the
+            double overshootY = 0;
+            // Same clamp on the top edge. overshootY is subtracted from both Y edges so the
             // view height is kept.
             if (y1 > 0)
             {
-                n0 = y1;
-                y1 = y1 - n0;
+                overshootY = y1;
+                y1 = y1 - overshootY;
             }
-            double y0 = v.Emin.Y + deltaY - n0;
+            double y0 = v.Emin.Y + deltaY - overshootY;
 
-            RectReal v1 = new RectReal(x0, y0, x1, y1);
+            RectReal newView = new RectReal(x0, y0, x1, y1);
 
-            Grapher.SetViewTo(v1);
+            Grapher.SetViewTo(newView);
             Repaint();
         }
 
