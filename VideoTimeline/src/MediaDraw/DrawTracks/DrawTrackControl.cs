@@ -922,7 +922,6 @@ namespace VideoTimeline.MediaDraw.DrawTracks
             graphics.InterpolationMode = InterpolationMode;
 
             bool hasSelection = (selection != null) ? (selection.Count > 0) : false;
-            RectReal lview = view;
             using (Pen trackSeparatorPen = new Pen(_TrackSeparatorColor))
                 using (Pen trackSeparatorShadowPen = new Pen(_TrackSeparatorShadowColor))
                 {
@@ -958,7 +957,7 @@ namespace VideoTimeline.MediaDraw.DrawTracks
                                     if (trackItem != null)
                                     {
                                         ShapeDrawMode drawMode = (isSelected) ? ShapeDrawMode.Selected : ShapeDrawMode.Simple;
-                                        trackItem.Draw(track, grapher, graphics, lview, drawMode);
+                                        trackItem.Draw(track, grapher, graphics, view, drawMode);
                                     }
                                 }
                             }
