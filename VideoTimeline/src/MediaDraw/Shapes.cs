@@ -68,8 +68,7 @@ namespace VideoTimeline.MediaDraw
 
             // Progress as a fraction of the duration, used by the last cases that ignore b and c.
             double relStep = t / d;
-            var easingMode = easing;
-            switch (easingMode)
+            switch (easing)
             {
                 // The first half runs bounce-in at double speed and the second half bounce-out,
                 // each scaled to half of c; at t = d/2 both give b + c/2.
@@ -214,13 +213,13 @@ namespace VideoTimeline.MediaDraw
                     // noise, capped at 1. A new Random on each call can repeat values when calls
                     // come close together.
                     Random random = new Random();
-                    double v = (double)(-System.Math.Cos(relStep * System.Math.PI) / 4.0) + 0.75 + random.NextDouble() / 4.0;
+                    double v = -System.Math.Cos(relStep * System.Math.PI) / 4.0 + 0.75 + random.NextDouble() / 4.0;
                     return v > 1.0 ? 1.0 : v;
 
                 case EasingFunction.Wobble:
                     // The cosine frequency grows with relStep, so the wobble speeds up toward the
                     // end; at relStep 1 the value is (1 - cos 9π)/2 = 1.
-                    return (double)(-System.Math.Cos(relStep * System.Math.PI * (9 * relStep))) / 2.0 + 0.5;
+                    return -System.Math.Cos(relStep * System.Math.PI * (9 * relStep)) / 2.0 + 0.5;
                     
                 case EasingFunction.Spring :
                     // A damped cosine: starts at 0, overshoots and settles near 1 (at relStep 1, 1
@@ -466,11 +465,11 @@ namespace VideoTimeline.MediaDraw
         /// Out-of-range indexes, including -1 from GetShapeEventIndex, give null instead of
         /// throwing.
         /// </summary>
-        public static EventBase CreateShapeEventInstance(int ea, Layer layer, int oid)
+        public static EventBase CreateShapeEventInstance(int eventIndex, Layer layer, int oid)
         {
-            if (ea <= -1 || ea >= RegisteredShapeEvents.Count)
+            if (eventIndex <= -1 || eventIndex >= RegisteredShapeEvents.Count)
                 return null;
-            return CreateEventInstance(RegisteredShapeEvents[ea].Type, layer, oid);
+            return CreateEventInstance(RegisteredShapeEvents[eventIndex].Type, layer, oid);
         }
 
     }
