@@ -11,10 +11,11 @@ using VideoTimeline.ImageFilter;
 namespace VideoTimeline.MediaDraw.Shapes
 {
     /// <summary>
-    /// The media part of the media shapes written after the first commit (the first-commit
-    /// shapes carry their own): visibility, smoothing, outline effect, drop shadow and glow, the
-    /// IMediaShape pen and brush members of the owner, their stream, and the drawing of outlines,
-    /// inside texts and images through the Grapher.
+    /// The media part of the media shapes that do not carry their own (the area guide, image
+    /// filters, image and video warp, round rectangle and spline shapes do): visibility,
+    /// smoothing, outline effect, drop shadow and glow, the IMediaShape pen and brush members of
+    /// the owner, their stream, and the drawing of outlines, inside texts and images through the
+    /// Grapher.
     /// </summary>
     internal sealed class MediaEffects
     {
