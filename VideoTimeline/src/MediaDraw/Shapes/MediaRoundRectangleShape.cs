@@ -79,7 +79,7 @@ namespace VideoTimeline.MediaDraw.Shapes
             _OutlineEffect = (OutlineEffect)reader.ReadByte();
             _DropShadow.LoadFromStream(reader);
             _Glow.LoadFromStream(reader);
-            ((BaseShape)_TextShape).LoadFromStream(reader);
+            _TextShape.LoadFromStream(reader);
         }
 
         /// <summary>
@@ -89,19 +89,19 @@ namespace VideoTimeline.MediaDraw.Shapes
         {
             base.SaveToStream(writer);
             // Reserve for subclasses :
-            Int16 pValue = 100;
-            writer.Write(pValue);
+            Int16 version = 100;
+            writer.Write(version);
             writer.Write(this._Radius);
-            byte Visible = _Visible == true ? (byte)1 : (byte)0;
-            writer.Write(Visible);
-            byte bSmoothingMode = (byte)this._SmoothingMode;
-            writer.Write(bSmoothingMode);
+            byte visible = _Visible == true ? (byte)1 : (byte)0;
+            writer.Write(visible);
+            byte enumByte = (byte)this._SmoothingMode;
+            writer.Write(enumByte);
             // The same local is reused for the outline effect. It is also narrowed to one byte.
-            bSmoothingMode = (byte)this._OutlineEffect;
-            writer.Write(bSmoothingMode);
+            enumByte = (byte)this._OutlineEffect;
+            writer.Write(enumByte);
             _DropShadow.SaveToStream(writer);
             _Glow.SaveToStream(writer);
-            ((BaseShape)_TextShape).SaveToStream(writer);		
+            _TextShape.SaveToStream(writer);		
         }
 
         /// <summary>
@@ -186,21 +186,21 @@ namespace VideoTimeline.MediaDraw.Shapes
         protected void DrawText(Grapher /*!*/grapher,
           Graphics /*!*/graphics, RectReal clipArea, ShapeDrawMode drawMode)
         {
-            if (string.IsNullOrEmpty(((Icm.MediaGis.Core.TextShape)this.TextShape).Text))
+            if (string.IsNullOrEmpty(this.TextShape.Text))
                 return;
 
             Vector points = GetDrawPoints();
 
-            ((Icm.MediaGis.Core.TextShape)TextShape).Width = Globals.Dist2D(points[0], points[1]);
+            TextShape.Width = Globals.Dist2D(points[0], points[1]);
             TextShape.Height = Globals.Dist2D(points[1], points[2]);
-            ((BaseShape)TextShape).Points[0] = points[3];
+            TextShape.Points[0] = points[3];
             TextShape.RotateAngle = RotateAngle;
 
             // AdjustSize runs after the box is set, so it works from the current dimensions.
-            TextShape.AdjustSize(grapher, ((Icm.MediaGis.Core.TextShape)TextShape).Text);
+            TextShape.AdjustSize(grapher, TextShape.Text);
 
             Bitmap bmp = null;
-            ((BaseShape)TextShape).Draw(grapher, ref bmp, graphics, clipArea, (Region)null, drawMode);
+            TextShape.Draw(grapher, ref bmp, graphics, clipArea, null, drawMode);
         }
         
         /// <summary>
@@ -294,19 +294,19 @@ namespace VideoTimeline.MediaDraw.Shapes
                 dRadius = Math.Min(realRect.Width / 3, realRect.Height / 3);
             }
 
-            PointReal[] pnts = new PointReal[2];
-            pnts[0] = bIsIdentity ? Points[0] : Globals.TransformPoint2D(Points[0], TransformMatrix);
-            pnts[1] = bIsIdentity ? Points[1] : Globals.TransformPoint2D(Points[1], TransformMatrix);
+            PointReal[] corners = new PointReal[2];
+            corners[0] = bIsIdentity ? Points[0] : Globals.TransformPoint2D(Points[0], TransformMatrix);
+            corners[1] = bIsIdentity ? Points[1] : Globals.TransformPoint2D(Points[1], TransformMatrix);
 
-            RectReal rect = new RectReal(pnts[0], pnts[1]);
+            RectReal rect = new RectReal(corners[0], corners[1]);
             rect.Normalize();
 
             // Absolute Points[] :
-            PointReal[] points2 = new PointReal[4];
-            points2[0] = new PointReal(rect.Xmin + dRadius, rect.Ymin + dRadius);
-            points2[1] = new PointReal(rect.Xmax - dRadius, rect.Ymin + dRadius);
-            points2[2] = new PointReal(rect.Xmax - dRadius, rect.Ymax - dRadius);
-            points2[3] = new PointReal(rect.Xmin + dRadius, rect.Ymax - dRadius);
+            PointReal[] arcCenters = new PointReal[4];
+            arcCenters[0] = new PointReal(rect.Xmin + dRadius, rect.Ymin + dRadius);
+            arcCenters[1] = new PointReal(rect.Xmax - dRadius, rect.Ymin + dRadius);
+            arcCenters[2] = new PointReal(rect.Xmax - dRadius, rect.Ymax - dRadius);
+            arcCenters[3] = new PointReal(rect.Xmin + dRadius, rect.Ymax - dRadius);
 
             // To find rotation point :
             double Xc, Yc;
@@ -343,8 +343,8 @@ namespace VideoTimeline.MediaDraw.Shapes
 
                         // Calculating the paths along the rectangle's edge :
                         RectReal cornerRect = new RectReal(
-                            points2[3].X - dRadius, points2[3].Y - dRadius,
-                            points2[3].X + dRadius, points2[3].Y + dRadius);
+                            arcCenters[3].X - dRadius, arcCenters[3].Y - dRadius,
+                            arcCenters[3].X + dRadius, arcCenters[3].Y + dRadius);
                         // Each arc's bounding square is 2 x radius wide and centered on an inset
                         // point. The arc runs 90 degrees clockwise from the given start angle in
                         // GDI+ terms. Together the four arcs and three lines trace the outline.
@@ -354,41 +354,41 @@ namespace VideoTimeline.MediaDraw.Shapes
                         cornerRectPact.Offset(-pnt.X, -pnt.Y);
                         gPath.AddArc(cornerRectPact, 180, 90);
 
-                        Point pt1 = grapher.RealToPoint(new PointReal(points2[3].X, points2[3].Y + dRadius));
+                        Point pt1 = grapher.RealToPoint(new PointReal(arcCenters[3].X, arcCenters[3].Y + dRadius));
                         pt1.Offset(-pnt.X, -pnt.Y);
-                        Point pt2 = grapher.RealToPoint(new PointReal(points2[2].X - dRadius, points2[2].Y + dRadius));
+                        Point pt2 = grapher.RealToPoint(new PointReal(arcCenters[2].X - dRadius, arcCenters[2].Y + dRadius));
                         pt2.Offset(-pnt.X, -pnt.Y);
                         gPath.AddLine(pt1, pt2);
 
                         cornerRect = new RectReal(
-                            points2[2].X - dRadius, points2[2].Y - dRadius,
-                            points2[2].X + dRadius, points2[2].Y + dRadius);
+                            arcCenters[2].X - dRadius, arcCenters[2].Y - dRadius,
+                            arcCenters[2].X + dRadius, arcCenters[2].Y + dRadius);
                         cornerRectPact = grapher.RealToRect(cornerRect);
                         cornerRectPact.Offset(-pnt.X, -pnt.Y);
                         gPath.AddArc(cornerRectPact, 270, 90);
 
-                        pt1 = grapher.RealToPoint(new PointReal(points2[2].X + dRadius, points2[2].Y - dRadius));
+                        pt1 = grapher.RealToPoint(new PointReal(arcCenters[2].X + dRadius, arcCenters[2].Y - dRadius));
                         pt1.Offset(-pnt.X, -pnt.Y);
-                        pt2 = grapher.RealToPoint(new PointReal(points2[1].X + dRadius, points2[1].Y + dRadius));
+                        pt2 = grapher.RealToPoint(new PointReal(arcCenters[1].X + dRadius, arcCenters[1].Y + dRadius));
                         pt2.Offset(-pnt.X, -pnt.Y);
                         gPath.AddLine(pt1, pt2);
 
                         cornerRect = new RectReal(
-                            points2[1].X - dRadius, points2[1].Y - dRadius,
-                            points2[1].X + dRadius, points2[1].Y + dRadius);
+                            arcCenters[1].X - dRadius, arcCenters[1].Y - dRadius,
+                            arcCenters[1].X + dRadius, arcCenters[1].Y + dRadius);
                         cornerRectPact = grapher.RealToRect(cornerRect);
                         cornerRectPact.Offset(-pnt.X, -pnt.Y);
                         gPath.AddArc(cornerRectPact, 0, 90);
 
-                        pt1 = grapher.RealToPoint(new PointReal(points2[1].X - dRadius, points2[1].Y - dRadius));
+                        pt1 = grapher.RealToPoint(new PointReal(arcCenters[1].X - dRadius, arcCenters[1].Y - dRadius));
                         pt1.Offset(-pnt.X, -pnt.Y);
-                        pt2 = grapher.RealToPoint(new PointReal(points2[0].X + dRadius, points2[0].Y - dRadius));
+                        pt2 = grapher.RealToPoint(new PointReal(arcCenters[0].X + dRadius, arcCenters[0].Y - dRadius));
                         pt2.Offset(-pnt.X, -pnt.Y);
                         gPath.AddLine(pt1, pt2);
 
                         cornerRect = new RectReal(
-                            points2[0].X - dRadius, points2[0].Y - dRadius,
-                            points2[0].X + dRadius, points2[0].Y + dRadius);
+                            arcCenters[0].X - dRadius, arcCenters[0].Y - dRadius,
+                            arcCenters[0].X + dRadius, arcCenters[0].Y + dRadius);
                         cornerRectPact = grapher.RealToRect(cornerRect);
                         cornerRectPact.Offset(-pnt.X, -pnt.Y);
                         gPath.AddArc(cornerRectPact, 90, 90);
@@ -604,10 +604,10 @@ namespace VideoTimeline.MediaDraw.Shapes
             }
             // BeginUpdate and EndUpdate bracket the change so point updates are batched.
             this.Points.BeginUpdate();
-            Vector qv = this.CalcPolyPoints(null);	// get the rotated corner points
+            Vector corners = this.CalcPolyPoints(null);	// get the rotated corner points
 
             PointReal A, B;
-            A = qv[2]; B = qv[3];
+            A = corners[2]; B = corners[3];
 
             PointReal pnt = Globals.Perpend(value, A, B);
 
