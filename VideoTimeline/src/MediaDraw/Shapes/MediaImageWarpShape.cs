@@ -295,7 +295,7 @@ namespace VideoTimeline.MediaDraw.Shapes
             Brush brush;
             Vector v = this.DrawPoints;
             // Outline effects are drawn only when no transform other than the identity is set.
-            bool doDraw = TransformMatrix == null || TransformMatrix.IsEqualTo(Globals.IDENTITY_MATRIX2D);
+            bool drawOutline = TransformMatrix == null || TransformMatrix.IsEqualTo(Globals.IDENTITY_MATRIX2D);
 
             Point[] points = new Point[v.Count];
             for (int i = 0; i < v.Count; i++)
@@ -303,7 +303,7 @@ namespace VideoTimeline.MediaDraw.Shapes
                 points[i] = grapher.RealToPoint(v[i]);
             }
 
-            if (doDraw && OutlineEffect != OutlineEffect.NoOutline)
+            if (drawOutline && OutlineEffect != OutlineEffect.NoOutline)
             {
                 brush = null;
                 if (BrushStyle.CustomBrush == null)
@@ -322,8 +322,8 @@ namespace VideoTimeline.MediaDraw.Shapes
                     brush = BrushStyle.CreateBrush();
                 }
             
-                GraphicsPath objPath;
-                using (objPath = new GraphicsPath(FillMode.Winding))
+                GraphicsPath path;
+                using (path = new GraphicsPath(FillMode.Winding))
                 {
                     var outlinetext = new OutlineText();
                     outlinetext.EnableShadow(DropShadow.Visible);
@@ -343,9 +343,9 @@ namespace VideoTimeline.MediaDraw.Shapes
                             outlinetext.Shadow(DropShadow.Color, DropShadow.Thickness, new Point(DropShadow.OffsetX, DropShadow.OffsetY));
                         }
                     }
-                    objPath.AddPolygon(points);
+                    path.AddPolygon(points);
                     SetOutlineEffect(outlinetext, brush);
-                    outlinetext.DrawPath(graphics, objPath, false);
+                    outlinetext.DrawPath(graphics, path, false);
                 }
 
                 if (brush != null)
@@ -354,11 +354,11 @@ namespace VideoTimeline.MediaDraw.Shapes
                 }
             }
 
-            bool bImageRes = false;
+            bool ownsImage = false;
 
-            // Images fetched by name may be owned by this call, signalled by bImageRes, and are
+            // Images fetched by name may be owned by this call, signalled by ownsImage, and are
             // disposed at the end.
-            Image img = Image != null ? Image : Globals.Preferences.GetImage(ImageName, out bImageRes);
+            Image img = Image != null ? Image : Globals.Preferences.GetImage(ImageName, out ownsImage);
             if (img == null) return;
 
             var saveSmoothingMode = graphics.SmoothingMode;
@@ -376,8 +376,8 @@ namespace VideoTimeline.MediaDraw.Shapes
                 // Some filters dispose their input, so the filter runs on a copy; the result is
                 // owned here and disposed at the end.
                 var filterBitmap = new Bitmap(img);
-                if (bImageRes) img.Dispose();
-                bImageRes = true;
+                if (ownsImage) img.Dispose();
+                ownsImage = true;
                 img = _ImageFilterParams.ApplyFilter(ref filterBitmap);
             }
 
@@ -390,32 +390,32 @@ namespace VideoTimeline.MediaDraw.Shapes
                 // by zero; the image and the smoothing mode are released as at the end.
                 if (bounds.Width == 0 || bounds.Height == 0)
                 {
-                    if (bImageRes) img.Dispose();
+                    if (ownsImage) img.Dispose();
                     graphics.SmoothingMode = saveSmoothingMode;
                     return;
                 }
 
-                using (Bitmap bmp = new System.Drawing.Bitmap(bounds.Width, bounds.Height))
+                using (Bitmap warped = new System.Drawing.Bitmap(bounds.Width, bounds.Height))
                 {
                     // A new bitmap starts transparent. It is not cleared through a Graphics: under
                     // Mono's libgdiplus the pixels written below would then not be drawn.
 
-                    using (var bmp1 = new System.Drawing.Bitmap(bounds.Width, bounds.Height))
+                    using (var stretched = new System.Drawing.Bitmap(bounds.Width, bounds.Height))
                     {
-                        using (var g = Graphics.FromImage(bmp1))
+                        using (var g = Graphics.FromImage(stretched))
                         {
                             // The image is first stretched to the bounds size so source and target
                             // pixels share one grid.
-                            g.DrawImage(img, new Rectangle(0, 0, bmp1.Width, bmp1.Height), new Rectangle(0, 0, img.Width, img.Height), GraphicsUnit.Pixel);
+                            g.DrawImage(img, new Rectangle(0, 0, stretched.Width, stretched.Height), new Rectangle(0, 0, img.Width, img.Height), GraphicsUnit.Pixel);
                         }
 
-                        int w1 = bmp1.Width, h1 = bmp1.Height, w = bmp.Width, h = bmp.Height;
-                        var bmpData = bmp1.LockBits(new Rectangle(0, 0, w1, h1), ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                        int w1 = stretched.Width, h1 = stretched.Height, w = warped.Width, h = warped.Height;
+                        var bmpData = stretched.LockBits(new Rectangle(0, 0, w1, h1), ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
                         var stride = bmpData.Stride;
-                        var scan0 = bmpData.Scan0;
-                        var bmData = bmp.LockBits(new Rectangle(0, 0, w, h), ImageLockMode.ReadWrite, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                        var sourceScan0 = bmpData.Scan0;
+                        var bmData = warped.LockBits(new Rectangle(0, 0, w, h), ImageLockMode.ReadWrite, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
                         var stride2 = bmData.Stride;
-                        var scan02 = bmData.Scan0;
+                        var targetScan0 = bmData.Scan0;
 
                         var pts = new PointF[] {
                             grapher.RealToPointF(v[0]),
@@ -433,21 +433,21 @@ namespace VideoTimeline.MediaDraw.Shapes
                             if (p.X < xmin) xmin = p.X;
                             if (p.Y < ymin) ymin = p.Y;
                         }
-                        var pts2 = new PointF[4];
+                        var shifted = new PointF[4];
                         for (int i = 0; i < pts.Length; i++)
                         {
-                            pts2[i] = new PointF(pts[i].X - xmin, pts[i].Y - ymin);
+                            shifted[i] = new PointF(pts[i].X - xmin, pts[i].Y - ymin);
                         }
                         
-                        var wrapper = new ImageWarper(new Rectangle(0, 0, bounds.Width, bounds.Height), pts2);
+                        var warper = new ImageWarper(new Rectangle(0, 0, bounds.Width, bounds.Height), shifted);
                         unsafe
                         {
-                            var p = (int*)scan0.ToPointer();
-                            var p2 = (int*)scan02.ToPointer();
+                            var source = (int*)sourceScan0.ToPointer();
+                            var target = (int*)targetScan0.ToPointer();
 
-                            // Out-of-range opacity is treated as fully opaque; with op exactly 1
-                            // the pixel alpha is left alone.
-                            float op = Opacity < 0f || Opacity > 1f ? 1f : Opacity;
+                            // Out-of-range opacity is treated as fully opaque; with opacity exactly
+                            // 1 the pixel alpha is left alone.
+                            float opacity = Opacity < 0f || Opacity > 1f ? 1f : Opacity;
 
                             // Each target pixel is pulled back through the inverse warp, so no
                             // holes appear as a forward mapping would leave.
@@ -455,7 +455,7 @@ namespace VideoTimeline.MediaDraw.Shapes
                             {
                                 for (int _y = 0; _y < h; _y++)
                                 {
-                                    var r = wrapper.Untransform(new PointF(_x, _y));
+                                    var r = warper.Untransform(new PointF(_x, _y));
                                     // w1 and bounds.Width are equal integers here, so the integer
                                     // division gives 1 and the scale has no effect.
                                     int x = (int)Math.Round(r.X * (w1 / bounds.Width));
@@ -467,28 +467,28 @@ namespace VideoTimeline.MediaDraw.Shapes
 
                                     // Indexing by y * w1 assumes the stride equals width times
                                     // four, which holds for 32bpp ARGB.
-                                    var _c = p[y * w1 + x];
-                                    if (op >= 0f && op < 1f)
+                                    var pixel = source[y * w1 + x];
+                                    if (opacity >= 0f && opacity < 1f)
                                     {
-                                        var c = Color.FromArgb(_c);
+                                        var c = Color.FromArgb(pixel);
                                         // Alpha is scaled, not the colour: alpha 200 at opacity
                                         // 0.5 becomes 100.
-                                        var b = (byte)Math.Round(c.A * op);
+                                        var b = (byte)Math.Round(c.A * opacity);
                                         c = Color.FromArgb(b, c);
-                                        _c = c.ToArgb();
+                                        pixel = c.ToArgb();
                                     }
-                                    p2[_y * w + _x] = _c;
+                                    target[_y * w + _x] = pixel;
                                 }
                             }
                         }
-                        bmp1.UnlockBits(bmpData);
-                        bmp.UnlockBits(bmData);
-                        graphics.DrawImageUnscaled(bmp, bounds.Location);
+                        stretched.UnlockBits(bmpData);
+                        warped.UnlockBits(bmData);
+                        graphics.DrawImageUnscaled(warped, bounds.Location);
                     }
                 }
             }
 
-            if (bImageRes) img.Dispose();
+            if (ownsImage) img.Dispose();
             graphics.SmoothingMode = saveSmoothingMode;
         }
 
