@@ -115,7 +115,7 @@ namespace VideoTimeline.MediaDraw.Shapes
             Int16 nVersion = reader.ReadInt16();
 
             // Any non-zero byte loads as true.
-            this._Visible = reader.ReadByte() == (byte)0 ? false : true;
+            this._Visible = reader.ReadByte() == 0 ? false : true;
 
             // Smoothing mode and outline effect take one byte each, so their values must fit in a
             // byte.
@@ -159,7 +159,7 @@ namespace VideoTimeline.MediaDraw.Shapes
 
             // Raise this whenever a field is appended, and guard the new read in LoadFromStream by
             // the same number.
-            Int16 nVersion = (Int16)101;
+            Int16 nVersion = 101;
 
             writer.Write(nVersion);
 
@@ -359,17 +359,17 @@ namespace VideoTimeline.MediaDraw.Shapes
                             if (this.DropShadow.Extruded)
                             {
                                 outliner.Extrude(this.DropShadow.Color, this.DropShadow.Thickness,
-                                       new Point((int)this.DropShadow.OffsetX, (int)this.DropShadow.OffsetY));
+                                       new Point(this.DropShadow.OffsetX, this.DropShadow.OffsetY));
                             }
                             else if (this.DropShadow.Diffused)
                             {
                                 outliner.DiffusedShadow(this.DropShadow.Color, this.DropShadow.Thickness,
-                                       new Point((int)this.DropShadow.OffsetX, (int)this.DropShadow.OffsetY));
+                                       new Point(this.DropShadow.OffsetX, this.DropShadow.OffsetY));
                             }
                             else
                             {
                                 outliner.Shadow(this.DropShadow.Color, this.DropShadow.Thickness,
-                                       new Point((int)this.DropShadow.OffsetX, (int)this.DropShadow.OffsetY));
+                                       new Point(this.DropShadow.OffsetX, this.DropShadow.OffsetY));
                             }
                         }
 
@@ -450,7 +450,7 @@ namespace VideoTimeline.MediaDraw.Shapes
                             // below are only the first four.
                             Rectangle targetRect = grapher.RealToRect(points.Bounds);
 
-                            Bitmap tb = new Bitmap(targetRect.Width, targetRect.Height);
+                            Bitmap targetBitmap = new Bitmap(targetRect.Width, targetRect.Height);
 
                             try
                             {
@@ -459,44 +459,44 @@ namespace VideoTimeline.MediaDraw.Shapes
                                 // Graphics: under Mono's libgdiplus the pixels written below would
                                 // then not be drawn.
 
-                                Bitmap wb = new Bitmap(targetRect.Width, targetRect.Height);
+                                Bitmap frameBitmap = new Bitmap(targetRect.Width, targetRect.Height);
 
                                 try
                                 {
-                                    using (var wg = Graphics.FromImage(wb))
+                                    using (var frameGraphics = Graphics.FromImage(frameBitmap))
                                     {
                                         // Scales the frame to the target size. Its width and
                                         // height ratios to targetRect are then both 1, so
-                                        // untransformed points index wb directly.
-                                        wg.DrawImage(image, new Rectangle(0, 0, wb.Width, wb.Height),
+                                        // untransformed points index frameBitmap directly.
+                                        frameGraphics.DrawImage(image, new Rectangle(0, 0, frameBitmap.Width, frameBitmap.Height),
                                                      new Rectangle(0, 0, image.Width, image.Height), GraphicsUnit.Pixel);
                                     }
 
-                                    int width = wb.Width;
-                                    int height = wb.Height;
-                                    int targetWidth = tb.Width;
-                                    int targetHeight = tb.Height;
+                                    int width = frameBitmap.Width;
+                                    int height = frameBitmap.Height;
+                                    int targetWidth = targetBitmap.Width;
+                                    int targetHeight = targetBitmap.Height;
 
                                     // Both bitmaps are read as 32bpp ARGB. The stride is then
                                     // width * 4 bytes, so one int per pixel and row * width +
                                     // column indexing hold.
-                                    var wrpStruct = wb.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.ReadOnly,
+                                    var frameData = frameBitmap.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.ReadOnly,
                                                                 PixelFormat.Format32bppArgb);
-                                    int stride = wrpStruct.Stride;
-                                    IntPtr Scan0 = wrpStruct.Scan0;
+                                    int stride = frameData.Stride;
+                                    IntPtr frameScan0 = frameData.Scan0;
 
-                                    var wdStruct = tb.LockBits(new Rectangle(0, 0, targetWidth, targetHeight), ImageLockMode.ReadWrite,
+                                    var targetData = targetBitmap.LockBits(new Rectangle(0, 0, targetWidth, targetHeight), ImageLockMode.ReadWrite,
                                                                PixelFormat.Format32bppArgb);
-                                    int st = wdStruct.Stride;
-                                    IntPtr ds = wdStruct.Scan0;
+                                    int targetStride = targetData.Stride;
+                                    IntPtr targetScan0 = targetData.Scan0;
 
-                                    PointF[] points4 = new[] { grapher.RealToPointF(points[0]), grapher.RealToPointF(points[1]),
+                                    PointF[] corners = new[] { grapher.RealToPointF(points[0]), grapher.RealToPointF(points[1]),
                                                        grapher.RealToPointF(points[2]), grapher.RealToPointF(points[3]) };
 
                                     float minX = float.MaxValue;
                                     float minY = float.MaxValue;
 
-                                    foreach (PointF point in points4)
+                                    foreach (PointF point in corners)
                                     {
                                         if (point.X < minX)
                                             minX = point.X;
@@ -506,19 +506,19 @@ namespace VideoTimeline.MediaDraw.Shapes
                                     }
 
                                     // Corners are shifted so the top-left of their bounds is
-                                    // (0,0), matching tb's pixel grid. For example,
+                                    // (0,0), matching targetBitmap's pixel grid. For example,
                                     // (110,50),(300,60),(310,200),(100,190) become
                                     // (10,0),(200,10),(210,150),(0,140).
                                     PointF[] normPoints = new PointF[4];
 
-                                    for (int ii = 0; ii < points4.Length; ii++)
+                                    for (int i = 0; i < corners.Length; i++)
                                     {
-                                        normPoints[ii] = new PointF(points4[ii].X - minX, points4[ii].Y - minY);
+                                        normPoints[i] = new PointF(corners[i].X - minX, corners[i].Y - minY);
                                     }
 
-                                    ImageWarper iwarp = new ImageWarper(new Rectangle(0, 0, targetRect.Width, targetRect.Height), normPoints);
-                                    int* scan0 = (int*)Scan0.ToPointer();
-                                    int* dstScan0 = (int*)ds.ToPointer();
+                                    ImageWarper warper = new ImageWarper(new Rectangle(0, 0, targetRect.Width, targetRect.Height), normPoints);
+                                    int* scan0 = (int*)frameScan0.ToPointer();
+                                    int* dstScan0 = (int*)targetScan0.ToPointer();
 
                                     // Opacity outside 0..1 is treated as 1, which leaves source
                                     // alpha unchanged.
@@ -531,10 +531,10 @@ namespace VideoTimeline.MediaDraw.Shapes
                                             // Maps each target pixel back to a source position.
                                             // Points falling outside the frame leave the target
                                             // pixel transparent.
-                                            PointF ptF = iwarp.Untransform(new PointF(x, y));
+                                            PointF source = warper.Untransform(new PointF(x, y));
 
-                                            int tx = (int)Math.Round(ptF.X * (width / targetRect.Width));
-                                            int ty = (int)Math.Round(ptF.Y * (height / targetRect.Height));
+                                            int tx = (int)Math.Round(source.X * (width / targetRect.Width));
+                                            int ty = (int)Math.Round(source.Y * (height / targetRect.Height));
 
                                             if (tx >= 0 && ty >= 0 && tx < width && ty < height)
                                             {
@@ -556,25 +556,25 @@ namespace VideoTimeline.MediaDraw.Shapes
                                         }
                                     }
 
-                                    // Both bitmaps must be unlocked before tb can be drawn.
-                                    wb.UnlockBits(wrpStruct);
-                                    tb.UnlockBits(wdStruct);
+                                    // Both bitmaps must be unlocked before targetBitmap can be drawn.
+                                    frameBitmap.UnlockBits(frameData);
+                                    targetBitmap.UnlockBits(targetData);
 
-                                    graphics.DrawImageUnscaled(tb, targetRect.Location);
+                                    graphics.DrawImageUnscaled(targetBitmap, targetRect.Location);
                                 }
                                 finally
                                 {
-                                    if (wb != null)
+                                    if (frameBitmap != null)
                                     {
-                                        wb.Dispose();
+                                        frameBitmap.Dispose();
                                     }
                                 }
                             }
                             finally
                             {
-                                if (tb != null)
+                                if (targetBitmap != null)
                                 {
-                                    tb.Dispose();
+                                    targetBitmap.Dispose();
                                 }
                             }
                         }
