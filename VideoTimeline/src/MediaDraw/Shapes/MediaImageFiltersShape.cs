@@ -15,7 +15,7 @@ namespace VideoTimeline.MediaDraw.Shapes
 	/// </summary>
 	public class MediaImageFiltersShape: RectangleShape, IMediaShape
 	{
-		private OutlineEffect _TextEffect;
+		private OutlineEffect _OutlineEffect;
 		public MediaImageFiltersShape() : this(PointReal.Empty, PointReal.Empty)
 		{
 		}
@@ -56,15 +56,14 @@ namespace VideoTimeline.MediaDraw.Shapes
 				return;
 			}
 			
-			PointReal p = Bounds.Center;
-			Point p1 = grapher.RealToPoint(p);
+			Point center = grapher.RealToPoint(Bounds.Center);
 			
 			// Filters apply in list order, each one taking the previous result, so reordering the
 			// list changes the output. All of them share the rectangle centre in device pixels as
 			// their position.
 			foreach(ImageFilterParams fp in _FilterParameters)
 			{
-				fp.Position = p1;
+				fp.Position = center;
 				bitmap = fp.ApplyFilter(ref bitmap);
 			}
 		}
@@ -85,14 +84,14 @@ namespace VideoTimeline.MediaDraw.Shapes
 			int count = reader.ReadInt32();
 			for(int i = 0; i < count;i++)
 			{
-				ImageFilterType ift = (ImageFilterType)reader.ReadByte();
+				ImageFilterType filterType = (ImageFilterType)reader.ReadByte();
 				// A type with no parameter object is skipped without reading its data, so any
 				// bytes it wrote would be read as the next entry.
-				ImageFilterParams pars = Utils.GetImageFilterParams(ift);
-				if(pars != null)
+				ImageFilterParams filterParams = Utils.GetImageFilterParams(filterType);
+				if(filterParams != null)
 				{
-					pars.LoadFromStream(reader);
-					_FilterParameters.Add(pars);
+					filterParams.LoadFromStream(reader);
+					_FilterParameters.Add(filterParams);
 				}
 			}
 			
@@ -185,8 +184,8 @@ namespace VideoTimeline.MediaDraw.Shapes
 
 		public OutlineEffect OutlineEffect
 		{
-			get{ return _TextEffect;}
-			set{ _TextEffect = value;}
+			get{ return _OutlineEffect;}
+			set{ _OutlineEffect = value;}
 		}
 		
 		public TextDropShadow DropShadow
