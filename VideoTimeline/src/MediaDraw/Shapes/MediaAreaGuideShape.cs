@@ -15,7 +15,7 @@ namespace VideoTimeline.MediaDraw.Shapes
         #region instance members
 
         // text outline effect
-        private OutlineEffect _TextEffect = OutlineEffect.None;
+        private OutlineEffect _OutlineEffect = OutlineEffect.None;
 
         // text drop shadow
         private TextDropShadow _DropShadow = new TextDropShadow();
@@ -103,7 +103,7 @@ namespace VideoTimeline.MediaDraw.Shapes
             // LoadFromStream.
             base.SaveToStream(writer);
             // version
-            Int16 version = (Int16)100;
+            Int16 version = 100;
             // Two bytes holding 100, followed by one byte that is 1 or 0.
             writer.Write(version);
             Byte visible = _Visible ? (byte)1 : (byte)0;
@@ -121,11 +121,11 @@ namespace VideoTimeline.MediaDraw.Shapes
         {
             get
             {
-                return _TextEffect;
+                return _OutlineEffect;
             }
             set
             {
-                _TextEffect = value;
+                _OutlineEffect = value;
             }
         }
 
@@ -389,7 +389,7 @@ namespace VideoTimeline.MediaDraw.Shapes
         public void SetOpacity(float opacity)
         {
             // One opacity from 0 to 1 is applied as alpha to the brush, the gradient end color,
-            // the pen, the drop shadow and both glow colors. _TextEffect is left unchanged. A
+            // the pen, the drop shadow and both glow colors. _OutlineEffect is left unchanged. A
             // value outside the range makes Color.FromArgb throw.
             if (BrushStyle != null)
             {

@@ -11,7 +11,7 @@ namespace VideoTimeline.MediaDraw.Shapes
     /// </summary>
     public class MediaSplineShape : SplineShape, IMediaShape
     {
-        private OutlineEffect _TextEffect;
+        private OutlineEffect _OutlineEffect;
         private bool _Visible = true;
         private System.Drawing.Drawing2D.SmoothingMode _SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
         private TextDropShadow _DropShadow = new TextDropShadow();
@@ -38,9 +38,9 @@ namespace VideoTimeline.MediaDraw.Shapes
             // checked.
             r.ReadInt16();
             // Any nonzero byte counts as visible; save writes only 0 or 1.
-            _Visible = r.ReadByte() != (byte)0;
+            _Visible = r.ReadByte() != 0;
             _SmoothingMode = (System.Drawing.Drawing2D.SmoothingMode)r.ReadByte();
-            _TextEffect = (OutlineEffect)r.ReadByte();
+            _OutlineEffect = (OutlineEffect)r.ReadByte();
             _DropShadow.LoadFromStream(r);
             _Glow.LoadFromStream(r);
         }
@@ -51,10 +51,10 @@ namespace VideoTimeline.MediaDraw.Shapes
         public override void SaveToStream(System.IO.BinaryWriter w)
         {
             base.SaveToStream(w);
-            short zId = 100; w.Write(zId);
+            short version = 100; w.Write(version);
             byte temp = (byte)(_Visible ? 1 : 0); w.Write(temp);
             temp = (byte)_SmoothingMode; w.Write(temp);
-            temp = (byte)_TextEffect; w.Write(temp);
+            temp = (byte)_OutlineEffect; w.Write(temp);
             _DropShadow.SaveToStream(w);
             _Glow.SaveToStream(w);
         }
@@ -70,8 +70,8 @@ namespace VideoTimeline.MediaDraw.Shapes
 
         public OutlineEffect OutlineEffect
         {
-            get { return _TextEffect; }
-            set { _TextEffect = value; }
+            get { return _OutlineEffect; }
+            set { _OutlineEffect = value; }
         }
 
         #region IMediaShape Members
@@ -223,7 +223,7 @@ namespace VideoTimeline.MediaDraw.Shapes
         {
             get
             {
-                return (float)PenStyle.Color.A / 255.0f;
+                return PenStyle.Color.A / 255.0f;
             }
             set
             {
