@@ -410,12 +410,12 @@ namespace VideoTimeline.MediaDraw.Shapes
                         }
 
                         int w1 = stretched.Width, h1 = stretched.Height, w = warped.Width, h = warped.Height;
-                        var bmpData = stretched.LockBits(new Rectangle(0, 0, w1, h1), ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-                        var stride = bmpData.Stride;
-                        var sourceScan0 = bmpData.Scan0;
-                        var bmData = warped.LockBits(new Rectangle(0, 0, w, h), ImageLockMode.ReadWrite, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-                        var stride2 = bmData.Stride;
-                        var targetScan0 = bmData.Scan0;
+                        var sourceData = stretched.LockBits(new Rectangle(0, 0, w1, h1), ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                        var stride = sourceData.Stride;
+                        var sourceScan0 = sourceData.Scan0;
+                        var targetData = warped.LockBits(new Rectangle(0, 0, w, h), ImageLockMode.ReadWrite, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                        var targetStride = targetData.Stride;
+                        var targetScan0 = targetData.Scan0;
 
                         var pts = new PointF[] {
                             grapher.RealToPointF(v[0]),
@@ -481,8 +481,8 @@ namespace VideoTimeline.MediaDraw.Shapes
                                 }
                             }
                         }
-                        stretched.UnlockBits(bmpData);
-                        warped.UnlockBits(bmData);
+                        stretched.UnlockBits(sourceData);
+                        warped.UnlockBits(targetData);
                         graphics.DrawImageUnscaled(warped, bounds.Location);
                     }
                 }
