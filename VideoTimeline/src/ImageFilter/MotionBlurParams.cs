@@ -69,8 +69,8 @@ namespace VideoTimeline.ImageFilter
             writer.Write(version);
             writer.Write(Angle);
             writer.Write(Distance);
-            byte b1 = (Centered) ? (byte)1 : (byte)0;
-            writer.Write(b1);
+            byte centeredFlag = (Centered) ? (byte)1 : (byte)0;
+            writer.Write(centeredFlag);
         }
 
         /// <summary>
@@ -185,10 +185,10 @@ namespace VideoTimeline.ImageFilter
         /// </summary>
         private Color DoLineAverage(Point[] points, int x, int y, Rectangle bounds, BitmapData srcData, int srcDataSize)
         {
-            long avgA = 0;
-            long avgB = 0;
-            long avgG = 0;
-            long avgR = 0;
+            long sumB = 0;
+            long sumG = 0;
+            long sumR = 0;
+            long sumA = 0;
             int countAlpha = 0;
             int countAlphaPt = 0;
             foreach (Point pt in points)
@@ -197,24 +197,22 @@ namespace VideoTimeline.ImageFilter
                 if (bounds.Contains(pt1))
                 {
                     Color pxColor = BitmapFilter.GetPixel(srcData, pt1.X, pt1.Y, srcDataSize);
-                    // The sums are named A, B, G, R but hold B, G, R weighted by alpha and then
-                    // plain alpha; FromArgb below puts them back in the right order.
-                    avgA += pxColor.B * pxColor.A;
-                    avgB += pxColor.G * pxColor.A;
-                    avgG += pxColor.R * pxColor.A;
-                    avgR += pxColor.A;
+                    sumB += pxColor.B * pxColor.A;
+                    sumG += pxColor.G * pxColor.A;
+                    sumR += pxColor.R * pxColor.A;
+                    sumA += pxColor.A;
                     countAlphaPt++;
                     countAlpha +=  pxColor.A;
                 }
             }
             // Colour sums are divided by total alpha, alpha by the point count; fully transparent
             // lines give transparent black.
-            long a = (countAlpha == 0) ? 0 : (avgA /= countAlpha);
-            long b = (countAlpha == 0) ? 0 : (avgB /= countAlpha);
-            long c = (countAlpha == 0) ? 0 : (avgG /= countAlpha);
-            long d = (countAlpha == 0) ? 0 : (avgR /= countAlphaPt);
+            long blue = (countAlpha == 0) ? 0 : (sumB /= countAlpha);
+            long green = (countAlpha == 0) ? 0 : (sumG /= countAlpha);
+            long red = (countAlpha == 0) ? 0 : (sumR /= countAlpha);
+            long alpha = (countAlpha == 0) ? 0 : (sumA /= countAlphaPt);
 
-            Color avgColor = Color.FromArgb((byte)d, (byte)c, (byte)b, (byte)a);
+            Color avgColor = Color.FromArgb((byte)alpha, (byte)red, (byte)green, (byte)blue);
 
             return avgColor;
         }
@@ -224,10 +222,10 @@ namespace VideoTimeline.ImageFilter
         /// </summary>
         private Color DoLineAverageUnclipped(Point[] points, int x, int y, Rectangle bounds, BitmapData srcData, int srcDataSize)
         {
-            long avgA = 0;
-            long avgB = 0;
-            long avgG = 0;
-            long avgR = 0;
+            long sumB = 0;
+            long sumG = 0;
+            long sumR = 0;
+            long sumA = 0;
             int countAlpha = 0;
             int countAlphaPt = 0;
             foreach (Point pt in points)
@@ -235,20 +233,20 @@ namespace VideoTimeline.ImageFilter
                 Point pt1 = new Point((int)(x + pt.X ), (int)(y + pt.Y));
                 {
                     Color pxColor = BitmapFilter.GetPixel(srcData, pt1.X, pt1.Y, srcDataSize);
-                    avgA += pxColor.B * pxColor.A;
-                    avgB += pxColor.G * pxColor.A;
-                    avgG += pxColor.R * pxColor.A;
-                    avgR += pxColor.A;
+                    sumB += pxColor.B * pxColor.A;
+                    sumG += pxColor.G * pxColor.A;
+                    sumR += pxColor.R * pxColor.A;
+                    sumA += pxColor.A;
                     countAlphaPt++;
                     countAlpha += pxColor.A;
                 }
             }
-            long a = (countAlpha == 0) ? 0 : (avgA /= countAlpha);
-            long b = (countAlpha == 0) ? 0 : (avgB /= countAlpha);
-            long c = (countAlpha == 0) ? 0 : (avgG /= countAlpha);
-            long d = (countAlpha == 0) ? 0 : (avgR /= countAlphaPt);
+            long blue = (countAlpha == 0) ? 0 : (sumB /= countAlpha);
+            long green = (countAlpha == 0) ? 0 : (sumG /= countAlpha);
+            long red = (countAlpha == 0) ? 0 : (sumR /= countAlpha);
+            long alpha = (countAlpha == 0) ? 0 : (sumA /= countAlphaPt);
 
-            Color avgColor = Color.FromArgb((byte)d, (byte)c, (byte)b, (byte)a);
+            Color avgColor = Color.FromArgb((byte)alpha, (byte)red, (byte)green, (byte)blue);
 
             return avgColor;
         }
@@ -272,8 +270,8 @@ namespace VideoTimeline.ImageFilter
                 int pixelSize = BitmapFilter.GetPixelSize(imageData);
                 // Results go into a clone so every average reads unblurred source pixels.
                 Bitmap bmpRes = image.Clone() as Bitmap;
-                BitmapData boxBlur = BitmapFilter.LockImage(bmpRes);
-                int pixelSizeRes = BitmapFilter.GetPixelSize(boxBlur);
+                BitmapData resData = BitmapFilter.LockImage(bmpRes);
+                int pixelSizeRes = BitmapFilter.GetPixelSize(resData);
 
                 Rectangle bounds = new Rectangle(0, 0, image.Width, image.Height);
 
@@ -289,16 +287,16 @@ namespace VideoTimeline.ImageFilter
                         // faster unchecked path is enough here.
                         if (bounds.Contains(ptEnd) && bounds.Contains(ptPre))
                         {
-                            BitmapFilter.SetPixel(boxBlur, x, y, DoLineAverageUnclipped(linePoints, x, y, bounds, imageData, pixelSize), pixelSizeRes);
+                            BitmapFilter.SetPixel(resData, x, y, DoLineAverageUnclipped(linePoints, x, y, bounds, imageData, pixelSize), pixelSizeRes);
                         }
                         else
                         {
-                            BitmapFilter.SetPixel(boxBlur, x, y, DoLineAverage(linePoints, x, y, bounds, imageData, pixelSize), pixelSizeRes);
+                            BitmapFilter.SetPixel(resData, x, y, DoLineAverage(linePoints, x, y, bounds, imageData, pixelSize), pixelSizeRes);
                         }
                     }
                 }
                 BitmapFilter.UnlockImage(image, imageData);
-                BitmapFilter.UnlockImage(bmpRes, boxBlur);
+                BitmapFilter.UnlockImage(bmpRes, resData);
                 // The input bitmap is disposed and the caller's reference set to null; callers
                 // must use the returned bitmap.
                 image.Dispose();

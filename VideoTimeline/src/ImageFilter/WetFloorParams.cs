@@ -59,7 +59,7 @@ namespace VideoTimeline.ImageFilter
         {
             base.LoadFromStream(reader);
 
-            short tmpVer = reader.ReadInt16();
+            short version = reader.ReadInt16();
 
             TransparentArea = reader.ReadDouble();
             Alpha = reader.ReadDouble();
@@ -285,7 +285,7 @@ namespace VideoTimeline.ImageFilter
 
         /// <summary>
         /// Fills quality squared sample offsets within half a pixel of the centre. Quality 2, i 0:
-        /// num3 0.2, num4 0.4, offset (-0.1, -0.3).
+        /// sampleY 0.2, sampleX 0.4, offset (-0.1, -0.3).
         /// </summary>
         public static void GetRgssOffsets(PointF[] samplesArray, int sampleCount, int quality)
         {
@@ -307,11 +307,11 @@ namespace VideoTimeline.ImageFilter
             }
             for (int i = 0; i < sampleCount; i++)
             {
-                double num3 = (i + 1.0) / (sampleCount + 1.0);
-                double num4 = num3 * quality;
+                double sampleY = (i + 1.0) / (sampleCount + 1.0);
+                double sampleX = sampleY * quality;
                 // Keeps the fraction so x wraps across the columns while y steps steadily down.
-                num4 -= (int)num4;
-                samplesArray[i] = new PointF((float)(num4 - 0.5), (float)(num3 - 0.5));
+                sampleX -= (int)sampleX;
+                samplesArray[i] = new PointF((float)(sampleX - 0.5), (float)(sampleY - 0.5));
             }
         }
     }
