@@ -82,7 +82,6 @@ namespace VideoTimeline.ImageFilter
         {
             get
             {
-                Point[] linePoints = null;
                 if (_LinePoints == null)
                 {
                     Point center = new Point(0, 0);
@@ -103,8 +102,7 @@ namespace VideoTimeline.ImageFilter
                         pointDest.X /= 2;
                         pointDest.Y /= 2;
                     }
-                    linePoints = GetLinePoints(center, pointDest);
-                    _LinePoints = linePoints;
+                    _LinePoints = GetLinePoints(center, pointDest);
                 }
                 return _LinePoints;
             }
@@ -193,7 +191,7 @@ namespace VideoTimeline.ImageFilter
             int countAlphaPt = 0;
             foreach (Point pt in points)
             {
-                Point pt1 = new Point((int)(x + pt.X), (int)(y + pt.Y));
+                Point pt1 = new Point(x + pt.X, y + pt.Y);
                 if (bounds.Contains(pt1))
                 {
                     Color pxColor = BitmapFilter.GetPixel(srcData, pt1.X, pt1.Y, srcDataSize);
@@ -212,9 +210,7 @@ namespace VideoTimeline.ImageFilter
             long red = (countAlpha == 0) ? 0 : (sumR /= countAlpha);
             long alpha = (countAlpha == 0) ? 0 : (sumA /= countAlphaPt);
 
-            Color avgColor = Color.FromArgb((byte)alpha, (byte)red, (byte)green, (byte)blue);
-
-            return avgColor;
+            return Color.FromArgb((byte)alpha, (byte)red, (byte)green, (byte)blue);
         }
         /// <summary>
         /// Same average without bounds checks; it must only be called when both line ends are
@@ -230,7 +226,7 @@ namespace VideoTimeline.ImageFilter
             int countAlphaPt = 0;
             foreach (Point pt in points)
             {
-                Point pt1 = new Point((int)(x + pt.X ), (int)(y + pt.Y));
+                Point pt1 = new Point(x + pt.X, y + pt.Y);
                 {
                     Color pxColor = BitmapFilter.GetPixel(srcData, pt1.X, pt1.Y, srcDataSize);
                     sumB += pxColor.B * pxColor.A;
@@ -246,9 +242,7 @@ namespace VideoTimeline.ImageFilter
             long red = (countAlpha == 0) ? 0 : (sumR /= countAlpha);
             long alpha = (countAlpha == 0) ? 0 : (sumA /= countAlphaPt);
 
-            Color avgColor = Color.FromArgb((byte)alpha, (byte)red, (byte)green, (byte)blue);
-
-            return avgColor;
+            return Color.FromArgb((byte)alpha, (byte)red, (byte)green, (byte)blue);
         }
 
         /// <summary>
@@ -281,8 +275,8 @@ namespace VideoTimeline.ImageFilter
                 {
                     for (int x = 0; x < bounds.Width; x++)
                     {
-                        Point ptEnd = new Point(x + (int)linePoints[0].X, y + (int)linePoints[0].Y);
-                        Point ptPre = new Point(x + (int)linePoints[linePoints.Length-1].X, y + (int)linePoints[linePoints.Length - 1].Y);
+                        Point ptEnd = new Point(x + linePoints[0].X, y + linePoints[0].Y);
+                        Point ptPre = new Point(x + linePoints[linePoints.Length-1].X, y + linePoints[linePoints.Length - 1].Y);
                         // A straight line lies inside the rectangle when both its ends do, so the
                         // faster unchecked path is enough here.
                         if (bounds.Contains(ptEnd) && bounds.Contains(ptPre))

@@ -78,7 +78,7 @@ namespace VideoTimeline.MediaDraw.EventsDef
         {
             // position scales linearly from start to end; for example start 2, end 10 at position
             // 0.5 gives 2 + round(4.0) = 6.
-            int radiusValue = _ParamsStart.Radius + (int)Math.Round((double)(_ParamsEnd.Radius - _ParamsStart.Radius) * position);
+            int radiusValue = _ParamsStart.Radius + (int)Math.Round((_ParamsEnd.Radius - _ParamsStart.Radius) * position);
             // A new parameter object is assigned every frame so the shape never shares ParamsStart
             // or ParamsEnd with this event.
             GaussianBlurParams parms = new GaussianBlurParams();

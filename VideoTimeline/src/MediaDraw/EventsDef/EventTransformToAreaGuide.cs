@@ -262,9 +262,8 @@ namespace VideoTimeline.MediaDraw.EventsDef
 				_LastPoint = PointReal.Empty;
 				int len = _Path.Points.Count;
 				
-				for(int ii = 0; ii < len;ii++)
+				for(int i = 0; i < len;i++)
 				{
-					int i = ii;
 					_MyPath.Add(new PointReal(_Path.Points[i].X,_Path.Points[i].Y));
 				}
 				RectReal br = s.Bounds;
