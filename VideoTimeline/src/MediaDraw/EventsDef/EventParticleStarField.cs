@@ -87,20 +87,19 @@ namespace VideoTimeline.MediaDraw.EventsDef
             writer.Write(_ColorInit2.ToArgb());
             writer.Write(_VelocityX);
             writer.Write(_VelocityY);
-            byte vv = (byte)ParticleType;
-            writer.Write(vv);
+            writer.Write((byte)ParticleType);
             // Null and empty names both save as a zero flag with no string, and both load back as
             // an empty string.
-            vv = ((_ZoneAreaGuide != null && _ZoneAreaGuide.Length != 0) ? (byte)1 : (byte)0);
-            writer.Write(vv);
-            if (vv != 0)
+            byte flag = ((_ZoneAreaGuide != null && _ZoneAreaGuide.Length != 0) ? (byte)1 : (byte)0);
+            writer.Write(flag);
+            if (flag != 0)
             {
                 writer.Write(_ZoneAreaGuide);
             }
             writer.Write(_RunAhead);
-            vv = ((_CompositeOperation != null && _CompositeOperation.Length != 0) ? (byte)1 : (byte)0);
-            writer.Write(vv);
-            if (vv != 0)
+            flag = ((_CompositeOperation != null && _CompositeOperation.Length != 0) ? (byte)1 : (byte)0);
+            writer.Write(flag);
+            if (flag != 0)
             {
                 writer.Write(_CompositeOperation);
             }

@@ -49,10 +49,10 @@ namespace VideoTimeline.MediaDraw.EventsDef
             // The shape is checked once. After the first success later starts skip the lookup.
             if (!_ReadDone)
             {
-                BaseShape z = Layer.LoadShape(base.Oid);
+                BaseShape guide = Layer.LoadShape(base.Oid);
                 // Only an area-guide shape is accepted, and any other type or a missing shape
                 // throws.
-                if (z == null || !(z is MediaAreaGuideShape))
+                if (guide == null || !(guide is MediaAreaGuideShape))
                 { throw new ArgumentException(string.Format("Shape not found or incorrect type (use only an area guide) {0}.{1}", Layer.Name, Oid)); }
                 _ReadDone = true;
             }
@@ -60,17 +60,17 @@ namespace VideoTimeline.MediaDraw.EventsDef
         }
             public override void Update(TimeSpan t, double position, Graphics graphics)
             {
-                int xdelta = _NumPixelsEnd - _NumPixelsStart;
+                int blockSizeDelta = _NumPixelsEnd - _NumPixelsStart;
                 // For example, start 5, end 25 and position 0.5 give 15. The cast truncates toward
                 // zero.
-                int xvalue = (int)(_NumPixelsStart + xdelta * position);
+                int blockSize = (int)(_NumPixelsStart + blockSizeDelta * position);
                 
-                BaseShape z =Layer.LoadShape(base.Oid);
+                BaseShape guide =Layer.LoadShape(base.Oid);
                 // Bounds are refreshed against the current view before being turned into pixels,
                 // so the area follows zooming.
-                z.UpdateBounds(Grapher);
-                Rectangle bounds = Grapher.RealToRect(z.Bounds);
-                if (bounds.Width < 1 || bounds.Height < 1 || xvalue < 1)
+                guide.UpdateBounds(Grapher);
+                Rectangle bounds = Grapher.RealToRect(guide.Bounds);
+                if (bounds.Width < 1 || bounds.Height < 1 || blockSize < 1)
                     return;
                 using (Bitmap pixBitmap = new Bitmap(bounds.Width, bounds.Height))
                 {
@@ -81,7 +81,7 @@ namespace VideoTimeline.MediaDraw.EventsDef
                         // draws it back at the same place. The rest of the frame is untouched.
                         pixt.DrawImage(Image, 0, 0, bounds, GraphicsUnit.Pixel);
                     }
-                    BitmapFilter.Pixelate(pixBitmap, (short)xvalue, false);
+                    BitmapFilter.Pixelate(pixBitmap, (short)blockSize, false);
                     using (Graphics imageGraphics = Graphics.FromImage(Image))
                     {
                         imageGraphics.DrawImageUnscaled(pixBitmap, bounds.Left,  bounds.Top);

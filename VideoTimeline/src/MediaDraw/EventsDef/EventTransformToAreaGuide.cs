@@ -350,7 +350,7 @@ namespace VideoTimeline.MediaDraw.EventsDef
 		/// </summary>
 		public override void Update(TimeSpan t, double position, Graphics graphics)
 		{
-			bool b = false;
+			bool changed = false;
 			BaseShape s = Layer.LoadShape(Oid);
 			if(_ApplyMove)
 			{
@@ -480,7 +480,7 @@ namespace VideoTimeline.MediaDraw.EventsDef
 					_PreviousTy = ty;
 					
 					MatrixReal m = Globals.Translate2D(dx,dy);
-					b = false;
+					changed = false;
 					if(dx != 0 || dy != 0)
 					{
 						MediaDraw.Shapes.IMediaShape ims = (MediaDraw.Shapes.IMediaShape) s;
@@ -490,7 +490,7 @@ namespace VideoTimeline.MediaDraw.EventsDef
 						s.MatrixTransform(m);	
 						s.ApplyTransform(Grapher);
 						ims.RotateAngle = angle;
-						b = true;
+						changed = true;
 					}
 				}
 			}
@@ -533,7 +533,7 @@ namespace VideoTimeline.MediaDraw.EventsDef
 					s.ApplyTransform(Grapher);
 					
 					ims.RotateAngle = angle;
-					b = true;
+					changed = true;
 				}
 				
 				//Scale the font height!
@@ -566,10 +566,10 @@ namespace VideoTimeline.MediaDraw.EventsDef
 				{
 					s.MatrixTransform(m);
 					s.ApplyTransform(Grapher);
-					b = true;
+					changed = true;
 				}
 			}
-			if(b == true)
+			if(changed == true)
 				Layer.UpdateShape(Oid,s);
 		
 			//Must always call this here for chain many events !

@@ -102,16 +102,16 @@ namespace VideoTimeline.MediaDraw.EventsDef
         /// <returns></returns>
         public override bool HasReference(string reference)
         {
-            bool f = NamesShape(InitialZoomShapeName, reference);
+            bool found = NamesShape(InitialZoomShapeName, reference);
             foreach (SequenceItem item in _Sequence)
             {
                 if (string.Compare(item.ShapeName, reference, true) == 0)
                 {
-                    f = true;
+                    found = true;
                     break;
                 }
             }
-            return f;
+            return found;
         }
         public string InitialZoomShapeName { get; set; }
         public List<SequenceItem> Sequence { get { return _Sequence; } }
@@ -229,38 +229,38 @@ namespace VideoTimeline.MediaDraw.EventsDef
             // Clamped to 1, so once time passes the end the view stays on the last segment. With
             // no duration it stays at 0.
             double perc = d > 0 ? Math.Min(1, ms / d) : 0;
-            double p, r, q = perc, s;
+            double transitionShare, segmentEnd, progress = perc, elapsed;
             double point = d * perc;
             RectReal full = new RectReal(0, 0, TracksSource.Width, TracksSource.Height);
             RectReal t;
             bool found = false;
             Layer l; int i;
-            foreach (SequenceWorkable x in _Workable)
+            foreach (SequenceWorkable segment in _Workable)
             {
-                p = x.PercentEnd - x.PercentStart;
-                r = x.Start.TotalMilliseconds + x.Duration.TotalMilliseconds + x.KeepDuration.TotalMilliseconds;
+                transitionShare = segment.PercentEnd - segment.PercentStart;
+                segmentEnd = segment.Start.TotalMilliseconds + segment.Duration.TotalMilliseconds + segment.KeepDuration.TotalMilliseconds;
                 // Non-zoom items target the full frame. A zoom item whose shape cannot be found
                 // throws during playback.
-                if (x.Effect== SequenceTargetZoom.ZoomToShape)
+                if (segment.Effect== SequenceTargetZoom.ZoomToShape)
                 {
-                    BaseShape sh = Layer.Layers.DataSource.FindShapeByName(x.ShapeName, out l, out i);
+                    BaseShape sh = Layer.Layers.DataSource.FindShapeByName(segment.ShapeName, out l, out i);
                     if (sh == null)
-                    { throw new ArgumentException(string.Format("Shape not found {0}", x.ShapeName)); }
+                    { throw new ArgumentException(string.Format("Shape not found {0}", segment.ShapeName)); }
                     t = sh.Bounds;
                 }
                 else
                     t = full;
                 // A segment covers its transition plus its keep time, and both ends are inclusive.
                 // When boundaries touch, the earlier segment wins.
-                if (point >= x.Start.TotalMilliseconds && point <= r)
+                if (point >= segment.Start.TotalMilliseconds && point <= segmentEnd)
                 {
                     src = t;
-                    q = p==0?0:(perc - x.PercentStart) / p;
-                    s = point - x.Start.TotalMilliseconds;//Calc time
+                    progress = transitionShare==0?0:(perc - segment.PercentStart) / transitionShare;
+                    elapsed = point - segment.Start.TotalMilliseconds;//Calc time
                     //Calc easing mode
-                    q = MediaGlobals.GetPositionFromTransition(EasingFunction, s, From, FromToDelta, x.Duration.TotalMilliseconds);
+                    progress = MediaGlobals.GetPositionFromTransition(EasingFunction, elapsed, From, FromToDelta, segment.Duration.TotalMilliseconds);
                     // During the keep time the view holds exactly on the target.
-                    if (point >= x.Start.TotalMilliseconds + x.Duration.TotalMilliseconds) q = 1;
+                    if (point >= segment.Start.TotalMilliseconds + segment.Duration.TotalMilliseconds) progress = 1;
                     found = true;
                     break;
                 }
@@ -269,14 +269,14 @@ namespace VideoTimeline.MediaDraw.EventsDef
             }
             if (found)
             {
-                //q is percentage to show from src to t
-                double x1 = (_PivotView.Width - src.Width) * q;
-                double y1 = (_PivotView.Height - src.Height) * q;
+                //progress is percentage to show from src to t
+                double x1 = (_PivotView.Width - src.Width) * progress;
+                double y1 = (_PivotView.Height - src.Height) * progress;
 
                 double w = _PivotView.Width - x1;
                 double h = _PivotView.Height - y1;
-                x1 = (src.Center.X - _PivotView.Center.X) * q;
-                y1 = (src.Center.Y - _PivotView.Center.Y) * q;
+                x1 = (src.Center.X - _PivotView.Center.X) * progress;
+                y1 = (src.Center.Y - _PivotView.Center.Y) * progress;
 
                 PointReal pt = new PointReal(_PivotView.Center.X + x1, _PivotView.Center.Y + y1);
                 RectReal r1 = new RectReal(pt.X - w / 2, pt.Y - h / 2, pt.X + w / 2, pt.Y + h / 2);
