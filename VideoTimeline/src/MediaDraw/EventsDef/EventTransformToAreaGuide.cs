@@ -374,30 +374,30 @@ namespace VideoTimeline.MediaDraw.EventsDef
 					{
 						int len = _MyPath.Count-1;
 						double d;
-						double paLen2next=0;
+						double lengthBefore=0;
 						int ii;
 
-						double palen2 = Globals.Dist2D(_MyPath[0],_MyPath[1]);
+						double segmentLen = Globals.Dist2D(_MyPath[0],_MyPath[1]);
 						
-						if(palen2 >= pos)
+						if(segmentLen >= pos)
 							ii = 0;
 						else
 							ii = 1;
 						
-						// Walks segments until the accumulated length covers pos; paLen2next ends
+						// Walks segments until the accumulated length covers pos; lengthBefore ends
 						// as the length before segment ii, and the remainder is measured along
 						// that segment.
-						if(paLen2next + palen2 < pos)
+						if(lengthBefore + segmentLen < pos)
 						{
 							while(true)
 							{
 								if(ii >= len)
 									break;
 
-								paLen2next += palen2;
-								palen2 = Globals.Dist2D(_MyPath[ii], _MyPath[ii+1]);
+								lengthBefore += segmentLen;
+								segmentLen = Globals.Dist2D(_MyPath[ii], _MyPath[ii+1]);
 								
-								if(paLen2next + palen2 >= pos)
+								if(lengthBefore + segmentLen >= pos)
 									break;
 								
 								ii++;
@@ -413,25 +413,25 @@ namespace VideoTimeline.MediaDraw.EventsDef
 						if(sp.X == ep.X)
 						{
 							if(sp.Y < ep.Y)
-								y += pos-paLen2next;
+								y += pos-lengthBefore;
 							else
-								y -= pos-paLen2next;
+								y -= pos-lengthBefore;
 						}
 						else
 						if(sp.Y == ep.Y)
 						{
 							// Horizontal line
 							if(sp.X < ep.X)
-								x += pos-paLen2next;
+								x += pos-lengthBefore;
 							else
-								x -= pos-paLen2next;
+								x -= pos-lengthBefore;
 						}
 						else
 						{
 							// Inclined
 							d = Globals.Angle2D(sp, ep);
-							x += ((pos)-paLen2next)*Math.Cos(d);
-							y += ((pos)-paLen2next)*Math.Sin(d);
+							x += ((pos)-lengthBefore)*Math.Cos(d);
+							y += ((pos)-lengthBefore)*Math.Sin(d);
 						}
 					}
 					
