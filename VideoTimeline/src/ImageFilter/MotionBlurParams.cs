@@ -69,8 +69,8 @@ namespace VideoTimeline.ImageFilter
             writer.Write(version);
             writer.Write(Angle);
             writer.Write(Distance);
-            byte b1 = (Centered) ? (byte)1 : (byte)0;
-            writer.Write(b1);
+            byte centeredFlag = (Centered) ? (byte)1 : (byte)0;
+            writer.Write(centeredFlag);
         }
 
         /// <summary>
@@ -82,7 +82,6 @@ namespace VideoTimeline.ImageFilter
         {
             get
             {
-                Point[] linePoints = null;
                 if (_LinePoints == null)
                 {
                     Point center = new Point(0, 0);
@@ -103,8 +102,7 @@ namespace VideoTimeline.ImageFilter
                         pointDest.X /= 2;
                         pointDest.Y /= 2;
                     }
-                    linePoints = GetLinePoints(center, pointDest);
-                    _LinePoints = linePoints;
+                    _LinePoints = GetLinePoints(center, pointDest);
                 }
                 return _LinePoints;
             }
@@ -185,38 +183,34 @@ namespace VideoTimeline.ImageFilter
         /// </summary>
         private Color DoLineAverage(Point[] points, int x, int y, Rectangle bounds, BitmapData srcData, int srcDataSize)
         {
-            long avgA = 0;
-            long avgB = 0;
-            long avgG = 0;
-            long avgR = 0;
+            long sumB = 0;
+            long sumG = 0;
+            long sumR = 0;
+            long sumA = 0;
             int countAlpha = 0;
             int countAlphaPt = 0;
             foreach (Point pt in points)
             {
-                Point pt1 = new Point((int)(x + pt.X), (int)(y + pt.Y));
+                Point pt1 = new Point(x + pt.X, y + pt.Y);
                 if (bounds.Contains(pt1))
                 {
                     Color pxColor = BitmapFilter.GetPixel(srcData, pt1.X, pt1.Y, srcDataSize);
-                    // The sums are named A, B, G, R but hold B, G, R weighted by alpha and then
-                    // plain alpha; FromArgb below puts them back in the right order.
-                    avgA += pxColor.B * pxColor.A;
-                    avgB += pxColor.G * pxColor.A;
-                    avgG += pxColor.R * pxColor.A;
-                    avgR += pxColor.A;
+                    sumB += pxColor.B * pxColor.A;
+                    sumG += pxColor.G * pxColor.A;
+                    sumR += pxColor.R * pxColor.A;
+                    sumA += pxColor.A;
                     countAlphaPt++;
                     countAlpha +=  pxColor.A;
                 }
             }
             // Colour sums are divided by total alpha, alpha by the point count; fully transparent
             // lines give transparent black.
-            long a = (countAlpha == 0) ? 0 : (avgA /= countAlpha);
-            long b = (countAlpha == 0) ? 0 : (avgB /= countAlpha);
-            long c = (countAlpha == 0) ? 0 : (avgG /= countAlpha);
-            long d = (countAlpha == 0) ? 0 : (avgR /= countAlphaPt);
+            long blue = (countAlpha == 0) ? 0 : (sumB /= countAlpha);
+            long green = (countAlpha == 0) ? 0 : (sumG /= countAlpha);
+            long red = (countAlpha == 0) ? 0 : (sumR /= countAlpha);
+            long alpha = (countAlpha == 0) ? 0 : (sumA /= countAlphaPt);
 
-            Color avgColor = Color.FromArgb((byte)d, (byte)c, (byte)b, (byte)a);
-
-            return avgColor;
+            return Color.FromArgb((byte)alpha, (byte)red, (byte)green, (byte)blue);
         }
         /// <summary>
         /// Same average without bounds checks; it must only be called when both line ends are
@@ -224,33 +218,31 @@ namespace VideoTimeline.ImageFilter
         /// </summary>
         private Color DoLineAverageUnclipped(Point[] points, int x, int y, Rectangle bounds, BitmapData srcData, int srcDataSize)
         {
-            long avgA = 0;
-            long avgB = 0;
-            long avgG = 0;
-            long avgR = 0;
+            long sumB = 0;
+            long sumG = 0;
+            long sumR = 0;
+            long sumA = 0;
             int countAlpha = 0;
             int countAlphaPt = 0;
             foreach (Point pt in points)
             {
-                Point pt1 = new Point((int)(x + pt.X ), (int)(y + pt.Y));
+                Point pt1 = new Point(x + pt.X, y + pt.Y);
                 {
                     Color pxColor = BitmapFilter.GetPixel(srcData, pt1.X, pt1.Y, srcDataSize);
-                    avgA += pxColor.B * pxColor.A;
-                    avgB += pxColor.G * pxColor.A;
-                    avgG += pxColor.R * pxColor.A;
-                    avgR += pxColor.A;
+                    sumB += pxColor.B * pxColor.A;
+                    sumG += pxColor.G * pxColor.A;
+                    sumR += pxColor.R * pxColor.A;
+                    sumA += pxColor.A;
                     countAlphaPt++;
                     countAlpha += pxColor.A;
                 }
             }
-            long a = (countAlpha == 0) ? 0 : (avgA /= countAlpha);
-            long b = (countAlpha == 0) ? 0 : (avgB /= countAlpha);
-            long c = (countAlpha == 0) ? 0 : (avgG /= countAlpha);
-            long d = (countAlpha == 0) ? 0 : (avgR /= countAlphaPt);
+            long blue = (countAlpha == 0) ? 0 : (sumB /= countAlpha);
+            long green = (countAlpha == 0) ? 0 : (sumG /= countAlpha);
+            long red = (countAlpha == 0) ? 0 : (sumR /= countAlpha);
+            long alpha = (countAlpha == 0) ? 0 : (sumA /= countAlphaPt);
 
-            Color avgColor = Color.FromArgb((byte)d, (byte)c, (byte)b, (byte)a);
-
-            return avgColor;
+            return Color.FromArgb((byte)alpha, (byte)red, (byte)green, (byte)blue);
         }
 
         /// <summary>
@@ -272,8 +264,8 @@ namespace VideoTimeline.ImageFilter
                 int pixelSize = BitmapFilter.GetPixelSize(imageData);
                 // Results go into a clone so every average reads unblurred source pixels.
                 Bitmap bmpRes = image.Clone() as Bitmap;
-                BitmapData boxBlur = BitmapFilter.LockImage(bmpRes);
-                int pixelSizeRes = BitmapFilter.GetPixelSize(boxBlur);
+                BitmapData resData = BitmapFilter.LockImage(bmpRes);
+                int pixelSizeRes = BitmapFilter.GetPixelSize(resData);
 
                 Rectangle bounds = new Rectangle(0, 0, image.Width, image.Height);
 
@@ -283,22 +275,22 @@ namespace VideoTimeline.ImageFilter
                 {
                     for (int x = 0; x < bounds.Width; x++)
                     {
-                        Point ptEnd = new Point(x + (int)linePoints[0].X, y + (int)linePoints[0].Y);
-                        Point ptPre = new Point(x + (int)linePoints[linePoints.Length-1].X, y + (int)linePoints[linePoints.Length - 1].Y);
+                        Point ptEnd = new Point(x + linePoints[0].X, y + linePoints[0].Y);
+                        Point ptPre = new Point(x + linePoints[linePoints.Length-1].X, y + linePoints[linePoints.Length - 1].Y);
                         // A straight line lies inside the rectangle when both its ends do, so the
                         // faster unchecked path is enough here.
                         if (bounds.Contains(ptEnd) && bounds.Contains(ptPre))
                         {
-                            BitmapFilter.SetPixel(boxBlur, x, y, DoLineAverageUnclipped(linePoints, x, y, bounds, imageData, pixelSize), pixelSizeRes);
+                            BitmapFilter.SetPixel(resData, x, y, DoLineAverageUnclipped(linePoints, x, y, bounds, imageData, pixelSize), pixelSizeRes);
                         }
                         else
                         {
-                            BitmapFilter.SetPixel(boxBlur, x, y, DoLineAverage(linePoints, x, y, bounds, imageData, pixelSize), pixelSizeRes);
+                            BitmapFilter.SetPixel(resData, x, y, DoLineAverage(linePoints, x, y, bounds, imageData, pixelSize), pixelSizeRes);
                         }
                     }
                 }
                 BitmapFilter.UnlockImage(image, imageData);
-                BitmapFilter.UnlockImage(bmpRes, boxBlur);
+                BitmapFilter.UnlockImage(bmpRes, resData);
                 // The input bitmap is disposed and the caller's reference set to null; callers
                 // must use the returned bitmap.
                 image.Dispose();

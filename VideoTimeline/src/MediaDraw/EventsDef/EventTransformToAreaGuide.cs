@@ -262,9 +262,8 @@ namespace VideoTimeline.MediaDraw.EventsDef
 				_LastPoint = PointReal.Empty;
 				int len = _Path.Points.Count;
 				
-				for(int ii = 0; ii < len;ii++)
+				for(int i = 0; i < len;i++)
 				{
-					int i = ii;
 					_MyPath.Add(new PointReal(_Path.Points[i].X,_Path.Points[i].Y));
 				}
 				RectReal br = s.Bounds;
@@ -351,7 +350,7 @@ namespace VideoTimeline.MediaDraw.EventsDef
 		/// </summary>
 		public override void Update(TimeSpan t, double position, Graphics graphics)
 		{
-			bool b = false;
+			bool changed = false;
 			BaseShape s = Layer.LoadShape(Oid);
 			if(_ApplyMove)
 			{
@@ -375,30 +374,30 @@ namespace VideoTimeline.MediaDraw.EventsDef
 					{
 						int len = _MyPath.Count-1;
 						double d;
-						double paLen2next=0;
+						double lengthBefore=0;
 						int ii;
 
-						double palen2 = Globals.Dist2D(_MyPath[0],_MyPath[1]);
+						double segmentLen = Globals.Dist2D(_MyPath[0],_MyPath[1]);
 						
-						if(palen2 >= pos)
+						if(segmentLen >= pos)
 							ii = 0;
 						else
 							ii = 1;
 						
-						// Walks segments until the accumulated length covers pos; paLen2next ends
+						// Walks segments until the accumulated length covers pos; lengthBefore ends
 						// as the length before segment ii, and the remainder is measured along
 						// that segment.
-						if(paLen2next + palen2 < pos)
+						if(lengthBefore + segmentLen < pos)
 						{
 							while(true)
 							{
 								if(ii >= len)
 									break;
 
-								paLen2next += palen2;
-								palen2 = Globals.Dist2D(_MyPath[ii], _MyPath[ii+1]);
+								lengthBefore += segmentLen;
+								segmentLen = Globals.Dist2D(_MyPath[ii], _MyPath[ii+1]);
 								
-								if(paLen2next + palen2 >= pos)
+								if(lengthBefore + segmentLen >= pos)
 									break;
 								
 								ii++;
@@ -414,25 +413,25 @@ namespace VideoTimeline.MediaDraw.EventsDef
 						if(sp.X == ep.X)
 						{
 							if(sp.Y < ep.Y)
-								y += pos-paLen2next;
+								y += pos-lengthBefore;
 							else
-								y -= pos-paLen2next;
+								y -= pos-lengthBefore;
 						}
 						else
 						if(sp.Y == ep.Y)
 						{
 							// Horizontal line
 							if(sp.X < ep.X)
-								x += pos-paLen2next;
+								x += pos-lengthBefore;
 							else
-								x -= pos-paLen2next;
+								x -= pos-lengthBefore;
 						}
 						else
 						{
 							// Inclined
 							d = Globals.Angle2D(sp, ep);
-							x += ((pos)-paLen2next)*Math.Cos(d);
-							y += ((pos)-paLen2next)*Math.Sin(d);
+							x += ((pos)-lengthBefore)*Math.Cos(d);
+							y += ((pos)-lengthBefore)*Math.Sin(d);
 						}
 					}
 					
@@ -481,7 +480,7 @@ namespace VideoTimeline.MediaDraw.EventsDef
 					_PreviousTy = ty;
 					
 					MatrixReal m = Globals.Translate2D(dx,dy);
-					b = false;
+					changed = false;
 					if(dx != 0 || dy != 0)
 					{
 						MediaDraw.Shapes.IMediaShape ims = (MediaDraw.Shapes.IMediaShape) s;
@@ -491,7 +490,7 @@ namespace VideoTimeline.MediaDraw.EventsDef
 						s.MatrixTransform(m);	
 						s.ApplyTransform(Grapher);
 						ims.RotateAngle = angle;
-						b = true;
+						changed = true;
 					}
 				}
 			}
@@ -534,7 +533,7 @@ namespace VideoTimeline.MediaDraw.EventsDef
 					s.ApplyTransform(Grapher);
 					
 					ims.RotateAngle = angle;
-					b = true;
+					changed = true;
 				}
 				
 				//Scale the font height!
@@ -567,10 +566,10 @@ namespace VideoTimeline.MediaDraw.EventsDef
 				{
 					s.MatrixTransform(m);
 					s.ApplyTransform(Grapher);
-					b = true;
+					changed = true;
 				}
 			}
-			if(b == true)
+			if(changed == true)
 				Layer.UpdateShape(Oid,s);
 		
 			//Must always call this here for chain many events !
