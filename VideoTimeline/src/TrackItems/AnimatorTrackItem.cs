@@ -70,42 +70,42 @@ namespace VideoTimeline.TrackItems
                 Rectangle destRect = grapher.RealToRect(Globals.ClipBoxToArea(base.Bounds, clipArea));
                 // The icon area is a square as tall as the item, narrowed when the item is
                 // narrower than it is tall.
-                Rectangle rectangle2 = new Rectangle(destRect.Left, destRect.Top, destRect.Height, destRect.Height);
-                if (rectangle2.Width > destRect.Width)
+                Rectangle rect = new Rectangle(destRect.Left, destRect.Top, destRect.Height, destRect.Height);
+                if (rect.Width > destRect.Width)
                 {
-                    rectangle2.Width = destRect.Width;
+                    rect.Width = destRect.Width;
                 }
-                rectangle2.Inflate(-2, -2);
+                rect.Inflate(-2, -2);
                 Assembly executingAssembly = typeof(TracksSource).Assembly;
                 Stream manifestResourceStream = executingAssembly.GetManifestResourceStream("VideoTimeline.Resources.animator.png");
                 if (manifestResourceStream != null)
                 {
                     using (Bitmap image = new Bitmap(manifestResourceStream))
                     {
-                        graphics.DrawImage(image, rectangle2);
+                        graphics.DrawImage(image, rect);
                     }
                     manifestResourceStream.Close();
                     manifestResourceStream.Dispose();
                 }
                 base.DrawLeftArrow(track, grapher, graphics, clipArea, mode);
-                int width = rectangle2.Width;
-                rectangle2 = destRect;
+                int width = rect.Width;
+                rect = destRect;
                 string text = this.Name;
                 // The name starts two pixels after the icon and is only drawn if that position is
                 // still inside the item.
-                rectangle2.Offset(width + 2, 0);
-                if (rectangle2.Left < destRect.Right)
+                rect.Offset(width + 2, 0);
+                if (rect.Left < destRect.Right)
                 {
                     using (Brush brush = new SolidBrush(Color.Black))
                     {
                         using (Font font = new Font("Tahoma", 8f, GraphicsUnit.Point))
                         {
                             SizeF textSize = graphics.MeasureString(text, font);
-                            if ((rectangle2.Left + textSize.Width) > destRect.Right)
+                            if ((rect.Left + textSize.Width) > destRect.Right)
                             {
                                 // Text that would overflow the item is clipped to its right edge
                                 // and trimmed with an ellipsis.
-                                rectangle2.Width = destRect.Right - rectangle2.Left;
+                                rect.Width = destRect.Right - rect.Left;
                             }
                             using (StringFormat format = new StringFormat())
                             {
@@ -113,7 +113,7 @@ namespace VideoTimeline.TrackItems
                                 format.LineAlignment = StringAlignment.Far;
                                 format.FormatFlags |= StringFormatFlags.NoWrap;
                                 format.Trimming = StringTrimming.EllipsisCharacter;
-                                graphics.DrawString(text, font, brush, rectangle2, format);
+                                graphics.DrawString(text, font, brush, rect, format);
                             }
                         }
                     }
@@ -264,34 +264,34 @@ namespace VideoTimeline.TrackItems
                 }
                 Layer foundLayer = null;
                 int foundOid = -1;
-                foreach (Layer layer3 in cad.Layers)
+                foreach (Layer layer in cad.Layers)
                 {
-                    layer3.First();
-                    while (!layer3.Eof())
+                    layer.First();
+                    while (!layer.Eof())
                     {
-                        if (layer3.CurrentRow.IsDeleted)
+                        if (layer.CurrentRow.IsDeleted)
                         {
-                            layer3.Next();
+                            layer.Next();
                         }
                         else
                         {
-                            BaseShape shape2 = layer3.CurrentRow.LoadShape();
-                            if (string.Compare(shape2.Name, currentName, true) == 0)
+                            BaseShape shape = layer.CurrentRow.LoadShape();
+                            if (string.Compare(shape.Name, currentName, true) == 0)
                             {
                                 // If several shapes match the current name, the last one found
                                 // across all layers is renamed.
-                                foundLayer = layer3;
-                                foundOid = layer3.CurrentRow.Oid;
+                                foundLayer = layer;
+                                foundOid = layer.CurrentRow.Oid;
                             }
-                            layer3.Next();
+                            layer.Next();
                         }
                     }
                 }
                 if (foundLayer != null)
                 {
-                    BaseShape shape3 = foundLayer.LoadShape(foundOid);
-                    shape3.Name = newName;
-                    foundLayer.UpdateShape(foundOid, shape3);
+                    BaseShape shape = foundLayer.LoadShape(foundOid);
+                    shape.Name = newName;
+                    foundLayer.UpdateShape(foundOid, shape);
                 }
             }
         }
@@ -424,12 +424,12 @@ namespace VideoTimeline.TrackItems
             for (int i = 0; i < layerCount; i++)
             {
                 // Layers saved without a name are read and dropped.
-                string lname = (reader.ReadByte() == 0) ? string.Empty : reader.ReadString();
+                string layerName = (reader.ReadByte() == 0) ? string.Empty : reader.ReadString();
                 MemoryLayer layer = new MemoryLayer();
                 layer.LoadFromStream(reader);
-                if (!string.IsNullOrEmpty(lname))
+                if (!string.IsNullOrEmpty(layerName))
                 {
-                    this._Cad.MemoryLayers.Add(lname, layer);
+                    this._Cad.MemoryLayers.Add(layerName, layer);
                 }
             }
             this._Cad.DoOpen();
