@@ -184,7 +184,7 @@ namespace Animator.MediaDrawEditor.Support
                         if (!currentShape.GetType().Equals(typeof(MediaAnimationPathShape)))
                         {
                             {
-                                int idx = comboBoxEdit.Properties.Items.Add(String.Format(Strings.Selected_Object__0_when_Layer__1, currentShape.Name, layer.Name));
+                                comboBoxEdit.Properties.Items.Add(String.Format(Strings.Selected_Object__0_when_Layer__1, currentShape.Name, layer.Name));
                             }
                         }
                     }
@@ -211,7 +211,7 @@ namespace Animator.MediaDrawEditor.Support
                         if (!currentShape.GetType().Equals(typeof(MediaAnimationPathShape)))
                         {
                             {
-                                int idx = listBoxControl.Items.Add(String.Format(Strings.Selected_Object__0_when_Layer__1, currentShape.Name, layer.Name));
+                                listBoxControl.Items.Add(String.Format(Strings.Selected_Object__0_when_Layer__1, currentShape.Name, layer.Name));
                             }
                         }
                     }
@@ -227,26 +227,26 @@ namespace Animator.MediaDrawEditor.Support
         {
             if (MapContext.Current.DrawEditorControl.Selection.Count == 0)
             {
-                DialogResult dialogResult = DevExpress.XtraEditors.XtraMessageBox.Show(Strings.Select_Only_One_Object_to_Contour);
+                DevExpress.XtraEditors.XtraMessageBox.Show(Strings.Select_Only_One_Object_to_Contour);
                 return;
             }
             if (MapContext.Current.DrawEditorControl.Selection.SelectedCount != 1)
             {
-                DialogResult dialogResult = DevExpress.XtraEditors.XtraMessageBox.Show(Strings.Select_Only_One_Object_to_Contour);
+                DevExpress.XtraEditors.XtraMessageBox.Show(Strings.Select_Only_One_Object_to_Contour);
                 return;
             }
 
             BaseShape baseShape = MapContext.Current.DrawEditorControl.Selection[0].Layer.LoadShape(MapContext.Current.DrawEditorControl.Selection[0].SelectedOids[0]);
             if (!baseShape.GetType().Equals(typeof(MediaTextExShape)))
             {
-                DialogResult dialogResult = DevExpress.XtraEditors.XtraMessageBox.Show(Strings.Only_Text_objects_allowed);
+                DevExpress.XtraEditors.XtraMessageBox.Show(Strings.Only_Text_objects_allowed);
                 return;
             }
             DataSource dataSource = MapContext.Current.DrawEditorControl.DataSource;
 
             if (String.IsNullOrEmpty(dataSource.CurrentLayerName))
             {
-                DialogResult dialogResult = DevExpress.XtraEditors.XtraMessageBox.Show(Strings.Write_to_one_Layer_First);
+                DevExpress.XtraEditors.XtraMessageBox.Show(Strings.Write_to_one_Layer_First);
                 return;
             }
             // The previous cursor is restored in finally, even if building the outline throws.
@@ -409,8 +409,8 @@ namespace Animator.MediaDrawEditor.Support
 
             DBColumnCollection columns = new DBColumnCollection();
             // The new default layer gets a single byte-array column for image data.
-            DBColumn imageColumn = columns.Add(Strings.Image, typeof(Byte[]), 0);
-            int croquisLayerIndex = drawDocument.AddLayer(Strings.DefaultGroupLayer, columns);
+            columns.Add(Strings.Image, typeof(Byte[]), 0);
+            drawDocument.AddLayer(Strings.DefaultGroupLayer, columns);
             drawDocument.CurrentLayerName = Strings.DefaultGroupLayer;
         }
 
@@ -724,7 +724,7 @@ namespace Animator.MediaDrawEditor.Support
                     brushStyle.LoadFromStream(br);
 
 
-                    int color = colorList.Add(brushStyle);
+                    colorList.Add(brushStyle);
                 }
             }
             finally
@@ -938,7 +938,7 @@ namespace Animator.MediaDrawEditor.Support
 
             if (layer == null || !layer.IsInZoomRange(grapher) || !layer.Thematics.IsInZoomRange(grapher))
             {
-                DialogResult dialogResult = DevExpress.XtraEditors.XtraMessageBox.Show(Strings.No_current_layer_in_zoom_range);
+                DevExpress.XtraEditors.XtraMessageBox.Show(Strings.No_current_layer_in_zoom_range);
                 // Refuses the command without supplying an error message of its own.
                 e.Accept = false;
                 e.ErrorMessage = null;
@@ -954,7 +954,7 @@ namespace Animator.MediaDrawEditor.Support
             Selection selection = MapContext.Current.DrawEditorControl.Selection;
             if (selection.Count == 0)
             {
-                DialogResult dlgResult = DevExpress.XtraEditors.XtraMessageBox.Show(Strings.Nothing_is_selected);
+                DevExpress.XtraEditors.XtraMessageBox.Show(Strings.Nothing_is_selected);
                 return;
             }
             for (int i = 0; i < selection.Count; i++)
@@ -984,7 +984,7 @@ namespace Animator.MediaDrawEditor.Support
                                 // The guide polygon is normalised before it is stored.
                                 Icm.MediaGis.Core.Globals.NormalizePolygon(guideShape);
 
-                                int guideOid = layer.AddShape(guideShape);
+                                layer.AddShape(guideShape);
                                 // Originals are queued and deleted only after the loop, so the
                                 // selection's oid list is not changed while it is being read.
                                 oids.Add(oid);
@@ -1010,7 +1010,7 @@ namespace Animator.MediaDrawEditor.Support
             Selection selection = MapContext.Current.DrawEditorControl.Selection;
             if (selection.Count == 0)
             {
-                DialogResult dlgResult = DevExpress.XtraEditors.XtraMessageBox.Show(Strings.Nothing_is_selected);
+                DevExpress.XtraEditors.XtraMessageBox.Show(Strings.Nothing_is_selected);
                 return;
             }
             for (int i = 0; i < selection.Count; i++)
@@ -1037,7 +1037,7 @@ namespace Animator.MediaDrawEditor.Support
                                 // Unlike the guide conversion, the path is added without
                                 // normalising.
                                 Icm.MediaGis.Core.BaseShape pathShape = new MediaAnimationPathShape(baseShape.DrawPoints);
-                                int pathOid = layer.AddShape(pathShape);
+                                layer.AddShape(pathShape);
                                 oids.Add(oid);
                             }
                         }
@@ -1134,11 +1134,11 @@ namespace Animator.MediaDrawEditor.Support
             // files is shown.
             if (copiedFiles.Length == 0)
             {
-                DialogResult dlgResult = DevExpress.XtraEditors.XtraMessageBox.Show(Strings.Nothing_Missing);
+                DevExpress.XtraEditors.XtraMessageBox.Show(Strings.Nothing_Missing);
             }
             else
             {
-                DialogResult dlgResult = DevExpress.XtraEditors.XtraMessageBox.Show(copiedFiles);
+                DevExpress.XtraEditors.XtraMessageBox.Show(copiedFiles);
             }
         }
 
@@ -1148,7 +1148,7 @@ namespace Animator.MediaDrawEditor.Support
             Selection selection = drawEditorControl.Selection;
             if (selection.Count == 0)
             {
-                DialogResult dlgResult = DevExpress.XtraEditors.XtraMessageBox.Show(Strings.Nothing_is_selected);
+                DevExpress.XtraEditors.XtraMessageBox.Show(Strings.Nothing_is_selected);
                 return;
             }
             // The clone keeps the view's size and pixel format. It is cleared so that only the
@@ -1206,7 +1206,7 @@ namespace Animator.MediaDrawEditor.Support
                         mediaImageShape.UpdateBounds(drawEditorControl.Grapher);
                         // The image replaces the deleted shapes on the current layer, not on their
                         // original layers.
-                        int oid0 = drawEditorControl.AddShape(drawEditorControl.DataSource.CurrentLayerName, mediaImageShape);
+                        drawEditorControl.AddShape(drawEditorControl.DataSource.CurrentLayerName, mediaImageShape);
                     }
                     selection.Clear();
                     drawEditorControl.OnSelectionChanged();
